@@ -464,10 +464,14 @@ namespace StandIn
 			return null;
 		}
 
+		static readonly Dictionary<(Type, string, int), MethodInfo> messages = new Dictionary<(Type, string, int), MethodInfo>();
+
 		/// <summary>Calls an engine message (Start, Update, OnTriggerEnter2D...) when the class has it.</summary>
 		internal static void Call(MonoBehaviour m, string name, params object[] args)
 		{
-			MethodInfo mi = FindMethod(m.GetType(), name, x => x.GetParameters().Length == args.Length);
+			var key = (m.GetType(), name, args.Length);
+			if (!messages.TryGetValue(key, out MethodInfo mi))
+				messages[key] = mi = FindMethod(m.GetType(), name, x => x.GetParameters().Length == args.Length);
 			if (mi != null) Invoke(m, mi, args);
 		}
 

@@ -170,7 +170,7 @@ namespace StandIn
 		static void ForgetContacts(Component c)
 		{
 			if (!(c is Collider2D)) return;
-			foreach (var key in contacts.Keys.Where(k => k.Item1 == c || k.Item2 == c).ToList()) contacts.Remove(key);
+			foreach (var key in contacts.Keys.Where(k => ReferenceEquals(k.Item1, c) || ReferenceEquals(k.Item2, c)).ToList()) contacts.Remove(key);
 		}
 
 		static void StepPhysics()
@@ -193,6 +193,8 @@ namespace StandIn
 				{
 					Collider2D a = all[i], b = all[j];
 					if (a.gameObject == b.gameObject || LayersIgnored(a.gameObject.layer, b.gameObject.layer)) continue;
+					Rigidbody2D body = BodyOf(a);
+					if (body != null && body == BodyOf(b)) continue;
 					a.Bounds(out float ax0, out float ay0, out float ax1, out float ay1);
 					b.Bounds(out float bx0, out float by0, out float bx1, out float by1);
 					if (ax0 > bx1 || bx0 > ax1 || ay0 > by1 || by0 > ay1) continue;
@@ -216,6 +218,17 @@ namespace StandIn
 				Touch(a, b, trigger, phase);
 				Touch(b, a, trigger, phase);
 			}
+		}
+
+		// Colliders on one rigid body are parts of one thing and do not touch each other.
+		static Rigidbody2D BodyOf(Collider2D c)
+		{
+			for (Transform t = c.transform; t != null; t = t.parentTransform)
+			{
+				var body = t.owner.GetComponent<Rigidbody2D>();
+				if (body != null) return body;
+			}
+			return null;
 		}
 
 		static void Touch(Collider2D self, Collider2D other, bool trigger, string phase)
