@@ -164,7 +164,7 @@ public class cs_Enemy1 : MonoBehaviour {
 			GameObject clone=Instantiate(Eff_meteorite,v3,Quaternion.identity) as GameObject;
 			clone.SendMessage("setMaxNum",2);
 			if(GM!=null){
-				GM.SendMessage("checkEnemyKill",1f);
+				GM.SendMessage("checkEnemyKill",1);
 			}
 			
 

@@ -198,7 +198,7 @@ public class cs_Enemy1_Attack : MonoBehaviour {
 						GameObject prefab = Instantiate (Eff_Destroy, v2, Quaternion.identity) as GameObject;
 						prefab.SendMessage("setMaxNum",2);
 						if (GM != null) {
-			GM.SendMessage ("checkEnemyKill", 1f);
+			GM.SendMessage ("checkEnemyKill", 1);
 		}
 						// The short delay lets the destruction effect and damage number spawn
 						// before the object goes; further hits in that window subtract again and

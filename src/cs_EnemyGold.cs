@@ -263,7 +263,7 @@ public class cs_EnemyGold : MonoBehaviour
             //캐릭터의 스탯 누적
             if (GM != null)
             {
-                GM.SendMessage("checkEnemyKill", 1f);
+                GM.SendMessage("checkEnemyKill", 1);
             }
             //오브젝트를 제거해준다.
             Destroy(gameObject,0.1f);

@@ -147,7 +147,7 @@ public class cs_Enemy_Stick : MonoBehaviour {
 			tmpMet.SendMessage("setMaxNum",5);
 			// GM is looked up by name at Start; without it, kills are not counted.
 			if(GM != null){
-				GM.SendMessage("checkEnemyKill",1f);
+				GM.SendMessage("checkEnemyKill",1);
 			}
 			// The short delay lets the effects and damage number spawn before removal; HP is not
 			// checked again, so extra hits in this window can report further kills.
