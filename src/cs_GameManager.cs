@@ -2694,7 +2694,7 @@ public class cs_GameManager : MonoBehaviour {
     }
 
     void setEnemyDoubleCoin() {
-        CancelInvoke("startEnemyGetCoin");
+        CancelInvoke("getEnemyCoin");
         // Each coin tower level shortens the enemy coin interval by 0.17 s. For example, 0.8
         // becomes 0.63, then 0.46.
         enemyCoinSpeed=enemyCoinSpeed - 0.17f;
@@ -2702,7 +2702,7 @@ public class cs_GameManager : MonoBehaviour {
     }
 
     void setEnemyDownCoin() {
-        CancelInvoke("startEnemyGetCoin");
+        CancelInvoke("getEnemyCoin");
         enemyCoinSpeed = enemyBasicCoinSpeed;
         startEnemyGetCoin();
     }
