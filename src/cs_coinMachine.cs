@@ -18,12 +18,11 @@ public class cs_coinMachine : MonoBehaviour {
 	private int ShowNum;
 
 	private Vector2 POS;
-	private float coinSpeed;
+	// Level 1's 0.9 s coin interval, until GM sends the machine's level.
+	private float coinSpeed = 0.9f;
 
 	void Start () {
 		GM = GameObject.Find ("GM");
-		// Level 1 sets a 0.9 s coin interval.
-		setCoinSpeedLevel (1);
 		HPAmount = HP;
 		POS = transform.position;
 		// This fixed 1000 is the damage sent to a UFO on contact.
