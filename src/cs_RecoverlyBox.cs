@@ -12,13 +12,15 @@ public class cs_RecoverlyBox : MonoBehaviour {
 	
 	}
 	/// <summary>
-	/// Sends recoverlyHPMP every physics step the player stays inside. Leaving sends recoverlyExit.
+	/// Sends recoverlyHP and recoverlyMP every physics step the player stays inside. Leaving sends
+	/// recoverlyExit.
 	/// </summary>
 	void OnTriggerStay2D(Collider2D other){
 		if (other.gameObject.tag == "Player") {
 
 
-			other.gameObject.SendMessage("recoverlyHPMP");
+			other.gameObject.SendMessage("recoverlyHP");
+			other.gameObject.SendMessage("recoverlyMP");
 		}
 	}
 	
