@@ -1,5 +1,10 @@
 // The enemy units' prefabs ("Prefab/pf_Enemy1".."Prefab/pf_goldEnemy"), with their shells, and the
 // enemy base of each band of stages that the battle scenes place.
+// Enemies face left (team units come from the left): each StartRay sits at the unit's front and
+// each EndRay as far ahead (to the left) as its weapon reaches, so the line cast finds a team unit
+// (layer Team 15 or TeamShield 21) that its shells can hit. Units and bases are on layer Enemy (20)
+// with a solid box; shells are on EnemyBullet (16) with a trigger box (a solid one for
+// cs_EnemyBullet1_ground, which reacts to collisions) and a Rigidbody2D, as their scripts push them.
 using StandIn;
 using UnityEngine;
 using static Play.Game;
@@ -8,13 +13,370 @@ namespace Play
 {
 	public static class EnemyPrefabs
 	{
+		const int Enemy = 20, EnemyBullet = 16;
+
+		/// <summary>The coin burst that every enemy leaves at death (cs_EFF_meteoriteBig, J15).</summary>
+		static GameObject meteor;
+
 		public static void Register()
 		{
+			meteor = Meteor();
+
+			// J41: walker gunners, each with its one reusable child bullet.
+			{
+				GameObject go = Unit("pf_Enemy1");
+				var e = Engine.Add<cs_Enemy1>(go);
+				Rays(go, 3f, out e.StartRay, out e.EndRay);
+				e.Bullet = ChildBullet(go, e.StartRay);
+				e.Eff_meteorite = meteor;
+				Fill(e);
+				Engine.Assets["Prefab/pf_Enemy1"] = go;
+			}
+			{
+				GameObject go = Unit("pf_Enemy1_Attack");
+				var e = Engine.Add<cs_Enemy1_Attack>(go);
+				Rays(go, 3f, out e.StartRay, out e.EndRay);
+				e.Bullet = ChildBullet(go, e.StartRay);
+				e.Eff_Destroy = meteor;
+				e.fireEff = Particles(go, "fireEff");
+				Fill(e);
+				Engine.Assets["Prefab/pf_Enemy1_Attack"] = go;
+			}
+			// J42: arm lobbers; their pre-placed ground shells are reactivated with gravity.
+			{
+				GameObject go = Unit("pf_Enemy2", 1.5f, 1.5f);
+				var e = Engine.Add<cs_Enemy2Big>(go);
+				Rays(go, 4f, out e.StartRay, out e.EndRay);
+				e.FirePoint = Point(go, "FirePoint", -0.5f, 0.5f);
+				e.bullet = GroundShell(go, e.FirePoint);
+				e.Eff_meteorite = meteor;
+				e.fireEff = Particles(go, "fireEff");
+				e.fireEFf2 = Particles(go, "fireEFf2");
+				Fill(e);
+				Engine.Assets["Prefab/pf_Enemy2"] = go;
+			}
+			{
+				GameObject go = Unit("pf_Enemy2_Defence", 1.5f, 1.5f);
+				var e = Engine.Add<cs_Enemy2Defence>(go);
+				Rays(go, 4f, out e.StartRay, out e.EndRay);
+				e.FirePoint = Point(go, "FirePoint", -0.5f, 0.5f);
+				e.bullet = GroundShell(go, e.FirePoint);
+				e.Eff_meteorite = meteor;
+				Fill(e);
+				Engine.Assets["Prefab/pf_Enemy2_Defence"] = go;
+			}
+			{
+				GameObject go = Unit("pf_Enemy2_Attack", 1.5f, 1.5f);
+				var e = Engine.Add<cs_Enemy2Attack>(go);
+				Rays(go, 4f, out e.StartRay, out e.EndRay);
+				e.FirePoint1 = Point(go, "FirePoint1", -0.5f, 0.5f);
+				e.FirePoint2 = Point(go, "FirePoint2", -0.5f, 0.3f);
+				e.bullet1 = GroundShell(go, e.FirePoint1);
+				e.bullet2 = GroundShell(go, e.FirePoint2);
+				e.Eff_meteorite = meteor;
+				Fill(e);
+				Engine.Assets["Prefab/pf_Enemy2_Attack"] = go;
+			}
+			// J43: the stick brawler's melee box, switched on by its swing.
+			{
+				GameObject go = Unit("pf_Enemy_Stick");
+				var e = Engine.Add<cs_Enemy_Stick>(go);
+				Rays(go, 1.5f, out e.StartRay, out e.EndRay);
+				e.attack_Range = Zone<cs_EnemyBoomRange>(go, "attack_Range", -1f, 1.5f).gameObject;
+				e.attack_Range.SetActive(false);
+				e.Eff_meteorite = meteor;
+				Fill(e);
+				Engine.Assets["Prefab/pf_Enemy_Stick"] = go;
+			}
+			// J45: tankers. Unit 5 lobs three shells; unit 6 charges into what it meets (it needs a
+			// body for its recoil); unit 7 swings a blade whose hit box carries cs_EnemyTanker2Check.
+			{
+				GameObject go = Unit("pf_EnemyTanker", 1.5f, 1f);
+				var e = Engine.Add<cs_EnemyTanker>(go);
+				Rays(go, 5f, out e.StartRay, out e.EndRay);
+				e.firePoint = Point(go, "firePoint", -0.8f, 0.5f);
+				e.bullet = Shell<cs_EnemyBullet2>("EnemyTanker_bullet").gameObject;
+				e.desEff = meteor;
+				Fill(e);
+				Engine.Assets["Prefab/pf_EnemyTanker"] = go;
+			}
+			{
+				GameObject go = Unit("pf_EnemyTanker2", 1.5f, 1f);
+				go.tag = "enemyTanker2";
+				Engine.Body(go, 0f);
+				var e = Engine.Add<cs_EnemyTanker2_nor>(go);
+				Rays(go, 2f, out e.StartRay, out e.EndRay);
+				e.Eff_meteorite = meteor;
+				Fill(e);
+				Engine.Assets["Prefab/pf_EnemyTanker2"] = go;
+			}
+			{
+				GameObject go = Unit("pf_EnemyTanker2Attack", 1.5f, 1f);
+				var e = Engine.Add<cs_Enemytanker2Attack>(go);
+				Rays(go, 1.5f, out e.StartRay, out e.EndRay);
+				e.blade = Obj("blade", go.transform);
+				e.blade.SetActive(false);
+				var check = Zone<cs_EnemyTanker2Check>(go, "check", -1.2f, 1.2f);
+				check.gameObject.SetActive(false);
+				e.check = check.gameObject;
+				e.Eff_meteorite = meteor;
+				Fill(e);
+				Engine.Assets["Prefab/pf_EnemyTanker2Attack"] = go;
+			}
+			// J46: UFOs fly (no gravity). UFO1 looks ahead at its own height for air units and down
+			// for ground units; UFO2 looks down ahead of it and sends two homing shots.
+			{
+				GameObject go = Unit("pf_EnemyUFO1", 1.5f, 1f);
+				go.tag = "UFO";
+				var e = Engine.Add<cs_UFO1>(go);
+				e.StartRay = Point(go, "StartRay", -0.8f, 0f);
+				e.airRay = Point(go, "airRay", -4f, 0f);
+				e.startRayGround = Point(go, "startRayGround", 0f, -0.6f);
+				e.groundRay = Point(go, "groundRay", -1.5f, -6f);
+				e.Bullet = Shell<cs_UFO1Bullet>("UFO1_bullet", 0f).gameObject;
+				e.Eff_meteorite = meteor;
+				Fill(e);
+				e.Target = null;
+				Engine.Assets["Prefab/pf_EnemyUFO1"] = go;
+			}
+			{
+				GameObject go = Unit("pf_UFO2", 1.5f, 1f);
+				go.tag = "UFO";
+				var e = Engine.Add<cs_UFO2>(go);
+				e.StartRay = Point(go, "StartRay", 0f, -0.6f);
+				e.EndRay = Point(go, "EndRay", -2f, -6f);
+				e.firePoint1 = Point(go, "firePoint1", -0.5f, -0.3f);
+				e.Bullet = Shell<cs_EnemyUFO2Bullet>("UFO2_bullet", 0f).transform;
+				e.Eff_meteorite = meteor;
+				Fill(e);
+				Engine.Assets["Prefab/pf_UFO2"] = go;
+			}
+			// J47: the mother-ship helper's flame range, moved onto its target.
+			{
+				GameObject go = Unit("pf_motherShipHelper", 1.5f, 1f);
+				var e = Engine.Add<cs_EnemyMotherHelp>(go);
+				Rays(go, 2.5f, out e.StartRay, out e.EndRay);
+				e.FirePoint = Point(go, "FirePoint", -0.8f, 0.2f);
+				e.range = Zone<cs_EnemyBoomRange>(go, "range", -1.5f, 1.5f).gameObject;
+				e.range.SetActive(false);
+				e.desEff = meteor;
+				Fill(e);
+				Engine.Assets["Prefab/pf_motherShipHelper"] = go;
+			}
+			// J26: the golden enemy shoots a fixed-damage shell while a team unit is on its line.
+			{
+				GameObject go = Unit("pf_goldEnemy");
+				var e = Engine.Add<cs_EnemyGold>(go);
+				Rays(go, 3f, out e.StartRay, out e.EndRay);
+				e.Bullet = Shell<cs_EnemyStationBullet>("goldEnemy_bullet", 0f).gameObject;
+				e.Eff_meteorite = meteor;
+				Fill(e);
+				Engine.Assets["Prefab/pf_goldEnemy"] = go;
+			}
 		}
 
 		/// <summary>Places the enemy base (and boss) of the battle scene that is being built.</summary>
 		public static void PlaceBase(string scene)
 		{
+			if (scene.Length != 8 || !scene.StartsWith("Scene #") || scene[7] < '1' || scene[7] > '8') return;
+			GameObject go = Unit("EnemyStation", 2f, 3f, true);
+			go.transform.position = new Vector3(BaseX, BaseY, 0f);
+			switch (scene)
+			{
+				case "Scene #1":
+					Base(Engine.Add<cs_EnemyStation_1>(go), s => s.Eff_meteorite = meteor.transform);
+					break;
+				case "Scene #2":
+					Base(Engine.Add<cs_EnemyStation_2>(go), s =>
+					{
+						Rays(go, 7f, out s.StartRay, out s.EndRay);
+						s.FirePoint = Point(go, "FirePoint", -1f, 1f);
+						s.Bullet = Shell<cs_EnemyBullet2>("station_bullet").transform;
+						s.Eff_meteorite = meteor.transform;
+					});
+					break;
+				// No class keys on stages 27-35: jobs.md J49 infers cs_EnemyStation_3 (whose HP is
+				// 2000 whatever the stage) or cs_EnemyStage1Boss there. cs_EnemyStation_3 is used,
+				// since cs_EnemyStage1Boss has no HP table and would fall with 100 HP.
+				case "Scene #3":
+				case "Scene #4":
+					Base(Engine.Add<cs_EnemyStation_3>(go), s =>
+					{
+						Rays(go, 7f, out s.StartRay, out s.EndRay);
+						s.FirePoint1 = Point(go, "FirePoint1", -1f, 1f);
+						s.FirePoint2 = Point(go, "FirePoint2", -1f, 0.5f);
+						s.Bullet = Shell<cs_EnemyBullet2>("station_bullet").gameObject;
+						s.Eff_meteorite = meteor;
+					});
+					break;
+				case "Scene #5":
+					Base(Engine.Add<cs_EnemyStation_4>(go), s =>
+					{
+						Rays(go, 7f, out s.StartRay, out s.EndRay);
+						s.FirePoint1 = Point(go, "FirePoint1", -1f, 1f);
+						s.FirePoint2 = Point(go, "FirePoint2", -1f, 0.5f);
+						s.FirePoint3 = Point(go, "FirePoint3", -1f, 1.5f);
+						s.Bullet = Shell<cs_EnemyBullet_station>("station_bullet").transform;
+						s.Eff_meteorite = meteor.transform;
+					});
+					break;
+				case "Scene #6":
+					Base(Engine.Add<cs_EnemyStage2Boss>(go), s =>
+					{
+						Rays(go, 7f, out s.StartRay, out s.EndRay);
+						s.Fire1Point = Point(go, "Fire1Point", -1f, 1.5f);
+						s.Fire2Point = Point(go, "Fire2Point", -1f, 1f);
+						s.Fire3Point = Point(go, "Fire3Point", -1f, 0.5f);
+						s.Bullet = Shell<cs_EnemyBullet2>("station_bullet").transform;
+						s.Eff_Destroy = meteor.transform;
+					});
+					break;
+				case "Scene #7":
+					Base(Engine.Add<cs_EnemyStation_6>(go), s =>
+					{
+						Rays(go, 7f, out s.StartRay, out s.EndRay);
+						s.Bullet = Shell<cs_EnemyBullet2>("station_bullet").transform;
+						s.Eff_meteorite = meteor.transform;
+					});
+					break;
+				case "Scene #8":
+					// The boss that the base's death wakes on stage 71: a scene object of its own,
+					// inactive until then.
+					GameObject boss = Unit("BOSS", 2f, 3f, true);
+					boss.transform.position = new Vector3(BaseX, BaseY, 0f);
+					Base(Engine.Add<cs_EnemyStation_8>(boss), s =>
+					{
+						Rays(boss, 7f, out s.StartRay, out s.EndRay);
+						s.FirePoint1 = Point(boss, "FirePoint1", -1f, 1f);
+						s.Bullet = Shell<cs_enemyBulletTypeB_sprite>("boss_bullet").transform;
+						s.Eff_meteorite = meteor.transform;
+					});
+					boss.SetActive(false);
+					Base(Engine.Add<cs_EnemyStation_7>(go), s =>
+					{
+						Rays(go, 7f, out s.StartRay, out s.EndRay);
+						s.FirePoint1 = Point(go, "FirePoint1", -1f, 1.5f);
+						s.FirePoint2 = Point(go, "FirePoint2", -1f, 1f);
+						s.FirePoint3 = Point(go, "FirePoint3", -1f, 0.5f);
+						s.Bullet = Shell<cs_EnemyBullet2>("station_bullet").transform;
+						s.Eff_meteorite = meteor.transform;
+						s.BOSS = boss;
+					});
+					break;
+			}
+		}
+
+		/// <summary>Where the enemy base stands: the right end of the field, on the ground.</summary>
+		public static float BaseX = 30f, BaseY = 3.5f;
+
+		static void Base<T>(T script, System.Action<T> wire) where T : MonoBehaviour
+		{
+			wire(script);
+			Fill(script);
+		}
+
+		// An enemy body on layer Enemy with a solid box, an AudioSource and an Animator; a prefab
+		// asset, or a scene object when placed by a scene.
+		static GameObject Unit(string name, float w = 1f, float h = 1f, bool inScene = false)
+		{
+			GameObject go = inScene ? Obj(name) : Engine.CreateAsset(name);
+			go.layer = Enemy;
+			Engine.Box(go, w, h, false);
+			Engine.Add<AudioSource>(go);
+			Engine.Add<Animator>(go);
+			return go;
+		}
+
+		static Transform Point(GameObject owner, string name, float x, float y)
+		{
+			GameObject p = Obj(name, owner.transform);
+			p.transform.localPosition = new Vector3(x, y, 0f);
+			return p.transform;
+		}
+
+		// The line cast: from the unit's front to `reach` units ahead of it, at its middle height.
+		static void Rays(GameObject owner, float reach, out Transform start, out Transform end)
+		{
+			start = Point(owner, "StartRay", -0.5f, 0f);
+			end = Point(owner, "EndRay", -reach, 0f);
+		}
+
+		// A shell prefab: an asset on EnemyBullet with a trigger box and a body, carrying its class.
+		static T Shell<T>(string name, float gravity = 1f) where T : MonoBehaviour
+		{
+			GameObject go = Engine.CreateAsset(name);
+			go.layer = EnemyBullet;
+			Engine.Box(go, 0.3f, 0.3f, true);
+			Engine.Body(go, gravity);
+			T script = Script<T>(go);
+			if (script is cs_enemyBulletTypeB_sprite b)
+			{
+				var zone = Shell<cs_enemyDamageZone>(name + "_damageZone", 0f);
+				zone.GetComponent<Rigidbody2D>().isKinematic = true;
+				b.Eff_damageZone = zone.gameObject;
+			}
+			if (script is cs_UFO1Bullet u1) u1.Target = null;
+			if (script is cs_EnemyUFO2Bullet u2) u2.Target = null;
+			return script;
+		}
+
+		// The walker's one bullet: an inactive child, returned to the StartRay after each shot.
+		static GameObject ChildBullet(GameObject owner, Transform start)
+		{
+			GameObject go = Obj("Bullet", owner.transform);
+			go.transform.localPosition = start.localPosition;
+			go.layer = EnemyBullet;
+			Engine.Box(go, 0.3f, 0.3f, true);
+			Engine.Body(go, 0f);
+			var b = Engine.Add<cs_EnemyBullet1>(go);
+			b.startRayPosition = start;
+			go.SetActive(false);
+			return go;
+		}
+
+		// The lobbers' shell: an inactive child with a solid box, returned to the fire point.
+		static GameObject GroundShell(GameObject owner, Transform firePoint)
+		{
+			GameObject go = Obj("bullet", owner.transform);
+			go.transform.localPosition = firePoint.localPosition;
+			go.layer = EnemyBullet;
+			Engine.Box(go, 0.3f, 0.3f, false);
+			Engine.Body(go, 1f);
+			var b = Engine.Add<cs_EnemyBullet1_ground>(go);
+			b.startRayPosition = firePoint;
+			Fill(b);
+			go.SetActive(false);
+			return go;
+		}
+
+		// A damage box in front of the unit (a trigger child on the Default layer, so that team shells
+		// and casts for "Enemy" pass it), carrying its class.
+		static T Zone<T>(GameObject owner, string name, float x, float w) where T : MonoBehaviour
+		{
+			GameObject go = Obj(name, owner.transform);
+			go.transform.localPosition = new Vector3(x, 0f, 0f);
+			Engine.Box(go, w, 1f, true);
+			return Script<T>(go);
+		}
+
+		static GameObject Particles(GameObject owner, string name)
+		{
+			GameObject go = Obj(name, owner.transform);
+			Engine.Add<ParticleSystemRenderer>(go);
+			return go;
+		}
+
+		// The death burst and its coin pieces, which team units pick up (cs_meteorite → GM).
+		static GameObject Meteor()
+		{
+			GameObject piece = Engine.CreateAsset("meteorite");
+			piece.layer = 30;
+			Engine.Box(piece, 0.3f, 0.3f, false);
+			Engine.Body(piece, 1f);
+			Script<cs_meteorite>(piece);
+			GameObject go = Engine.CreateAsset("Eff_meteorite");
+			Script<cs_EFF_meteoriteBig>(go).meteorite = piece;
+			return go;
 		}
 	}
 }

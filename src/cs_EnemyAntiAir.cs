@@ -94,7 +94,7 @@ public class cs_EnemyAntiAir : MonoBehaviour {
 		// Looks the target up by the name LineCast stored; if no object has that name, Target is
 		// null and SendMessage throws.
 		GameObject Target = GameObject.Find(this.Target);
-		Target.SendMessage("hited",Damage);
+		Target.SendMessage("hited",new float[]{Damage,0,transform.position.x,0});
 		anim.SetTrigger("IDEL");
 	}
 	bool LineCast(){

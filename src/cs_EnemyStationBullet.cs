@@ -18,7 +18,7 @@ public class cs_EnemyStationBullet : MonoBehaviour {
 		if(other.gameObject.layer == 15){
 
 			Destroy(gameObject);
-			other.gameObject.SendMessage("hited",30f);
+			other.gameObject.SendMessage("hited",new float[]{30f,0,transform.position.x,0});
 		}
 		if(other.gameObject.layer == 10){
 			Destroy(gameObject);

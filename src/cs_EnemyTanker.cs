@@ -146,7 +146,7 @@ public class cs_EnemyTanker : MonoBehaviour {
 		void sendDMG(){
 			// GameObject.Find needs a unique name; if several objects share Target's name, any one
 			// of them may be hit.
-			GameObject.Find(Target).SendMessage("hited",Damage);
+			GameObject.Find(Target).SendMessage("hited",new float[]{Damage,0,transform.position.x,0});
 			anim.SetTrigger("IDEL");
 		}
 

@@ -126,7 +126,7 @@ public class cs_EnemyTanker2_nor : MonoBehaviour {
 	}
 	
 	void sendDMG(){
-		GameObject.Find(Target).SendMessage("hited",Damage);
+		GameObject.Find(Target).SendMessage("hited",DamArr);
 	}
 	
 	void OnCollisionEnter2D(Collision2D other){
