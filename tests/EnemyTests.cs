@@ -1,0 +1,209 @@
+// Tests of the enemy side (J41-J50): the enemy prefabs and bases as play/EnemyPrefabs.cs joins
+// them, facing a team dummy (layer 15, box, records the hited arrays) and a stand-in "GM" that
+// records the messages it gets.
+using System.Collections.Generic;
+using System.Linq;
+using StandIn;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+namespace Tests
+{
+	/// <summary>A team unit for enemies to find: records each damage array it is sent.</summary>
+	public class TeamDummy : MonoBehaviour
+	{
+		public readonly List<float[]> Hits = new List<float[]>();
+		void hited(float[] DamArr) { Hits.Add((float[])DamArr.Clone()); }
+		void backForce(float f) { }
+	}
+
+	/// <summary>Stands in for the battle manager "GM": records the messages the enemies send it.</summary>
+	public class GMRecorder : MonoBehaviour
+	{
+		public readonly List<string> Got = new List<string>();
+		void stageClearResult() { Got.Add("stageClearResult"); }
+		void stage71BossMusic() { Got.Add("stage71BossMusic"); }
+		void stageBossAudioClip(int n) { Got.Add("stageBossAudioClip " + n); }
+		void checkEnemyKill(int n) { Got.Add("checkEnemyKill " + n); }
+		void getCoinMeteo(int n) { }
+	}
+
+	[Collection("engine")]
+	public class EnemyTests
+	{
+		static GMRecorder gm;
+
+		static void Open(int stage = 1)
+		{
+			World.Open("Title");
+			PlayerPrefs.SetInt("currentStage", stage);
+			gm = Engine.Add<GMRecorder>(Play.Game.Obj("GM"));
+		}
+
+		static TeamDummy Team(float x, float y, int layer = 15)
+		{
+			GameObject go = Play.Game.Obj("team5", null, x, y, layer);
+			Engine.Box(go, 1.5f, 1f, false);
+			return Engine.Add<TeamDummy>(go);
+		}
+
+		static GameObject Spawn(string prefab, float x, float y)
+		{
+			var go = (GameObject)Object.Instantiate(Engine.Assets["Prefab/" + prefab], new Vector3(x, y, 0f), Quaternion.identity);
+			go.name = "Enemy5";
+			return go;
+		}
+
+		static float[] Dam(float d, float knock = 0f, float x = 0f) { return new float[] { d, knock, x, 0f }; }
+
+		// J41-J47, J26: each unit the AI spawns walks up to a team unit, finds it on its line and
+		// hurts it through its shell, blade, ram or range (animation events sent by name).
+		[Theory]
+		[InlineData("pf_Enemy1", null, 12f)]
+		[InlineData("pf_Enemy1_Attack", null, 15f)]
+		[InlineData("pf_goldEnemy", null, 30f)]
+		[InlineData("pf_EnemyTanker", "sendDMG", 10f)]
+		[InlineData("pf_EnemyTanker2", null, 20f)]
+		[InlineData("pf_EnemyTanker2Attack", "CheckON", 30f)]
+		[InlineData("pf_Enemy_Stick", "fireEFF", 30f)]
+		[InlineData("pf_motherShipHelper", "fireEFF", 30f)]
+		public void EnemyUnitFindsATeamUnitAndHurtsIt(string prefab, string animationEvent, float damage)
+		{
+			Open();
+			TeamDummy team = Team(0f, 3.1f);
+			GameObject enemy = Spawn(prefab, 6.5f, 3.1f);
+			Engine.Run(3f);
+			Assert.True(enemy.transform.position.x < 6.5f);
+			Engine.Run(9f);
+			if (animationEvent != null) { enemy.SendMessage(animationEvent); Engine.Run(0.5f); }
+			Assert.Contains(damage, team.Hits.Select(h => h[0]));
+		}
+
+		// hited lowers HP, shows the number, knocks back on its chance, and at zero HP the unit
+		// leaves its coin burst and is gone.
+		[Fact]
+		public void HitLowersHPShowsTheNumberAndKillsAtZero()
+		{
+			Open();
+			var texts = new List<string>();
+			Engine.OnText = (mesh, text) => texts.Add(text);
+			GameObject enemy = Spawn("pf_Enemy1", 6f, 3.1f);
+			Engine.Step();
+			float x = enemy.transform.position.x;
+			enemy.SendMessage("hited", Dam(12f, 1f, 0f));
+			Assert.Equal(x + 0.2f, enemy.transform.position.x, 3);
+			Assert.Contains("12", texts);
+			Assert.Equal(68f / 80f, enemy.GetComponent<cs_Enemy1>().HPBar.transform.localScale.x, 3);
+			enemy.SendMessage("hited", Dam(68f));
+			Engine.Run(0.2f);
+			Assert.True(enemy == null);
+			Assert.NotNull(GameObject.Find("Eff_meteorite(Clone)"));
+			Engine.OnText = null;
+		}
+
+		// J49: the band's base placed by each battle scene clears the stage when its HP, set by
+		// the current stage, runs out; one point short does not.
+		[Theory]
+		[InlineData("Scene #1", 1, 330f)]
+		[InlineData("Scene #2", 9, 1000f)]
+		[InlineData("Scene #3", 18, 2000f)]
+		[InlineData("Scene #4", 27, 2000f)]
+		[InlineData("Scene #5", 36, 1500f)]
+		[InlineData("Scene #6", 45, 2000f)]
+		[InlineData("Scene #7", 54, 2500f)]
+		[InlineData("Scene #8", 63, 3000f)]
+		public void BaseClearsTheStageWhenItsHPRunsOut(string scene, int stage, float hp)
+		{
+			Open(stage);
+			Play.EnemyPrefabs.PlaceBase(scene);
+			Engine.Step();
+			GameObject station = GameObject.Find("EnemyStation");
+			Assert.Equal(20, station.layer);
+			station.SendMessage("hited", Dam(hp - 1f));
+			Engine.Step();
+			Assert.Empty(gm.Got);
+			station.SendMessage("hited", Dam(1f));
+			Engine.Step();
+			Assert.Equal(new[] { "stageClearResult" }, gm.Got);
+		}
+
+		// J50: on stage 71 the last base wakes its boss and the boss music instead of clearing;
+		// the boss's death then clears the stage.
+		[Fact]
+		public void Stage71BaseWakesTheBossWhoseDeathClears()
+		{
+			Open(71);
+			Play.EnemyPrefabs.PlaceBase("Scene #8");
+			Engine.Step();
+			Assert.Null(GameObject.Find("BOSS"));
+			GameObject.Find("EnemyStation").SendMessage("hited", Dam(3500f));
+			Engine.Step();
+			GameObject boss = GameObject.Find("BOSS");
+			Assert.NotNull(boss);
+			Assert.Equal(new[] { "stage71BossMusic" }, gm.Got);
+			Engine.Run(1.5f);
+			Assert.Equal("FIRE", boss.GetComponent<Animator>().lastTrigger);
+			boss.SendMessage("hited", Dam(5000f));
+			Engine.Step();
+			Assert.Equal(new[] { "stage71BossMusic", "stageClearResult" }, gm.Got);
+		}
+
+		// A base with a team unit on its line fires its shells at it.
+		[Fact]
+		public void BaseFiresShellsThatHitATeamUnit()
+		{
+			Open(36);
+			Play.EnemyPrefabs.PlaceBase("Scene #5");
+			float x = Play.EnemyPrefabs.BaseX, y = Play.EnemyPrefabs.BaseY;
+			TeamDummy team = Team(x - 3f, y);
+			Engine.Box(Play.Game.Obj("ground", null, x - 5f, y - 1.5f, 10), 20f, 1f, false);
+			Engine.Run(6f);
+			Assert.Contains(team.Hits, h => h[0] == 12f || h[0] == 30f);
+		}
+
+		// J48 shells and zones: on touching a team unit each sends hited with its damage array.
+		[Theory]
+		[InlineData(typeof(cs_EnemyStationBullet), 30f)]
+		[InlineData(typeof(cs_boomRange), 30f)]
+		[InlineData(typeof(cs_EnemyBoss8_Range), 50f)]
+		[InlineData(typeof(cs_enemyDamageZone), 5f)]
+		[InlineData(typeof(cs_EnemyBoomRange), 30f)]
+		public void ShellTouchingATeamUnitSendsItsDamage(System.Type shell, float damage)
+		{
+			Open();
+			TeamDummy team = Team(0f, 0f);
+			GameObject go = Play.Game.Obj("shell", null, 3f, 0f, 16);
+			Engine.Box(go, 0.5f, 0.5f, true);
+			Engine.Add(go, shell);
+			Engine.Step();
+			go.transform.position = Vector3.zero;
+			Engine.Run(1f);
+			Assert.Equal(damage, team.Hits[0][0]);
+		}
+
+		// J48 turrets (no scene is named for them, so built here from their classes): the enemy
+		// anti-air's sendDMG hits its target, and cs_EnemyStation1 spawns six Enemy1 units.
+		[Fact]
+		public void TurretsFireAndSpawn()
+		{
+			Open();
+			TeamDummy team = Team(0f, 0f);
+			GameObject aa = Play.Game.Obj("antiAir", null, 3f, 0f, 20);
+			Engine.Add<Animator>(aa);
+			Engine.Add<AudioSource>(aa);
+			var anti = Engine.Add<cs_EnemyAntiAir>(aa);
+			anti.StartRay = Play.Game.Obj("StartRay", aa.transform, 2.5f, 0f).transform;
+			anti.EndRay = Play.Game.Obj("EndRay", aa.transform, -1f, 0f).transform;
+			Play.Game.Fill(anti);
+			GameObject spawner = Play.Game.Obj("spawner", null, 10f, 0f);
+			Engine.Add<cs_EnemyStation1>(spawner).Enemy1 = ((GameObject)Engine.Assets["Prefab/pf_Enemy1"]).transform;
+			Engine.Run(1f);
+			aa.SendMessage("sendDMG");
+			Assert.Equal(10f, team.Hits[0][0]);
+			Engine.Run(60f);
+			Assert.NotNull(GameObject.Find("Enemy6"));
+			Assert.Null(GameObject.Find("Enemy7"));
+		}
+	}
+}
