@@ -149,6 +149,28 @@ namespace Tests
 			Assert.Equal(new[] { "stage71BossMusic", "stageClearResult" }, gm.Got);
 		}
 
+		// J50: the legacy spawner base (no scene is named for it, so built here from its class)
+		// sends its units out, turns into the boss with boss music on stage 8 and clears the stage
+		// on the others.
+		[Theory]
+		[InlineData(8, "stageBossAudioClip 1")]
+		[InlineData(9, "stageClearResult")]
+		public void LegacyBaseTurnsBossOnStage8AndClearsElsewhere(int stage, string message)
+		{
+			Open(stage);
+			GameObject go = Play.Game.Obj("EnemyStation", null, 20f, 3.1f, 20);
+			Engine.Add<Animator>(go);
+			Engine.Add<AudioSource>(go);
+			var b = Engine.Add<_cs_EnemyStation_3>(go);
+			b.Enemy1 = b.Enemy1_Attack = b.Enemy2 = b.Enemy2_Attack = b.Enemy2_Defence = ((GameObject)Engine.Assets["Prefab/pf_Enemy1"]).transform;
+			Play.Game.Fill(b);
+			Engine.Run(1f);
+			Assert.Equal(stage == 9, GameObject.Find("Enemy5") != null);
+			go.SendMessage("hited", Dam(500f));
+			Engine.Step();
+			Assert.Equal(new[] { message }, gm.Got);
+		}
+
 		// A base with a team unit on its line fires its shells at it.
 		[Fact]
 		public void BaseFiresShellsThatHitATeamUnit()
