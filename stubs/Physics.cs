@@ -18,9 +18,9 @@ namespace UnityEngine
 
 	public class Collider2D : Behaviour
 	{
-		[NonSerialized] internal Vector2 size = new Vector2(1f, 1f);
-		[NonSerialized] internal Vector2 offset;
-		[NonSerialized] internal bool isTrigger;
+		internal Vector2 size = new Vector2(1f, 1f);
+		internal Vector2 offset;
+		internal bool isTrigger;
 
 		internal void Bounds(out float minX, out float minY, out float maxX, out float maxY)
 		{
