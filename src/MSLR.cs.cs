@@ -178,7 +178,7 @@ public class cs_MSLR : MonoBehaviour {
 	{
 		// The name comes from the last successful line cast; Find returns the first object with
 		// that name.
-		GameObject.Find(Target).SendMessage("hited", Damage);
+		GameObject.Find(Target).SendMessage("hited", new float[] { Damage, 0f, transform.position.x, 0f });
 		anim.SetTrigger("IDEL");
 	}
 

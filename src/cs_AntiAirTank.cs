@@ -181,7 +181,7 @@ public class cs_AntiAirTank : MonoBehaviour {
 
     void sendDMG()
     {
-            GameObject.Find(Target).SendMessage("hited", Damage);
+            GameObject.Find(Target).SendMessage("hited", new float[] { Damage, 0, transform.position.x, 0 });
             anim.SetTrigger("IDEL");
     }
     void sendGroundDMG()

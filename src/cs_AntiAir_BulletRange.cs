@@ -12,13 +12,13 @@ public class cs_AntiAir_BulletRange : MonoBehaviour {
 	
 	}
 	/// <summary>
-	/// A layer 20 object entering the zone is passed to AntiAirTank by name, then firePros is sent.
+	/// A layer 20 object entering the zone is passed to AntiAirTank by name, then fire is sent.
 	/// </summary>
 	void OnTriggerEnter2D(Collider2D other){
 		if (other.gameObject.layer == 20) {
 			string tarName=other.gameObject.name;
 			AntiAirTank.SendMessage("setTarget",tarName);
-			AntiAirTank.SendMessage("firePros");
+			AntiAirTank.SendMessage("fire");
 		}
 	}
 }

@@ -6,7 +6,7 @@ public class cs_HeliBullet : MonoBehaviour {
 	public Vector3 disVec;
 	public float Damage=50;
 	public float DamForceRandom = 0.5f;
-	public float[] DamArr = new float[3];
+	public float[] DamArr = new float[4];
 	// Use this for initialization
 	void Start () {
 		DamArr [0] = Damage;

@@ -127,6 +127,11 @@ public class cs_Station_Canon : MonoBehaviour {
 		GetComponent<AudioSource>().Play();
 	}
 
+	void setTargetName(string name){
+		
+		TargetName = name;
+	}
+
 	void cancelFire(){
 		
 		Target = null;
