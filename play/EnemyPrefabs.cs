@@ -42,11 +42,12 @@ namespace Play
 				Fill(e);
 				Engine.Assets["Prefab/pf_Enemy1_Attack"] = go;
 			}
-			// J42: arm lobbers; their pre-placed ground shells are reactivated with gravity.
+			// J42: arm lobbers; their pre-placed ground shells are reactivated with gravity. They stop
+			// close (2 units), since their arc at their force lands about 1.5 units ahead.
 			{
 				GameObject go = Unit("pf_Enemy2", 1.5f, 1.5f);
 				var e = Engine.Add<cs_Enemy2Big>(go);
-				Rays(go, 4f, out e.StartRay, out e.EndRay);
+				Rays(go, 2f, out e.StartRay, out e.EndRay);
 				e.FirePoint = Point(go, "FirePoint", -0.5f, 0.5f);
 				e.bullet = GroundShell(go, e.FirePoint);
 				e.Eff_meteorite = meteor;
@@ -58,7 +59,7 @@ namespace Play
 			{
 				GameObject go = Unit("pf_Enemy2_Defence", 1.5f, 1.5f);
 				var e = Engine.Add<cs_Enemy2Defence>(go);
-				Rays(go, 4f, out e.StartRay, out e.EndRay);
+				Rays(go, 2f, out e.StartRay, out e.EndRay);
 				e.FirePoint = Point(go, "FirePoint", -0.5f, 0.5f);
 				e.bullet = GroundShell(go, e.FirePoint);
 				e.Eff_meteorite = meteor;
@@ -68,7 +69,7 @@ namespace Play
 			{
 				GameObject go = Unit("pf_Enemy2_Attack", 1.5f, 1.5f);
 				var e = Engine.Add<cs_Enemy2Attack>(go);
-				Rays(go, 4f, out e.StartRay, out e.EndRay);
+				Rays(go, 2f, out e.StartRay, out e.EndRay);
 				e.FirePoint1 = Point(go, "FirePoint1", -0.5f, 0.5f);
 				e.FirePoint2 = Point(go, "FirePoint2", -0.5f, 0.3f);
 				e.bullet1 = GroundShell(go, e.FirePoint1);
@@ -124,7 +125,8 @@ namespace Play
 				Engine.Assets["Prefab/pf_EnemyTanker2Attack"] = go;
 			}
 			// J46: UFOs fly (no gravity). UFO1 looks ahead at its own height for air units and down
-			// for ground units; UFO2 looks down ahead of it and sends two homing shots.
+			// for ground units; UFO2 looks down ahead of it and sends two homing shots. Neither sends
+			// setDamage to its homing shells, so their damage is the prefab's (values chosen here).
 			{
 				GameObject go = Unit("pf_EnemyUFO1", 1.5f, 1f);
 				go.tag = "UFO";
@@ -133,7 +135,9 @@ namespace Play
 				e.airRay = Point(go, "airRay", -4f, 0f);
 				e.startRayGround = Point(go, "startRayGround", 0f, -0.6f);
 				e.groundRay = Point(go, "groundRay", -1.5f, -6f);
-				e.Bullet = Shell<cs_UFO1Bullet>("UFO1_bullet", 0f).gameObject;
+				var shot = Shell<cs_UFO1Bullet>("UFO1_bullet", 0f);
+				shot.Damage = 20f;
+				e.Bullet = shot.gameObject;
 				e.Eff_meteorite = meteor;
 				Fill(e);
 				e.Target = null;
@@ -146,7 +150,9 @@ namespace Play
 				e.StartRay = Point(go, "StartRay", 0f, -0.6f);
 				e.EndRay = Point(go, "EndRay", -2f, -6f);
 				e.firePoint1 = Point(go, "firePoint1", -0.5f, -0.3f);
-				e.Bullet = Shell<cs_EnemyUFO2Bullet>("UFO2_bullet", 0f).transform;
+				var shot = Shell<cs_EnemyUFO2Bullet>("UFO2_bullet", 0f);
+				shot.Damage = 15f;
+				e.Bullet = shot.transform;
 				e.Eff_meteorite = meteor;
 				Fill(e);
 				Engine.Assets["Prefab/pf_UFO2"] = go;

@@ -68,15 +68,25 @@ namespace Tests
 		[InlineData("pf_EnemyTanker2Attack", "CheckON", 30f)]
 		[InlineData("pf_Enemy_Stick", "fireEFF", 30f)]
 		[InlineData("pf_motherShipHelper", "fireEFF", 30f)]
-		public void EnemyUnitFindsATeamUnitAndHurtsIt(string prefab, string animationEvent, float damage)
+		// J42: the lobbers' pre-placed shells are thrown in an arc under gravity.
+		[InlineData("pf_Enemy2", "fireEFF2", 30f)]
+		[InlineData("pf_Enemy2_Defence", "fireEFF2", 30f)]
+		[InlineData("pf_Enemy2_Attack", "fireEFF1", 30f)]
+		// J46: UFO1 finds an air team unit at its own height and UFO2 a ground one below it; both
+		// send shells that home on the target by name.
+		[InlineData("pf_EnemyUFO1", null, 20f, 7f)]
+		[InlineData("pf_UFO2", null, 15f, 7f)]
+		public void EnemyUnitFindsATeamUnitAndHurtsIt(string prefab, string animationEvent, float damage, float y = 3.1f)
 		{
 			Open();
-			TeamDummy team = Team(0f, 3.1f);
-			GameObject enemy = Spawn(prefab, 6.5f, 3.1f);
+			Play.Game.Obj("turnPointZero", null, -10f, 6f);
+			Play.Game.Obj("turnPointMax", null, 30f, 6f);
+			TeamDummy team = Team(0f, prefab == "pf_EnemyUFO1" ? y : 3.1f);
+			GameObject enemy = Spawn(prefab, 6.5f, y);
 			Engine.Run(3f);
 			Assert.True(enemy.transform.position.x < 6.5f);
 			Engine.Run(9f);
-			if (animationEvent != null) { enemy.SendMessage(animationEvent); Engine.Run(0.5f); }
+			if (animationEvent != null) { enemy.SendMessage(animationEvent); Engine.Run(1.5f); }
 			Assert.Contains(damage, team.Hits.Select(h => h[0]));
 		}
 
@@ -202,6 +212,53 @@ namespace Tests
 			go.transform.position = Vector3.zero;
 			Engine.Run(1f);
 			Assert.Equal(damage, team.Hits[0][0]);
+		}
+
+		// J44, J48 scene-placed bombs (no scene is named for them, so built here from their
+		// classes): the self-bomber walks up to a team unit, flashes and blasts it with its range,
+		// then is gone; the big tank's shell splits after 1.7 s into five inner shells that burst
+		// on the ground into 50-damage ranges.
+		[Fact]
+		public void SelfBomberAndSplittingShellBlastTeamUnits()
+		{
+			Open();
+			Engine.Box(Play.Game.Obj("ground", null, 0f, 2f, 10), 30f, 1f, false);
+			TeamDummy team = Team(0f, 3.1f);
+			GameObject bomber = Play.Game.Obj("bomber", null, 4f, 3.1f, 20);
+			Engine.Box(bomber, 1f, 1f, false);
+			Engine.Add<Animator>(bomber);
+			Engine.Add<AudioSource>(bomber);
+			var b = Engine.Add<cs_EnemySelfBoom>(bomber);
+			b.startRay = Play.Game.Obj("startRay", bomber.transform, 3.5f, 3.1f).transform;
+			b.endRay = Play.Game.Obj("endRay", bomber.transform, 2.5f, 3.1f).transform;
+			b.range = Play.Game.Obj("range", bomber.transform, 3f, 3.1f);
+			Engine.Box(b.range, 2f, 1f, true);
+			Play.Game.Script<cs_EnemyBoomRange>(b.range);
+			b.range.SetActive(false);
+			b.Eff_meteorite = Play.Game.Obj("Eff_meteorite", bomber.transform);
+			b.Eff_meteorite.SetActive(false);
+			Play.Game.Fill(b);
+			Engine.Run(4f);
+			Assert.True(bomber == null);
+			Assert.Equal(new[] { 30f }, team.Hits.Select(h => h[0]));
+
+			GameObject inner = Engine.CreateAsset("innerBullet");
+			Engine.Box(inner, 0.3f, 0.3f, true);
+			Engine.Body(inner, 1f);
+			var ib = Play.Game.Script<cs_EnemyBigBullet_innerBullet>(inner);
+			ib.Range = Play.Game.Obj("Range", inner.transform);
+			Engine.Box(ib.Range, 2f, 2f, true);
+			Play.Game.Script<cs_EnemyBigBullet_innerRange>(ib.Range);
+			ib.Range.SetActive(false);
+			GameObject shell = Play.Game.Obj("bigBullet", null, 0.5f, 5f, 16);
+			Play.Game.Script<cs_EnemyBigBullet>(shell).innerBullet = inner.transform;
+			Engine.Run(1.6f);
+			Assert.Null(GameObject.Find("bullet0"));
+			Engine.Run(0.2f);
+			Assert.True(shell == null);
+			Assert.NotNull(GameObject.Find("bullet4"));
+			Engine.Run(2f);
+			Assert.Contains(50f, team.Hits.Select(h => h[0]));
 		}
 
 		// J48 turrets (no scene is named for them, so built here from their classes): the enemy
