@@ -50,7 +50,7 @@ namespace Play
 				t.firePoint = Obj("firePoint", tower.transform, 24f, 6f).transform;
 				t.bullet = Shell<cs_EnemyBullet2>("towerShell", 16).transform;
 			});
-			GameObject coinTower = Obj("enemy_coinMachine", null, 30.5f, 4.5f, 14);
+			GameObject coinTower = Obj("enemy_coinMachine", null, 32.5f, 4.5f, 14);
 			Engine.Box(coinTower, 1.5f, 3f, false);
 			Script<cs_EnemyCoinTower>(coinTower);
 			Obj("MKSlot1", null, 26f, 4f, 14);
