@@ -257,7 +257,7 @@ namespace Tests
 			Engine.Run(6.5f);
 			GameObject unit = GameObject.Find("team5");
 			Assert.NotNull(unit.GetComponent<cs_bottle>());
-			Assert.Equal(gm.mkPoint.position.x, unit.transform.position.x, 0);
+			Assert.InRange(unit.transform.position.x, gm.mkPoint.position.x, gm.mkPoint.position.x + 1f); // it set off from mkPoint
 		}
 
 		// J18
