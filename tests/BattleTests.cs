@@ -162,6 +162,9 @@ namespace Tests
 			Battle(1);
 			Engine.Run(4f + 6f);
 			Assert.Equal("10", Text("coin"));
+			gm.teamCoinAmount = 205;
+			Engine.Run(0.6f);
+			Assert.Equal("200", Text("coin")); // clamped to the cap
 			gm.teamCoinAmount = 99;
 			Tap("makeCoinMachine");
 			Assert.True(gm.wrongBox.activeSelf);
