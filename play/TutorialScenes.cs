@@ -9,11 +9,11 @@ namespace Play
 {
 	public static class TutorialScenes
 	{
-		// The hero starts at (5.2, 3.8) and drives right; enemies walk on the line y 3.1. Each marker's
-		// box sits at the hero's height, clear of the ground, so only what comes along that line
-		// touches it. The markers of signal2..4 fire on any contact, so each one stands right of
-		// where the wave before it spawns: the enemies walk left, away from it.
-		const float HeroY = 3.8f;
+		// The hero starts at (5.2, 3.8) on the battle field that Lay builds (ground top y 3, enemy
+		// tower at x 24.5) and drives right; enemies walk on the line y 3.1. Each marker's box is a
+		// thin band at y 3.9..4.5: the hero's box reaches it, the ground and the walking enemies'
+		// boxes (y 3.85 at most) pass under it, since the markers of signal2..4 fire on any contact.
+		const float BoxY = 4.2f;
 
 		public static void Register()
 		{
@@ -27,30 +27,30 @@ namespace Play
 			// All six markers name their prefab field enemy1, as GM names its pf_Enemy1 field.
 			GameObject enemy1 = Prefab("Prefab/pf_Enemy1");
 
-			Info("InfoBox1", 8f);
+			Info("InfoBox1", 7f);
 			// The HUD parts it shows once its wave is out: outside the marker, which destroys itself.
 			GameObject enterSkill = Obj("enterSkill");
 			GameObject specialButton = Obj("specialButton");
-			// Spawns at its own height: x 17, 18.5, 20 (tutorialStageNum is always 0).
-			Put<cs_TutorialSignal_mkEnemy>(Marker("TutorialSignal_mkEnemy", 12f, 3.1f, false), s =>
+			// Spawns at its own height: x 14, 15.5, 17 (tutorialStageNum is always 0).
+			Put<cs_TutorialSignal_mkEnemy>(Marker("TutorialSignal_mkEnemy", 9f, 3.1f, false), s =>
 			{
 				s.enemy1 = enemy1;
 				s.enterSkill = enterSkill;
 				s.specialButton = specialButton;
 			});
-			Info("InfoBox2", 22f);
-			// Spawns 3.1 above itself, so it stands on y 0 with its box raised to the hero: x 39.
-			Put<cs_tutorialSignal2>(Marker("tutorialSignal2", 24f, 0f, true), s => s.enemy1 = enemy1);
-			Info("InfoBox3", 43f);
-			// x 60, 63, 66 at y 3.1.
-			Put<cs_tutorialSignal3>(Marker("tutorialSignal3", 45f, 3.1f, true), s => s.enemy1 = enemy1);
-			// x 85, 87, 89 at y 3.1.
-			Put<cs_tutorialSignal4>(Marker("tutorialSignal4", 70f, 3.1f, true), s => s.enemy1 = enemy1);
+			Info("InfoBox2", 11f);
+			// Spawns 3.1 above itself, so it stands on y 0 with its box raised to the hero: x 28.
+			Put<cs_tutorialSignal2>(Marker("tutorialSignal2", 13f, 0f, true), s => s.enemy1 = enemy1);
+			// x 31, 34, 37 at y 3.1.
+			Put<cs_tutorialSignal3>(Marker("tutorialSignal3", 16f, 3.1f, true), s => s.enemy1 = enemy1);
+			Info("InfoBox3", 18f);
+			// x 35, 37, 39 at y 3.1.
+			Put<cs_tutorialSignal4>(Marker("tutorialSignal4", 20f, 3.1f, true), s => s.enemy1 = enemy1);
 
-			// The end: the station hides the finish box and shows it when the hero reaches it; the
-			// box's buttons are GM's tutorialEndReturnMenu and nextTutorialStage1.
+			// The end, before the enemy tower: the station hides the finish box and shows it when the
+			// hero reaches it; the box's buttons are GM's tutorialEndReturnMenu and nextTutorialStage1.
 			GameObject finish = Obj("finishTutorialInfo");
-			Put<cs_TutorialEnemyStation1>(Marker("TutorialEnemyStation1", 95f, HeroY, false), s =>
+			Put<cs_TutorialEnemyStation1>(Marker("TutorialEnemyStation1", 22.5f, 3.8f, false), s =>
 			{
 				s.finishTutorialInfo = finish;
 				s.GM = GameObject.Find("GM");
@@ -67,7 +67,7 @@ namespace Play
 			BattleScenes.Lay("Scene #0_1");
 			GameObject enemy1 = Prefab("Prefab/pf_Enemy1");
 
-			Info("InfoBox1", 8f);
+			Info("InfoBox1", 7f);
 			// No box: it starts from its Start. x 38 at y 3.1.
 			GameObject signal5 = Obj("tutorialSignal5", null, 10f, 3.1f);
 			Put<cs_tutorialSignal5>(signal5, s => s.enemy1 = enemy1);
@@ -76,7 +76,7 @@ namespace Play
 			// hidden until then.
 			GameObject finish = Obj("finishTutorialInfo");
 			finish.SetActive(false);
-			Put<cs_tutorialClearUnit>(Marker("tutorialClearUnit", 45f, HeroY, false), s =>
+			Put<cs_tutorialClearUnit>(Marker("tutorialClearUnit", 22.5f, 3.8f, false), s =>
 			{
 				s.finishTutorialInfo = finish;
 				s.GM = GameObject.Find("GM");
@@ -90,18 +90,18 @@ namespace Play
 			return prefab != null ? prefab : Engine.CreateAsset(path.Substring(path.LastIndexOf('/') + 1));
 		}
 
-		/// <summary>A marker with a 1 x 1.6 box around the hero's height (a trigger or a solid box).</summary>
+		/// <summary>A marker with a 1 x 0.6 box in the hero's band (a trigger or a solid box).</summary>
 		static GameObject Marker(string name, float x, float y, bool trigger)
 		{
 			GameObject go = Obj(name, null, x, y);
-			Engine.Box(go, 1f, 1.6f, trigger, 0f, HeroY - y);
+			Engine.Box(go, 1f, 0.6f, trigger, 0f, BoxY - y);
 			return go;
 		}
 
 		/// <summary>An info box the hero drives into to close.</summary>
 		static void Info(string name, float x)
 		{
-			Script<cs_InfoBox>(Marker(name, x, HeroY, false));
+			Script<cs_InfoBox>(Marker(name, x, 3.8f, false));
 		}
 
 		/// <summary>Adds the script with the fields the scene sets, then the placeholders for the rest.</summary>

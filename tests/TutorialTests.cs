@@ -12,12 +12,11 @@ namespace Tests
 	[Collection("engine")]
 	public class TutorialTests
 	{
-		/// <summary>A Player-tagged box at the hero's height, as the hero's own collider.</summary>
-		static GameObject Hero(float x = 0f, float y = 3.8f)
+		/// <summary>The hero that GM makes, once GM lets it out at 4 s.</summary>
+		static GameObject Hero()
 		{
-			GameObject hero = Obj("testHero", null, x, y, 15, "Player");
-			Engine.Box(hero, 1f, 1f, false);
-			return hero;
+			Engine.Run(4f);
+			return GameObject.FindWithTag("Player");
 		}
 
 		static GameObject[] Clones(string prefab)
@@ -45,12 +44,13 @@ namespace Tests
 
 			Reach(hero, "InfoBox1");
 			Assert.Null(GameObject.Find("InfoBox1"));
-			Assert.Equal(new[] { 17f, 18.5f, 20f }, Reach(hero, "TutorialSignal_mkEnemy"));
+			Assert.Equal(new[] { 14f, 15.5f, 17f }, Reach(hero, "TutorialSignal_mkEnemy"));
 			Assert.True(skill.activeSelf);
 			Assert.Null(GameObject.Find("TutorialSignal_mkEnemy"));
-			Assert.Equal(new[] { 39f }, Reach(hero, "tutorialSignal2"));
-			Assert.Equal(new[] { 60f, 63f, 66f }, Reach(hero, "tutorialSignal3"));
-			Assert.Equal(new[] { 85f, 87f, 89f }, Reach(hero, "tutorialSignal4"));
+			Assert.Equal(new[] { 28f }, Reach(hero, "tutorialSignal2"));
+			Assert.Equal(new[] { 31f, 34f, 37f }, Reach(hero, "tutorialSignal3"));
+			Reach(hero, "InfoBox3");
+			Assert.Equal(new[] { 35f, 37f, 39f }, Reach(hero, "tutorialSignal4"));
 			Assert.All(Clones("pf_Enemy1"), e => Assert.Equal(3.1f, e.transform.position.y, 3));
 			Engine.Run(0.5f);
 			Assert.Null(GameObject.Find("tutorialSignal2"));
