@@ -15,7 +15,14 @@ namespace Play
 			Engine.OnSceneLoaded = name => Console.WriteLine("scene: " + name);
 			Engine.OnLog = line => Console.WriteLine("log: " + line);
 			Engine.OnPrefWritten = (key, value) => Console.WriteLine("pref: " + key + " = " + value);
-			Engine.OnText = (mesh, text) => Console.WriteLine("text: " + mesh.name + " = " + text);
+			// A text set again to what it already shows changes nothing on screen, so it is not repeated.
+			var shown = new System.Collections.Generic.Dictionary<tk2dTextMesh, string>();
+			Engine.OnText = (mesh, text) =>
+			{
+				if (shown.TryGetValue(mesh, out string was) && was == text) return;
+				shown[mesh] = text;
+				Console.WriteLine("text: " + mesh.name + " = " + text);
+			};
 			Engine.Reset();
 			Game.Register();
 			Engine.PrefsPath = Environment.GetEnvironmentVariable("TANKS_PREFS")
@@ -49,14 +56,17 @@ namespace Play
 			}
 		}
 
-		// A tap or message, then one frame, so that what it starts (a scene switch) happens.
+		// A tap or message, then one frame, so that what it starts (a scene switch) happens; a new
+		// scene gets its first frame too, so that its scripts have started before the next tap.
 		static void Send(string target, string method, string value)
 		{
 			GameObject go = target == null ? null : GameObject.Find(target);
 			if (go == null) Console.WriteLine("no object named " + target);
 			else if (value == null) go.SendMessage(method);
 			else go.SendMessage(method, Game.Value(value));
+			string scene = Engine.CurrentScene;
 			Engine.Step();
+			if (Engine.CurrentScene != scene) Engine.Step();
 		}
 	}
 }

@@ -23,7 +23,9 @@ namespace Tests
 		{
 			GameObject go = GameObject.Find(target);
 			if (value == null) go.SendMessage(method); else go.SendMessage(method, value);
+			string scene = Engine.CurrentScene;
 			Engine.Step();
+			if (Engine.CurrentScene != scene) Engine.Step();
 		}
 	}
 }
