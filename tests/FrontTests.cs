@@ -157,25 +157,50 @@ namespace Tests
 		// The battle scenes are other parts' work: blank ones here, so only the request is seen.
 		static void Battles()
 		{
-			foreach (string scene in new[] { "Scene #1", "Scene #2", "Scene #8", "Scene #tutorial" })
-				Engine.Scenes[scene] = () => { };
+			for (int band = 1; band <= 8; band++) Engine.Scenes["Scene #" + band] = () => { };
+			Engine.Scenes["Scene #tutorial"] = () => { };
 		}
 
-		// A stage opens only at or under limitedStageNum, in its band's scene; stage00 opens the
-		// tutorial only while no stage is unlocked and the tutorial is not cleared.
+		// Each stage button stays shut one under its number and opens at it, in its band's scene
+		// (1-8: #1, then nine stages a scene up to 63-71: #8), writing currentStage.
+		[Fact]
+		public void EveryStageOpensAtItsNumberInItsBand()
+		{
+			World.Open("StageMap");
+			Battles();
+			void Map(int limited)
+			{
+				PlayerPrefs.SetInt("limitedStageNum", limited);
+				PlayerPrefs.SetInt("currentStage", -1);
+				Engine.LoadScene("StageMap");
+				Engine.Step();
+			}
+			for (int n = 1; n < 72; n++)
+			{
+				string button = "stage" + n.ToString("00");
+				Map(n - 1);
+				World.Click("StageManager", button);
+				Assert.Equal("StageMap", Engine.CurrentScene);
+				Assert.Equal(-1, PlayerPrefs.GetInt("currentStage"));
+
+				Map(n);
+				World.Click("StageManager", button);
+				Assert.Equal("Scene #" + (n < 9 ? 1 : (n - 9) / 9 + 2), Engine.CurrentScene);
+				Assert.Equal(n, PlayerPrefs.GetInt("currentStage"));
+			}
+		}
+
+		// stage00 opens the tutorial only while no stage is unlocked and the tutorial is not cleared.
 		[Theory]
-		[InlineData(5, "", "stage06", "StageMap", -1)]
-		[InlineData(9, "", "stage09", "Scene #2", 9)]
-		[InlineData(17, "", "stage18", "StageMap", -1)]
-		[InlineData(71, "", "stage71", "Scene #8", 71)]
-		[InlineData(0, "no", "stage00", "Scene #tutorial", 0)]
-		[InlineData(0, "yes", "stage00", "StageMap", -1)]
-		[InlineData(1, "no", "stage00", "StageMap", -1)]
-		public void StageGate(int limited, string tutorialClear, string button, string scene, int stage)
+		[InlineData(0, "no", "Scene #tutorial", 0)]
+		[InlineData(0, "", "Scene #tutorial", 0)]
+		[InlineData(0, "yes", "StageMap", -1)]
+		[InlineData(1, "no", "StageMap", -1)]
+		public void TutorialGate(int limited, string tutorialClear, string scene, int stage)
 		{
 			Front.Enter("StageMap", "limitedStageNum", limited, "tutorialClear", tutorialClear, "currentStage", -1);
 			Battles();
-			World.Click("StageManager", button);
+			World.Click("StageManager", "stage00");
 			Assert.Equal(scene, Engine.CurrentScene);
 			Assert.Equal(stage, PlayerPrefs.GetInt("currentStage"));
 		}

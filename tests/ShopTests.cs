@@ -114,20 +114,26 @@ namespace Tests
 			Assert.True(ScrollOn(shop.scrollableArea) && ScrollOn(shop.heroScrollableArea) && ScrollOn(shop.itemScrollableArea));
 		}
 
-		// Units 5-7 need stage 15, units 8-12 stage 30, units 13-14 stage 40.
+		// Units 0-4 have no gate; units 5-7 need stage 15, units 8-12 stage 30, units 13-14 stage 40.
 		[Theory]
-		[InlineData("buyUnit07", 14, false)]
-		[InlineData("buyUnit05", 15, true)]
-		[InlineData("buyUnit12", 29, false)]
-		[InlineData("buyUnit08", 30, true)]
-		[InlineData("buyUnit13", 39, false)]
-		[InlineData("buyUnit14", 40, true)]
-		public void UnitStageGates(string buy, int limited, bool opens)
+		[InlineData(0)]
+		[InlineData(14)]
+		[InlineData(15)]
+		[InlineData(29)]
+		[InlineData(30)]
+		[InlineData(39)]
+		[InlineData(40)]
+		public void UnitStageGates(int limited)
 		{
 			var shop = Shop("gold", 1000, "limitedStageNum", limited);
-			World.Click("ItemManager", buy);
-			Assert.Equal(opens, shop.buyInfoBox.activeSelf);
-			Assert.Equal(!opens, shop.stageLevelLowInfoBox.activeSelf);
+			for (int unit = 0; unit < 15; unit++)
+			{
+				bool opens = limited >= (unit < 5 ? 0 : unit < 8 ? 15 : unit < 13 ? 30 : 40);
+				World.Click("ItemManager", "buyUnit" + unit.ToString("00"));
+				Assert.Equal(opens, shop.buyInfoBox.activeSelf);
+				Assert.Equal(!opens, shop.stageLevelLowInfoBox.activeSelf);
+				World.Click("ItemManager", opens ? "BuyNo" : "alreadyInfoBoxRelease");
+			}
 		}
 
 		// goTitle saves the gold left and every unit and hero flag, and returns to the title.
