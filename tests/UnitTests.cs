@@ -148,10 +148,11 @@ namespace Tests
 			Assert.All(Hits(), h => Assert.Equal(20f, h[0]));
 			Assert.InRange(Hits().Count, 1, 2);
 
-			// An air enemy entering the zone is named to the tank, which fires a homing missile.
-			Foe bird = Foe("Enemy10", 4f, Y + 5f);
+			// An air enemy entering the zone above, off the air ray, is named to the tank by the
+			// zone, and the tank fires one homing missile at it.
+			Foe bird = Foe("Enemy10", 1.5f, Y + 5.5f);
 			Engine.Run(3f);
-			Assert.Equal(50f, bird.Hits.First()[0]);
+			Assert.Equal(50f, Assert.Single(bird.Hits)[0]);
 			// The air hit sent by the animation event arrives as a damage array.
 			unit.SendMessage("setTarget", "Enemy10");
 			unit.SendMessage("sendDMG");
