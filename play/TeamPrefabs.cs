@@ -1,7 +1,9 @@
 // The fifteen team units' prefabs ("Prefab/pf_fork".."Prefab/pf_mslr"), with their shells and ranges.
 // Units face right (+x) and meet enemies coming from the right, so each unit's ray points run from
-// just ahead of its body to the reach of its weapon. The unit's origin is the middle of its 1 x 1
-// body box, at the height the enemies walk at; the ground (layer 10) is below it.
+// just ahead of its body to the reach of its weapon. A unit is made at mkPoint (y 3.6 in the
+// battles, the ground's top at 3) and the enemies walk with their middle at y 3.1: the rays run
+// 0.3 below the unit's origin, and its 1 x 1.2 body box reaches down to 2.9, inside the enemies'
+// own rays.
 // Shells and ranges sit on layer 0: they strike by their own layer tests, and enemy shells, which
 // strike layers 11, 13, 15 and 21, pass them by. The gravity scales of the lobbed shells are set so
 // that each force the units pick by distance lands near that distance.
@@ -14,6 +16,8 @@ namespace Play
 {
 	public static class TeamPrefabs
 	{
+		const float RayY = -0.3f;
+
 		public static void Register()
 		{
 			var bottle = Shell<cs_BottleBullet>("pf_bottleBullet", 0.75f);
@@ -34,7 +38,7 @@ namespace Play
 			Unit<cs_boxTank>("pf_BoxTank", 2f);
 			Unit<cs_boxBottle>("pf_BoxBottle", 5f, u => Set(u, "bullet", bottle));
 			Unit<cs_ShieldTank>("pf_ShieldTank", 1.5f);
-			Unit<cs_SniperTank>("pf_SniperTank", 5.5f, u => { Set(u, "bullet", sniper); Point(u, "firePoint", 0.8f, 0.2f); });
+			Unit<cs_SniperTank>("pf_SniperTank", 5.5f, u => { Set(u, "bullet", sniper); Point(u, "firePoint", 0.8f, -0.2f); });
 			Unit<cs_BazooTank>("pf_bazooTank", 6.5f, u => { Set(u, "bullet", bazoo); Point(u, "firePoint", 0.8f, 0.3f); });
 			Unit<cs_doubleBazooTank>("pf_doublebazooTank", 6.5f, u =>
 			{
@@ -46,7 +50,7 @@ namespace Play
 			Unit<cs_DragonTank>("pf_DragonTank", 2.5f, u =>
 			{
 				// The flame: a trigger ahead of the nozzle, switched on by the animation events.
-				GameObject check = Obj("Check", u.transform, 1.8f, 0f);
+				GameObject check = Obj("Check", u.transform, 1.8f, RayY);
 				Engine.Box(check, 2f, 1f, true);
 				Engine.Add<cs_DragonHitCheck>(check);
 				check.SetActive(false);
@@ -55,7 +59,7 @@ namespace Play
 			Unit<cs_Tanker>("pf_Tanker", 1.5f, u =>
 			{
 				// The ram: it reaches past the ray's end, so a stopped tank touches what stopped it.
-				GameObject wapon = Obj("wapon", u.transform, 1.1f, 0f, 15);
+				GameObject wapon = Obj("wapon", u.transform, 1.1f, RayY, 15);
 				Engine.Box(wapon, 1.2f, 0.8f, true);
 				Script<cs_TankerWapon>(wapon);
 				Set(u, "wapon", wapon);
@@ -65,8 +69,8 @@ namespace Play
 				Point(u, "StartRay", 0.5f, 0.5f);
 				Point(u, "airRayStart", 0.5f, 0.8f);
 				Point(u, "airRayEnd", 5f, 6f);
-				Point(u, "groundRayStart", 0.6f, 0f);
-				Point(u, "groundRayEnd", 3f, 0f);
+				Point(u, "groundRayStart", 0.6f, RayY);
+				Point(u, "groundRayEnd", 3f, RayY);
 				Point(u, "groundFirePoint", 0.8f, 0.2f);
 				Set(u, "bullet", missile);
 				// The air zone above and ahead of the tank: it names what enters it to the tank.
@@ -88,7 +92,14 @@ namespace Play
 				Point(u, "airRay", 4f, -5f);
 				Set(u, "Bullet", heliShot);
 			});
-			Unit<cs_MSLR>("pf_mslr", 8f, u => Set(u, "bullet", rocket));
+			Unit<cs_MSLR>("pf_mslr", 0f, u =>
+			{
+				// The rockets rise from StartRay, up to 0.3 below it: the ray runs high enough that
+				// none starts on the ground.
+				Point(u, "StartRay", 0.6f, -0.1f);
+				Point(u, "EndRay", 8f, -0.1f);
+				Set(u, "bullet", rocket);
+			});
 		}
 
 		/// <summary>A unit prefab: the class, its ray points, a 1 x 1 body box, layer Team.</summary>
@@ -96,14 +107,14 @@ namespace Play
 		{
 			GameObject go = Engine.CreateAsset(name);
 			go.layer = 15;
-			Engine.Box(go, 1f, 1f, false);
+			Engine.Box(go, 1f, 1.2f, false, 0f, -0.1f);
 			Engine.Add<AudioSource>(go);
 			Engine.Add<Animator>(go);
 			T unit = Engine.Add<T>(go);
 			if (reach > 0f)
 			{
-				Point(unit, "StartRay", 0.6f, 0f);
-				Point(unit, "EndRay", reach, 0f);
+				Point(unit, "StartRay", 0.6f, RayY);
+				Point(unit, "EndRay", reach, RayY);
 			}
 			parts?.Invoke(unit);
 			Fill(unit);

@@ -20,6 +20,7 @@ namespace Tests
 	[Collection("engine")]
 	public class UnitTests
 	{
+		// As in the battles: the ground's top at 3, units made at y 3.6, enemies walking at 3.1.
 		const float Y = 3.1f;
 
 		/// <summary>A world with ground, the named foes' boxes and the unit at x 0, named team5.</summary>
@@ -28,10 +29,10 @@ namespace Tests
 			World.Open("Title");
 			GameObject ground = Engine.Create("ground");
 			ground.layer = 10;
-			ground.transform.position = new Vector3(10f, Y - 1f, 0f);
+			ground.transform.position = new Vector3(10f, 2.5f, 0f);
 			Engine.Box(ground, 60f, 1f, false);
 			foreach (var f in foes) Foe(f.name, f.x, f.y);
-			var unit = (GameObject)Object.Instantiate(Resources.Load("Prefab/" + prefab), new Vector3(0f, Y, 0f), Quaternion.identity);
+			var unit = (GameObject)Object.Instantiate(Resources.Load("Prefab/" + prefab), new Vector3(0f, 3.6f, 0f), Quaternion.identity);
 			unit.name = "team5";
 			return unit;
 		}
