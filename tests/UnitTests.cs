@@ -20,6 +20,7 @@ namespace Tests
 	[Collection("engine")]
 	public class UnitTests
 	{
+		// As in the battles: the ground's top at 3, units made at y 3.6, enemies walking at 3.1.
 		const float Y = 3.1f;
 
 		/// <summary>A world with ground, the named foes' boxes and the unit at x 0, named team5.</summary>
@@ -28,10 +29,10 @@ namespace Tests
 			World.Open("Title");
 			GameObject ground = Engine.Create("ground");
 			ground.layer = 10;
-			ground.transform.position = new Vector3(10f, Y - 1f, 0f);
+			ground.transform.position = new Vector3(10f, 2.5f, 0f);
 			Engine.Box(ground, 60f, 1f, false);
 			foreach (var f in foes) Foe(f.name, f.x, f.y);
-			var unit = (GameObject)Object.Instantiate(Resources.Load("Prefab/" + prefab), new Vector3(0f, Y, 0f), Quaternion.identity);
+			var unit = (GameObject)Object.Instantiate(Resources.Load("Prefab/" + prefab), new Vector3(0f, 3.6f, 0f), Quaternion.identity);
 			unit.name = "team5";
 			return unit;
 		}
@@ -148,10 +149,11 @@ namespace Tests
 			Assert.All(Hits(), h => Assert.Equal(20f, h[0]));
 			Assert.InRange(Hits().Count, 1, 2);
 
-			// An air enemy entering the zone is named to the tank, which fires a homing missile.
-			Foe bird = Foe("Enemy10", 4f, Y + 5f);
+			// An air enemy entering the zone above, off the air ray, is named to the tank by the
+			// zone, and the tank fires one homing missile at it.
+			Foe bird = Foe("Enemy10", 1.5f, Y + 5.5f);
 			Engine.Run(3f);
-			Assert.Equal(50f, bird.Hits.First()[0]);
+			Assert.Equal(50f, Assert.Single(bird.Hits)[0]);
 			// The air hit sent by the animation event arrives as a damage array.
 			unit.SendMessage("setTarget", "Enemy10");
 			unit.SendMessage("sendDMG");
