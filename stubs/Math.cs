@@ -309,7 +309,7 @@ namespace StandIn
 	public static partial class Engine
 	{
 		/// <summary>Restarts UnityEngine.Random from the given seed (the default seed is 1).</summary>
-		public static void SeedRandom(int seed)
+		internal static void SeedRandom(int seed)
 		{
 			UnityEngine.Random.generator = new System.Random(seed);
 		}

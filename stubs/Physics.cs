@@ -141,15 +141,13 @@ namespace StandIn
 			return body;
 		}
 
-		public static Vector2 Velocity(Rigidbody2D body) { return body.velocity; }
-
 		internal static void IgnoreLayers(int a, int b, bool ignore)
 		{
 			var key = a < b ? (a, b) : (b, a);
 			if (ignore) ignoredLayers.Add(key); else ignoredLayers.Remove(key);
 		}
 
-		public static bool LayersIgnored(int a, int b) { return ignoredLayers.Contains(a < b ? (a, b) : (b, a)); }
+		internal static bool LayersIgnored(int a, int b) { return ignoredLayers.Contains(a < b ? (a, b) : (b, a)); }
 
 		static void ResetPhysics()
 		{

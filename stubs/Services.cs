@@ -214,7 +214,7 @@ namespace StandIn
 		}
 
 		/// <summary>Empties the preferences in memory; the file is left as it is.</summary>
-		public static void ClearPrefs()
+		internal static void ClearPrefs()
 		{
 			lock (UnityEngine.PlayerPrefs.gate)
 			{
