@@ -30,29 +30,22 @@ namespace UnityEngine
 
 		// key -> boxed int or string
 		internal static readonly Dictionary<string, object> table = new Dictionary<string, object>();
-		internal static readonly object gate = new object();
 		internal static string path;
 
 		public static int GetInt(string key)
 		{
-			lock (gate)
-			{
-				object value;
-				if (table.TryGetValue(key, out value) && value is int)
-					return (int)value;
-				return 0;
-			}
+			object value;
+			if (table.TryGetValue(key, out value) && value is int)
+				return (int)value;
+			return 0;
 		}
 
 		public static string GetString(string key)
 		{
-			lock (gate)
-			{
-				object value;
-				if (table.TryGetValue(key, out value) && value is string)
-					return (string)value;
-				return "";
-			}
+			object value;
+			if (table.TryGetValue(key, out value) && value is string)
+				return (string)value;
+			return "";
 		}
 
 		public static void SetInt(string key, int value)
@@ -67,11 +60,8 @@ namespace UnityEngine
 
 		private static void Write(string key, object value)
 		{
-			lock (gate)
-			{
-				table[key] = value;
-				Save();
-			}
+			table[key] = value;
+			Save();
 			if (StandIn.Engine.OnPrefWritten != null)
 				StandIn.Engine.OnPrefWritten(key, value);
 		}
@@ -79,12 +69,9 @@ namespace UnityEngine
 		// The whole table, sorted by key.
 		internal static List<KeyValuePair<string, object>> Snapshot()
 		{
-			lock (gate)
-			{
-				List<KeyValuePair<string, object>> list = new List<KeyValuePair<string, object>>(table);
-				list.Sort((p, q) => string.CompareOrdinal(p.Key, q.Key));
-				return list;
-			}
+			List<KeyValuePair<string, object>> list = new List<KeyValuePair<string, object>>(table);
+			list.Sort((p, q) => string.CompareOrdinal(p.Key, q.Key));
+			return list;
 		}
 
 		private static void Save()
@@ -104,24 +91,21 @@ namespace UnityEngine
 		// Replaces the table with the file's contents (an empty table if there is no file).
 		internal static void Load()
 		{
-			lock (gate)
+			table.Clear();
+			if (path == null || !File.Exists(path))
+				return;
+			string text = File.ReadAllText(path);
+			if (string.IsNullOrWhiteSpace(text))
+				return;
+			using (JsonDocument doc = JsonDocument.Parse(text))
 			{
-				table.Clear();
-				if (path == null || !File.Exists(path))
-					return;
-				string text = File.ReadAllText(path);
-				if (string.IsNullOrWhiteSpace(text))
-					return;
-				using (JsonDocument doc = JsonDocument.Parse(text))
+				foreach (JsonProperty prop in doc.RootElement.EnumerateObject())
 				{
-					foreach (JsonProperty prop in doc.RootElement.EnumerateObject())
-					{
-						int n;
-						if (prop.Value.ValueKind == JsonValueKind.Number && prop.Value.TryGetInt32(out n))
-							table[prop.Name] = n;
-						else if (prop.Value.ValueKind == JsonValueKind.String)
-							table[prop.Name] = prop.Value.GetString();
-					}
+					int n;
+					if (prop.Value.ValueKind == JsonValueKind.Number && prop.Value.TryGetInt32(out n))
+						table[prop.Name] = n;
+					else if (prop.Value.ValueKind == JsonValueKind.String)
+						table[prop.Name] = prop.Value.GetString();
 				}
 			}
 		}
@@ -216,10 +200,7 @@ namespace StandIn
 		/// <summary>Empties the preferences in memory; the file is left as it is.</summary>
 		internal static void ClearPrefs()
 		{
-			lock (UnityEngine.PlayerPrefs.gate)
-			{
-				UnityEngine.PlayerPrefs.table.Clear();
-			}
+			UnityEngine.PlayerPrefs.table.Clear();
 		}
 
 		/// <summary>The preferences, sorted by key.</summary>

@@ -4,9 +4,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Play")]
-[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Tests")]
-
 // The one sprite collection shared by every sprite: each new name gets the next free id on first
 // use. Id 0 is the sprite a new tk2dSprite starts with, and has no name.
 internal static class tk2dSpriteTable
@@ -15,57 +12,40 @@ internal static class tk2dSpriteTable
 	private static readonly Dictionary<int, string> nameOfId = new Dictionary<int, string>();
 	private static readonly HashSet<int> taken = new HashSet<int> { 0 };
 	private static int nextId = 1;
-	private static readonly object gate = new object();
 
 	internal static int IdOf(string name)
 	{
-		lock (gate)
-		{
-			int id;
-			if (idOfName.TryGetValue(name, out id))
-				return id;
-			while (taken.Contains(nextId))
-				nextId++;
-			id = nextId;
-			taken.Add(id);
-			idOfName[name] = id;
-			nameOfId[id] = name;
+		int id;
+		if (idOfName.TryGetValue(name, out id))
 			return id;
-		}
+		while (taken.Contains(nextId))
+			nextId++;
+		id = nextId;
+		taken.Add(id);
+		idOfName[name] = id;
+		nameOfId[id] = name;
+		return id;
 	}
 
 	// The name given to this id, or null. An id used before any name has it is kept from later names.
 	internal static string NameOf(int id)
 	{
-		lock (gate)
-		{
-			string name;
-			if (nameOfId.TryGetValue(id, out name))
-				return name;
-			taken.Add(id);
-			return null;
-		}
+		string name;
+		if (nameOfId.TryGetValue(id, out name))
+			return name;
+		taken.Add(id);
+		return null;
 	}
 }
 
-public class tk2dSprite : MonoBehaviour
+public class tk2dBaseSprite : MonoBehaviour
 {
-	private Color _color = Color.white;
-	private int _sortingOrder;
 	private int _spriteId;
 	internal string spriteName;
 
-	public Color color
-	{
-		get { return _color; }
-		set { _color = value; }
-	}
+	public Color color { get; set; } = Color.white;
 
-	public int SortingOrder
-	{
-		get { return _sortingOrder; }
-		set { _sortingOrder = value; }
-	}
+	public int SortingOrder { get; set; }
 
 	public int spriteId
 	{
@@ -91,48 +71,9 @@ public class tk2dSprite : MonoBehaviour
 	}
 }
 
-public class tk2dSlicedSprite : MonoBehaviour
-{
-	private Color _color = Color.white;
-	private int _sortingOrder;
-	private int _spriteId;
-	internal string spriteName;
+public class tk2dSprite : tk2dBaseSprite { }
 
-	public Color color
-	{
-		get { return _color; }
-		set { _color = value; }
-	}
-
-	public int SortingOrder
-	{
-		get { return _sortingOrder; }
-		set { _sortingOrder = value; }
-	}
-
-	public int spriteId
-	{
-		get { return _spriteId; }
-	}
-
-	public bool SetSprite(string name)
-	{
-		if (string.IsNullOrEmpty(name))
-			return false;
-		_spriteId = tk2dSpriteTable.IdOf(name);
-		spriteName = name;
-		return true;
-	}
-
-	public bool SetSprite(int id)
-	{
-		if (id < 0)
-			return false;
-		_spriteId = id;
-		spriteName = tk2dSpriteTable.NameOf(id);
-		return true;
-	}
-}
+public class tk2dSlicedSprite : tk2dBaseSprite { }
 
 public class tk2dTextMesh : MonoBehaviour
 {
