@@ -92,7 +92,6 @@ namespace UnityEngine
 		// Helpers for the engine stand-in (not part of the scripts' view).
 		internal static readonly Vector3 zero = new Vector3(0f, 0f, 0f);
 		internal static readonly Vector3 one = new Vector3(1f, 1f, 1f);
-		internal static readonly Vector3 up = new Vector3(0f, 1f, 0f);
 
 		internal static float Dot(Vector3 a, Vector3 b)
 		{

@@ -40,7 +40,7 @@ namespace UnityEngine
 			{
 				Vector3 s = localScaleValue;
 				for (Transform p = parentTransform; p != null; p = p.parentTransform)
-					s = new Vector3(s.x * p.localScaleValue.x, s.y * p.localScaleValue.y, s.z * p.localScaleValue.z);
+					s = Vector3.Scale(s, p.localScaleValue);
 				return s;
 			}
 		}
@@ -50,8 +50,7 @@ namespace UnityEngine
 			get
 			{
 				if (parentTransform == null) return localPosition;
-				Vector3 s = parentTransform.lossyScale;
-				Vector3 scaled = new Vector3(localPosition.x * s.x, localPosition.y * s.y, localPosition.z * s.z);
+				Vector3 scaled = Vector3.Scale(localPosition, parentTransform.lossyScale);
 				return parentTransform.position + Quaternion.Rotate(parentTransform.rotation, scaled);
 			}
 			set
