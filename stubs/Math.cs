@@ -92,7 +92,6 @@ namespace UnityEngine
 		// Helpers for the engine stand-in (not part of the scripts' view).
 		internal static readonly Vector3 zero = new Vector3(0f, 0f, 0f);
 		internal static readonly Vector3 one = new Vector3(1f, 1f, 1f);
-		internal static readonly Vector3 up = new Vector3(0f, 1f, 0f);
 
 		internal static float Dot(Vector3 a, Vector3 b)
 		{
@@ -309,7 +308,7 @@ namespace StandIn
 	public static partial class Engine
 	{
 		/// <summary>Restarts UnityEngine.Random from the given seed (the default seed is 1).</summary>
-		public static void SeedRandom(int seed)
+		internal static void SeedRandom(int seed)
 		{
 			UnityEngine.Random.generator = new System.Random(seed);
 		}
