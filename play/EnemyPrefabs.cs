@@ -272,9 +272,9 @@ namespace Play
 			}
 		}
 
-		/// <summary>Where the enemy base stands: the right end of the field, on the ground, beyond the
-		/// enemy coin tower (x 29.75-31.25), so that a blow at the base does not land on both.</summary>
-		public static float BaseX = 33f, BaseY = 3.5f;
+		/// <summary>Where the enemy base stands: the right end of the field, on the ground, clear of the
+		/// enemy coin tower (x 31.75-33.25), so that a blow at the base does not land on both.</summary>
+		public static float BaseX = 30f, BaseY = 3.5f;
 
 		static void Base<T>(T script, System.Action<T> wire) where T : MonoBehaviour
 		{
