@@ -4,7 +4,6 @@
 // The field runs left to right: home station and team spawn near x 1-3, the hero at 5.2, the enemy
 // tower, slots and coin tower from x 24 on, the band's enemy base (EnemyPrefabs.PlaceBase) beyond;
 // the ground's top is at y 3.
-using System;
 using StandIn;
 using UnityEngine;
 using static Play.Game;
@@ -43,7 +42,7 @@ namespace Play
 			Obj("turnPointMax", null, 34f, 6f);
 			GameObject tower = Obj("enemy_tower", null, 24.5f, 4.5f, 14);
 			Engine.Box(tower, 1.5f, 3f, false);
-			Set<cs_EnemyTower>(tower, t =>
+			Script<cs_EnemyTower>(tower, t =>
 			{
 				t.startRay = Obj("startRay", tower.transform, 24f, 5.5f).transform;
 				t.endRay = Obj("endRay", tower.transform, 17f, 3.3f).transform;
@@ -64,12 +63,12 @@ namespace Play
 			Engine.Add<tk2dTextMesh>(Obj("HPText", null, -2f, 9f));
 			Engine.Add<tk2dTextMesh>(Obj("MPText", null, -2f, 8.5f));
 
-			Set<cs_playerCameraFollow>(Obj("Main Camera", null, 5f, 5f), c =>
+			Script<cs_playerCameraFollow>(Obj("Main Camera", null, 5f, 5f), c =>
 			{
 				c.minXAndY = new Vector2(5f, 5f);
 				c.maxXAndY = new Vector2(30f, 5f);
 			});
-			Set<cs_makeResourcePoint>(Obj("makeResourcePoint", null, 15f, 11f), m => m.meteorite = Meteorite().transform);
+			Script<cs_makeResourcePoint>(Obj("makeResourcePoint", null, 15f, 11f), m => m.meteorite = Meteorite().transform);
 			GameObject box = Obj("recoverlyBox", null, 1.5f, 4f);
 			Engine.Box(box, 3f, 2f, true);
 			Script<cs_RecoverlyBox>(box);
@@ -78,7 +77,7 @@ namespace Play
 			GameObject canon = Obj("teamCanon", null, 1.5f, 6.5f, 11);
 			Engine.Box(canon, 1f, 1f, false);
 			Engine.Body(canon, 0f);
-			Set<cs_Station_Canon>(canon, c =>
+			Script<cs_Station_Canon>(canon, c =>
 			{
 				c.startRay = Obj("startRay", canon.transform, 2f, 6.5f).transform;
 				c.groundRay = Obj("groundRay", canon.transform, 9f, 3.2f).transform;
@@ -90,15 +89,15 @@ namespace Play
 			Engine.Box(station, 2f, 3f, false);
 			Engine.Body(station, 0f, true);
 			GameObject gm = Obj("GM");
-			Set<cs_TeamStation>(station, s => { s.GM = gm; s.Canon = canon; });
-			Set<cs_TeamStationRange>(Obj("stationRange", station.transform, 1f, 6f), r =>
+			Script<cs_TeamStation>(station, s => { s.GM = gm; s.Canon = canon; });
+			Script<cs_TeamStationRange>(Obj("stationRange", station.transform, 1f, 6f), r =>
 			{
 				r.Canon = canon;
 				r.startRay = Obj("startRay", r.transform, 2f, 6.5f).transform;
 				r.endRay = Obj("endRay", r.transform, 9f, 3.2f).transform;
 			});
 
-			Set<cs_GameManager>(gm, g =>
+			Script<cs_GameManager>(gm, g =>
 			{
 				g.mkPoint = Obj("mkPoint", null, 2.5f, 3.6f).transform;
 				g.canonPoint = Obj("canonPoint", null, 1.5f, 6.5f).transform;
@@ -107,7 +106,7 @@ namespace Play
 				g.enemy_coinMachine = coinTower;
 				g.enemy_tower = tower;
 				g.clearBox = Hidden("clearBox", gm);
-				Set<cs_StageClear>(g.clearBox, null);
+				Script<cs_StageClear>(g.clearBox);
 				g.clearBox.transform.position = new Vector3(16f, 12f, 0f);
 				g.pauseBox = Hidden("pauseBox", gm);
 				g.wrongBox = Hidden("wrongBox", gm);
@@ -119,17 +118,6 @@ namespace Play
 				g.setCanonEFF = Asset<cs_EFF_canonSet>("setCanonEFF");
 				g.HPEFF = Asset<cs_HPRecoverly_Sound>("HPEFF");
 			});
-		}
-
-		// A script whose fields the scene sets before the blank placeholders fill the rest.
-		static T Set<T>(GameObject go, Action<T> set) where T : MonoBehaviour
-		{
-			if (go.GetComponent<AudioSource>() == null) Engine.Add<AudioSource>(go);
-			if (go.GetComponent<Animator>() == null) Engine.Add<Animator>(go);
-			T script = Engine.Add<T>(go);
-			if (set != null) set(script);
-			Fill(script);
-			return script;
 		}
 
 		static GameObject Hidden(string name, GameObject parent)
@@ -180,12 +168,12 @@ namespace Play
 			Engine.Body(coin, 1f);
 			Script<cs_meteorite>(coin);
 			GameObject burst = Engine.CreateAsset("EFF_meteoriteBig");
-			Set<cs_EFF_meteoriteBig>(burst, b => { b.meteorite = coin; b.minNum = 2; b.maxNum = 5; });
+			Script<cs_EFF_meteoriteBig>(burst, b => { b.meteorite = coin; b.minNum = 2; b.maxNum = 5; });
 			GameObject big = Engine.CreateAsset("meteorite_Big");
 			big.layer = 20;
 			Engine.Box(big, 1f, 1f, false);
 			Engine.Body(big, 0.3f);
-			Set<cs_meteorite_Big>(big, m => { m.HP = 100f; m.desEff = burst; });
+			Script<cs_meteorite_Big>(big, m => { m.HP = 100f; m.desEff = burst; });
 			Engine.Add<cs_AutoDestroy5>(big);
 			return big;
 		}
@@ -200,7 +188,7 @@ namespace Play
 			Engine.Box(hit, 1f, 1f, true);
 			Script<cs_Tracktor_Weapon>(hit);
 			hit.SetActive(false);
-			Set<cs_Hero_Tracktor>(hero, t =>
+			Script<cs_Hero_Tracktor>(hero, t =>
 			{
 				t.hitCheck = hit;
 				t.body = Part("body", hero);
@@ -228,7 +216,7 @@ namespace Play
 			GameObject bullet = Engine.CreateAsset("SniperBullet");
 			Engine.Box(bullet, 0.3f, 0.2f, true);
 			Script<cs_SniperBullet>(bullet);
-			Set<cs_Hero_SportsCar>(hero, c =>
+			Script<cs_Hero_SportsCar>(hero, c =>
 			{
 				c._bullet = bullet;
 				c.fire1POS = Obj("fire1POS", hero.transform, 1f, 0.2f).transform;

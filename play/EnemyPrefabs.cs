@@ -190,10 +190,10 @@ namespace Play
 			switch (scene)
 			{
 				case "Scene #1":
-					Base(Engine.Add<cs_EnemyStation_1>(go), s => s.Eff_meteorite = meteor.transform);
+					Script<cs_EnemyStation_1>(go, s => s.Eff_meteorite = meteor.transform);
 					break;
 				case "Scene #2":
-					Base(Engine.Add<cs_EnemyStation_2>(go), s =>
+					Script<cs_EnemyStation_2>(go, s =>
 					{
 						Rays(go, 7f, out s.StartRay, out s.EndRay);
 						s.FirePoint = Point(go, "FirePoint", -1f, 1f);
@@ -206,7 +206,7 @@ namespace Play
 				// since cs_EnemyStage1Boss has no HP table and would fall with 100 HP.
 				case "Scene #3":
 				case "Scene #4":
-					Base(Engine.Add<cs_EnemyStation_3>(go), s =>
+					Script<cs_EnemyStation_3>(go, s =>
 					{
 						Rays(go, 7f, out s.StartRay, out s.EndRay);
 						s.FirePoint1 = Point(go, "FirePoint1", -1f, 1f);
@@ -216,7 +216,7 @@ namespace Play
 					});
 					break;
 				case "Scene #5":
-					Base(Engine.Add<cs_EnemyStation_4>(go), s =>
+					Script<cs_EnemyStation_4>(go, s =>
 					{
 						Rays(go, 7f, out s.StartRay, out s.EndRay);
 						s.FirePoint1 = Point(go, "FirePoint1", -1f, 1f);
@@ -227,7 +227,7 @@ namespace Play
 					});
 					break;
 				case "Scene #6":
-					Base(Engine.Add<cs_EnemyStage2Boss>(go), s =>
+					Script<cs_EnemyStage2Boss>(go, s =>
 					{
 						Rays(go, 7f, out s.StartRay, out s.EndRay);
 						s.Fire1Point = Point(go, "Fire1Point", -1f, 1.5f);
@@ -238,7 +238,7 @@ namespace Play
 					});
 					break;
 				case "Scene #7":
-					Base(Engine.Add<cs_EnemyStation_6>(go), s =>
+					Script<cs_EnemyStation_6>(go, s =>
 					{
 						Rays(go, 7f, out s.StartRay, out s.EndRay);
 						s.Bullet = Shell<cs_EnemyBullet2>("station_bullet").transform;
@@ -250,7 +250,7 @@ namespace Play
 					// inactive until then.
 					GameObject boss = Unit("BOSS", 2f, 3f, true);
 					boss.transform.position = new Vector3(BaseX, BaseY, 0f);
-					Base(Engine.Add<cs_EnemyStation_8>(boss), s =>
+					Script<cs_EnemyStation_8>(boss, s =>
 					{
 						Rays(boss, 7f, out s.StartRay, out s.EndRay);
 						s.FirePoint1 = Point(boss, "FirePoint1", -1f, 1f);
@@ -258,7 +258,7 @@ namespace Play
 						s.Eff_meteorite = meteor.transform;
 					});
 					boss.SetActive(false);
-					Base(Engine.Add<cs_EnemyStation_7>(go), s =>
+					Script<cs_EnemyStation_7>(go, s =>
 					{
 						Rays(go, 7f, out s.StartRay, out s.EndRay);
 						s.FirePoint1 = Point(go, "FirePoint1", -1f, 1.5f);
@@ -275,12 +275,6 @@ namespace Play
 		/// <summary>Where the enemy base stands: the right end of the field, on the ground, clear of the
 		/// enemy coin tower (x 31.75-33.25), so that a blow at the base does not land on both.</summary>
 		public static float BaseX = 30f, BaseY = 3.5f;
-
-		static void Base<T>(T script, System.Action<T> wire) where T : MonoBehaviour
-		{
-			wire(script);
-			Fill(script);
-		}
 
 		// An enemy body on layer Enemy with a solid box, an AudioSource and an Animator; a prefab
 		// asset, or a scene object when placed by a scene.

@@ -63,12 +63,14 @@ namespace Play
 			return go;
 		}
 
-		/// <summary>Adds a script with its blank placeholders, as a scene with no art would hold it.</summary>
-		public static T Script<T>(GameObject go) where T : MonoBehaviour
+		/// <summary>Adds a script with the fields the scene sets, and blank placeholders for the rest,
+		/// as a scene with no art would hold it.</summary>
+		public static T Script<T>(GameObject go, Action<T> set = null) where T : MonoBehaviour
 		{
 			if (go.GetComponent<AudioSource>() == null) Engine.Add<AudioSource>(go);
 			if (go.GetComponent<Animator>() == null) Engine.Add<Animator>(go);
 			T script = Engine.Add<T>(go);
+			set?.Invoke(script);
 			Fill(script);
 			return script;
 		}

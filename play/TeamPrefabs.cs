@@ -108,16 +108,15 @@ namespace Play
 			GameObject go = Engine.CreateAsset(name);
 			go.layer = 15;
 			Engine.Box(go, 1f, 1.2f, false, 0f, -0.1f);
-			Engine.Add<AudioSource>(go);
-			Engine.Add<Animator>(go);
-			T unit = Engine.Add<T>(go);
-			if (reach > 0f)
+			Script<T>(go, unit =>
 			{
-				Point(unit, "StartRay", 0.6f, RayY);
-				Point(unit, "EndRay", reach, RayY);
-			}
-			parts?.Invoke(unit);
-			Fill(unit);
+				if (reach > 0f)
+				{
+					Point(unit, "StartRay", 0.6f, RayY);
+					Point(unit, "EndRay", reach, RayY);
+				}
+				parts?.Invoke(unit);
+			});
 			Engine.Assets["Prefab/" + name] = go;
 		}
 

@@ -1,6 +1,5 @@
 // Scene builders for the tutorial ("Scene #tutorial", "Scene #0_1"): a battle scene with the
 // tutorial's signal objects.
-using System;
 using StandIn;
 using UnityEngine;
 using static Play.Game;
@@ -32,7 +31,7 @@ namespace Play
 			GameObject enterSkill = Obj("enterSkill");
 			GameObject specialButton = Obj("specialButton");
 			// Spawns at its own height: x 14, 15.5, 17 (tutorialStageNum is always 0).
-			Put<cs_TutorialSignal_mkEnemy>(Marker("TutorialSignal_mkEnemy", 9f, 3.1f, false), s =>
+			Script<cs_TutorialSignal_mkEnemy>(Marker("TutorialSignal_mkEnemy", 9f, 3.1f, false), s =>
 			{
 				s.enemy1 = enemy1;
 				s.enterSkill = enterSkill;
@@ -40,17 +39,17 @@ namespace Play
 			});
 			Info("InfoBox2", 11f);
 			// Spawns 3.1 above itself, so it stands on y 0 with its box raised to the hero: x 28.
-			Put<cs_tutorialSignal2>(Marker("tutorialSignal2", 13f, 0f, true), s => s.enemy1 = enemy1);
+			Script<cs_tutorialSignal2>(Marker("tutorialSignal2", 13f, 0f, true), s => s.enemy1 = enemy1);
 			// x 31, 34, 37 at y 3.1.
-			Put<cs_tutorialSignal3>(Marker("tutorialSignal3", 16f, 3.1f, true), s => s.enemy1 = enemy1);
+			Script<cs_tutorialSignal3>(Marker("tutorialSignal3", 16f, 3.1f, true), s => s.enemy1 = enemy1);
 			Info("InfoBox3", 18f);
 			// x 35, 37, 39 at y 3.1.
-			Put<cs_tutorialSignal4>(Marker("tutorialSignal4", 20f, 3.1f, true), s => s.enemy1 = enemy1);
+			Script<cs_tutorialSignal4>(Marker("tutorialSignal4", 20f, 3.1f, true), s => s.enemy1 = enemy1);
 
 			// The end, before the enemy tower: the station hides the finish box and shows it when the
 			// hero reaches it; the box's buttons are GM's tutorialEndReturnMenu and nextTutorialStage1.
 			GameObject finish = Obj("finishTutorialInfo");
-			Put<cs_TutorialEnemyStation1>(Marker("TutorialEnemyStation1", 22.5f, 3.8f, false), s =>
+			Script<cs_TutorialEnemyStation1>(Marker("TutorialEnemyStation1", 22.5f, 3.8f, false), s =>
 			{
 				s.finishTutorialInfo = finish;
 				s.GM = GameObject.Find("GM");
@@ -70,13 +69,13 @@ namespace Play
 			Info("InfoBox1", 7f);
 			// No box: it starts from its Start. x 38 at y 3.1.
 			GameObject signal5 = Obj("tutorialSignal5", null, 10f, 3.1f);
-			Put<cs_tutorialSignal5>(signal5, s => s.enemy1 = enemy1);
+			Script<cs_tutorialSignal5>(signal5, s => s.enemy1 = enemy1);
 
 			// The clear unit shows the finish box and destroys itself, so the box stands outside it,
 			// hidden until then.
 			GameObject finish = Obj("finishTutorialInfo");
 			finish.SetActive(false);
-			Put<cs_tutorialClearUnit>(Marker("tutorialClearUnit", 22.5f, 3.8f, false), s =>
+			Script<cs_tutorialClearUnit>(Marker("tutorialClearUnit", 22.5f, 3.8f, false), s =>
 			{
 				s.finishTutorialInfo = finish;
 				s.GM = GameObject.Find("GM");
@@ -102,15 +101,6 @@ namespace Play
 		static void Info(string name, float x)
 		{
 			Script<cs_InfoBox>(Marker(name, x, 3.8f, false));
-		}
-
-		/// <summary>Adds the script with the fields the scene sets, then the placeholders for the rest.</summary>
-		static void Put<T>(GameObject go, Action<T> set) where T : MonoBehaviour
-		{
-			Engine.Add<AudioSource>(go);
-			T script = Engine.Add<T>(go);
-			set(script);
-			Fill(script);
 		}
 	}
 }
