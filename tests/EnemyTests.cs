@@ -10,14 +10,6 @@ using Object = UnityEngine.Object;
 
 namespace Tests
 {
-	/// <summary>A team unit for enemies to find: records each damage array it is sent.</summary>
-	public class TeamDummy : MonoBehaviour
-	{
-		public readonly List<float[]> Hits = new List<float[]>();
-		void hited(float[] DamArr) { Hits.Add((float[])DamArr.Clone()); }
-		void backForce(float f) { }
-	}
-
 	/// <summary>Stands in for the battle manager "GM": records the messages the enemies send it.</summary>
 	public class GMRecorder : MonoBehaviour
 	{
@@ -41,11 +33,11 @@ namespace Tests
 			gm = Engine.Add<GMRecorder>(Play.Game.Obj("GM"));
 		}
 
-		static TeamDummy Team(float x, float y, int layer = 15)
+		static HitRecorder Team(float x, float y, int layer = 15)
 		{
 			GameObject go = Play.Game.Obj("team5", null, x, y, layer);
 			Engine.Box(go, 1.5f, 1f, false);
-			return Engine.Add<TeamDummy>(go);
+			return Engine.Add<HitRecorder>(go);
 		}
 
 		static GameObject Spawn(string prefab, float x, float y)
@@ -81,7 +73,7 @@ namespace Tests
 			Open();
 			Play.Game.Obj("turnPointZero", null, -10f, 6f);
 			Play.Game.Obj("turnPointMax", null, 30f, 6f);
-			TeamDummy team = Team(0f, prefab == "pf_EnemyUFO1" ? y : 3.1f);
+			HitRecorder team = Team(0f, prefab == "pf_EnemyUFO1" ? y : 3.1f);
 			GameObject enemy = Spawn(prefab, 6.5f, y);
 			Engine.Run(3f);
 			Assert.True(enemy.transform.position.x < 6.5f);
@@ -188,7 +180,7 @@ namespace Tests
 			Open(36);
 			Play.EnemyPrefabs.PlaceBase("Scene #5");
 			float x = Play.EnemyPrefabs.BaseX, y = Play.EnemyPrefabs.BaseY;
-			TeamDummy team = Team(x - 3f, y);
+			HitRecorder team = Team(x - 3f, y);
 			Engine.Box(Play.Game.Obj("ground", null, x - 5f, y - 1.5f, 10), 20f, 1f, false);
 			Engine.Run(6f);
 			Assert.Contains(team.Hits, h => h[0] == 12f || h[0] == 30f);
@@ -204,7 +196,7 @@ namespace Tests
 		public void ShellTouchingATeamUnitSendsItsDamage(System.Type shell, float damage)
 		{
 			Open();
-			TeamDummy team = Team(0f, 0f);
+			HitRecorder team = Team(0f, 0f);
 			GameObject go = Play.Game.Obj("shell", null, 3f, 0f, 16);
 			Engine.Box(go, 0.5f, 0.5f, true);
 			Engine.Add(go, shell);
@@ -223,7 +215,7 @@ namespace Tests
 		{
 			Open();
 			Engine.Box(Play.Game.Obj("ground", null, 0f, 2f, 10), 30f, 1f, false);
-			TeamDummy team = Team(0f, 3.1f);
+			HitRecorder team = Team(0f, 3.1f);
 			GameObject bomber = Play.Game.Obj("bomber", null, 4f, 3.1f, 20);
 			Engine.Box(bomber, 1f, 1f, false);
 			Engine.Add<Animator>(bomber);
@@ -267,7 +259,7 @@ namespace Tests
 		public void TurretsFireAndSpawn()
 		{
 			Open();
-			TeamDummy team = Team(0f, 0f);
+			HitRecorder team = Team(0f, 0f);
 			GameObject aa = Play.Game.Obj("antiAir", null, 3f, 0f, 20);
 			Engine.Add<Animator>(aa);
 			Engine.Add<AudioSource>(aa);

@@ -9,14 +9,6 @@ using Object = UnityEngine.Object;
 
 namespace Tests
 {
-	/// <summary>An enemy stand-in on layer 20: a box that keeps every damage array sent to it.</summary>
-	public class Foe : MonoBehaviour
-	{
-		public readonly List<float[]> Hits = new List<float[]>();
-
-		void hited(float[] DamArr) { Hits.Add((float[])DamArr.Clone()); }
-	}
-
 	[Collection("engine")]
 	public class UnitTests
 	{
@@ -37,16 +29,16 @@ namespace Tests
 			return unit;
 		}
 
-		static Foe Foe(string name, float x, float y = Y)
+		static HitRecorder Foe(string name, float x, float y = Y)
 		{
 			GameObject go = Engine.Create(name);
 			go.layer = 20;
 			go.transform.position = new Vector3(x, y, 0f);
 			Engine.Box(go, 1f, 1f, false);
-			return Engine.Add<Foe>(go);
+			return Engine.Add<HitRecorder>(go);
 		}
 
-		static Foe Get(string name) { return GameObject.Find(name).GetComponent<Foe>(); }
+		static HitRecorder Get(string name) { return GameObject.Find(name).GetComponent<HitRecorder>(); }
 
 		static List<float[]> Hits(string name = "Enemy5") { return Get(name).Hits; }
 
@@ -151,7 +143,7 @@ namespace Tests
 
 			// An air enemy entering the zone above, off the air ray, is named to the tank by the
 			// zone, and the tank fires one homing missile at it.
-			Foe bird = Foe("Enemy10", 1.5f, Y + 5.5f);
+			HitRecorder bird = Foe("Enemy10", 1.5f, Y + 5.5f);
 			Engine.Run(3f);
 			Assert.Equal(50f, Assert.Single(bird.Hits)[0]);
 			// The air hit sent by the animation event arrives as a damage array.
