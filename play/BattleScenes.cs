@@ -162,13 +162,10 @@ namespace Play
 		// The falling big meteor (hit like an enemy) that breaks into coin pieces.
 		static GameObject Meteorite()
 		{
-			GameObject coin = Engine.CreateAsset("meteorite");
-			coin.layer = 30;
-			Engine.Box(coin, 0.4f, 0.4f, false);
-			Engine.Body(coin, 1f);
-			Script<cs_meteorite>(coin);
-			GameObject burst = Engine.CreateAsset("EFF_meteoriteBig");
-			Script<cs_EFF_meteoriteBig>(burst, b => { b.meteorite = coin; b.minNum = 2; b.maxNum = 5; });
+			GameObject burst = EnemyPrefabs.Meteor();
+			var pieces = burst.GetComponent<cs_EFF_meteoriteBig>();
+			pieces.minNum = 2;
+			pieces.maxNum = 5;
 			GameObject big = Engine.CreateAsset("meteorite_Big");
 			big.layer = 20;
 			Engine.Box(big, 1f, 1f, false);

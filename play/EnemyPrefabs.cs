@@ -368,7 +368,7 @@ namespace Play
 		}
 
 		// The death burst and its coin pieces, which team units pick up (cs_meteorite → GM).
-		static GameObject Meteor()
+		public static GameObject Meteor()
 		{
 			GameObject piece = Engine.CreateAsset("meteorite");
 			piece.layer = 30;
