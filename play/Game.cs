@@ -39,10 +39,8 @@ namespace Play
 			//   "Resource", the falling pickups.
 			// Layer 10 is the ground (shells test layer == 10 on landing) and 14 what the tractor's
 			// hit box strikes beside enemies (enemy structures); neither is named in the code.
-			Engine.Layers["Ground"] = 10;
 			Engine.Layers["Canon"] = 11;
 			Engine.Layers["Station"] = 13;
-			Engine.Layers["EnemyStructure"] = 14;
 			Engine.Layers["Team"] = 15;
 			Engine.Layers["EnemyBullet"] = 16;
 			Engine.Layers["Enemy"] = 20;
