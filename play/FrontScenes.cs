@@ -32,10 +32,11 @@ namespace Play
 			Engine.Scenes["StageMap"] = () =>
 			{
 				Manager = "StageManager";
-				var map = Engine.Add<cs_StageManager>(Obj("StageManager"));
-				map.goldEnemyIcon = goldIcon;
-				map.goldKingEnemyIcon = goldKingIcon;
-				Fill(map);
+				Script<cs_StageManager>(Obj("StageManager"), map =>
+				{
+					map.goldEnemyIcon = goldIcon;
+					map.goldKingEnemyIcon = goldKingIcon;
+				});
 			};
 			Engine.Scenes["Shop"] = () =>
 			{
@@ -50,9 +51,7 @@ namespace Play
 					shop.notEnoughInfoBox, shop.stageLevelLowInfoBox, shop.buyUpgradeInfoBox, shop.gold700InfoBox,
 					shop.gold1200InfoBox, shop.gold2500InfoBox, shop.MyGoldObject })
 					box.SetActive(false);
-				var purchaser = Engine.Add<CompleteProject.Purchaser>(Obj("Purchaser"));
-				purchaser.ItemManager = items;
-				Fill(purchaser);
+				Script<CompleteProject.Purchaser>(Obj("Purchaser"), purchaser => purchaser.ItemManager = items);
 			};
 		}
 	}
