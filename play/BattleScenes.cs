@@ -180,7 +180,9 @@ namespace Play
 			GameObject hero = Engine.CreateAsset("Hero_Tracktor");
 			hero.layer = 15;
 			hero.tag = "Player";
-			Engine.Box(hero, 1.4f, 1f, false);
+			// From the ground's top (y 3) to above the walking units, as the hero stands on it, so
+			// that the enemies' line casts at their own height meet it.
+			Engine.Box(hero, 1.4f, 1.6f, false, 0f, -0.1f);
 			GameObject hit = Obj("hitCheck", hero.transform, 1f, 0f, 15);
 			Engine.Box(hit, 1f, 1f, true);
 			Script<cs_Tracktor_Weapon>(hit);
@@ -209,7 +211,7 @@ namespace Play
 			GameObject hero = Engine.CreateAsset("Hero_SportsCar");
 			hero.layer = 15;
 			hero.tag = "Player";
-			Engine.Box(hero, 1.4f, 1f, false);
+			Engine.Box(hero, 1.4f, 1.2f, false);
 			GameObject bullet = Engine.CreateAsset("SniperBullet");
 			Engine.Box(bullet, 0.3f, 0.2f, true);
 			Script<cs_SniperBullet>(bullet);
