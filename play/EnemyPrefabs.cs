@@ -5,6 +5,8 @@
 // (layer Team 15 or TeamShield 21) that its shells can hit. Units and bases are on layer Enemy (20)
 // with a solid box; shells are on EnemyBullet (16) with a trigger box (a solid one for
 // cs_EnemyBullet1_ground, which reacts to collisions) and a Rigidbody2D, as their scripts push them.
+using System;
+using System.Reflection;
 using StandIn;
 using UnityEngine;
 using static Play.Game;
@@ -13,7 +15,7 @@ namespace Play
 {
 	public static class EnemyPrefabs
 	{
-		const int Enemy = 20, EnemyBullet = 16;
+		const int EnemyLayer = 20, EnemyBullet = 16;
 
 		/// <summary>The coin burst that every enemy leaves at death (cs_EFF_meteoriteBig, J15).</summary>
 		static GameObject meteor;
@@ -23,162 +25,91 @@ namespace Play
 			meteor = Meteor();
 
 			// J41: walker gunners, each with its one reusable child bullet.
+			Enemy<cs_Enemy1>("pf_Enemy1", 3f, e => e.Bullet = ChildBullet(e.gameObject, e.StartRay));
+			Enemy<cs_Enemy1_Attack>("pf_Enemy1_Attack", 3f, e =>
 			{
-				GameObject go = Unit("pf_Enemy1");
-				var e = Engine.Add<cs_Enemy1>(go);
-				Rays(go, 3f, out e.StartRay, out e.EndRay);
-				e.Bullet = ChildBullet(go, e.StartRay);
-				e.Eff_meteorite = meteor;
-				Fill(e);
-				Engine.Assets["Prefab/pf_Enemy1"] = go;
-			}
-			{
-				GameObject go = Unit("pf_Enemy1_Attack");
-				var e = Engine.Add<cs_Enemy1_Attack>(go);
-				Rays(go, 3f, out e.StartRay, out e.EndRay);
-				e.Bullet = ChildBullet(go, e.StartRay);
-				e.Eff_Destroy = meteor;
-				e.fireEff = Particles(go, "fireEff");
-				Fill(e);
-				Engine.Assets["Prefab/pf_Enemy1_Attack"] = go;
-			}
+				e.Bullet = ChildBullet(e.gameObject, e.StartRay);
+				e.fireEff = Particles(e.gameObject, "fireEff");
+			});
 			// J42: arm lobbers; their pre-placed ground shells are reactivated with gravity. They stop
 			// close (2 units), since their arc at their force lands about 1.5 units ahead.
+			Enemy<cs_Enemy2Big>("pf_Enemy2", 2f, e =>
 			{
-				GameObject go = Unit("pf_Enemy2", 1.5f, 1.5f);
-				var e = Engine.Add<cs_Enemy2Big>(go);
-				Rays(go, 2f, out e.StartRay, out e.EndRay);
-				e.FirePoint = Point(go, "FirePoint", -0.5f, 0.5f);
-				e.bullet = GroundShell(go, e.FirePoint);
-				e.Eff_meteorite = meteor;
-				e.fireEff = Particles(go, "fireEff");
-				e.fireEFf2 = Particles(go, "fireEFf2");
-				Fill(e);
-				Engine.Assets["Prefab/pf_Enemy2"] = go;
-			}
+				e.FirePoint = Point(e.gameObject, "FirePoint", -0.5f, 0.5f);
+				e.bullet = GroundShell(e.gameObject, e.FirePoint);
+				e.fireEff = Particles(e.gameObject, "fireEff");
+				e.fireEFf2 = Particles(e.gameObject, "fireEFf2");
+			}, 1.5f, 1.5f);
+			Enemy<cs_Enemy2Defence>("pf_Enemy2_Defence", 2f, e =>
 			{
-				GameObject go = Unit("pf_Enemy2_Defence", 1.5f, 1.5f);
-				var e = Engine.Add<cs_Enemy2Defence>(go);
-				Rays(go, 2f, out e.StartRay, out e.EndRay);
-				e.FirePoint = Point(go, "FirePoint", -0.5f, 0.5f);
-				e.bullet = GroundShell(go, e.FirePoint);
-				e.Eff_meteorite = meteor;
-				Fill(e);
-				Engine.Assets["Prefab/pf_Enemy2_Defence"] = go;
-			}
+				e.FirePoint = Point(e.gameObject, "FirePoint", -0.5f, 0.5f);
+				e.bullet = GroundShell(e.gameObject, e.FirePoint);
+			}, 1.5f, 1.5f);
+			Enemy<cs_Enemy2Attack>("pf_Enemy2_Attack", 2f, e =>
 			{
-				GameObject go = Unit("pf_Enemy2_Attack", 1.5f, 1.5f);
-				var e = Engine.Add<cs_Enemy2Attack>(go);
-				Rays(go, 2f, out e.StartRay, out e.EndRay);
-				e.FirePoint1 = Point(go, "FirePoint1", -0.5f, 0.5f);
-				e.FirePoint2 = Point(go, "FirePoint2", -0.5f, 0.3f);
-				e.bullet1 = GroundShell(go, e.FirePoint1);
-				e.bullet2 = GroundShell(go, e.FirePoint2);
-				e.Eff_meteorite = meteor;
-				Fill(e);
-				Engine.Assets["Prefab/pf_Enemy2_Attack"] = go;
-			}
+				e.FirePoint1 = Point(e.gameObject, "FirePoint1", -0.5f, 0.5f);
+				e.FirePoint2 = Point(e.gameObject, "FirePoint2", -0.5f, 0.3f);
+				e.bullet1 = GroundShell(e.gameObject, e.FirePoint1);
+				e.bullet2 = GroundShell(e.gameObject, e.FirePoint2);
+			}, 1.5f, 1.5f);
 			// J43: the stick brawler's melee box, switched on by its swing.
+			Enemy<cs_Enemy_Stick>("pf_Enemy_Stick", 1.5f, e =>
 			{
-				GameObject go = Unit("pf_Enemy_Stick");
-				var e = Engine.Add<cs_Enemy_Stick>(go);
-				Rays(go, 1.5f, out e.StartRay, out e.EndRay);
-				e.attack_Range = Zone<cs_EnemyBoomRange>(go, "attack_Range", -1f, 1.5f).gameObject;
+				e.attack_Range = Zone<cs_EnemyBoomRange>(e.gameObject, "attack_Range", -1f, 1.5f).gameObject;
 				e.attack_Range.SetActive(false);
-				e.Eff_meteorite = meteor;
-				Fill(e);
-				Engine.Assets["Prefab/pf_Enemy_Stick"] = go;
-			}
+			});
 			// J45: tankers. Unit 5 lobs three shells; unit 6 charges into what it meets (it needs a
 			// body for its recoil); unit 7 swings a blade whose hit box carries cs_EnemyTanker2Check.
+			Enemy<cs_EnemyTanker>("pf_EnemyTanker", 5f, e =>
 			{
-				GameObject go = Unit("pf_EnemyTanker", 1.5f, 1f);
-				var e = Engine.Add<cs_EnemyTanker>(go);
-				Rays(go, 5f, out e.StartRay, out e.EndRay);
-				e.firePoint = Point(go, "firePoint", -0.8f, 0.5f);
+				e.firePoint = Point(e.gameObject, "firePoint", -0.8f, 0.5f);
 				e.bullet = Shell<cs_EnemyBullet2>("EnemyTanker_bullet").gameObject;
-				e.desEff = meteor;
-				Fill(e);
-				Engine.Assets["Prefab/pf_EnemyTanker"] = go;
-			}
+			}, 1.5f, 1f);
+			Enemy<cs_EnemyTanker2_nor>("pf_EnemyTanker2", 2f, e =>
 			{
-				GameObject go = Unit("pf_EnemyTanker2", 1.5f, 1f);
-				go.tag = "enemyTanker2";
-				Engine.Body(go, 0f);
-				var e = Engine.Add<cs_EnemyTanker2_nor>(go);
-				Rays(go, 2f, out e.StartRay, out e.EndRay);
-				e.Eff_meteorite = meteor;
-				Fill(e);
-				Engine.Assets["Prefab/pf_EnemyTanker2"] = go;
-			}
+				e.gameObject.tag = "enemyTanker2";
+				Engine.Body(e.gameObject, 0f);
+			}, 1.5f, 1f);
+			Enemy<cs_Enemytanker2Attack>("pf_EnemyTanker2Attack", 1.5f, e =>
 			{
-				GameObject go = Unit("pf_EnemyTanker2Attack", 1.5f, 1f);
-				var e = Engine.Add<cs_Enemytanker2Attack>(go);
-				Rays(go, 1.5f, out e.StartRay, out e.EndRay);
-				e.blade = Obj("blade", go.transform);
+				e.blade = Obj("blade", e.transform);
 				e.blade.SetActive(false);
-				var check = Zone<cs_EnemyTanker2Check>(go, "check", -1.2f, 1.2f);
-				check.gameObject.SetActive(false);
-				e.check = check.gameObject;
-				e.Eff_meteorite = meteor;
-				Fill(e);
-				Engine.Assets["Prefab/pf_EnemyTanker2Attack"] = go;
-			}
+				e.check = Zone<cs_EnemyTanker2Check>(e.gameObject, "check", -1.2f, 1.2f).gameObject;
+				e.check.SetActive(false);
+			}, 1.5f, 1f);
 			// J46: UFOs fly (no gravity). UFO1 looks ahead at its own height for air units and down
 			// for ground units; UFO2 looks down ahead of it and sends two homing shots. Neither sends
 			// setDamage to its homing shells, so their damage is the prefab's (values chosen here).
+			Enemy<cs_UFO1>("pf_EnemyUFO1", 0f, e =>
 			{
-				GameObject go = Unit("pf_EnemyUFO1", 1.5f, 1f);
-				go.tag = "UFO";
-				var e = Engine.Add<cs_UFO1>(go);
-				e.StartRay = Point(go, "StartRay", -0.8f, 0f);
-				e.airRay = Point(go, "airRay", -4f, 0f);
-				e.startRayGround = Point(go, "startRayGround", 0f, -0.6f);
-				e.groundRay = Point(go, "groundRay", -1.5f, -6f);
+				e.gameObject.tag = "UFO";
+				e.StartRay = Point(e.gameObject, "StartRay", -0.8f, 0f);
+				e.airRay = Point(e.gameObject, "airRay", -4f, 0f);
+				e.startRayGround = Point(e.gameObject, "startRayGround", 0f, -0.6f);
+				e.groundRay = Point(e.gameObject, "groundRay", -1.5f, -6f);
 				var shot = Shell<cs_UFO1Bullet>("UFO1_bullet", 0f);
 				shot.Damage = 20f;
 				e.Bullet = shot.gameObject;
-				e.Eff_meteorite = meteor;
-				Fill(e);
-				e.Target = null;
-				Engine.Assets["Prefab/pf_EnemyUFO1"] = go;
-			}
+			}, 1.5f, 1f).Target = null;
+			Enemy<cs_UFO2>("pf_UFO2", 0f, e =>
 			{
-				GameObject go = Unit("pf_UFO2", 1.5f, 1f);
-				go.tag = "UFO";
-				var e = Engine.Add<cs_UFO2>(go);
-				e.StartRay = Point(go, "StartRay", 0f, -0.6f);
-				e.EndRay = Point(go, "EndRay", -2f, -6f);
-				e.firePoint1 = Point(go, "firePoint1", -0.5f, -0.3f);
+				e.gameObject.tag = "UFO";
+				e.StartRay = Point(e.gameObject, "StartRay", 0f, -0.6f);
+				e.EndRay = Point(e.gameObject, "EndRay", -2f, -6f);
+				e.firePoint1 = Point(e.gameObject, "firePoint1", -0.5f, -0.3f);
 				var shot = Shell<cs_EnemyUFO2Bullet>("UFO2_bullet", 0f);
 				shot.Damage = 15f;
 				e.Bullet = shot.transform;
-				e.Eff_meteorite = meteor;
-				Fill(e);
-				Engine.Assets["Prefab/pf_UFO2"] = go;
-			}
+			}, 1.5f, 1f);
 			// J47: the mother-ship helper's flame range, moved onto its target.
+			Enemy<cs_EnemyMotherHelp>("pf_motherShipHelper", 2.5f, e =>
 			{
-				GameObject go = Unit("pf_motherShipHelper", 1.5f, 1f);
-				var e = Engine.Add<cs_EnemyMotherHelp>(go);
-				Rays(go, 2.5f, out e.StartRay, out e.EndRay);
-				e.FirePoint = Point(go, "FirePoint", -0.8f, 0.2f);
-				e.range = Zone<cs_EnemyBoomRange>(go, "range", -1.5f, 1.5f).gameObject;
+				e.FirePoint = Point(e.gameObject, "FirePoint", -0.8f, 0.2f);
+				e.range = Zone<cs_EnemyBoomRange>(e.gameObject, "range", -1.5f, 1.5f).gameObject;
 				e.range.SetActive(false);
-				e.desEff = meteor;
-				Fill(e);
-				Engine.Assets["Prefab/pf_motherShipHelper"] = go;
-			}
+			}, 1.5f, 1f);
 			// J26: the golden enemy shoots a fixed-damage shell while a team unit is on its line.
-			{
-				GameObject go = Unit("pf_goldEnemy");
-				var e = Engine.Add<cs_EnemyGold>(go);
-				Rays(go, 3f, out e.StartRay, out e.EndRay);
-				e.Bullet = Shell<cs_EnemyStationBullet>("goldEnemy_bullet", 0f).gameObject;
-				e.Eff_meteorite = meteor;
-				Fill(e);
-				Engine.Assets["Prefab/pf_goldEnemy"] = go;
-			}
+			Enemy<cs_EnemyGold>("pf_goldEnemy", 3f, e => e.Bullet = Shell<cs_EnemyStationBullet>("goldEnemy_bullet", 0f).gameObject);
 		}
 
 		/// <summary>Places the enemy base (and boss) of the battle scene that is being built.</summary>
@@ -190,15 +121,13 @@ namespace Play
 			switch (scene)
 			{
 				case "Scene #1":
-					Script<cs_EnemyStation_1>(go, s => s.Eff_meteorite = meteor.transform);
+					Parts<cs_EnemyStation_1>(go, 0f, s => { });
 					break;
 				case "Scene #2":
-					Script<cs_EnemyStation_2>(go, s =>
+					Parts<cs_EnemyStation_2>(go, 7f, s =>
 					{
-						Rays(go, 7f, out s.StartRay, out s.EndRay);
 						s.FirePoint = Point(go, "FirePoint", -1f, 1f);
 						s.Bullet = Shell<cs_EnemyBullet2>("station_bullet").transform;
-						s.Eff_meteorite = meteor.transform;
 					});
 					break;
 				// No class keys on stages 27-35: jobs.md J49 infers cs_EnemyStation_3 (whose HP is
@@ -206,66 +135,51 @@ namespace Play
 				// since cs_EnemyStage1Boss has no HP table and would fall with 100 HP.
 				case "Scene #3":
 				case "Scene #4":
-					Script<cs_EnemyStation_3>(go, s =>
+					Parts<cs_EnemyStation_3>(go, 7f, s =>
 					{
-						Rays(go, 7f, out s.StartRay, out s.EndRay);
 						s.FirePoint1 = Point(go, "FirePoint1", -1f, 1f);
 						s.FirePoint2 = Point(go, "FirePoint2", -1f, 0.5f);
 						s.Bullet = Shell<cs_EnemyBullet2>("station_bullet").gameObject;
-						s.Eff_meteorite = meteor;
 					});
 					break;
 				case "Scene #5":
-					Script<cs_EnemyStation_4>(go, s =>
+					Parts<cs_EnemyStation_4>(go, 7f, s =>
 					{
-						Rays(go, 7f, out s.StartRay, out s.EndRay);
 						s.FirePoint1 = Point(go, "FirePoint1", -1f, 1f);
 						s.FirePoint2 = Point(go, "FirePoint2", -1f, 0.5f);
 						s.FirePoint3 = Point(go, "FirePoint3", -1f, 1.5f);
 						s.Bullet = Shell<cs_EnemyBullet_station>("station_bullet").transform;
-						s.Eff_meteorite = meteor.transform;
 					});
 					break;
 				case "Scene #6":
-					Script<cs_EnemyStage2Boss>(go, s =>
+					Parts<cs_EnemyStage2Boss>(go, 7f, s =>
 					{
-						Rays(go, 7f, out s.StartRay, out s.EndRay);
 						s.Fire1Point = Point(go, "Fire1Point", -1f, 1.5f);
 						s.Fire2Point = Point(go, "Fire2Point", -1f, 1f);
 						s.Fire3Point = Point(go, "Fire3Point", -1f, 0.5f);
 						s.Bullet = Shell<cs_EnemyBullet2>("station_bullet").transform;
-						s.Eff_Destroy = meteor.transform;
 					});
 					break;
 				case "Scene #7":
-					Script<cs_EnemyStation_6>(go, s =>
-					{
-						Rays(go, 7f, out s.StartRay, out s.EndRay);
-						s.Bullet = Shell<cs_EnemyBullet2>("station_bullet").transform;
-						s.Eff_meteorite = meteor.transform;
-					});
+					Parts<cs_EnemyStation_6>(go, 7f, s => s.Bullet = Shell<cs_EnemyBullet2>("station_bullet").transform);
 					break;
 				case "Scene #8":
 					// The boss that the base's death wakes on stage 71: a scene object of its own,
 					// inactive until then.
 					GameObject boss = Unit("BOSS", 2f, 3f, true);
 					boss.transform.position = new Vector3(BaseX, BaseY, 0f);
-					Script<cs_EnemyStation_8>(boss, s =>
+					Parts<cs_EnemyStation_8>(boss, 7f, s =>
 					{
-						Rays(boss, 7f, out s.StartRay, out s.EndRay);
 						s.FirePoint1 = Point(boss, "FirePoint1", -1f, 1f);
 						s.Bullet = Shell<cs_enemyBulletTypeB_sprite>("boss_bullet").transform;
-						s.Eff_meteorite = meteor.transform;
 					});
 					boss.SetActive(false);
-					Script<cs_EnemyStation_7>(go, s =>
+					Parts<cs_EnemyStation_7>(go, 7f, s =>
 					{
-						Rays(go, 7f, out s.StartRay, out s.EndRay);
 						s.FirePoint1 = Point(go, "FirePoint1", -1f, 1.5f);
 						s.FirePoint2 = Point(go, "FirePoint2", -1f, 1f);
 						s.FirePoint3 = Point(go, "FirePoint3", -1f, 0.5f);
 						s.Bullet = Shell<cs_EnemyBullet2>("station_bullet").transform;
-						s.Eff_meteorite = meteor.transform;
 						s.BOSS = boss;
 					});
 					break;
@@ -274,14 +188,14 @@ namespace Play
 
 		/// <summary>Where the enemy base stands: the right end of the field, on the ground, clear of the
 		/// enemy coin tower (x 31.75-33.25), so that a blow at the base does not land on both.</summary>
-		public static float BaseX = 30f, BaseY = 3.5f;
+		public const float BaseX = 30f, BaseY = 3.5f;
 
 		// An enemy body on layer Enemy with a solid box, an AudioSource and an Animator; a prefab
 		// asset, or a scene object when placed by a scene.
 		static GameObject Unit(string name, float w = 1f, float h = 1f, bool inScene = false)
 		{
 			GameObject go = inScene ? Obj(name) : Engine.CreateAsset(name);
-			go.layer = Enemy;
+			go.layer = EnemyLayer;
 			Engine.Box(go, w, h, false);
 			Engine.Add<AudioSource>(go);
 			Engine.Add<Animator>(go);
@@ -295,11 +209,36 @@ namespace Play
 			return p.transform;
 		}
 
-		// The line cast: from the unit's front to `reach` units ahead of it, at its middle height.
-		static void Rays(GameObject owner, float reach, out Transform start, out Transform end)
+		/// <summary>An enemy prefab, "Prefab/name": its body, and its class with its parts.</summary>
+		static T Enemy<T>(string name, float reach, Action<T> parts, float w = 1f, float h = 1f) where T : MonoBehaviour
 		{
-			start = Point(owner, "StartRay", -0.5f, 0f);
-			end = Point(owner, "EndRay", -reach, 0f);
+			GameObject go = Unit(name, w, h);
+			T e = Parts(go, reach, parts);
+			Engine.Assets["Prefab/" + name] = go;
+			return e;
+		}
+
+		// The class with its line cast, from the unit's front to `reach` units ahead of it at its
+		// middle height (none when 0), the death burst under whichever name the class gives it, and
+		// its own parts; blank placeholders for the rest.
+		static T Parts<T>(GameObject go, float reach, Action<T> parts) where T : MonoBehaviour
+		{
+			return Script<T>(go, e =>
+			{
+				if (reach > 0f)
+				{
+					Set(e, "StartRay", Point(go, "StartRay", -0.5f, 0f));
+					Set(e, "EndRay", Point(go, "EndRay", -reach, 0f));
+				}
+				foreach (string burst in new[] { "Eff_meteorite", "Eff_Destroy", "desEff" }) Set(e, burst, meteor.transform);
+				parts(e);
+			});
+		}
+
+		static void Set(Component script, string field, Transform value)
+		{
+			FieldInfo f = script.GetType().GetField(field);
+			if (f != null) f.SetValue(script, f.FieldType == typeof(Transform) ? (object)value : value.gameObject);
 		}
 
 		// A shell prefab: an asset on EnemyBullet with a trigger box and a body, carrying its class.
