@@ -18,7 +18,7 @@ namespace Play
 			for (int n = 1; n <= 8; n++)
 			{
 				string scene = "Scene #" + n;
-				Engine.Scenes[scene] = () => { Lay(scene); EnemyPrefabs.PlaceBase(scene); };
+				Engine.Scenes[scene] = () => { Lay(); EnemyPrefabs.PlaceBase(scene); };
 			}
 			Engine.Assets["Prefab/Hero_Tracktor"] = Tractor();
 			Engine.Assets["Prefab/Hero_SportsCar"] = SportsCar();
@@ -30,7 +30,7 @@ namespace Play
 		}
 
 		/// <summary>Lays out what every battle scene holds: "GM", its HUD, anchors and structures.</summary>
-		public static void Lay(string scene)
+		public static void Lay()
 		{
 			Manager = "GM";
 			Engine.Box(Obj("ground", null, 16f, 1.5f, 10), 44f, 3f, false);

@@ -1,6 +1,8 @@
 // The start's part of the engine: the project's layer table, and the helpers with which the scene
-// builders (Scenes*.cs) and the prefabs (Prefabs.cs) lay out objects as the editor would.
+// builders (FrontScenes.cs, BattleScenes.cs, TutorialScenes.cs) and the prefabs (Prefabs.cs with
+// TeamPrefabs.cs and EnemyPrefabs.cs) lay out objects as the editor would.
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using StandIn;
@@ -76,7 +78,8 @@ namespace Play
 		/// <summary>
 		/// The missing art: each public field of an engine type that the scene leaves unassigned gets
 		/// a blank placeholder, a child object named after the field (carrying the field's component
-		/// type), or an empty clip or sprite; arrays are filled the same way.
+		/// type), or an empty clip or sprite; arrays are filled the same way. An unassigned public
+		/// string is loaded empty, as the engine loads it.
 		/// </summary>
 		public static void Fill(Component script)
 		{
@@ -92,6 +95,7 @@ namespace Play
 				}
 				else if (IsArt(f.FieldType) && f.GetValue(script) as Object == null)
 					f.SetValue(script, Blank(f.FieldType, f.Name, script.transform));
+				else if (f.FieldType == typeof(string) && f.GetValue(script) == null) f.SetValue(script, "");
 			}
 		}
 
@@ -119,8 +123,8 @@ namespace Play
 		public static object Value(string word)
 		{
 			if (word == null) return null;
-			if (int.TryParse(word, System.Globalization.NumberStyles.Integer, System.Globalization.CultureInfo.InvariantCulture, out int i)) return i;
-			if (float.TryParse(word, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float f)) return f;
+			if (int.TryParse(word, NumberStyles.Integer, CultureInfo.InvariantCulture, out int i)) return i;
+			if (float.TryParse(word, NumberStyles.Float, CultureInfo.InvariantCulture, out float f)) return f;
 			return word;
 		}
 	}

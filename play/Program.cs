@@ -1,6 +1,7 @@
 // The start: plays the engine's part. It opens the scene "Title", then reads typed commands from
 // standard input, one a line, and prints what the game does as it happens (see README).
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using StandIn;
@@ -16,7 +17,7 @@ namespace Play
 			Engine.OnLog = line => Console.WriteLine("log: " + line);
 			Engine.OnPrefWritten = (key, value) => Console.WriteLine("pref: " + key + " = " + value);
 			// A text set again to what it already shows changes nothing on screen, so it is not repeated.
-			var shown = new System.Collections.Generic.Dictionary<tk2dTextMesh, string>();
+			var shown = new Dictionary<tk2dTextMesh, string>();
 			Engine.OnText = (mesh, text) =>
 			{
 				if (shown.TryGetValue(mesh, out string was) && was == text) return;

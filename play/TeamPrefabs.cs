@@ -84,7 +84,6 @@ namespace Play
 				Point(u, "StartRay", 0f, -0.5f);
 				Point(u, "EndRay", 1f, -6f);
 				Set(u, "bullet", bomb);
-				((cs_Bloom)u).Target = "";
 			});
 			Unit<cs_Heli>("pf_Heli", 0f, u =>
 			{

@@ -22,9 +22,9 @@ namespace Play
 
 		static void Tutorial()
 		{
-			BattleScenes.Lay("Scene #tutorial");
+			BattleScenes.Lay();
 			// All six markers name their prefab field enemy1, as GM names its pf_Enemy1 field.
-			GameObject enemy1 = Prefab("Prefab/pf_Enemy1");
+			GameObject enemy1 = Resources.Load("Prefab/pf_Enemy1") as GameObject;
 
 			Info("InfoBox1", 7f);
 			// The HUD parts it shows once its wave is out: outside the marker, which destroys itself.
@@ -63,8 +63,8 @@ namespace Play
 		// part, so the two stand in different scenes.
 		static void Tutorial0_1()
 		{
-			BattleScenes.Lay("Scene #0_1");
-			GameObject enemy1 = Prefab("Prefab/pf_Enemy1");
+			BattleScenes.Lay();
+			GameObject enemy1 = Resources.Load("Prefab/pf_Enemy1") as GameObject;
 
 			Info("InfoBox1", 7f);
 			// No box: it starts from its Start. x 38 at y 3.1.
@@ -80,13 +80,6 @@ namespace Play
 				s.finishTutorialInfo = finish;
 				s.GM = GameObject.Find("GM");
 			});
-		}
-
-		/// <summary>The prefab at that Resources path, or a blank one while no other part registers it.</summary>
-		static GameObject Prefab(string path)
-		{
-			GameObject prefab = Resources.Load(path) as GameObject;
-			return prefab != null ? prefab : Engine.CreateAsset(path.Substring(path.LastIndexOf('/') + 1));
 		}
 
 		/// <summary>A marker with a 1 x 0.6 box in the hero's band (a trigger or a solid box).</summary>

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using StandIn;
 using UnityEngine;
 using Xunit;
@@ -50,7 +51,7 @@ namespace Tests
 			World.Click("MenuManager", "reSetButtonClick");
 
 			Assert.Equal("no", PlayerPrefs.GetString("tutorialClear"));
-			var expected = new System.Collections.Generic.Dictionary<string, int>
+			var expected = new Dictionary<string, int>
 			{
 				["limitedStageNum"] = 0, ["supply"] = 0, ["activityHero0"] = 1, ["activityHero1"] = 0,
 				["gold"] = 70, ["player_heroSelectNum"] = 1, ["currentStage"] = 5,
@@ -60,7 +61,7 @@ namespace Tests
 			for (int i = 0; i < 72; i++) { expected["stage" + i + "KillEnemy"] = 0; expected["stage" + i + "KillGreenMonster"] = 0; }
 			for (int i = 0; i < 6; i++) expected["team" + i + "Num"] = 15;
 			for (int i = 0; i < 4; i++) expected["upgrade" + i] = 0;
-			var written = new System.Collections.Generic.Dictionary<string, object>();
+			var written = new Dictionary<string, object>();
 			foreach (var pair in Engine.Prefs) written[pair.Key] = pair.Value;
 			foreach (var pair in expected)
 			{
