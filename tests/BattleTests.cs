@@ -8,7 +8,6 @@ using Xunit;
 
 namespace Tests
 {
-	[Collection("engine")]
 	public class BattleTests
 	{
 		static cs_GameManager gm;

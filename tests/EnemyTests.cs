@@ -21,7 +21,6 @@ namespace Tests
 		void getCoinMeteo(int n) { }
 	}
 
-	[Collection("engine")]
 	public class EnemyTests
 	{
 		static GMRecorder gm;

@@ -27,7 +27,6 @@ namespace Tests
 		}
 	}
 
-	[Collection("engine")]
 	public class FrontTests
 	{
 		// J2: the sports car is chosen only once unlocked; goTitle saves the choice and returns.

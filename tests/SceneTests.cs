@@ -4,7 +4,6 @@ using Xunit;
 
 namespace Tests
 {
-	[Collection("engine")]
 	public class SceneTests
 	{
 		// Every scene name that the scripts load opens through the start's builder and runs ten

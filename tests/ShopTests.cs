@@ -9,7 +9,6 @@ namespace Tests
 	// run initialises the store (and logs "OnInitialized: PASS"); later ones find it set. The tests
 	// therefore never assert on that line: they assert that a purchase reaches the store (which it
 	// does only when the store is initialised with that product) and on what the store answers.
-	[Collection("engine")]
 	public class ShopTests
 	{
 		static cs_ItemManager Shop(params object[] prefs)

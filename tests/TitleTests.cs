@@ -5,7 +5,6 @@ using Xunit;
 
 namespace Tests
 {
-	[Collection("engine")]
 	public class TitleTests
 	{
 		[Fact]

@@ -9,7 +9,6 @@ using static Play.Game;
 
 namespace Tests
 {
-	[Collection("engine")]
 	public class TutorialTests
 	{
 		/// <summary>The hero that GM makes, once GM lets it out at 4 s.</summary>

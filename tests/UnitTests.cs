@@ -9,7 +9,6 @@ using Object = UnityEngine.Object;
 
 namespace Tests
 {
-	[Collection("engine")]
 	public class UnitTests
 	{
 		// As in the battles: the ground's top at 3, units made at y 3.6, enemies walking at 3.1.
