@@ -57,10 +57,19 @@ namespace Play
 			}
 		}
 
+		// The gold grants that only a paid purchase sends (CompleteProject.Purchaser.ProcessPurchase);
+		// no button sends them, and the store answers every purchase unpaid.
+		static readonly string[] PaidGrants = { "buyGold700", "buyGold1200", "buyGold2500" };
+
 		// A tap or message, then one frame, so that what it starts (a scene switch) happens; a new
 		// scene gets its first frame too, so that its scripts have started before the next tap.
 		static void Send(string target, string method, string value)
 		{
+			if (Array.IndexOf(PaidGrants, method) >= 0)
+			{
+				Console.WriteLine(method + " is sent only by a paid purchase, and the store answers unpaid");
+				return;
+			}
 			GameObject go = target == null ? null : GameObject.Find(target);
 			if (go == null) Console.WriteLine("no object named " + target);
 			else if (value == null) go.SendMessage(method);
