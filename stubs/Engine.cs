@@ -213,11 +213,6 @@ namespace UnityEngine
 		public Coroutine StartCoroutine(string methodName) { return Engine.StartCoroutine(this, methodName, null, false); }
 
 		public Coroutine StartCoroutine(string methodName, object value) { return Engine.StartCoroutine(this, methodName, value, true); }
-
-		public void StopCoroutine(string methodName)
-		{
-			foreach (Coroutine c in coroutines.Where(c => c.methodName == methodName)) c.stopped = true;
-		}
 	}
 }
 
@@ -317,8 +312,7 @@ namespace StandIn
 			objects.RemoveAll(g => g.destroyed);
 			doomed.Clear();
 			pendingScene = null;
-			Action build;
-			if (!Scenes.TryGetValue(name, out build))
+			if (!Scenes.TryGetValue(name, out Action build))
 			{
 				Log("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings.");
 				return;

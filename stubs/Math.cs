@@ -283,8 +283,7 @@ namespace UnityEngine
 
 	public static class Random
 	{
-		internal const int DefaultSeed = 1;
-		internal static System.Random generator = new System.Random(DefaultSeed);
+		internal static System.Random generator = new System.Random(1);
 
 		// Upper bound excluded; if min >= max, min.
 		public static int Range(int min, int max)

@@ -15,36 +15,32 @@ namespace UnityEngine
 	{
 		internal string lastTrigger;
 		internal readonly List<string> triggers = new List<string>();
-		internal readonly Dictionary<string, float> floats = new Dictionary<string, float>();
-		internal bool stopped;
 
 		public void SetTrigger(string name) { lastTrigger = name; triggers.Add(name); }
 
-		public void SetFloat(string name, float value) { floats[name] = value; }
+		public void SetFloat(string name, float value) { }
 
-		public void Stop() { stopped = true; }
+		public void Stop() { }
 	}
 
 	public class AudioSource : Behaviour
 	{
 		internal bool isPlaying;
-		internal int plays;
 
 		public AudioClip clip { get; set; }
 
 		public bool loop { get; set; }
 
-		public void Play() { isPlaying = true; plays++; }
+		public void Play() { isPlaying = true; }
 	}
 
 	public sealed class ParticleSystem : Component
 	{
 		internal float duration = 1f;
-		internal bool looping;
 		internal bool playing = true;
 		[NonSerialized] internal float startedAt = Engine.Now;
 
-		public bool IsAlive(bool withChildren) { return playing && (looping || Engine.Now - startedAt < duration); }
+		public bool IsAlive(bool withChildren) { return playing && Engine.Now - startedAt < duration; }
 
 		public void Play(bool withChildren) { playing = true; startedAt = Engine.Now; }
 

@@ -1,7 +1,7 @@
 // Stand-in for the billing service (Unity's in-app purchasing, UnityEngine.Purchasing and
 // UnityEngine.Purchasing.Extension), which is not rebuilt. It answers unpaid: initialising succeeds
 // at once with the products the builder was given, and every purchase is answered
-// OnPurchaseFailed(PaymentDeclined). Only a test's own call to StandIn.Store.ApprovePurchases(true)
+// OnPurchaseFailed(PaymentDeclined). Only a test's own call to StandIn.Store.ApprovePurchases()
 // makes it call ProcessPurchase instead; no setting, argument or file can.
 using System;
 using System.Collections;
@@ -105,8 +105,7 @@ namespace UnityEngine.Purchasing
 		public ConfigurationBuilder AddProduct(string id, ProductType type, IDs storeIDs)
 		{
 			string storeId = id;
-			string googleId;
-			if (storeIDs != null && storeIDs.idOfStore.TryGetValue(GooglePlay.Name, out googleId))
+			if (storeIDs != null && storeIDs.idOfStore.TryGetValue(GooglePlay.Name, out string googleId))
 				storeId = googleId;
 			definitions.RemoveAll(d => d.id == id);
 			definitions.Add(new ProductDefinition(id, storeId, type));
@@ -116,35 +115,25 @@ namespace UnityEngine.Purchasing
 
 	public class ProductDefinition
 	{
-		private readonly string _id;
-		private readonly string _storeSpecificId;
 		internal readonly ProductType type;
 
 		internal ProductDefinition(string id, string storeSpecificId, ProductType type)
 		{
-			_id = id;
-			_storeSpecificId = storeSpecificId;
+			this.id = id;
+			this.storeSpecificId = storeSpecificId;
 			this.type = type;
 		}
 
-		public string id
-		{
-			get { return _id; }
-		}
+		public string id { get; }
 
-		public string storeSpecificId
-		{
-			get { return _storeSpecificId; }
-		}
+		public string storeSpecificId { get; }
 	}
 
 	public class Product
 	{
-		private readonly ProductDefinition _definition;
-
 		internal Product(ProductDefinition definition)
 		{
-			_definition = definition;
+			this.definition = definition;
 		}
 
 		public bool availableToPurchase
@@ -152,10 +141,7 @@ namespace UnityEngine.Purchasing
 			get { return true; }
 		}
 
-		public ProductDefinition definition
-		{
-			get { return _definition; }
-		}
+		public ProductDefinition definition { get; }
 	}
 
 	public class ProductCollection
@@ -181,17 +167,12 @@ namespace UnityEngine.Purchasing
 
 	public class PurchaseEventArgs
 	{
-		private readonly Product _purchasedProduct;
-
 		internal PurchaseEventArgs(Product purchasedProduct)
 		{
-			_purchasedProduct = purchasedProduct;
+			this.purchasedProduct = purchasedProduct;
 		}
 
-		public Product purchasedProduct
-		{
-			get { return _purchasedProduct; }
-		}
+		public Product purchasedProduct { get; }
 	}
 
 	public interface IAppleExtensions : IStoreExtension
@@ -275,23 +256,12 @@ namespace UnityEngine.Purchasing
 		}
 	}
 
+	// The stand-in's platform has no store extensions (the Purchaser asks for Apple's on Apple only).
 	internal sealed class ExtensionProvider : IExtensionProvider
 	{
 		public T GetExtension<T>() where T : IStoreExtension
 		{
-			if (typeof(T) == typeof(IAppleExtensions))
-				return (T)(object)new AppleExtensions();
 			return default(T);
-		}
-	}
-
-	// Nothing was ever bought, so there is nothing to restore.
-	internal sealed class AppleExtensions : IAppleExtensions
-	{
-		public void RestoreTransactions(Action<bool> callback)
-		{
-			if (callback != null)
-				callback(false);
 		}
 	}
 }
@@ -303,10 +273,10 @@ namespace StandIn
 	{
 		internal static bool approve;
 
-		/// <summary>True: purchases go to ProcessPurchase. False: answered PaymentDeclined.</summary>
-		public static void ApprovePurchases(bool approved)
+		/// <summary>Purchases go to ProcessPurchase until Reset.</summary>
+		public static void ApprovePurchases()
 		{
-			approve = approved;
+			approve = true;
 		}
 
 		/// <summary>Back to unpaid.</summary>

@@ -26,8 +26,7 @@ namespace UnityEngine
 	{
 		public static Object Load(string path)
 		{
-			Object found;
-			return Engine.Assets.TryGetValue(path, out found) ? found : null;
+			return Engine.Assets.TryGetValue(path, out Object found) ? found : null;
 		}
 	}
 
@@ -35,8 +34,7 @@ namespace UnityEngine
 	{
 		public static int NameToLayer(string layerName)
 		{
-			int layer;
-			return Engine.Layers.TryGetValue(layerName, out layer) ? layer : -1;
+			return Engine.Layers.TryGetValue(layerName, out int layer) ? layer : -1;
 		}
 	}
 

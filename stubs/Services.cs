@@ -34,16 +34,14 @@ namespace UnityEngine
 
 		public static int GetInt(string key)
 		{
-			object value;
-			if (table.TryGetValue(key, out value) && value is int)
+			if (table.TryGetValue(key, out object value) && value is int)
 				return (int)value;
 			return 0;
 		}
 
 		public static string GetString(string key)
 		{
-			object value;
-			if (table.TryGetValue(key, out value) && value is string)
+			if (table.TryGetValue(key, out object value) && value is string)
 				return (string)value;
 			return "";
 		}
@@ -145,22 +143,16 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
 	public sealed class ContextMenu : Attribute
 	{
-		internal readonly string menuItem;
-
 		public ContextMenu(string itemName)
 		{
-			menuItem = itemName;
 		}
 	}
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute
 	{
-		internal readonly Type type;
-
 		public RequireComponent(Type requiredComponent)
 		{
-			type = requiredComponent;
 		}
 	}
 

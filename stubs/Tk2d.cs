@@ -15,8 +15,7 @@ internal static class tk2dSpriteTable
 
 	internal static int IdOf(string name)
 	{
-		int id;
-		if (idOfName.TryGetValue(name, out id))
+		if (idOfName.TryGetValue(name, out int id))
 			return id;
 		while (taken.Contains(nextId))
 			nextId++;
@@ -30,8 +29,7 @@ internal static class tk2dSpriteTable
 	// The name given to this id, or null. An id used before any name has it is kept from later names.
 	internal static string NameOf(int id)
 	{
-		string name;
-		if (nameOfId.TryGetValue(id, out name))
+		if (nameOfId.TryGetValue(id, out string name))
 			return name;
 		taken.Add(id);
 		return null;
@@ -40,23 +38,19 @@ internal static class tk2dSpriteTable
 
 public class tk2dBaseSprite : MonoBehaviour
 {
-	private int _spriteId;
 	internal string spriteName;
 
 	public Color color { get; set; } = Color.white;
 
 	public int SortingOrder { get; set; }
 
-	public int spriteId
-	{
-		get { return _spriteId; }
-	}
+	public int spriteId { get; private set; }
 
 	public bool SetSprite(string name)
 	{
 		if (string.IsNullOrEmpty(name))
 			return false;
-		_spriteId = tk2dSpriteTable.IdOf(name);
+		spriteId = tk2dSpriteTable.IdOf(name);
 		spriteName = name;
 		return true;
 	}
@@ -65,7 +59,7 @@ public class tk2dBaseSprite : MonoBehaviour
 	{
 		if (id < 0)
 			return false;
-		_spriteId = id;
+		spriteId = id;
 		spriteName = tk2dSpriteTable.NameOf(id);
 		return true;
 	}
@@ -77,32 +71,20 @@ public class tk2dSlicedSprite : tk2dBaseSprite { }
 
 public class tk2dTextMesh : MonoBehaviour
 {
-	private string _text = "";
-	private Color _color = Color.white;
-	private Vector3 _scale = Vector3.one;
-
 	public string text
 	{
-		get { return _text; }
+		get;
 		set
 		{
-			_text = value;
+			field = value;
 			if (StandIn.Engine.OnText != null)
 				StandIn.Engine.OnText(this, value);
 		}
-	}
+	} = "";
 
-	public Color color
-	{
-		get { return _color; }
-		set { _color = value; }
-	}
+	public Color color { get; set; } = Color.white;
 
-	public Vector3 scale
-	{
-		get { return _scale; }
-		set { _scale = value; }
-	}
+	public Vector3 scale { get; set; } = Vector3.one;
 
 	// Pushes the text to the mesh; there is no mesh here.
 	public void Commit()

@@ -203,7 +203,7 @@ namespace Tests
 		public void ApprovedGoldPacksAddGold(string buy, int added)
 		{
 			var shop = Shop("gold", 100);
-			Store.ApprovePurchases(true);
+			Store.ApprovePurchases();
 			World.Click("Purchaser", buy);
 			Assert.Equal(100 + added, PlayerPrefs.GetInt("gold"));
 			Assert.Equal((100 + added).ToString(), shop.InfoGoldAmount.text);
