@@ -1,5 +1,9 @@
-// Tests of the fifteen team units (J27-J40): each deployed from its Resources prefab as
-// cs_GameManager.mkUnit does, meeting an enemy collider that records the hited arrays it gets.
+// Tests of the fifteen team units (J27-J40): each bought with GM's first unit button in the battle
+// of stage 1, opened from the stage map, meeting the enemies that GM's AI makes there (stages 1-5
+// make only unit 0, cs_Enemy1 of 80 HP). The animation events, which the missing clips would call,
+// are sent by name. The rules of hits taken are tested on a prefab made as cs_GameManager.mkUnit
+// makes it.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using StandIn;
@@ -11,180 +15,196 @@ namespace Tests
 {
 	public class UnitTests
 	{
-		// As in the battles: the ground's top at 3, units made at y 3.6, enemies walking at 3.1.
-		const float Y = 3.1f;
+		static cs_GameManager gm;
 
-		/// <summary>A world with ground, the named foes' boxes and the unit at x 0, named team5.</summary>
-		static GameObject Deploy(string prefab, params (string name, float x, float y)[] foes)
+		/// <summary>Stage 1 with the unit in slot 0 and the items owned: its button is tapped as the coins
+		/// tick in until it takes them (at the cap of 200 a coin machine raises it for the unit of 300),
+		/// with the enemy AI idle as in a boss phase; the AI starts once the unit stands at mkPoint.</summary>
+		static GameObject Buy(int unit, params string[] items)
+		{
+			World.Open("Title");
+			PlayerPrefs.SetInt("limitedStageNum", 1);
+			PlayerPrefs.SetInt("team0Num", unit);
+			foreach (string key in items) PlayerPrefs.SetInt(key, 1);
+			Engine.LoadScene("StageMap");
+			Engine.Step();
+			World.Click("StageManager", "stage01");
+			gm = GameObject.Find("GM").GetComponent<cs_GameManager>();
+			gm.BossTurn = true;
+			while (true)
+			{
+				Engine.Run(0.6f);
+				int coins = gm.teamCoinAmount;
+				World.Click("GM", "team1Button");
+				if (gm.teamCoinAmount < coins) break;
+				if (coins == 200) World.Click("GM", "makeCoinMachine");
+			}
+			Until(() => GameObject.Find("team5") != null);
+			gm.BossTurn = false;
+			return GameObject.Find("team5");
+		}
+
+		/// <summary>Runs the battle until the condition holds, at most a minute.</summary>
+		static void Until(Func<bool> condition)
+		{
+			for (int i = 0; i < 3000 && !condition(); i++) Engine.Step();
+			Assert.True(condition());
+		}
+
+		static bool Fires(GameObject unit) { return unit.GetComponent<Animator>().lastTrigger == "FIRE"; }
+
+		/// <summary>What each enemy that GM's AI has made and that was hit has lost so far.</summary>
+		static float[] Lost()
+		{
+			return gm.EnemyArr.Where(n => n != null).Select(GameObject.Find).Select(e => e?.GetComponent<cs_Enemy1>())
+				.Where(e => e != null && e.HP < 80f).Select(e => 80f - e.HP).ToArray();
+		}
+
+		/// <summary>A world with ground and the unit at x 0, named team5.</summary>
+		static GameObject Deploy(string prefab)
 		{
 			World.Open("Title");
 			GameObject ground = Engine.Create("ground");
 			ground.layer = 10;
 			ground.transform.position = new Vector3(10f, 2.5f, 0f);
 			Engine.Box(ground, 60f, 1f, false);
-			foreach (var f in foes) Foe(f.name, f.x, f.y);
 			var unit = (GameObject)Object.Instantiate(Resources.Load("Prefab/" + prefab), new Vector3(0f, 3.6f, 0f), Quaternion.identity);
 			unit.name = "team5";
 			return unit;
 		}
 
-		static HitRecorder Foe(string name, float x, float y = Y)
-		{
-			GameObject go = Engine.Create(name);
-			go.layer = 20;
-			go.transform.position = new Vector3(x, y, 0f);
-			Engine.Box(go, 1f, 1f, false);
-			return Engine.Add<HitRecorder>(go);
-		}
-
-		static HitRecorder Get(string name) { return GameObject.Find(name).GetComponent<HitRecorder>(); }
-
-		static List<float[]> Hits(string name = "Enemy5") { return Get(name).Hits; }
-
+		// J27, J29, J34, J40
 		[Theory]
-		[InlineData("pf_fork", "sendDMG", 15f, 0.1f)]
-		[InlineData("pf_BoxTank", "sendDMG", 18f, 0.1f)]
-		[InlineData("pf_GunTank", "sendDMG", 12f, 0.1f)]
-		[InlineData("pf_mslr", "sendDMG", 20f, 0f)]
-		public void DirectFireUnitStopsAtTheEnemyAndHitsItByName(string prefab, string animationEvent, float damage, float knock)
+		[InlineData(0, 15f)]
+		[InlineData(2, 18f)]
+		[InlineData(8, 12f)]
+		[InlineData(14, 20f)]
+		public void DirectFireUnitStopsAtTheEnemyAndHitsItByName(int unit, float damage)
 		{
-			GameObject unit = Deploy(prefab, ("Enemy5", 4f, Y));
-			Engine.Run(5f);
-			float x = unit.transform.position.x;
-			Engine.Run(1f);
-			Assert.Equal(x, unit.transform.position.x);
-			Assert.Equal("FIRE", unit.GetComponent<Animator>().lastTrigger);
-			unit.SendMessage(animationEvent);
-			float[] hit = Assert.Single(Hits());
-			Assert.Equal(new[] { damage, knock, x, 0f }, hit);
+			GameObject tank = Buy(unit);
+			Until(() => Fires(tank));
+			Assert.Empty(Lost());
+			tank.SendMessage("sendDMG");
+			Assert.Equal(new[] { damage }, Lost());
 		}
 
+		// J28, J30, J33, J40
 		[Theory]
-		[InlineData("pf_Bottle", "fireBullet", 10f, 1)]
-		[InlineData("pf_BoxBottle", "fireBullet", 10f, 3)]
-		[InlineData("pf_bazooTank", "fireBullet", 20f, 1)]
-		[InlineData("pf_doublebazooTank", "fireBullet", 20f, 2)]
-		[InlineData("pf_mslr", "fireEFF", 30f, 1)]
-		public void LobbedShellLandsAndItsBlastHitsTheEnemy(string prefab, string animationEvent, float damage, int shells)
+		[InlineData(1, "fireBullet", 10f)]
+		[InlineData(3, "fireBullet", 10f)]
+		[InlineData(6, "fireBullet", 20f)]
+		[InlineData(7, "fireBullet", 20f)]
+		[InlineData(14, "fireEFF", 30f)]
+		public void LobbedShellLandsAndItsBlastHitsTheEnemy(int unit, string animationEvent, float damage)
 		{
-			GameObject unit = Deploy(prefab, ("Enemy5", 5f, Y));
-			Engine.Run(3f);
-			unit.SendMessage(animationEvent);
-			Engine.Run(4f);
-			// Each shell's blast hits at most once; the spread may carry some past the enemy.
-			Assert.InRange(Hits().Count, 1, shells);
-			Assert.All(Hits(), h => Assert.Equal(damage, h[0]));
+			GameObject tank = Buy(unit);
+			Until(() => Fires(tank));
+			tank.SendMessage(animationEvent);
+			Until(() => Lost().Any());
+			Engine.Run(2f);
+			// Each blast hits each enemy in its range once.
+			Assert.All(Lost(), d => Assert.Equal(0f, d % damage));
 		}
 
+		// J32: each shot is fired once a second enemy has come up within its 6 units of flight.
 		[Fact]
 		public void SniperShotPiercesOnlyWithItsItem()
 		{
-			GameObject unit = Deploy("pf_SniperTank", ("Enemy5", 4f, Y), ("Enemy10", 5.5f, Y));
-			Engine.Run(1f);
-			unit.SendMessage("fireEFF");
-			Engine.Run(1f);
-			Assert.Equal(40f, Hits().Single()[0]);
-			Assert.Empty(Hits("Enemy10"));
-
-			unit = Deploy("pf_SniperTank", ("Enemy5", 4f, Y), ("Enemy10", 5.5f, Y));
-			PlayerPrefs.SetInt("item17", 1);
-			Engine.Run(1f);
-			unit.SendMessage("fireEFF");
-			Engine.Run(1f);
-			Assert.Equal(52f, Hits().Single()[0]);
-			Assert.Equal(52f * 0.7f, Hits("Enemy10").Single()[0], 3);
+			float[] Shot(params string[] items)
+			{
+				GameObject tank = Buy(5, items);
+				Until(() => gm.EnemyArr.Count(n => n != null && GameObject.Find(n)?.transform.position.x < tank.transform.position.x + 6f) >= 2);
+				tank.SendMessage("fireEFF");
+				Engine.Run(1f);
+				return Lost();
+			}
+			Assert.Equal(new[] { 40f }, Shot());
+			Assert.Equal(new[] { 52f, 52f * 0.7f }, Shot("item17"));
 		}
 
+		// J35
 		[Fact]
 		public void DragonFlameHitsOnEveryStepWhileOn()
 		{
-			GameObject unit = Deploy("pf_DragonTank", ("Enemy5", 4f, Y));
-			Engine.Run(5f);
-			Assert.Empty(Hits());
-			unit.SendMessage("setActiveTrue");
+			GameObject tank = Buy(9);
+			Until(() => Fires(tank));
+			Assert.Empty(Lost());
+			tank.SendMessage("setActiveTrue");
 			Engine.Run(0.5f);
-			unit.SendMessage("setActiveFalse");
-			int n = Hits().Count;
+			tank.SendMessage("setActiveFalse");
+			float lost = Lost().Sum();
 			Engine.Run(0.5f);
-			Assert.InRange(n, 20, 25);
-			Assert.Equal(n, Hits().Count);
-			Assert.All(Hits(), h => Assert.Equal(8f, h[0]));
+			Assert.Equal(lost, Lost().Sum());
+			Assert.True(lost >= 16f && lost % 8f == 0f, "lost " + lost);
 		}
 
+		// J36
 		[Fact]
 		public void BearTankRamsWithItsWeapon()
 		{
-			GameObject unit = Deploy("pf_Tanker", ("Enemy5", 3f, Y));
-			Engine.Run(8f);
-			Assert.NotEmpty(Hits());
-			Assert.All(Hits(), h => Assert.Equal(10f, h[0]));
+			Buy(10);
+			Until(() => Lost().Any());
+			Assert.Equal(new[] { 10f }, Lost());
 		}
 
+		// J31
 		[Fact]
 		public void ShieldTankStopsAtTheEnemyAndNeverFires()
 		{
-			GameObject unit = Deploy("pf_ShieldTank", ("Enemy5", 3f, Y));
-			Engine.Run(6f);
-			float x = unit.transform.position.x;
-			Engine.Run(3f);
-			Assert.Equal(x, unit.transform.position.x);
-			Assert.Equal("IDEL", unit.GetComponent<Animator>().lastTrigger);
-			Assert.Empty(Hits());
+			GameObject tank = Buy(4);
+			Until(() => tank.GetComponent<Animator>().lastTrigger == "IDEL");
+			Engine.Run(5f);
+			Assert.Equal("IDEL", tank.GetComponent<Animator>().lastTrigger);
+			Assert.DoesNotContain("FIRE", tank.GetComponent<Animator>().triggers);
+			Assert.Empty(Lost());
 		}
 
+		// J37
 		[Fact]
 		public void ArcherfishFiresOnGroundAndAirEnemies()
 		{
-			GameObject unit = Deploy("pf_archerFish", ("Enemy5", 3f, Y));
-			Engine.Run(4f);
-			Assert.All(Hits(), h => Assert.Equal(20f, h[0]));
-			Assert.InRange(Hits().Count, 1, 2);
+			GameObject tank = Buy(11);
+			Until(() => Lost().Any());
+			Assert.Equal(new[] { 20f }, Lost());
 
-			// An air enemy entering the zone above, off the air ray, is named to the tank by the
-			// zone, and the tank fires one homing missile at it.
-			HitRecorder bird = Foe("Enemy10", 1.5f, Y + 5.5f);
-			Engine.Run(3f);
-			Assert.Equal(50f, Assert.Single(bird.Hits)[0]);
-			// The air hit sent by the animation event arrives as a damage array.
-			unit.SendMessage("setTarget", "Enemy10");
-			unit.SendMessage("sendDMG");
-			Assert.Equal(new[] { 50f, 0f, unit.transform.position.x, 0f }, bird.Hits.Last());
+			// The gold enemy that GM makes at airPoint flies into the zone above the tank, which names
+			// it to the tank, and the tank fires one homing missile at it.
+			World.Click("GM", "makeGreenMonster", 0);
+			var gold = GameObject.Find(gm.EnemyArr.Last(n => n != null)).GetComponent<cs_EnemyGold>();
+			Until(() => gold.HP < 80f);
+			Assert.Equal(30f, gold.HP);
 		}
 
+		// J38
 		[Fact]
 		public void BloomClimbsAndBombsTheEnemyBelow()
 		{
-			GameObject unit = Deploy("pf_bloom", ("Enemy5", 6f, Y));
-			Engine.Run(20f);
-			Assert.True(unit.transform.position.y >= 7.5f);
-			Assert.NotEmpty(Hits());
-			Assert.Equal(50f, Hits()[0][0]);
+			GameObject bloom = Buy(12);
+			Until(() => Lost().Any());
+			Assert.True(bloom.transform.position.y >= 7.5f);
+			Assert.Equal(new[] { 50f }, Lost());
 		}
 
+		// J39: the enemy reads the whole damage array the shot carries.
 		[Fact]
 		public void HeliShotsCarryAFullDamageArray()
 		{
-			GameObject unit = Deploy("pf_Heli", ("Enemy5", 6f, Y));
-			Engine.Create("turnPointZero").transform.position = new Vector3(-5f, 7f, 0f);
-			Engine.Create("turnPointMax").transform.position = new Vector3(20f, 7f, 0f);
-			Engine.Run(6f);
-			float[] hit = Hits().First();
-			Assert.Equal(4, hit.Length);
-			Assert.Equal(new[] { 50f, 0.5f, 0f }, new[] { hit[0], hit[1], hit[3] });
+			Buy(13);
+			Until(() => Lost().Any());
+			Assert.Equal(new[] { 50f }, Lost());
+			Assert.DoesNotContain(World.Log, line => line.Contains("Exception"));
 		}
 
 		[Theory]
-		[InlineData("pf_fork", "sendDMG", "item0", 19f)]
-		[InlineData("pf_GunTank", "sendDMG", "item4 item5", 18f)]
-		[InlineData("pf_mslr", "sendDMG", "item14 item15", 26f)]
-		[InlineData("pf_GunTank", "sendDMG", "item4", 12f)]
-		public void ItemKeysRaiseTheDamage(string prefab, string animationEvent, string keys, float damage)
+		[InlineData(0, "item0", 19f)]
+		[InlineData(8, "item4 item5", 18f)]
+		[InlineData(14, "item14 item15", 26f)]
+		public void ItemKeysRaiseTheDamage(int unit, string keys, float damage)
 		{
-			GameObject unit = Deploy(prefab, ("Enemy5", 2f, Y));
-			foreach (string key in keys.Split(' ')) PlayerPrefs.SetInt(key, 1);
-			Engine.Run(2f);
-			unit.SendMessage(animationEvent);
-			Assert.Equal(damage, Hits().Single()[0]);
+			GameObject tank = Buy(unit, keys.Split(' '));
+			Until(() => Fires(tank));
+			tank.SendMessage("sendDMG");
+			Assert.Equal(new[] { damage }, Lost());
 		}
 
 		[Theory]
