@@ -12,11 +12,10 @@ namespace Tests
 	{
 		static cs_GameManager gm;
 
-		// A fresh world with the preferences set, then the band's battle opened as the stage map opens it.
+		// A fresh world with the preferences set, then the stage's battle opened by the stage map's button.
 		static void Battle(int stage, int hero = 0, bool typical = true, string pref = null, int value = 1)
 		{
 			World.Open("Title");
-			PlayerPrefs.SetInt("currentStage", stage);
 			PlayerPrefs.SetInt("limitedStageNum", stage);
 			if (typical)
 			{
@@ -24,8 +23,9 @@ namespace Tests
 				for (int i = 0; i < 6; i++) PlayerPrefs.SetInt("team" + i + "Num", i);
 			}
 			if (pref != null) PlayerPrefs.SetInt(pref, value);
-			Engine.LoadScene("Scene #" + (stage + 8) / 9);
+			Engine.LoadScene("StageMap");
 			Engine.Step();
+			World.Click("StageManager", "stage" + stage.ToString("00"));
 			Engine.Step();
 			gm = GameObject.Find("GM").GetComponent<cs_GameManager>();
 			gm.BossTurn = true; // the enemy AI idles unless a test wants it
@@ -114,13 +114,24 @@ namespace Tests
 			Assert.Equal(10f, gm.currentSpecialTime, 1);
 		}
 
+		// The car's shells deal its Damage, 20, and 30 from level 1, to an enemy that GM's AI makes.
 		[Fact]
 		public void SportsCarShellsCarryItsDamage()
 		{
 			Battle(1, 1);
+			gm.EnemyCoinAmount = 100;
+			gm.currentMKNumber = 4;
+			Tap("currentEnemyAIBuild");
+			Engine.Run(45f); // built at x 26, it walks up to the car
+			var enemy = GameObject.Find("Enemy5").GetComponent<cs_Enemy1>();
+			Hero.SendMessage("fire1");
+			Engine.Run(0.3f);
+			Assert.Equal(60f, enemy.HP);
+			gm.teamCoinAmount = 120;
 			Tap("setHeroLevelButton");
 			Hero.SendMessage("fire1");
-			Assert.NotNull(GameObject.Find("SniperBullet(Clone)"));
+			Engine.Run(0.3f);
+			Assert.Equal(30f, enemy.HP);
 		}
 
 		// J13, J21
