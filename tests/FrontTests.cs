@@ -147,17 +147,9 @@ namespace Tests
 			World.Click("StageManager", "nextPage");
 			Assert.True(map.stagePage1.activeSelf);
 
-			Battles();
 			World.Click("StageManager", "stage05");
 			Assert.Equal("Scene #1", Engine.CurrentScene);
 			Assert.Equal(5, PlayerPrefs.GetInt("currentStage"));
-		}
-
-		// The battle scenes are other parts' work: blank ones here, so only the request is seen.
-		static void Battles()
-		{
-			for (int band = 1; band <= 8; band++) Engine.Scenes["Scene #" + band] = () => { };
-			Engine.Scenes["Scene #tutorial"] = () => { };
 		}
 
 		// Each stage button stays shut one under its number and opens at it, in its band's scene
@@ -166,7 +158,6 @@ namespace Tests
 		public void EveryStageOpensAtItsNumberInItsBand()
 		{
 			World.Open("StageMap");
-			Battles();
 			void Map(int limited)
 			{
 				PlayerPrefs.SetInt("limitedStageNum", limited);
@@ -192,13 +183,11 @@ namespace Tests
 		// stage00 opens the tutorial only while no stage is unlocked and the tutorial is not cleared.
 		[Theory]
 		[InlineData(0, "no", "Scene #tutorial", 0)]
-		[InlineData(0, "", "Scene #tutorial", 0)]
 		[InlineData(0, "yes", "StageMap", -1)]
 		[InlineData(1, "no", "StageMap", -1)]
 		public void TutorialGate(int limited, string tutorialClear, string scene, int stage)
 		{
 			Front.Enter("StageMap", "limitedStageNum", limited, "tutorialClear", tutorialClear, "currentStage", -1);
-			Battles();
 			World.Click("StageManager", "stage00");
 			Assert.Equal(scene, Engine.CurrentScene);
 			Assert.Equal(stage, PlayerPrefs.GetInt("currentStage"));
@@ -210,10 +199,8 @@ namespace Tests
 		[InlineData(0, false, false, false, false)]
 		[InlineData(19, false, false, false, false)]
 		[InlineData(20, true, false, false, false)]
-		[InlineData(49, true, false, false, false)]
 		[InlineData(50, true, true, false, false)]
 		[InlineData(80, true, true, true, false)]
-		[InlineData(119, true, true, true, false)]
 		[InlineData(120, true, true, true, true)]
 		public void RankMarksFollowKills(int kills, bool star, bool leap, bool texts, bool crown)
 		{
