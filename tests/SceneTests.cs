@@ -7,11 +7,9 @@ namespace Tests
 	public class SceneTests
 	{
 		// Every scene name that the scripts load opens through the start's builder and runs ten
-		// simulated seconds with no exception logged, on fresh preferences.
+		// simulated seconds with no exception logged, on fresh preferences (the battles: BattleTests).
 		[Theory]
 		[InlineData("Title"), InlineData("HeroSelect"), InlineData("TeamSet"), InlineData("StageMap"), InlineData("Shop")]
-		[InlineData("Scene #1"), InlineData("Scene #2"), InlineData("Scene #3"), InlineData("Scene #4")]
-		[InlineData("Scene #5"), InlineData("Scene #6"), InlineData("Scene #7"), InlineData("Scene #8")]
 		[InlineData("Scene #tutorial"), InlineData("Scene #0_1")]
 		public void EachSceneOpensAndRunsTenSeconds(string scene)
 		{

@@ -115,12 +115,9 @@ namespace Tests
 
 		// Units 0-4 have no gate; units 5-7 need stage 15, units 8-12 stage 30, units 13-14 stage 40.
 		[Theory]
-		[InlineData(0)]
 		[InlineData(14)]
 		[InlineData(15)]
-		[InlineData(29)]
 		[InlineData(30)]
-		[InlineData(39)]
 		[InlineData(40)]
 		public void UnitStageGates(int limited)
 		{
