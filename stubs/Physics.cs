@@ -1,7 +1,9 @@
 // Stand-in for the Unity engine's 2D physics (Collider2D, BoxCollider2D, Rigidbody2D, Collision2D,
 // Physics2D, RaycastHit2D) and the 3D BoxCollider that the shop's scroll areas switch. Boxes are
 // axis-aligned; bodies move by velocity, forces and gravity; overlaps raise the trigger and
-// collision messages. There is no contact solving: nothing is pushed apart.
+// collision messages. The only contact solving: a falling body's solid box that meets a solid box
+// with no body (the ground) comes to rest on its top. Bodies slow by the linear drag their prefab
+// holds.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -47,6 +49,9 @@ namespace UnityEngine
 		[NonSerialized] internal Vector2 velocity;
 
 		public float gravityScale { get; set; } = 1f;
+
+		// Linear drag: a setting of the body that the prefab holds; the scripts never set it.
+		internal float drag;
 
 		public bool isKinematic { get; set; }
 
@@ -180,8 +185,9 @@ namespace StandIn
 				var body = go.GetComponent<Rigidbody2D>();
 				if (body == null) continue;
 				if (!body.isKinematic)
-					body.velocity = new Vector2(body.velocity.x, body.velocity.y + gravity * body.gravityScale * FrameTime);
+					body.velocity = new Vector2(body.velocity.x, body.velocity.y + gravity * body.gravityScale * FrameTime) * (1f / (1f + body.drag * FrameTime));
 				go.transform.position = go.transform.position + new Vector3(body.velocity.x * FrameTime, body.velocity.y * FrameTime, 0f);
+				if (!body.isKinematic && body.velocity.y < 0f) Land(go, body);
 			}
 
 			List<Collider2D> all = Colliders().ToList();
@@ -216,6 +222,24 @@ namespace StandIn
 				Touch(a, b, trigger, phase);
 				Touch(b, a, trigger, phase);
 			}
+		}
+
+		// A falling body's solid box that has met, from above, a solid box with no body on a layer it
+		// collides with comes to rest on that box's top (it stands still there, as friction would
+		// soon have it).
+		static void Land(GameObject go, Rigidbody2D body)
+		{
+			foreach (Collider2D a in go.components.OfType<Collider2D>().Where(c => c.enabled && !c.destroyed && !c.isTrigger).ToList())
+				foreach (Collider2D b in Colliders())
+				{
+					if (b.isTrigger || BodyOf(b) != null || LayersIgnored(go.layer, b.gameObject.layer)) continue;
+					a.Bounds(out float ax0, out float ay0, out float ax1, out float ay1);
+					b.Bounds(out float bx0, out float by0, out float bx1, out float by1);
+					if (ax0 > bx1 || bx0 > ax1 || ay0 > by1 || by0 > ay1 || ay0 - body.velocity.y * FrameTime < by1 - 1e-4f) continue;
+					go.transform.position = go.transform.position + new Vector3(0f, by1 - ay0, 0f);
+					body.velocity = new Vector2(0f, 0f);
+					return;
+				}
 		}
 
 		// Colliders on one rigid body are parts of one thing and do not touch each other.
