@@ -72,6 +72,7 @@ public class cs_EnemyTanker2_nor : MonoBehaviour {
 		if(hitTeam || hitTeam2)
 		{
 			IsTarget = true;
+			Target = hitTeam ? hitTeam.transform.name : hitTeam2.transform.name;
 			return true;
 		}else
 		{
