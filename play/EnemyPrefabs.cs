@@ -59,16 +59,19 @@ namespace Play
 				e.attack_Range.SetActive(false);
 			});
 			// J45: tankers. Unit 5 lobs three shells; unit 6 charges into what it meets (it needs a
-			// body for its recoil); unit 7 swings a blade whose hit box carries cs_EnemyTanker2Check.
+			// body for its recoil, and a drag that slows the recoil so that it rams again); unit 7
+			// swings a blade whose hit box carries cs_EnemyTanker2Check. Unit 5's shells fall at a
+			// gravity of 0.3, so that thrown with the vector and forces it picks for what its cast
+			// found (about 5.7 ahead) they land on it.
 			Enemy<cs_EnemyTanker>("pf_EnemyTanker", 5f, e =>
 			{
 				e.firePoint = Point(e.gameObject, "firePoint", -0.8f, 0.5f);
-				e.bullet = Shell<cs_EnemyBullet2>("EnemyTanker_bullet").gameObject;
+				e.bullet = Shell<cs_EnemyBullet2>("EnemyTanker_bullet", 0.3f).gameObject;
 			}, 1.5f, 1f);
 			Enemy<cs_EnemyTanker2_nor>("pf_EnemyTanker2", 2f, e =>
 			{
 				e.gameObject.tag = "enemyTanker2";
-				Engine.Body(e.gameObject, 0f);
+				Engine.Body(e.gameObject, 0f).drag = 2f;
 			}, 1.5f, 1f);
 			Enemy<cs_Enemytanker2Attack>("pf_EnemyTanker2Attack", 1.5f, e =>
 			{
