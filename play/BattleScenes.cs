@@ -51,7 +51,8 @@ namespace Play
 			});
 			GameObject coinTower = Obj("enemy_coinMachine", null, 32.5f, 4.5f, 14);
 			Engine.Box(coinTower, 1.5f, 3f, false);
-			Script<cs_EnemyCoinTower>(coinTower);
+			// Its two upper heads are hidden until its level-ups show them, as a level-1 tower stands.
+			Script<cs_EnemyCoinTower>(coinTower, t => { t.head2 = Hidden("head2", coinTower); t.head3 = Hidden("head3", coinTower); });
 			Obj("MKSlot1", null, 26f, 4f, 14);
 			Obj("MKSlot2", null, 27.5f, 4f, 14);
 			Obj("MKSlot3", null, 29f, 4f, 14);
@@ -73,7 +74,8 @@ namespace Play
 			Engine.Box(box, 3f, 2f, true);
 			Script<cs_RecoverlyBox>(box);
 
-			// The home station with its cannon (inactive until the third station level) and range.
+			// The home station with its cannon (inactive until the third station level), and under the
+			// cannon its range, which gives it its target.
 			GameObject canon = Obj("teamCanon", null, 1.5f, 6.5f, 11);
 			Engine.Box(canon, 1f, 1f, false);
 			Engine.Body(canon, 0f);
@@ -90,7 +92,7 @@ namespace Play
 			Engine.Body(station, 0f, true);
 			GameObject gm = Obj("GM");
 			Script<cs_TeamStation>(station, s => { s.GM = gm; s.Canon = canon; });
-			Script<cs_TeamStationRange>(Obj("stationRange", station.transform, 1f, 6f), r =>
+			Script<cs_TeamStationRange>(Obj("stationRange", canon.transform, 1f, 6f), r =>
 			{
 				r.Canon = canon;
 				r.startRay = Obj("startRay", r.transform, 2f, 6.5f).transform;
@@ -228,7 +230,9 @@ namespace Play
 		{
 			GameObject go = Engine.CreateAsset(name);
 			go.layer = 15;
-			Engine.Box(go, 1f, 1.2f, false);
+			// Its box reaches 1 below its middle, so that dropped from y 15 it stands on the ground
+			// (y 3) before it turns kinematic 1.5 s later, and the enemies' line casts meet it there.
+			Engine.Box(go, 1f, 1.6f, false, 0f, -0.2f);
 			Engine.Body(go, 0f);
 			Script<cs_coinMachine>(go);
 			return go;
