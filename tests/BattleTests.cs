@@ -486,5 +486,79 @@ namespace Tests
 			for (int i = 0; i < 3000 && PlayerPrefs.GetInt("stage1KillGreenMonster") == 0; i++) Engine.Step();
 			Assert.Equal(1, PlayerPrefs.GetInt("stage1KillGreenMonster"));
 		}
+
+		// J14: the machine dropped from y 15 stands on the ground, where the enemy that GM's slot
+		// makes meets it (the hero waits behind it) and rams it down: the level drops by one.
+		[Fact]
+		public void BoughtCoinMachineStandsWhereAnEnemyBringsItDown()
+		{
+			Battle(54);
+			gm.teamCoinAmount = 100;
+			Tap("makeCoinMachine");
+			Tap("playerSetLeft");
+			Engine.Run(3f);
+			Tap("playerSetStop");
+			gm.EnemyCoinAmount = 1000;
+			gm.enemySlot1MKUnitNum = 6;
+			gm.StartCoroutine("MKEnemySlot1");
+			for (int i = 0; i < 10000 && Text("coinSpeedLevelText") == "1"; i++) Engine.Step();
+			Assert.Equal("0", Text("coinSpeedLevelText"));
+		}
+
+		// J15, J16: the gold box and the big meteor's coin pieces come to rest on the ground, and
+		// the hero that drives over them later still collects them.
+		[Fact]
+		public void GoldBoxAndMeteorPiecesLieOnTheGroundUntilTheHeroCollectsThem()
+		{
+			var got = new List<string>();
+			Engine.OnText = (mesh, text) => { if (mesh.name == "Num(Clone)") got.Add(text); };
+			Battle(1, pref: "upgrade3");
+			Engine.Run(13f);
+			Hit(GameObject.Find("meteorite_Big(Clone)"), 500f);
+			Engine.Run(2f);
+			got.Clear();
+			Tap("playerSetRight");
+			Engine.Run(3f);
+			Engine.OnText = null;
+			Assert.Contains("+100", got);
+			Assert.Contains(got, t => t != "+100");
+		}
+
+		// J20: the station's range waits under the hidden cannon, so nothing is sent to it before
+		// the third station level; after it the cannon fires at the enemy on its line.
+		[Fact]
+		public void StationRangeWaitsUnderTheCannonThatFiresAfterLevelThree()
+		{
+			Battle(1);
+			gm.EnemyCoinAmount = 1000;
+			gm.enemySlot1MKUnitNum = 0;
+			gm.StartCoroutine("MKEnemySlot1");
+			Engine.Run(40f);
+			gm.teamCoinAmount = 10000;
+			Tap("setCoolTimeUpgrade");
+			Tap("setCoolTimeUpgrade");
+			Assert.DoesNotContain(World.Log, l => l.Contains("setTargetName"));
+			Tap("setCoolTimeUpgrade");
+			Engine.Run(3f);
+			Assert.NotNull(GameObject.Find("canonShell(Clone)"));
+			Assert.DoesNotContain(World.Log, l => l.Contains("setTargetName"));
+		}
+
+		// J24: the enemy coin tower comes up with its upper heads hidden; its level-up shows one.
+		[Fact]
+		public void EnemyCoinTowerShowsItsHeadsOnlyAsItLevelsUp()
+		{
+			Battle(18);
+			var tower = gm.enemy_coinMachine.GetComponent<cs_EnemyCoinTower>();
+			for (int level = 0; level < 2; level++)
+			{
+				gm.EnemyCoinAmount = 100;
+				gm.currentMKNumber = 1;
+				Tap("currentEnemyAIBuild");
+				Engine.Run(30f);
+				Assert.Equal(level == 1, tower.head2.activeSelf);
+				Assert.False(tower.head3.activeSelf);
+			}
+		}
 	}
 }

@@ -275,5 +275,52 @@ namespace Tests
 			Assert.NotNull(GameObject.Find("Enemy6"));
 			Assert.Null(GameObject.Find("Enemy7"));
 		}
+
+		// J45: stage 54 opened from the stage map, GM's AI idle but for the unit its first slot
+		// makes (Enemy5, at x 26); the hero drives right for 4.3 s (to about x 16) and stops.
+		static List<string> TankerBattle(int unit)
+		{
+			Front.Enter("StageMap", "limitedStageNum", 71);
+			World.Click("StageManager", "stage54");
+			var battle = GameObject.Find("GM").GetComponent<cs_GameManager>();
+			battle.BossTurn = true;
+			battle.EnemyCoinAmount = 1000;
+			battle.enemySlot1MKUnitNum = unit;
+			battle.StartCoroutine("MKEnemySlot1");
+			World.Click("GM", "playerSetRight");
+			Engine.Run(4.3f);
+			World.Click("GM", "playerSetStop");
+			var shown = new List<string>();
+			Engine.OnText = (mesh, text) => shown.Add(mesh.name + " = " + text);
+			return shown;
+		}
+
+		// J45: the tanker (enemy unit 5) stops where its cast finds the hero, and its three
+		// 50-damage shells (fireEFF, an animation event) land on it.
+		[Fact]
+		public void TankerShellsLandOnTheHeroItFound()
+		{
+			List<string> shown = TankerBattle(5);
+			Engine.Run(16f);
+			World.Click("Enemy5", "fireEFF");
+			Engine.Run(3f);
+			Engine.OnText = null;
+			Assert.Contains("Number(Clone) = 50", shown);
+		}
+
+		// J45: the tanker 2 (enemy unit 6) rams the hero, recoils, slows and rams again; its blow
+		// (sendDMG, an animation event) hits what its cast found.
+		[Fact]
+		public void Tanker2RamsTheHeroTwiceAndItsBlowHitsIt()
+		{
+			List<string> shown = TankerBattle(6);
+			Engine.Run(18f);
+			int rams = shown.Count(t => t == "Number(Clone) = 20");
+			World.Click("Enemy5", "sendDMG");
+			Engine.OnText = null;
+			Assert.True(rams >= 2);
+			Assert.Equal(rams + 1, shown.Count(t => t == "Number(Clone) = 20"));
+			Assert.DoesNotContain(World.Log, l => l.Contains("Exception"));
+		}
 	}
 }
