@@ -533,7 +533,7 @@ namespace Tests
 			gm.EnemyCoinAmount = 1000;
 			gm.enemySlot1MKUnitNum = 0;
 			gm.StartCoroutine("MKEnemySlot1");
-			Engine.Run(40f);
+			Engine.Run(42f); // the walker made at x 26 stops on the range's line at x 8.9
 			gm.teamCoinAmount = 10000;
 			Tap("setCoolTimeUpgrade");
 			Tap("setCoolTimeUpgrade");
