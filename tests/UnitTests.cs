@@ -53,6 +53,17 @@ namespace Tests
 
 		static bool Fires(GameObject unit) { return unit.GetComponent<Animator>().lastTrigger == "FIRE"; }
 
+		/// <summary>The shot of each volley, until one hits an enemy: a volley may be at a meteorite that
+		/// has landed on the line.</summary>
+		static void Shoot(GameObject tank)
+		{
+			Until(() =>
+			{
+				if (Fires(tank)) tank.SendMessage("sendDMG");
+				return Lost().Length > 0;
+			});
+		}
+
 		/// <summary>What each enemy that GM's AI has made and that was hit has lost so far.</summary>
 		static float[] Lost()
 		{
@@ -84,7 +95,7 @@ namespace Tests
 			GameObject tank = Buy(unit);
 			Until(() => Fires(tank));
 			Assert.Empty(Lost());
-			tank.SendMessage("sendDMG");
+			Shoot(tank);
 			Assert.Equal(new[] { damage }, Lost());
 		}
 
@@ -202,8 +213,7 @@ namespace Tests
 		public void ItemKeysRaiseTheDamage(int unit, string keys, float damage)
 		{
 			GameObject tank = Buy(unit, keys.Split(' '));
-			Until(() => Fires(tank));
-			tank.SendMessage("sendDMG");
+			Shoot(tank);
 			Assert.Equal(new[] { damage }, Lost());
 		}
 
