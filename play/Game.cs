@@ -48,6 +48,7 @@ namespace Play
 			Engine.Layers["Enemy"] = 20;
 			Engine.Layers["TeamShield"] = 21;
 			Engine.Layers["Resource"] = 30;
+			Prefabs.RegisterEffects();
 			FrontScenes.Register();
 			BattleScenes.Register();
 			Prefabs.Register();
@@ -77,9 +78,10 @@ namespace Play
 
 		/// <summary>
 		/// The missing art: each public field of an engine type that the scene leaves unassigned gets
-		/// a blank placeholder, a child object named after the field (carrying the field's component
-		/// type), or an empty clip or sprite; arrays are filled the same way. An unassigned public
-		/// string is loaded empty, as the engine loads it.
+		/// the effect prefab of its name (Prefabs.Effects), else a blank placeholder, a child object
+		/// named after the field (carrying the field's component type), or an empty clip or sprite;
+		/// arrays are filled the same way. An unassigned public string is loaded empty, as the engine
+		/// loads it.
 		/// </summary>
 		public static void Fill(Component script)
 		{
@@ -94,7 +96,7 @@ namespace Play
 						if (arr.GetValue(i) as Object == null) arr.SetValue(Blank(element, f.Name + i, script.transform), i);
 				}
 				else if (IsArt(f.FieldType) && f.GetValue(script) as Object == null)
-					f.SetValue(script, Blank(f.FieldType, f.Name, script.transform));
+					f.SetValue(script, Effect(f) ?? Blank(f.FieldType, f.Name, script.transform));
 				else if (f.FieldType == typeof(string) && f.GetValue(script) == null) f.SetValue(script, "");
 			}
 		}
@@ -102,6 +104,12 @@ namespace Play
 		static bool IsArt(Type t)
 		{
 			return typeof(Object).IsAssignableFrom(t) && t.Assembly == typeof(Object).Assembly && t != typeof(Object);
+		}
+
+		static Object Effect(FieldInfo f)
+		{
+			if (!Prefabs.Effects.TryGetValue(f.Name, out GameObject go)) return null;
+			return f.FieldType == typeof(GameObject) ? go : go.components.FirstOrDefault(f.FieldType.IsInstanceOfType);
 		}
 
 		static Object Blank(Type type, string name, Transform owner)
