@@ -111,8 +111,13 @@ namespace Play
 				e.range = Zone<cs_EnemyBoomRange>(e.gameObject, "range", -1.5f, 1.5f).gameObject;
 				e.range.SetActive(false);
 			}, 1.5f, 1f);
-			// J26: the golden enemy shoots a fixed-damage shell while a team unit is on its line.
-			Enemy<cs_EnemyGold>("pf_goldEnemy", 3f, e => e.Bullet = Shell<cs_EnemyStationBullet>("goldEnemy_bullet", 0f).gameObject);
+			// J26: the golden enemy shoots a fixed-damage shell while a team unit is on its line; its
+			// burst, given its gold range, drops gold pieces (J16).
+			Enemy<cs_EnemyGold>("pf_goldEnemy", 3f, e =>
+			{
+				e.Bullet = Shell<cs_EnemyStationBullet>("goldEnemy_bullet", 0f).gameObject;
+				e.Eff_meteorite = Meteor<cs_goldInGame>("goldInGame");
+			});
 		}
 
 		/// <summary>Places the enemy base (and boss) of the battle scene that is being built.</summary>
@@ -309,14 +314,17 @@ namespace Play
 			return go;
 		}
 
-		// The death burst and its coin pieces, which team units pick up (cs_meteorite → GM).
-		public static GameObject Meteor()
+		// The death burst and its coin pieces, which team units pick up (cs_meteorite → GM), or the
+		// gold enemy's with its gold pieces (cs_goldInGame → GM).
+		public static GameObject Meteor() { return Meteor<cs_meteorite>("meteorite"); }
+
+		static GameObject Meteor<T>(string name) where T : MonoBehaviour
 		{
-			GameObject piece = Engine.CreateAsset("meteorite");
+			GameObject piece = Engine.CreateAsset(name);
 			piece.layer = 30;
 			Engine.Box(piece, 0.3f, 0.3f, false);
 			Engine.Body(piece, 1f);
-			Script<cs_meteorite>(piece);
+			Script<T>(piece);
 			GameObject go = Engine.CreateAsset("Eff_meteorite");
 			Script<cs_EFF_meteoriteBig>(go).meteorite = piece;
 			return go;
