@@ -19,6 +19,10 @@ namespace Play
 				Manager = "MenuManager";
 				// The option box stays hidden until the option button opens it.
 				Script<cs_MenuManager>(Obj("MenuManager")).optionBox.SetActive(false);
+				// Left from development (J55): the high-score list and the empty script, on one object.
+				GameObject leftovers = Obj("TestList");
+				Engine.Add<cs_TestList>(leftovers);
+				Engine.Add<cs_>(leftovers);
 			};
 			Engine.Scenes["HeroSelect"] = () => { Manager = "HeroManager"; Script<cs_HeroManager>(Obj("HeroManager")); };
 			Engine.Scenes["TeamSet"] = () =>
