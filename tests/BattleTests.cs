@@ -498,6 +498,29 @@ namespace Tests
 			Assert.Equal(1, PlayerPrefs.GetInt("stage1KillGreenMonster"));
 		}
 
+		// J16: the gold enemy's burst drops gold pieces in its level's range (8 to 11 at level 2);
+		// a team unit meeting one shows "+ 1" and the saved gold rises by one.
+		[Fact]
+		public void GoldEnemysBurstDropsGoldThatSavesOneWhenATeamUnitMeetsIt()
+		{
+			Battle(1);
+			Engine.Run(4f);
+			PlayerPrefs.SetInt("gold", 10);
+			Tap("makeGreenMonster", 2);
+			Hit(GameObject.Find("GoldEnemy5"), 100000f);
+			Engine.Run(0.3f);
+			GameObject[] pieces = Engine.SceneObjects().Where(g => g.live && g.name == "goldInGame(Clone)").ToArray();
+			Assert.InRange(pieces.Length, 8, 11);
+			var texts = new List<string>();
+			Engine.OnText = (mesh, text) => texts.Add(text);
+			pieces[0].GetComponent<Rigidbody2D>().velocity = new Vector2(0f, 0f);
+			pieces[0].transform.position = Hero.transform.position;
+			Engine.Step();
+			Engine.OnText = null;
+			Assert.Contains("+ 1", texts);
+			Assert.Equal(11, PlayerPrefs.GetInt("gold"));
+		}
+
 		// J14: the machine dropped from y 15 stands on the ground, where the enemy that GM's slot
 		// makes meets it (the hero waits behind it) and rams it down: the level drops by one.
 		[Fact]

@@ -149,83 +149,101 @@ namespace Tests
 			Assert.Equal(5f, cam.transform.position.y);
 		}
 
-		// J54: each effect removes itself after its delay, and the blasts play their sound.
-		[Theory]
-		[InlineData(typeof(EFF_Destroy10), 1f, false)]
-		[InlineData(typeof(EFF_Destroy20), 2f, false)]
-		[InlineData(typeof(EFF_autoDestroy05), 0.5f, false)]
-		[InlineData(typeof(cs_AutoDestroy), 1f, false)]
-		[InlineData(typeof(cs_AutoDestroy5), 5f, false)]
-		[InlineData(typeof(cs_Explor), 2f, true)]
-		[InlineData(typeof(cs_EFF_groundBoom), 1f, true)]
-		[InlineData(typeof(cs_BoomRangerBase), 1f, true)]
-		[InlineData(typeof(cs_DMGNumber), 1.5f, false)]
-		public void EffectsRemoveThemselvesAfterTheirDelay(Type type, float delay, bool sound)
+		/// <summary>A battle with the hero out, the enemy AI idle, and a bazooka tank made by GM.</summary>
+		static GameObject BattleWithBazooka(out GameObject hero)
 		{
-			World.Open("Title");
-			GameObject eff = Obj("testEffect");
-			Engine.Add<AudioSource>(eff);
-			Fill(Engine.Add(eff, type));
-			Engine.Run(delay);
-			Assert.True(eff.live);
-			AudioSource audio = eff.GetComponent<AudioSource>();
-			Assert.Equal(sound, audio.isPlaying && audio.clip != null);
-			Engine.Step();
-			Assert.False(eff.live);
+			World.Open("Scene #1");
+			GameObject.Find("GM").GetComponent<cs_GameManager>().BossTurn = true;
+			hero = Hero();
+			World.Click("GM", "mkUnit", 6);
+			return GameObject.Find("team5");
 		}
 
-		// J54: the floating number rises and grows; the particle effects go when their particles end
-		// (or only hide), when they have no children left; one turns, one restarts its particles a
-		// frame late.
+		static float[] Dam(float damage) { return new float[] { damage, 0f, 0f, 0f }; }
+
+		// J54: the numbers and the hit, death, blast and fire effects that a battle's units, hero,
+		// towers and shells make go after their lifetimes, and the blasts play their sound.
 		[Fact]
-		public void NumbersRiseAndParticleEffectsEndAsWritten()
+		public void BattleNumbersAndEffectsLeaveAfterTheirLifetimes()
 		{
-			World.Open("Title");
-			GameObject number = Obj("testNumber", null, 0f, 1f);
-			Engine.Add<cs_DMGNumber>(number);
-			GameObject burst = Obj("testBurst");
-			Engine.Add<ParticleSystem>(burst).duration = 1.2f;
-			Engine.Add<CFX_AutoDestructShuriken>(burst);
-			GameObject smoke = Obj("testSmoke");
-			Engine.Add<ParticleSystem>(smoke).duration = 0.2f;
-			Engine.Add<CFX_AutoDestructShuriken>(smoke).OnlyDeactivate = true;
-			GameObject group = Obj("testGroup");
-			GameObject child = Obj("testChild", group.transform);
-			Engine.Add<CFX_AutodestructWhenNoChildren>(group);
-			GameObject wheel = Obj("testWheel");
-			Engine.Add<CFX_AutoRotate>(wheel).rotation = new Vector3(0f, 0f, 90f);
-			ParticleSystem held = Engine.Add<ParticleSystem>(Obj("testFixPart", wheel.transform));
-
-			Engine.Add<CFX_ShurikenThreadFix>(wheel);
-			Assert.False(held.playing);
+			GameObject bazooka = BattleWithBazooka(out GameObject hero);
+			var lifetimes = new Dictionary<string, float>
+			{
+				{ "Number(Clone)", 1.5f }, { "hitEff(Clone)", 1f }, { "hitEFF1(Clone)", 1f }, { "EFF_fire(Clone)", 0.5f },
+				{ "EFF_Destroy(Clone)", 2f }, { "desEff(Clone)", 2f }, { "DesEFF(Clone)", 1f }, { "Eff(Clone)", 1f },
+				{ "towerShell(Clone)", 5f },
+			};
+			var blasts = new[] { "desEff(Clone)", "DesEFF(Clone)", "Eff(Clone)" };
+			// A lobber beside the home station throws its shell onto it; the bazooka sees it and
+			// aims short.
+			var lobber = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefab/pf_Enemy2"), new Vector3(4f, 3.1f, 0f), Quaternion.identity);
 			Engine.Step();
-			Assert.True(held.playing);
-			Engine.Run(0.98f);
-			Assert.True(number.transform.position.y > 1.2f);
-			Assert.True(number.transform.localScale.x > 1.2f);
-			Assert.True(burst.live);
-			Assert.False(smoke.activeSelf);
-			Assert.False(smoke.destroyed);
-			Assert.True(group.live);
-			Assert.Equal(Quaternion.Euler(0f, 0f, 90f).z, wheel.transform.rotation.z, 2);
-			UnityEngine.Object.Destroy(child);
-			Engine.Run(0.5f);
-			Assert.False(burst.live);
-			Assert.False(group.live);
+			lobber.SendMessage("fireEFF2");
+			GameObject tower = GameObject.Find("enemy_tower");
+			tower.SendMessage("hited", Dam(10f));
+			tower.SendMessage("fire");
+			tower.SendMessage("hited", Dam(100000f));
+			hero.SendMessage("hited", Dam(10f));
+			bazooka.SendMessage("fireBullet");
+			bazooka.SendMessage("hited", Dam(100000f));
+
+			Transform number = GameObject.Find("Number(Clone)").transform;
+			float y = number.position.y, rose = 0f, grew = 0f;
+			var born = new Dictionary<GameObject, float>();
+			var lived = new Dictionary<GameObject, float>();
+			var heard = new HashSet<string>();
+			for (int i = 0; i < 260; i++)
+			{
+				foreach (GameObject g in Engine.SceneObjects().Where(g => g.live && lifetimes.ContainsKey(g.name) && !born.ContainsKey(g)))
+					born[g] = Engine.Now;
+				if (number.gameObject.live) { rose = number.position.y - y; grew = number.localScale.x - 1f; }
+				Engine.Step();
+				foreach (GameObject g in born.Keys.Where(g => g.destroyed && !lived.ContainsKey(g)).ToList()) lived[g] = Engine.Now - born[g];
+				foreach (AudioSource audio in born.Keys.Where(g => g.live).Select(g => g.GetComponent<AudioSource>()))
+					if (audio != null && audio.isPlaying && audio.clip != null) heard.Add(audio.name);
+			}
+			Assert.Equal(lifetimes.Keys.OrderBy(n => n), born.Keys.Select(g => g.name).Distinct().OrderBy(n => n));
+			Assert.Equal(blasts.OrderBy(n => n), heard.OrderBy(n => n));
+			// The number rose and grew 0.005 a frame, for 1.5 s.
+			Assert.InRange(rose, 0.35f, 0.38f);
+			Assert.InRange(grew, 0.35f, 0.38f);
+			Assert.All(born.Keys, g => Assert.InRange(lived[g], lifetimes[g.name] - 0.03f, lifetimes[g.name] + 0.03f));
 		}
 
-		// J55: the high-score list comes from PlayerPrefs "HighScore" as JSON; bad JSON leaves it empty.
+		// J54: a unit's fire effect is a particle effect: its particles start a frame late, turn, and
+		// when they end the particle child goes, and with it the effect.
+		[Fact]
+		public void FireEffectsStartAFrameLateTurnAndGoWhenTheirParticlesEnd()
+		{
+			GameObject bazooka = BattleWithBazooka(out _);
+			bazooka.SendMessage("fireEFF");
+			GameObject fire = GameObject.Find("fireEff(Clone)");
+			GameObject flash = fire.transform.children[0].gameObject;
+			ParticleSystem particles = flash.GetComponent<ParticleSystem>();
+			Assert.False(particles.IsAlive(true));
+			Engine.Step();
+			Assert.True(particles.IsAlive(true));
+			Engine.Run(1.4f);
+			Assert.True(flash.live && fire.live);
+			Assert.NotEqual(0f, flash.transform.rotation.z, 2);
+			Engine.Run(0.2f);
+			Assert.True(flash.destroyed);
+			Assert.True(fire.destroyed);
+		}
+
+		// J55: the title's leftover high-score list reads "HighScore" as JSON at Start and writes it
+		// back when told to save; bad JSON leaves it empty.
 		[Theory]
-		[InlineData("{\"entries\":[{\"name\":\"kim\",\"score\":30},{\"name\":\"lee\",\"score\":20}]}", "kim:30 lee:20")]
-		[InlineData("not json", "")]
-		public void TestListLoadsTheHighScoresFromPrefs(string saved, string list)
+		[InlineData("{\"entries\":[{\"name\":\"kim\",\"score\":30},{\"name\":\"lee\",\"score\":20}]}", "{\"entries\":[{\"name\":\"kim\",\"score\":30},{\"name\":\"lee\",\"score\":20}]}")]
+		[InlineData("not json", "{\"entries\":[]}")]
+		public void TitleTestListLoadsTheHighScoresAndSavesThemBack(string saved, string written)
 		{
 			World.Open("Title");
 			PlayerPrefs.SetString("HighScore", saved);
-			GameObject go = Obj("testList");
-			var scores = Engine.Add<cs_TestList>(go);
+			Engine.LoadScene("Title");
 			Engine.Step();
-			Assert.Equal(list, string.Join(" ", scores.highScore.Select(e => e.name + ":" + e.score)));
+			World.Click("TestList", "saveScores");
+			Assert.Equal(written, PlayerPrefs.GetString("HighScore"));
 			Assert.DoesNotContain(World.Log, l => l.Contains("Exception"));
 		}
 	}
