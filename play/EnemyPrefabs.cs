@@ -1,5 +1,5 @@
 // The enemy units' prefabs ("Prefab/pf_Enemy1".."Prefab/pf_goldEnemy"), with their shells, and the
-// enemy base of each band of stages that the battle scenes place.
+// enemy base of each band of stages and the enemies that the battle scenes place.
 // Enemies face left (team units come from the left): each StartRay sits at the unit's front and
 // each EndRay as far ahead (to the left) as its weapon reaches, so the line cast finds a team unit
 // (layer Team 15 or TeamShield 21) that its shells can hit. Units and bases are on layer Enemy (20)
@@ -87,6 +87,8 @@ namespace Play
 				e.airRay = Point(e.gameObject, "airRay", -4f, 0f);
 				e.startRayGround = Point(e.gameObject, "startRayGround", 0f, -0.6f);
 				e.groundRay = Point(e.gameObject, "groundRay", -1.5f, -6f);
+				// Its ground flame: a tall range below it, down to the units on the ground.
+				e.groundFireEFF = Zone<cs_EnemyBoomRange>(e.gameObject, "groundFireEFF", -0.5f, 1.5f, -2.5f, 4.5f).gameObject;
 				var shot = Shell<cs_UFO1Bullet>("UFO1_bullet", 0f);
 				shot.Damage = 20f;
 				e.Bullet = shot.gameObject;
@@ -112,10 +114,12 @@ namespace Play
 			Enemy<cs_EnemyGold>("pf_goldEnemy", 3f, e => e.Bullet = Shell<cs_EnemyStationBullet>("goldEnemy_bullet", 0f).gameObject);
 		}
 
-		/// <summary>Places the enemy base (and boss) of the battle scene that is being built.</summary>
+		/// <summary>Places the enemy base (and boss) of the battle scene that is being built, and the
+		/// enemies that the scene holds.</summary>
 		public static void PlaceBase(string scene)
 		{
 			if (scene.Length != 8 || !scene.StartsWith("Scene #") || scene[7] < '1' || scene[7] > '8') return;
+			PlaceEnemies(scene);
 			GameObject go = Unit("EnemyStation", 2f, 3f, true);
 			go.transform.position = new Vector3(BaseX, BaseY, 0f);
 			switch (scene)
@@ -172,6 +176,9 @@ namespace Play
 					{
 						s.FirePoint1 = Point(boss, "FirePoint1", -1f, 1f);
 						s.Bullet = Shell<cs_enemyBulletTypeB_sprite>("boss_bullet").transform;
+						// Its Range, which only its FIRE clip would move: with no clips it stays on,
+						// ahead of the boss.
+						s.Range = Zone<cs_EnemyBoss8_Range>(boss, "Range", -2f, 2f, 0f, 3f).gameObject;
 					});
 					boss.SetActive(false);
 					Parts<cs_EnemyStation_7>(go, 7f, s =>
@@ -184,6 +191,92 @@ namespace Play
 					});
 					break;
 			}
+		}
+
+		/// <summary>The enemies that a battle scene itself holds (J44, J48), each in one band, ahead of the
+		/// enemy tower (x 24.5), where the band's team units and hero meet them. Walkers and shooters
+		/// stand on the ground; the air tower looks at the flyers' height (6.7-7.5).</summary>
+		static void PlaceEnemies(string scene)
+		{
+			switch (scene)
+			{
+				case "Scene #1":
+					// The spawner of pf_Enemy1, the one unit this band's AI makes (the spawner has no box).
+					// Its spawns are named Enemy1..Enemy6 (GM's are Enemy5, Enemy10, ...).
+					Script<cs_EnemyStation1>(Obj("EnemyStation1", null, 22f, 3.1f), s => s.Enemy1 = ((GameObject)Engine.Assets["Prefab/pf_Enemy1"]).transform);
+					break;
+				case "Scene #2":
+					// The self-bomber, whose body is drawn as enemy type 1 (enemy1_1/enemy1_2), among
+					// this band's walkers: on a team unit ahead it switches on its blast range.
+					Placed<cs_EnemySelfBoom>("EnemySelfBoom", 0f, e =>
+					{
+						e.startRay = Point(e.gameObject, "startRay", -0.5f, 0f);
+						e.endRay = Point(e.gameObject, "endRay", -1.5f, 0f);
+						e.range = Zone<cs_boomRange>(e.gameObject, "range", -1f, 2f).gameObject;
+						e.range.SetActive(false);
+					});
+					break;
+				case "Scene #3":
+					// The fire plant: its one reusable bullet hides 3.5 units from its fire point.
+					Placed<cs_Enemy_firePlantae>("Enemy_firePlantae", 3.5f, e =>
+					{
+						e.firePoint = Point(e.gameObject, "firePoint", -0.5f, 0.2f);
+						e.Bullet = ChildBullet(e.gameObject, e.firePoint);
+						e.GM = GameObject.Find("GM");
+					});
+					break;
+				case "Scene #4":
+					// The big tank: its big shell flies (light gravity) for 1.7 s, about 9 units ahead,
+					// and splits into five inner shells that burst on the ground into 50-damage ranges;
+					// each inner shell's body bursts it on the ground too.
+					Placed<cs_EnemyBigTank>("EnemyBigTank", 9f, e =>
+					{
+						e.firePoint = Point(e.gameObject, "firePoint", -0.8f, 0.5f);
+						var inner = Shell<cs_EnemyBigBullet_innerBullet>("EnemyBigBullet_innerBullet", 1f, b =>
+						{
+							b.Range = Zone<cs_EnemyBigBullet_innerRange>(b.gameObject, "Range", 0f, 2f, 0f, 2f).gameObject;
+							b.Range.SetActive(false);
+							GameObject body = Obj("body", b.transform);
+							Engine.Box(body, 0.3f, 0.3f, true);
+							Script<cs_EnemyBigBullet_innerBulletBody>(body, d => d.Range = b.Range);
+						});
+						e.bullet = Shell<cs_EnemyBigBullet>("EnemyBigBullet", 0.3f, b => b.innerBullet = inner.transform).transform;
+					}, 1.5f, 1f);
+					break;
+				case "Scene #5":
+					// The enemy anti-air: it lobs its shell along (-1, 1), landing about 5 units ahead;
+					// the shell carries its damage in its range child (no setDamage is sent to it).
+					Placed<cs_EnemyAntiAir>("EnemyAntiAir", 5f, e =>
+					{
+						e.bullet = Shell<cs_EnemyInnerBullet>("EnemyAntiAir_bullet", 1f, b =>
+						{
+							b.range = Zone<cs_EnemyBoomRange>(b.gameObject, "range", 0f, 0.5f).gameObject;
+							Engine.Add<cs_AutoDestroy5>(b.gameObject);
+						}).transform;
+					}, 1.5f, 1f);
+					break;
+				case "Scene #6":
+					// The air tower, in the first band whose AI makes air units (UFOs from stage 51); no
+					// box, as it has no hited: homing 50-damage shots at a flyer on its air ray, at the
+					// flyers' height ahead of it.
+					GameObject tower = Obj("EnemyAirTower", null, 22f, 4.5f);
+					Script<cs_EnemyAirTower>(tower, t =>
+					{
+						t.airRayStart = Point(tower, "airRayStart", -0.5f, 2.5f);
+						t.airRayEnd = Point(tower, "airRayEnd", -7f, 2.5f);
+						t.firePoint = Point(tower, "firePoint", -0.5f, 2f);
+						t.bullet = Shell<cs_EnemyUFO2Bullet>("EnemyAirTower_bullet", 0f).gameObject;
+					});
+					break;
+			}
+		}
+
+		// A scene-placed enemy on the ground ahead of the enemy tower.
+		static T Placed<T>(string name, float reach, Action<T> parts, float w = 1f, float h = 1f) where T : MonoBehaviour
+		{
+			GameObject go = Unit(name, w, h, true);
+			go.transform.position = new Vector3(22f, BaseY, 0f);
+			return Parts(go, reach, parts);
 		}
 
 		/// <summary>Where the enemy base stands: the right end of the field, on the ground, clear of the
@@ -242,13 +335,13 @@ namespace Play
 		}
 
 		// A shell prefab: an asset on EnemyBullet with a trigger box and a body, carrying its class.
-		static T Shell<T>(string name, float gravity = 1f) where T : MonoBehaviour
+		static T Shell<T>(string name, float gravity = 1f, Action<T> parts = null) where T : MonoBehaviour
 		{
 			GameObject go = Engine.CreateAsset(name);
 			go.layer = EnemyBullet;
 			Engine.Box(go, 0.3f, 0.3f, true);
 			Engine.Body(go, gravity);
-			T script = Script<T>(go);
+			T script = Script<T>(go, parts);
 			if (script is cs_enemyBulletTypeB_sprite b)
 			{
 				var zone = Shell<cs_enemyDamageZone>(name + "_damageZone", 0f);
@@ -291,11 +384,11 @@ namespace Play
 
 		// A damage box in front of the unit (a trigger child on the Default layer, so that team shells
 		// and casts for "Enemy" pass it), carrying its class.
-		static T Zone<T>(GameObject owner, string name, float x, float w) where T : MonoBehaviour
+		static T Zone<T>(GameObject owner, string name, float x, float w, float y = 0f, float h = 1f) where T : MonoBehaviour
 		{
 			GameObject go = Obj(name, owner.transform);
-			go.transform.localPosition = new Vector3(x, 0f, 0f);
-			Engine.Box(go, w, 1f, true);
+			go.transform.localPosition = new Vector3(x, y, 0f);
+			Engine.Box(go, w, h, true);
 			return Script<T>(go);
 		}
 
