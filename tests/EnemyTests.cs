@@ -18,7 +18,8 @@ namespace Tests
 		static GameObject Hero { get { return GameObject.FindWithTag("Player"); } }
 
 		/// <summary>The stage's battle as the stage map opens it, the enemy AI idle (its own orders
-		/// would add units of its choosing), then the hero driven right to x (0: it stays at 5.2).</summary>
+		/// would add units of its choosing), slot 1 holding unit team0, then the hero driven right to x
+		/// (0: it stays at 5.2).</summary>
 		static void Battle(int stage, float x = 0f, int team0 = 0)
 		{
 			World.Open("Title");
@@ -128,7 +129,7 @@ namespace Tests
 			gm.teamCoinAmount = 200;
 			World.Click("GM", "team1Button");
 			Engine.Run(40f);
-			Assert.Contains(("50"), shown.Where(s => s.at.y > 6f).Select(s => s.text));
+			Assert.Contains("50", shown.Where(s => s.at.y > 6f).Select(s => s.text));
 		}
 
 		// J48: Scene #1's spawner sends out six walkers, Enemy1..Enemy6, from 5 s every 10 s, and no more.
