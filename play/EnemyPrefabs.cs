@@ -208,11 +208,6 @@ namespace Play
 		{
 			switch (scene)
 			{
-				case "Scene #1":
-					// The spawner of pf_Enemy1, the one unit this band's AI makes (the spawner has no box).
-					// Its spawns are named Enemy1..Enemy6 (GM's are Enemy5, Enemy10, ...).
-					Script<cs_EnemyStation1>(Obj("EnemyStation1", null, 22f, 3.1f), s => s.Enemy1 = ((GameObject)Engine.Assets["Prefab/pf_Enemy1"]).transform);
-					break;
 				case "Scene #2":
 					// The self-bomber, whose body is drawn as enemy type 1 (enemy1_1/enemy1_2), among
 					// this band's walkers: on a team unit ahead it switches on its blast range.
@@ -275,6 +270,12 @@ namespace Play
 						t.firePoint = Point(tower, "firePoint", -0.5f, 2f);
 						t.bullet = Shell<cs_EnemyUFO2Bullet>("EnemyAirTower_bullet", 0f).gameObject;
 					});
+					break;
+				case "Scene #7":
+					// The spawner makes air units (mkAirUnit): UFO1s, in a band whose AI makes UFOs too, at
+					// the flyers' height (the spawner has no box). Its spawns are named Enemy1..Enemy6
+					// (GM's are Enemy5, Enemy10, ...).
+					Script<cs_EnemyStation1>(Obj("EnemyStation1", null, 22f, 7f), s => s.Enemy1 = ((GameObject)Engine.Assets["Prefab/pf_EnemyUFO1"]).transform);
 					break;
 			}
 		}

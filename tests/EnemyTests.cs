@@ -132,13 +132,13 @@ namespace Tests
 			Assert.Contains("50", shown.Where(s => s.at.y > 6f).Select(s => s.text));
 		}
 
-		// J48: Scene #1's spawner sends out six walkers, Enemy1..Enemy6, from 5 s every 10 s, and no more.
+		// J48: Scene #7's spawner sends out six UFOs, Enemy1..Enemy6, from 5 s every 10 s, and no more.
 		[Fact]
-		public void SpawnerOfScene1SendsSixWalkers()
+		public void SpawnerOfScene7SendsSixUfos()
 		{
-			Battle(1);
+			Battle(54);
 			Engine.Run(66f);
-			Assert.NotNull(GameObject.Find("Enemy6").GetComponent<cs_Enemy1>());
+			Assert.NotNull(GameObject.Find("Enemy6").GetComponent<cs_UFO1>());
 			Assert.Null(GameObject.Find("Enemy7"));
 		}
 

@@ -31,8 +31,9 @@ namespace Tests
 			World.Click("StageManager", "stage01");
 			gm = GameObject.Find("GM").GetComponent<cs_GameManager>();
 			gm.BossTurn = true;
-			while (true)
+			for (int tries = 0; ; tries++)
 			{
+				Assert.True(tries < 200);
 				Engine.Run(0.6f);
 				int coins = gm.teamCoinAmount;
 				World.Click("GM", "team1Button");

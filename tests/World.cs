@@ -28,14 +28,4 @@ namespace Tests
 			if (Engine.CurrentScene != scene) Engine.Step();
 		}
 	}
-
-	/// <summary>A unit for the game's units to meet in tests: keeps every damage array sent to it.</summary>
-	public class HitRecorder : MonoBehaviour
-	{
-		public readonly List<float[]> Hits = new List<float[]>();
-
-		void hited(float[] DamArr) { Hits.Add((float[])DamArr.Clone()); }
-
-		void backForce(float force) { }
-	}
 }
