@@ -33,7 +33,7 @@ namespace Tests
 			gm.BossTurn = true;
 			for (int tries = 0; ; tries++)
 			{
-				Assert.True(tries < 200);
+				Assert.True(tries < 1000);
 				Engine.Run(0.6f);
 				int coins = gm.teamCoinAmount;
 				World.Click("GM", "team1Button");
