@@ -230,16 +230,18 @@ namespace StandIn
 		static void Land(GameObject go, Rigidbody2D body)
 		{
 			foreach (Collider2D a in go.components.OfType<Collider2D>().Where(c => c.enabled && !c.destroyed && !c.isTrigger).ToList())
+			{
+				a.Bounds(out float ax0, out float ay0, out float ax1, out float ay1);
 				foreach (Collider2D b in Colliders())
 				{
 					if (b.isTrigger || BodyOf(b) != null || LayersIgnored(go.layer, b.gameObject.layer)) continue;
-					a.Bounds(out float ax0, out float ay0, out float ax1, out float ay1);
 					b.Bounds(out float bx0, out float by0, out float bx1, out float by1);
 					if (ax0 > bx1 || bx0 > ax1 || ay0 > by1 || by0 > ay1 || ay0 - body.velocity.y * FrameTime < by1 - 1e-4f) continue;
 					go.transform.position = go.transform.position + new Vector3(0f, by1 - ay0, 0f);
 					body.velocity = new Vector2(0f, 0f);
 					return;
 				}
+			}
 		}
 
 		// Colliders on one rigid body are parts of one thing and do not touch each other.
