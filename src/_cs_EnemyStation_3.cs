@@ -207,13 +207,14 @@ public class _cs_EnemyStation_3 : MonoBehaviour {
 			Vector2 v3=transform.position;
 			v3.y+=0.5f;
 			GameObject clone=Instantiate(Eff_meteorite,v3,Quaternion.identity) as GameObject;
-			// On stage 8 the base does not die. It becomes the boss with 1000 HP, and the spawned
-			// units are removed.
-			if(stageNum==8){
+			// On stage 8 the base does not die the first time. It becomes the boss with 1000 HP (a
+			// full bar), and the spawned units are removed; the boss then dies as any other base.
+			if(stageNum==8 && !IsChageBoss){
 				GM.SendMessage("stageBossAudioClip",1);
 				v3.y+=0.2f;
 				ChangeBoss();
 				HP=1000;
+				HPAmount=HP;
 
 				for(int i=0;i<EnemyArr.Length;i++){
 					GameObject obj=GameObject.Find(EnemyArr[i]);

@@ -216,6 +216,26 @@ namespace Tests
 			Assert.Equal(!clears, gm.GetComponent<AudioSource>().clip.name == "S_stage8Boss");
 		}
 
+		// J50: the legacy base's stage-8 boss has a full bar of 1000 HP, and dies at 0 HP, clearing
+		// the stage.
+		[Fact]
+		public void LegacyBossOfStage8HasItsBarAndDies()
+		{
+			Battle(8);
+			GameObject go = Play.Game.Obj("EnemyStation3", null, 20f, 3.1f, 20);
+			Engine.Add<Animator>(go);
+			Engine.Add<AudioSource>(go);
+			var b = Engine.Add<_cs_EnemyStation_3>(go);
+			Play.Game.Fill(b);
+			Engine.Step();
+			go.SendMessage("hited", Dam(500f));
+			go.SendMessage("hited", Dam(300f));
+			Assert.Equal(0.7f, b.HPBar.localScale.x, 3);
+			go.SendMessage("hited", Dam(700f));
+			Engine.Step();
+			Assert.True(gm.stageFinish);
+		}
+
 		// J45: stage 54 opened from the stage map, GM's AI idle but for the unit its first slot
 		// makes (Enemy5, at x 26); the hero drives right for 4.3 s (to about x 16) and stops.
 		static List<string> TankerBattle(int unit)
