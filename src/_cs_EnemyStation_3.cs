@@ -26,6 +26,7 @@ public class _cs_EnemyStation_3 : MonoBehaviour {
 	private bool IsTarget;		//거리
 	private bool IsFire;		//발사가능
 	private bool IsChageBoss;   //보스전환 
+	private bool IsDie;
 	public int stageNum;
 
 
@@ -200,6 +201,7 @@ public class _cs_EnemyStation_3 : MonoBehaviour {
 		}
 	}
 	private void hited(float[] DamArr){
+		if(IsDie) return;
 		HP-=DamArr[0];
 		ShowNum=(int)DamArr[0];
 		if(HP<=0){
@@ -224,6 +226,7 @@ public class _cs_EnemyStation_3 : MonoBehaviour {
 				}
 			}
 			else{
+				IsDie=true;
 				GM.SendMessage("stageClearResult");
 				Destroy(gameObject,0.1f);
 

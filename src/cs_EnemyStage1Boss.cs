@@ -40,6 +40,7 @@ public class cs_EnemyStage1Boss : MonoBehaviour
     public Animator anim;
 
     public bool IsPause;
+    bool IsDie;
     private float HP = 100;
     private float HPAmount = 100;
 
@@ -97,6 +98,7 @@ public class cs_EnemyStage1Boss : MonoBehaviour
 
 	void hited(float [] DamArr)
 	{
+		if (IsDie) return;
 		// Knockback and critical entries in DamArr are ignored; the boss only reads damage.
 		HP -= DamArr[0];
 		ShowNum = (int)DamArr[0];
@@ -104,6 +106,7 @@ public class cs_EnemyStage1Boss : MonoBehaviour
 		//체력이 0일 경우(죽는 조건)
 		if (HP <= 0)
 		{
+			IsDie = true;
 			showDamageNumber();
 
 			Vector2 C = this.transform.position;
@@ -117,8 +120,8 @@ public class cs_EnemyStage1Boss : MonoBehaviour
 			GameObject divEFF1 = Instantiate(Eff_meteorite, C, Quaternion.identity) as GameObject;
 			C.y = C.y - 0.5f;
 			GameObject divEFF2 = Instantiate(Eff_meteorite, C, Quaternion.identity) as GameObject;
-			// GM is used without a null check, so a scene without "GM" throws here; repeated fatal
-			// hits within 0.1 s send it again.
+			// GM is used without a null check, so a scene without "GM" throws here; IsDie keeps
+			// further hits within the 0.1 s from sending it again.
 			GM.SendMessage("stageClearResult");
 			Destroy(gameObject, 0.1f);
 		}

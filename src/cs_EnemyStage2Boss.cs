@@ -51,6 +51,7 @@ public class cs_EnemyStage2Boss : MonoBehaviour {
 	public AudioClip	s_Fire;
 	
 	public bool IsPause = false;
+	bool IsDie = false;
 	
 	void Start () {
 		GM = GameObject.Find("GM");
@@ -177,6 +178,7 @@ public class cs_EnemyStage2Boss : MonoBehaviour {
 	
 	void hited(float[] DamArr)
 	{
+		if(IsDie) return;
 		// DamArr[0] holds the damage amount. It is shown as a whole number, so a hit of 12.7 reads
 		// 12.
 		HP -= DamArr[0];
@@ -184,6 +186,7 @@ public class cs_EnemyStage2Boss : MonoBehaviour {
 		
 		if(HP<=0f)
 		{
+			IsDie = true;
 			showDamageNumber();
 			
 			Vector2 temppos = transform.position;

@@ -22,6 +22,7 @@ public class cs_EnemyStation_1 : MonoBehaviour {
 	public AudioClip S_HitEFF;
 	
 	public bool IsPause = false;
+	bool IsDie = false;
 	
 	void Start () {
 		GM = GameObject.Find("GM");
@@ -73,6 +74,7 @@ public class cs_EnemyStation_1 : MonoBehaviour {
 	
 	void hited(float[] DamArr)
 	{
+		if(IsDie) return;
 
 		// DamArr[0] is the damage. The health bar x-scale becomes HP/HPAmount, so 330 HP after a
 		// 110 hit shows 220/330 ≈ 0.67.
@@ -81,6 +83,7 @@ public class cs_EnemyStation_1 : MonoBehaviour {
 		
 		if(HP<=0f)
 		{
+			IsDie = true;
 			showDamageNumber();
 			
 			Vector2 temppos = transform.position;

@@ -39,6 +39,7 @@ public class cs_EnemyStation_2 : MonoBehaviour {
 	public AudioClip	s_Fire;
 	
 	public bool IsPause = false;
+	bool IsDie = false;
 	
 	void Start () {
 		GM = GameObject.Find("GM");
@@ -189,12 +190,14 @@ public class cs_EnemyStation_2 : MonoBehaviour {
 	
 	void hited(float[] DamArr)
 	{
+		if(IsDie) return;
 		// DamArr[0] is the damage. It is truncated to an int for the floating number.
 		HP -= DamArr[0];
 		ShowNum = (int)DamArr[0];
 		
 		if(HP<=0f)
 		{
+			IsDie = true;
 			showDamageNumber();
 			
 			Vector2 temppos = transform.position;

@@ -44,6 +44,7 @@ public class cs_EnemyStation_3 : MonoBehaviour {
 	public string[] EnemyArr = new string[100];
 	
 	public bool IsPause = false;
+	bool IsDie = false;
 	
 	void Start () {
 		GM = GameObject.Find("GM");
@@ -208,12 +209,14 @@ public class cs_EnemyStation_3 : MonoBehaviour {
 		
 	void hited(float[] DamArr)
 	{
+		if(IsDie) return;
 		// DamArr[0] is the damage. For example, from 2000 HP a 500 hit leaves the bar at x = 0.75.
 		HP -= DamArr[0];
 		ShowNum = (int)DamArr[0];
 		
 		if(HP<=0f)
 		{
+			IsDie = true;
 			showDamageNumber();
 			
 			Vector2 temppos = transform.position;

@@ -54,6 +54,7 @@ public class cs_EnemyStation_4 : MonoBehaviour {
 	
 	//Pause
 	public bool IsPause;
+	bool IsDie;
 
 
 
@@ -158,12 +159,14 @@ public class cs_EnemyStation_4 : MonoBehaviour {
 	/// DamArr[0] holds the damage amount.
 	/// </summary>
 	void hited(float[] DamArr){
+		if(IsDie) return;
 		HP -= DamArr[0];
 		
 		// The cast truncates the value, so 12.7 damage shows as 12.
 		ShowNum = (int)DamArr[0];
 		
 		if(HP<=0){
+			IsDie = true;
 			showDamageNumber();
 			Vector2 pos = transform.position;
 			pos.y +=0.5f;

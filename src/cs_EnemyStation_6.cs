@@ -63,6 +63,7 @@ public class cs_EnemyStation_6 : MonoBehaviour {
 	
 	//Pause
 	public bool IsPause;
+	bool IsDie;
 	
 	// Use this for initialization
 	void Start () {
@@ -185,12 +186,14 @@ public class cs_EnemyStation_6 : MonoBehaviour {
 	}
 	
 	void hited(float[] DamArr){
+		if(IsDie) return;
 		// DamArr[0] is the damage. The float is truncated to an int for display.
 		HP -= DamArr[0];
 		
 		ShowNum = (int)DamArr[0];
 		
 		if(HP<=0){
+			IsDie = true;
 			showDamageNumber();
 			Vector2 pos = transform.position;
 			pos.y +=0.5f;

@@ -54,6 +54,7 @@ public class cs_EnemyStation_7 : MonoBehaviour {
     public GameObject BOSS;
 
     public bool IsPause;
+    bool IsDie;
     
     // Use this for initialization
     void Start()
@@ -177,6 +178,7 @@ public class cs_EnemyStation_7 : MonoBehaviour {
 
     void hited(float[] DamArr)
     {
+        if (IsDie) return;
         // DamArr[0] is the damage. It shows as an int, truncated.
         HP -= DamArr[0];
 
@@ -184,6 +186,7 @@ public class cs_EnemyStation_7 : MonoBehaviour {
 
         if (HP <= 0)
         {
+            IsDie = true;
 
             // On stage 71 the boss object is enabled and GM switches the music instead of showing
             // the stage result. BOSS must be assigned in the inspector.

@@ -56,6 +56,7 @@ public class cs_EnemyStation_8 : MonoBehaviour {
     
     //Pause
     public bool IsPause;
+    bool IsDie;
     
     // Use this for initialization
     void Start()
@@ -147,6 +148,7 @@ public class cs_EnemyStation_8 : MonoBehaviour {
 
     void hited(float[] DamArr)
     {
+        if (IsDie) return;
         // DamArr[0] is the damage, shown as a truncated int.
         HP -= DamArr[0];
 
@@ -154,6 +156,7 @@ public class cs_EnemyStation_8 : MonoBehaviour {
 
         if (HP <= 0)
         {
+            IsDie = true;
             showDamageNumber();
             Vector2 pos = transform.position;
             pos.y += 0.5f;

@@ -30,6 +30,7 @@ public class cs_EnemyTower : MonoBehaviour {
 		float fireForce = 180;			//子彈發射力道
 		bool IsFire;			// 正在攻擊狀態
 		bool IsTarget;
+		bool IsDie;
 		public int ShowNum=0;
 		
 		public float HP;
@@ -134,9 +135,12 @@ public class cs_EnemyTower : MonoBehaviour {
 		IsFire = false;
 	}
 	void hited(float[] DamArr){
+		if(IsDie) return;
 		HP -= DamArr[0];
 		ShowNum = (int)DamArr[0];
 		if(HP <=0){
+			IsDie = true;
+			CancelInvoke();
 			showDamageNumber();
 			Vector2 tmp = transform.position;
 			tmp.y +=0.5f;

@@ -164,6 +164,24 @@ namespace Tests
 			Assert.True(gm.stageFinish);
 		}
 
+		// J49, J50: a hit that lands in the moment between a base's (or the boss's) fatal hit and
+		// its delayed destroy runs the death no more: no second number, effect or report to GM.
+		[Theory]
+		[InlineData(36, "EnemyStation", 1500f)]
+		[InlineData(45, "EnemyStation", 2000f)]
+		[InlineData(71, "EnemyStation", 3500f)]
+		[InlineData(71, "BOSS", 5000f)]
+		public void HitAfterTheFatalOneRunsNoSecondDeath(int stage, string name, float hp)
+		{
+			Battle(stage);
+			if (name == "BOSS") { GameObject.Find("EnemyStation").SendMessage("hited", Dam(3500f)); Engine.Step(); shown.Clear(); }
+			GameObject go = GameObject.Find(name);
+			go.SendMessage("hited", Dam(hp));
+			go.SendMessage("hited", Dam(7f));
+			Engine.Step();
+			Assert.Equal(new[] { ((int)hp).ToString() }, Numbers());
+		}
+
 		// A base with the hero on its line fires its shells at it.
 		[Fact]
 		public void BaseFiresShellsThatHitTheHero()
@@ -233,6 +251,24 @@ namespace Tests
 			Assert.Equal(0.7f, b.HPBar.localScale.x, 3);
 			go.SendMessage("hited", Dam(700f));
 			Engine.Step();
+			Assert.True(gm.stageFinish);
+		}
+
+		// J50: the stage boss (no scene holds it, so built here from its class) dies once under
+		// hits that land before its delayed destroy.
+		[Fact]
+		public void Stage1BossDiesOnce()
+		{
+			Battle(9);
+			GameObject go = Play.Game.Obj("Stage1Boss", null, 20f, 3.1f, 20);
+			Engine.Add<Animator>(go);
+			Engine.Add<AudioSource>(go);
+			Play.Game.Fill(Engine.Add<cs_EnemyStage1Boss>(go));
+			Engine.Step();
+			go.SendMessage("hited", Dam(100f));
+			go.SendMessage("hited", Dam(7f));
+			Engine.Step();
+			Assert.Equal(new[] { "100" }, Numbers());
 			Assert.True(gm.stageFinish);
 		}
 
