@@ -191,6 +191,20 @@ namespace Tests
 			Assert.Contains("12", Numbers());
 		}
 
+		// A base paused with the hero on its line holds both its volleys: no shot sounds after the
+		// hit sound.
+		[Fact]
+		public void PausedBaseHoldsItsFire()
+		{
+			Battle(36, 23.5f);
+			Engine.Run(2f);
+			GameObject station = GameObject.Find("EnemyStation");
+			station.SendMessage("setIsPauseTrue");
+			station.SendMessage("hited", Dam(1f));
+			Engine.Run(4f);
+			Assert.Equal("S_HitEFF", station.GetComponent<AudioSource>().clip.name);
+		}
+
 		// J50: on stage 71 the last base wakes its boss and the boss music instead of clearing; the
 		// boss's range hurts the hero standing in it, and the boss's death clears the stage.
 		[Fact]
