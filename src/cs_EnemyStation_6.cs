@@ -148,8 +148,7 @@ public class cs_EnemyStation_6 : MonoBehaviour {
 		Transform BulletPref = Instantiate(Bullet,FirePoint3.transform.position,Quaternion.identity) as Transform;
 		BulletPref.SendMessage("setDamage",12f);
 		BulletPref.GetComponent<Rigidbody2D>().AddForce((new Vector2(Random.Range(-1.5f,-0.5f),Random.Range(1f,0.3f)))*FireForce);
-		// The bullet leaves from FirePoint3 while its muzzle effect appears at FirePoint1.
-		Transform effPref = Instantiate(fireEff,FirePoint1.transform.position,Quaternion.identity) as Transform;
+		Transform effPref = Instantiate(fireEff,FirePoint3.transform.position,Quaternion.identity) as Transform;
 		GetComponent<AudioSource>().clip = s_Fire;
 		GetComponent<AudioSource>().Play();
 	}
