@@ -154,6 +154,7 @@ public class _cs_EnemyStation_3 : MonoBehaviour {
 		EnemyNum+=5;
 		// Incremented before use, so names fill the slots from 1 upward.
 		EnemyArrNum++;
+		if(EnemyArrNum>=EnemyArr.Length) Array.Resize(ref EnemyArr, EnemyArr.Length*2);
 		// a is 0–9: 0–2 gives Enemy1 (30%), 3–5 Enemy1_Attack (30%), 6–7 Enemy2 (20%), 8
 		// Enemy2_Attack (10%), 9 Enemy2_Defence (10%).
 		int a = UnityEngine.Random.Range(0,10);
@@ -197,6 +198,7 @@ public class _cs_EnemyStation_3 : MonoBehaviour {
 		Debug.Log(other.gameObject.name);
 		// Objects on layer 15 receive this base's damage array on contact.
 		if (other.gameObject.layer==15) {
+			DamArr[2]=transform.position.x;
 			other.gameObject.SendMessage("hited",DamArr);
 		}
 	}
