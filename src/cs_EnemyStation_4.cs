@@ -140,15 +140,14 @@ public class cs_EnemyStation_4 : MonoBehaviour {
 	/// once unpaused.
 	/// </summary>
 	void secondFire(){
-		if(IsPause != true){
-			Transform BulletPref3 = Instantiate(Bullet,FirePoint3.transform.position,Quaternion.identity) as Transform;
-			BulletPref3.SendMessage("setDamage",30f);
-			BulletPref3.SendMessage("setDestroyTime",5f);
-			BulletPref3.GetComponent<Rigidbody2D>().AddForce((new Vector2(Random.Range(-0.5f,-0.8f),1.5f))*FireForce);
-			Transform effPref3 = Instantiate(fireEff,FirePoint3.transform.position,Quaternion.identity) as Transform;
-			GetComponent<AudioSource>().clip = s_Fire;
-			GetComponent<AudioSource>().Play();
-		}
+		if(IsPause) return;
+		Transform BulletPref3 = Instantiate(Bullet,FirePoint3.transform.position,Quaternion.identity) as Transform;
+		BulletPref3.SendMessage("setDamage",30f);
+		BulletPref3.SendMessage("setDestroyTime",5f);
+		BulletPref3.GetComponent<Rigidbody2D>().AddForce((new Vector2(Random.Range(-0.5f,-0.8f),1.5f))*FireForce);
+		Transform effPref3 = Instantiate(fireEff,FirePoint3.transform.position,Quaternion.identity) as Transform;
+		GetComponent<AudioSource>().clip = s_Fire;
+		GetComponent<AudioSource>().Play();
 	}
 	
 	void LineCast(){
