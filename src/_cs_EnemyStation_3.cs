@@ -26,6 +26,7 @@ public class _cs_EnemyStation_3 : MonoBehaviour {
 	private bool IsTarget;		//거리
 	private bool IsFire;		//발사가능
 	private bool IsChageBoss;   //보스전환 
+	private bool IsDie;
 	public int stageNum;
 
 
@@ -153,6 +154,7 @@ public class _cs_EnemyStation_3 : MonoBehaviour {
 		EnemyNum+=5;
 		// Incremented before use, so names fill the slots from 1 upward.
 		EnemyArrNum++;
+		if(EnemyArrNum>=EnemyArr.Length) Array.Resize(ref EnemyArr, EnemyArr.Length*2);
 		// a is 0–9: 0–2 gives Enemy1 (30%), 3–5 Enemy1_Attack (30%), 6–7 Enemy2 (20%), 8
 		// Enemy2_Attack (10%), 9 Enemy2_Defence (10%).
 		int a = UnityEngine.Random.Range(0,10);
@@ -196,10 +198,12 @@ public class _cs_EnemyStation_3 : MonoBehaviour {
 		Debug.Log(other.gameObject.name);
 		// Objects on layer 15 receive this base's damage array on contact.
 		if (other.gameObject.layer==15) {
+			DamArr[2]=transform.position.x;
 			other.gameObject.SendMessage("hited",DamArr);
 		}
 	}
 	private void hited(float[] DamArr){
+		if(IsDie) return;
 		HP-=DamArr[0];
 		ShowNum=(int)DamArr[0];
 		if(HP<=0){
@@ -207,13 +211,14 @@ public class _cs_EnemyStation_3 : MonoBehaviour {
 			Vector2 v3=transform.position;
 			v3.y+=0.5f;
 			GameObject clone=Instantiate(Eff_meteorite,v3,Quaternion.identity) as GameObject;
-			// On stage 8 the base does not die. It becomes the boss with 1000 HP, and the spawned
-			// units are removed.
-			if(stageNum==8){
+			// On stage 8 the base does not die the first time. It becomes the boss with 1000 HP (a
+			// full bar), and the spawned units are removed; the boss then dies as any other base.
+			if(stageNum==8 && !IsChageBoss){
 				GM.SendMessage("stageBossAudioClip",1);
 				v3.y+=0.2f;
 				ChangeBoss();
 				HP=1000;
+				HPAmount=HP;
 
 				for(int i=0;i<EnemyArr.Length;i++){
 					GameObject obj=GameObject.Find(EnemyArr[i]);
@@ -223,6 +228,7 @@ public class _cs_EnemyStation_3 : MonoBehaviour {
 				}
 			}
 			else{
+				IsDie=true;
 				GM.SendMessage("stageClearResult");
 				Destroy(gameObject,0.1f);
 

@@ -54,6 +54,7 @@ public class cs_EnemyStation_4 : MonoBehaviour {
 	
 	//Pause
 	public bool IsPause;
+	bool IsDie;
 
 
 
@@ -135,9 +136,11 @@ public class cs_EnemyStation_4 : MonoBehaviour {
 		}
 	}
 	/// <summary>
-	/// secondFire has no pause check, so a pending invoke can still fire while paused.
+	/// Like fire, secondFire holds its shot while paused; the pending invoke goes on and fires again
+	/// once unpaused.
 	/// </summary>
 	void secondFire(){
+		if(IsPause) return;
 		Transform BulletPref3 = Instantiate(Bullet,FirePoint3.transform.position,Quaternion.identity) as Transform;
 		BulletPref3.SendMessage("setDamage",30f);
 		BulletPref3.SendMessage("setDestroyTime",5f);
@@ -158,12 +161,14 @@ public class cs_EnemyStation_4 : MonoBehaviour {
 	/// DamArr[0] holds the damage amount.
 	/// </summary>
 	void hited(float[] DamArr){
+		if(IsDie) return;
 		HP -= DamArr[0];
 		
 		// The cast truncates the value, so 12.7 damage shows as 12.
 		ShowNum = (int)DamArr[0];
 		
 		if(HP<=0){
+			IsDie = true;
 			showDamageNumber();
 			Vector2 pos = transform.position;
 			pos.y +=0.5f;

@@ -63,6 +63,7 @@ public class cs_EnemyStation_6 : MonoBehaviour {
 	
 	//Pause
 	public bool IsPause;
+	bool IsDie;
 	
 	// Use this for initialization
 	void Start () {
@@ -147,8 +148,7 @@ public class cs_EnemyStation_6 : MonoBehaviour {
 		Transform BulletPref = Instantiate(Bullet,FirePoint3.transform.position,Quaternion.identity) as Transform;
 		BulletPref.SendMessage("setDamage",12f);
 		BulletPref.GetComponent<Rigidbody2D>().AddForce((new Vector2(Random.Range(-1.5f,-0.5f),Random.Range(1f,0.3f)))*FireForce);
-		// The bullet leaves from FirePoint3 while its muzzle effect appears at FirePoint1.
-		Transform effPref = Instantiate(fireEff,FirePoint1.transform.position,Quaternion.identity) as Transform;
+		Transform effPref = Instantiate(fireEff,FirePoint3.transform.position,Quaternion.identity) as Transform;
 		GetComponent<AudioSource>().clip = s_Fire;
 		GetComponent<AudioSource>().Play();
 	}
@@ -185,12 +185,14 @@ public class cs_EnemyStation_6 : MonoBehaviour {
 	}
 	
 	void hited(float[] DamArr){
+		if(IsDie) return;
 		// DamArr[0] is the damage. The float is truncated to an int for display.
 		HP -= DamArr[0];
 		
 		ShowNum = (int)DamArr[0];
 		
 		if(HP<=0){
+			IsDie = true;
 			showDamageNumber();
 			Vector2 pos = transform.position;
 			pos.y +=0.5f;

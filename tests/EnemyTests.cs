@@ -164,6 +164,24 @@ namespace Tests
 			Assert.True(gm.stageFinish);
 		}
 
+		// J49, J50: a hit that lands in the moment between a base's (or the boss's) fatal hit and
+		// its delayed destroy runs the death no more: no second number, effect or report to GM.
+		[Theory]
+		[InlineData(36, "EnemyStation", 1500f)]
+		[InlineData(45, "EnemyStation", 2000f)]
+		[InlineData(71, "EnemyStation", 3500f)]
+		[InlineData(71, "BOSS", 5000f)]
+		public void HitAfterTheFatalOneRunsNoSecondDeath(int stage, string name, float hp)
+		{
+			Battle(stage);
+			if (name == "BOSS") { GameObject.Find("EnemyStation").SendMessage("hited", Dam(3500f)); Engine.Step(); shown.Clear(); }
+			GameObject go = GameObject.Find(name);
+			go.SendMessage("hited", Dam(hp));
+			go.SendMessage("hited", Dam(7f));
+			Engine.Step();
+			Assert.Equal(new[] { ((int)hp).ToString() }, Numbers());
+		}
+
 		// A base with the hero on its line fires its shells at it.
 		[Fact]
 		public void BaseFiresShellsThatHitTheHero()
@@ -171,6 +189,20 @@ namespace Tests
 			Battle(36, 23.5f);
 			Engine.Run(4f);
 			Assert.Contains("12", Numbers());
+		}
+
+		// A base paused with the hero on its line holds both its volleys: no shot sounds after the
+		// hit sound.
+		[Fact]
+		public void PausedBaseHoldsItsFire()
+		{
+			Battle(36, 23.5f);
+			Engine.Run(2f);
+			GameObject station = GameObject.Find("EnemyStation");
+			station.SendMessage("setIsPauseTrue");
+			station.SendMessage("hited", Dam(1f));
+			Engine.Run(4f);
+			Assert.Equal("S_HitEFF", station.GetComponent<AudioSource>().clip.name);
 		}
 
 		// J50: on stage 71 the last base wakes its boss and the boss music instead of clearing; the
@@ -214,6 +246,44 @@ namespace Tests
 			Engine.Step();
 			Assert.Equal(clears, gm.stageFinish);
 			Assert.Equal(!clears, gm.GetComponent<AudioSource>().clip.name == "S_stage8Boss");
+		}
+
+		// J50: the legacy base's stage-8 boss has a full bar of 1000 HP, and dies at 0 HP, clearing
+		// the stage.
+		[Fact]
+		public void LegacyBossOfStage8HasItsBarAndDies()
+		{
+			Battle(8);
+			GameObject go = Play.Game.Obj("EnemyStation3", null, 20f, 3.1f, 20);
+			Engine.Add<Animator>(go);
+			Engine.Add<AudioSource>(go);
+			var b = Engine.Add<_cs_EnemyStation_3>(go);
+			Play.Game.Fill(b);
+			Engine.Step();
+			go.SendMessage("hited", Dam(500f));
+			go.SendMessage("hited", Dam(300f));
+			Assert.Equal(0.7f, b.HPBar.localScale.x, 3);
+			go.SendMessage("hited", Dam(700f));
+			Engine.Step();
+			Assert.True(gm.stageFinish);
+		}
+
+		// J50: the stage boss (no scene holds it, so built here from its class) dies once under
+		// hits that land before its delayed destroy.
+		[Fact]
+		public void Stage1BossDiesOnce()
+		{
+			Battle(9);
+			GameObject go = Play.Game.Obj("Stage1Boss", null, 20f, 3.1f, 20);
+			Engine.Add<Animator>(go);
+			Engine.Add<AudioSource>(go);
+			Play.Game.Fill(Engine.Add<cs_EnemyStage1Boss>(go));
+			Engine.Step();
+			go.SendMessage("hited", Dam(100f));
+			go.SendMessage("hited", Dam(7f));
+			Engine.Step();
+			Assert.Equal(new[] { "100" }, Numbers());
+			Assert.True(gm.stageFinish);
 		}
 
 		// J45: stage 54 opened from the stage map, GM's AI idle but for the unit its first slot
