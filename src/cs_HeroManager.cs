@@ -25,10 +25,6 @@ public class cs_HeroManager : MonoBehaviour {
 		// saved. Values other than 0 or 1 select nothing.
 		player_heroSelectNum=PlayerPrefs.GetInt ("player_heroSelectNum");
 
-		if(player_heroSelectNum==0)Hero00 ();
-		else if(player_heroSelectNum==1)Hero01 ();
-		else ;
-
 		for(int i=0; i<num; i++){
 			int check;
 			// Reads keys "activityHero0" and "activityHero1". Only a stored 1 counts as unlocked.
@@ -47,6 +43,11 @@ public class cs_HeroManager : MonoBehaviour {
 				infoText[i].text="SELECT";
 			}
 		}
+
+		// After the unlock flags, so Hero01 can restore a saved car; the selection labels win.
+		if(player_heroSelectNum==0)Hero00 ();
+		else if(player_heroSelectNum==1)Hero01 ();
+		else ;
 	}
 	// Update is called once per frame
 	void Update () {

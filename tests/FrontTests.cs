@@ -48,6 +48,17 @@ namespace Tests
 			Assert.Equal(chosen, PlayerPrefs.GetInt("player_heroSelectNum"));
 		}
 
+		// A saved choice of the unlocked car is shown again when the screen opens.
+		[Fact]
+		public void HeroSelectRestoresTheSavedCar()
+		{
+			Front.Enter("HeroSelect", "activityHero0", 1, "activityHero1", 1, "player_heroSelectNum", 1);
+			var heroes = Front.Get<cs_HeroManager>("HeroManager");
+			Assert.True(heroes.sportsCarImage.activeSelf && heroes.selectCheck[1].activeSelf);
+			Assert.False(heroes.TractorImage.activeSelf || heroes.selectCheck[0].activeSelf);
+			Assert.Equal(new[] { "SELECT", "ACTIVITY" }, heroes.infoText.Select(t => t.text));
+		}
+
 		// J3: the saved slots and unlocks are shown; unlocked units fill the next slot, locked ones
 		// and a second tap on the same unit do not; reSetButton empties every slot.
 		[Fact]
