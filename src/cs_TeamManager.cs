@@ -375,6 +375,20 @@ public class cs_TeamManager : MonoBehaviour {
 	/// </summary>
 	void bottleTank(){
 		if(buttonNum == 1){
+			team1 = 1;
+		} else if (buttonNum ==2){
+			team2 = 1;
+		} else if (buttonNum ==3) {
+			team3 = 1;
+		} else if (buttonNum ==4) {
+			team4 = 1;
+		} else {
+			Debug.Log("bottleTank wrong number");
+		}
+	}
+
+	void boxtank(){
+		if(buttonNum == 1){
 			team1 = 2;
 		} else if (buttonNum ==2){
 			team2 = 2;
@@ -387,7 +401,7 @@ public class cs_TeamManager : MonoBehaviour {
 		}
 	}
 
-	void boxtank(){
+	void threeWayTank(){
 		if(buttonNum == 1){
 			team1 = 3;
 		} else if (buttonNum ==2){
@@ -401,7 +415,7 @@ public class cs_TeamManager : MonoBehaviour {
 		}
 	}
 
-	void threeWayTank(){
+	void GunTank(){
 		if(buttonNum == 1){
 			team1 = 4;
 		} else if (buttonNum ==2){
@@ -415,7 +429,7 @@ public class cs_TeamManager : MonoBehaviour {
 		}
 	}
 
-	void GunTank(){
+	void Dragon(){
 		if(buttonNum == 1){
 			team1 = 5;
 		} else if (buttonNum ==2){
@@ -429,7 +443,7 @@ public class cs_TeamManager : MonoBehaviour {
 		}
 	}
 
-	void Dragon(){
+	void Tanker(){
 		if(buttonNum == 1){
 			team1 = 6;
 		} else if (buttonNum ==2){
@@ -442,8 +456,8 @@ public class cs_TeamManager : MonoBehaviour {
 			Debug.Log("bottleTank wrong number");
 		}
 	}
-
-	void Tanker(){
+	
+	void AntiAirTank(){
 		if(buttonNum == 1){
 			team1 = 7;
 		} else if (buttonNum ==2){
@@ -456,8 +470,8 @@ public class cs_TeamManager : MonoBehaviour {
 			Debug.Log("bottleTank wrong number");
 		}
 	}
-	
-	void AntiAirTank(){
+
+	void bloom(){
 		if(buttonNum == 1){
 			team1 = 8;
 		} else if (buttonNum ==2){
@@ -471,7 +485,7 @@ public class cs_TeamManager : MonoBehaviour {
 		}
 	}
 
-	void bloom(){
+	void heli(){
 		if(buttonNum == 1){
 			team1 = 9;
 		} else if (buttonNum ==2){
@@ -484,8 +498,8 @@ public class cs_TeamManager : MonoBehaviour {
 			Debug.Log("bottleTank wrong number");
 		}
 	}
-
-	void heli(){
+	
+	void mslr(){
 		if(buttonNum == 1){
 			team1 = 10;
 		} else if (buttonNum ==2){
@@ -498,8 +512,8 @@ public class cs_TeamManager : MonoBehaviour {
 			Debug.Log("bottleTank wrong number");
 		}
 	}
-	
-	void mslr(){
+
+	void Stelth(){
 		if(buttonNum == 1){
 			team1 = 11;
 		} else if (buttonNum ==2){
@@ -512,8 +526,7 @@ public class cs_TeamManager : MonoBehaviour {
 			Debug.Log("bottleTank wrong number");
 		}
 	}
-
-	void Stelth(){
+	void Howkeye(){
 		if(buttonNum == 1){
 			team1 = 12;
 		} else if (buttonNum ==2){
@@ -526,7 +539,8 @@ public class cs_TeamManager : MonoBehaviour {
 			Debug.Log("bottleTank wrong number");
 		}
 	}
-	void Howkeye(){
+
+	void BasicTank(){
 		if(buttonNum == 1){
 			team1 = 13;
 		} else if (buttonNum ==2){
@@ -539,8 +553,8 @@ public class cs_TeamManager : MonoBehaviour {
 			Debug.Log("bottleTank wrong number");
 		}
 	}
-
-	void BasicTank(){
+	
+	void BasicHowitzer(){
 		if(buttonNum == 1){
 			team1 = 14;
 		} else if (buttonNum ==2){
@@ -549,20 +563,6 @@ public class cs_TeamManager : MonoBehaviour {
 			team3 = 14;
 		} else if (buttonNum ==4) {
 			team4 = 14;
-		} else {
-			Debug.Log("bottleTank wrong number");
-		}
-	}
-	
-	void BasicHowitzer(){
-		if(buttonNum == 1){
-			team1 = 15;
-		} else if (buttonNum ==2){
-			team2 = 15;
-		} else if (buttonNum ==3) {
-			team3 = 15;
-		} else if (buttonNum ==4) {
-			team4 = 15;
 		} else {
 			Debug.Log("bottleTank wrong number");
 		}

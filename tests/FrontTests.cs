@@ -133,6 +133,18 @@ namespace Tests
 			Assert.Equal("Title", Engine.CurrentScene);
 		}
 
+		// A unit button stores the number whose picture the slot shows for it.
+		[Theory]
+		[InlineData("bottleTank", 1)]
+		[InlineData("BasicHowitzer", 14)]
+		public void TeamPanelButtonsStoreTheirOwnUnit(string button, int unit)
+		{
+			Front.Enter("TeamSet");
+			foreach (string click in new[] { "reset", button, "save" })
+				World.Click("TeamManager", click);
+			Assert.Equal(unit, PlayerPrefs.GetInt("team1"));
+		}
+
 		static readonly Color Green = new Color(0.55f, 0.82f, 0.29f);
 		static readonly Color Cleared = new Color(0.12f, 0.21f, 0.5f);
 
