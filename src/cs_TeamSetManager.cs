@@ -436,8 +436,8 @@ public class cs_TeamSetManager : MonoBehaviour {
 	void setUnit(int num){
 		//チーム編成枠が設定可能な場合
 		if(teamActivityArr[num]){
-			//チーム編成枠がセットされていない場合
-			if(teamIsSet[num] == false){
+			//チーム編成枠がセットされていない場合 (and a slot is free: teamNum 6 means all six are filled)
+			if(teamIsSet[num] == false && teamNum != 6){
 				
 				teamIsSet[num] = true;
 				textMeshArr[num].text = "ACTIVITY";
