@@ -311,6 +311,7 @@ public class cs_ItemManager : MonoBehaviour {
 			teamSprite1Arr [8].SetActive (false);
 			teamSprite2Arr [8].SetActive (true);
 			itemSpriteArr [4].SetActive (true);
+			itemSpriteArr [5].SetActive (true);
 		//2. Item4有
 		}else if ( itemGetArr [4] && !(itemGetArr [5]) ) {
 			teamSprite1Arr [8].SetActive (true);
@@ -1196,6 +1197,7 @@ public class cs_ItemManager : MonoBehaviour {
 			itemScrollableArea.GetComponent<BoxCollider>().enabled = true;
 			itemSupplyBoxArr[num].SetActive( false );
 			itemSoldTextArr[num].SetActive( true );
+			PlayerPrefs.SetInt ("gold", goldAmount);
 			PlayerPrefs.SetInt ("item"+num , 1);
 		} else {
 			notEnoughInfoBox.SetActive ( true );
@@ -1213,6 +1215,7 @@ public class cs_ItemManager : MonoBehaviour {
 			scrollableArea.GetComponent<BoxCollider>().enabled = true;
 			goldBox[num].SetActive( false );
 			activityText[num].SetActive( true );
+			PlayerPrefs.SetInt ("gold", goldAmount);
 			PlayerPrefs.SetInt ("activityUnit"+num , 1);
 		} else {
 			notEnoughInfoBox.SetActive ( true );
@@ -1230,6 +1233,7 @@ public class cs_ItemManager : MonoBehaviour {
 			heroScrollableArea.GetComponent<BoxCollider>().enabled = true;
 			heroGoldBox[num].SetActive( false );
 			heroActivityText[num].SetActive( true );
+			PlayerPrefs.SetInt ("gold", goldAmount);
 			PlayerPrefs.SetInt ("activityHero1" , 1);
 		} else {
 			notEnoughInfoBox.SetActive ( true );
@@ -1329,7 +1333,7 @@ public class cs_ItemManager : MonoBehaviour {
 	void upGradeItem( int num ) {
 		//============投幣機==========
 		if (num == 0) {
-			if (goldAmount > upgradePrice [0] ) {
+			if (goldAmount >= upgradePrice [0] ) {
 				 
 				goldAmount = goldAmount - upgradePrice [0];
 				InfoGoldAmount.text = goldAmount.ToString ();
@@ -1337,6 +1341,7 @@ public class cs_ItemManager : MonoBehaviour {
 
 				string str = "upgrade" + num.ToString();
 				PlayerPrefs.SetInt (str, 1);
+				upgradeArr[num] = true;
 				upGradeScrollableArea.GetComponent<BoxCollider>().enabled = true;
 				buyUpgradeInfoBox.SetActive (false);
 				InfoUpgradeCompliteTextArr[0].SetActive ( true );
@@ -1347,7 +1352,7 @@ public class cs_ItemManager : MonoBehaviour {
 			
 		//---------------投幣機二--------------
 		} else if (num == 1) {
-			if (goldAmount > upgradePrice [1] ) {
+			if (goldAmount >= upgradePrice [1] ) {
 				 
 				goldAmount = goldAmount - upgradePrice [1];
 				InfoGoldAmount.text = goldAmount.ToString ();
@@ -1355,6 +1360,7 @@ public class cs_ItemManager : MonoBehaviour {
 
 				string str = "upgrade" + num.ToString();
 				PlayerPrefs.SetInt (str, 1);
+				upgradeArr[num] = true;
 				upGradeScrollableArea.GetComponent<BoxCollider>().enabled = true;
 				buyUpgradeInfoBox.SetActive (false);
 				InfoUpgradeCompliteTextArr[1].SetActive ( true );
@@ -1365,7 +1371,7 @@ public class cs_ItemManager : MonoBehaviour {
 		
 		//--------------投幣機三---------------
 		} else if (num == 2) {
-			if (goldAmount > upgradePrice [2] ) {
+			if (goldAmount >= upgradePrice [2] ) {
  
 				goldAmount = goldAmount - upgradePrice [2];
 				InfoGoldAmount.text = goldAmount.ToString ();
@@ -1373,6 +1379,7 @@ public class cs_ItemManager : MonoBehaviour {
 
 				string str = "upgrade" + num.ToString();
 				PlayerPrefs.SetInt (str, 1);
+				upgradeArr[num] = true;
 				upGradeScrollableArea.GetComponent<BoxCollider>().enabled = true;
 				buyUpgradeInfoBox.SetActive (false);
 				InfoUpgradeCompliteTextArr[2].SetActive ( true );
@@ -1383,7 +1390,7 @@ public class cs_ItemManager : MonoBehaviour {
 
 			//===============item3===============================
 		} else if (num == 3) {
-			if (goldAmount > upgradePrice [3] ) {
+			if (goldAmount >= upgradePrice [3] ) {
  
 				goldAmount = goldAmount - upgradePrice [3];
 				InfoGoldAmount.text = goldAmount.ToString ();
@@ -1391,6 +1398,7 @@ public class cs_ItemManager : MonoBehaviour {
 
 				string str = "upgrade" + num.ToString();
 				PlayerPrefs.SetInt (str, 1);
+				upgradeArr[num] = true;
 				upGradeScrollableArea.GetComponent<BoxCollider>().enabled = true;
 				buyUpgradeInfoBox.SetActive (false);
 				InfoUpgradeCompliteTextArr[3].SetActive ( true );

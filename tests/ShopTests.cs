@@ -46,8 +46,7 @@ namespace Tests
 			Assert.True(shop.MyTeamObject.activeSelf && !shop.MyUpgradeObject.activeSelf);
 		}
 
-		// J7: a unit's box opens with its price; yes takes the gold (saved only by goTitle) and saves
-		// the unit at once.
+		// J7: a unit's box opens with its price; yes takes the gold and saves it and the unit at once.
 		[Fact]
 		public void BuyingAUnitTakesItsPriceAndSavesIt()
 		{
@@ -59,12 +58,13 @@ namespace Tests
 			World.Click("ItemManager", "yes");
 			Assert.Equal(1, PlayerPrefs.GetInt("activityUnit3"));
 			Assert.Equal("50", shop.InfoGoldAmount.text);
-			Assert.Equal(100, PlayerPrefs.GetInt("gold"));
+			Assert.Equal(50, PlayerPrefs.GetInt("gold"));
 			Assert.False(shop.buyInfoBox.activeSelf || shop.LockBoxArr[3].activeSelf);
 			Assert.True(ScrollOn(shop.scrollableArea) && shop.activityText[3].activeSelf);
 		}
 
-		// The hero and an item: the box shows the price, the answer takes it and saves the ownership.
+		// The hero and an item: the box shows the price, the answer takes it and saves the gold left
+		// and the ownership.
 		[Theory]
 		[InlineData("buyHero01", "heroYes", 500, "activityHero1")]
 		[InlineData("buyItem19", "itemYes", 300, "item19")]
@@ -75,6 +75,7 @@ namespace Tests
 			Assert.Equal(price.ToString(), (buy == "buyHero01" ? shop.heroInfoText : shop.itemInfoText).text);
 			World.Click("ItemManager", answer);
 			Assert.Equal((1000 - price).ToString(), shop.InfoGoldAmount.text);
+			Assert.Equal(1000 - price, PlayerPrefs.GetInt("gold"));
 			Assert.Equal(1, PlayerPrefs.GetInt(key));
 		}
 
@@ -149,7 +150,7 @@ namespace Tests
 		}
 
 		// J8: each upgrade's box shows its price; No closes it with nothing written; yes saves the
-		// upgrade and the gold at once.
+		// upgrade and the gold at once; the bought upgrade's button then opens no box to buy it again.
 		[Theory]
 		[InlineData("setCoinMachine1", 0, 50)]
 		[InlineData("setCoinMachine2", 1, 100)]
@@ -172,6 +173,9 @@ namespace Tests
 			Assert.Equal(300 - price, PlayerPrefs.GetInt("gold"));
 			Assert.Equal((300 - price).ToString(), shop.InfoGoldAmount.text);
 			Assert.True(shop.InfoUpgradeCompliteTextArr[n].activeSelf && !shop.buyUpgradeInfoBox.activeSelf);
+
+			World.Click("ItemManager", button);
+			Assert.False(shop.buyUpgradeInfoBox.activeSelf);
 		}
 
 		// J9: every product reaches the store, which answers unpaid: the gold stays as it was.
