@@ -215,10 +215,11 @@ public class cs_GameManager : MonoBehaviour {
     bool playerFireReady = true;
 
     //ARR
+    // Names of spawned enemies from slot 1 on; it starts with 100 names and grows by 100 when full.
     public string[] EnemyArr = new string[100];
     /// <summary>
     /// Names of spawned team units, written at teamArrNum and then incremented. Slot 0 is used, and
-    /// the array holds 100 names.
+    /// the array holds 100 names, then grows by 100 at a time.
     /// </summary>
     public string[] teamArr = new string[100];
 
@@ -761,6 +762,7 @@ public class cs_GameManager : MonoBehaviour {
             MkEnemy1.SendMessage("setGoldEnemyLevel", num);
             MkEnemy1.SendMessage("setGoldEnemyLevel", num);
             MkEnemy1.name = enemyName;
+            if (EnemyArrNum >= EnemyArr.Length) System.Array.Resize(ref EnemyArr, EnemyArr.Length + 100);
             EnemyArr[EnemyArrNum] = enemyName;
         }
         else if (num < 3) {
@@ -772,6 +774,7 @@ public class cs_GameManager : MonoBehaviour {
             MkEnemy1.SendMessage("setGoldEnemyLevel", num);
             MkEnemy1.SendMessage("setGoldEnemyLevel", num);
             MkEnemy1.name = enemyName;
+            if (EnemyArrNum >= EnemyArr.Length) System.Array.Resize(ref EnemyArr, EnemyArr.Length + 100);
             EnemyArr[EnemyArrNum] = enemyName;
         }
         else {
@@ -1060,6 +1063,7 @@ public class cs_GameManager : MonoBehaviour {
 
             MkEnemy1.SendMessage("setEnemyLayerNum", EnemyNum);
             MkEnemy1.name = enemyName;
+            if (EnemyArrNum >= EnemyArr.Length) System.Array.Resize(ref EnemyArr, EnemyArr.Length + 100);
             EnemyArr[EnemyArrNum] = enemyName;
             IsEnemySlot1 = true;
             EFF_enemyUnitMakeSlot1.SetActive(false);
@@ -1120,6 +1124,7 @@ public class cs_GameManager : MonoBehaviour {
 
             MkEnemy2.SendMessage("setEnemyLayerNum", EnemyNum);
             MkEnemy2.name = enemyName;
+            if (EnemyArrNum >= EnemyArr.Length) System.Array.Resize(ref EnemyArr, EnemyArr.Length + 100);
             EnemyArr[EnemyArrNum] = enemyName;
             IsEnemySlot2 = true;
             EFF_enemyUnitMakeSlot2.SetActive(false);
@@ -1180,6 +1185,7 @@ public class cs_GameManager : MonoBehaviour {
 
             MkEnemy3.SendMessage("setEnemyLayerNum", EnemyNum);
             MkEnemy3.name = enemyName;
+            if (EnemyArrNum >= EnemyArr.Length) System.Array.Resize(ref EnemyArr, EnemyArr.Length + 100);
             EnemyArr[EnemyArrNum] = enemyName;
             IsEnemySlot3 = true;
             EFF_enemyUnitMakeSlot3.SetActive(false);
@@ -1217,6 +1223,7 @@ public class cs_GameManager : MonoBehaviour {
 
             MkEnemyAir.SendMessage("setEnemyLayerNum", EnemyNum);
             MkEnemyAir.name = enemyName;
+            if (EnemyArrNum >= EnemyArr.Length) System.Array.Resize(ref EnemyArr, EnemyArr.Length + 100);
             EnemyArr[EnemyArrNum] = enemyName;
             IsEnemySlotAir = true;
             EFF_enemyUnitMakeSlotAir.SetActive(false);
@@ -2642,6 +2649,7 @@ public class cs_GameManager : MonoBehaviour {
         GameObject Clone = Instantiate(teamUnitArray[unitNum], mkPoint.transform.position, Quaternion.identity) as GameObject;
         Clone.SendMessage("setTeamLayerNum", teamNum);
         Clone.name = teamName;
+        if (teamArrNum >= teamArr.Length) System.Array.Resize(ref teamArr, teamArr.Length + 100);
         teamArr[teamArrNum] = teamName;
         teamArrNum++;
     }

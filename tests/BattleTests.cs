@@ -273,6 +273,23 @@ namespace Tests
 			Assert.InRange(unit.transform.position.x, gm.mkPoint.position.x, gm.mkPoint.position.x + 1f); // it set off from mkPoint
 		}
 
+		// Past 100 units the names are still recorded for pause, with no exception.
+		[Fact]
+		public void UnitsPastTheHundredthAreStillRecorded()
+		{
+			Battle(1, typical: false); // six fork slots
+			for (int round = 0; round < 17; round++)
+			{
+				gm.teamCoinAmount = 1000;
+				for (int b = 1; b <= 6; b++) Tap("team" + b + "Button");
+				Engine.Run(5.1f);
+				foreach (GameObject fork in Engine.SceneObjects().Where(g => g.live && g.GetComponent<cs_forkTank>() != null))
+					UnityEngine.Object.Destroy(fork);
+			}
+			Assert.Contains("team510", gm.teamArr);
+			Assert.DoesNotContain(World.Log, Exception);
+		}
+
 		// J18
 		[Fact]
 		public void HpRefillCostsFiftyThenFiftyFiveAndHealsTheHero()
@@ -478,6 +495,25 @@ namespace Tests
 			gm.currentMKNumber = 4;
 			Tap("currentEnemyAIBuild");
 			Assert.Equal(10, gm.EnemyCoinAmount);
+		}
+
+		// After 99 spawns (gold enemies here) the slot still makes its unit and is free again.
+		[Fact]
+		public void SlotStillMakesUnitsAfterNinetyNineEnemies()
+		{
+			Battle(1);
+			for (int i = 1; i <= 99; i++)
+			{
+				Tap("makeGreenMonster", 0);
+				UnityEngine.Object.Destroy(GameObject.Find("GoldEnemy" + 5 * i));
+			}
+			gm.EnemyCoinAmount = 100;
+			gm.currentMKNumber = 4;
+			Tap("currentEnemyAIBuild");
+			Engine.Run(5f);
+			Assert.NotNull(GameObject.Find("Enemy500"));
+			Assert.True(gm.IsEnemySlot1);
+			Assert.DoesNotContain(World.Log, Exception);
 		}
 
 		// J26
