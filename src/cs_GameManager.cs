@@ -1240,8 +1240,8 @@ public class cs_GameManager : MonoBehaviour {
         if(IsPause == false) {
             // The roll is 0-99. Each band of nine stages has an early table and a late table for
             // its last three stages. For example, stages 15-17 give unit 0 at 0-29, unit 1 at
-            // 30-59, unit 2 at 60-79, and otherwise unit 3 only if more than 75 enemy coins are
-            // held.
+            // 30-59, unit 2 at 60-79, and otherwise unit 3 if more than 75 enemy coins are held,
+            // else unit 2.
             int creatIum = Random.Range(0, 100);
             if(stageNum < 9)
             {
@@ -1273,10 +1273,13 @@ public class cs_GameManager : MonoBehaviour {
                         enemyMakeUnitNumber = 2;
                     }
                     else {
-                        // If the coins are short here, enemyMakeUnitNumber keeps its previous
-                        // value.
+                        // If the coins are short here, unit 2 is made, as the band's earlier
+                        // stages give for this roll.
                         if (EnemyCoinAmount > enemyUnitCoinPrice[3]) {
                             enemyMakeUnitNumber = 3;
+                        }
+                        else {
+                            enemyMakeUnitNumber = 2;
                         }
                     }
                 }
@@ -1370,7 +1373,7 @@ public class cs_GameManager : MonoBehaviour {
                     {
                         enemyMakeUnitNumber = 4;
                     }
-                    else if (creatIum >= 60 && creatIum < 80)
+                    else if (creatIum >= 80 && creatIum < 90)
                     {
                         enemyMakeUnitNumber = 6;
                     }
@@ -1429,7 +1432,7 @@ public class cs_GameManager : MonoBehaviour {
                     {
                         enemyMakeUnitNumber = 5;
                     }
-                    else if (creatIum >= 60 && creatIum < 80)
+                    else if (creatIum >= 80 && creatIum < 90)
                     {
                         enemyMakeUnitNumber = 6;
                     }
@@ -1459,7 +1462,7 @@ public class cs_GameManager : MonoBehaviour {
                     {
                         enemyMakeUnitNumber = 4;
                     }
-                    else if (creatIum >= 60 && creatIum < 80)
+                    else if (creatIum >= 80 && creatIum < 90)
                     {
                         enemyMakeUnitNumber = 6;
                     }
@@ -1492,7 +1495,7 @@ public class cs_GameManager : MonoBehaviour {
                     {
                         enemyMakeUnitNumber = 6;
                     }
-                    else if (creatIum >= 60 && creatIum < 80)
+                    else if (creatIum >= 80 && creatIum < 90)
                     {
                         enemyMakeUnitNumber = 7;
                     }
@@ -1522,7 +1525,7 @@ public class cs_GameManager : MonoBehaviour {
                     {
                         enemyMakeUnitNumber = 5;
                     }
-                    else if (creatIum >= 60 && creatIum < 80)
+                    else if (creatIum >= 80 && creatIum < 90)
                     {
                         enemyMakeUnitNumber = 6;
                     }
@@ -1585,7 +1588,7 @@ public class cs_GameManager : MonoBehaviour {
                     {
                         enemyMakeUnitNumber = 6;
                     }
-                    else if (creatIum >= 60 && creatIum < 80)
+                    else if (creatIum >= 80 && creatIum < 90)
                     {
                         enemyMakeUnitNumber = 7;
                     }
