@@ -2439,32 +2439,39 @@ public class cs_GameManager : MonoBehaviour {
 
     /// <summary>
     /// A destroyed machine lowers the level by one and restores the previous cap. For example,
-    /// level 3 becomes 2 with a cap of 700. At level 0, the level goes to -1 with the base cap of
-    /// 200.
+    /// level 3 becomes 2 with a cap of 500, and level 5 (MAX) becomes 4 with 900 and its cost shown
+    /// again. At level 0, the level goes to -1 with the base cap of 200.
     /// </summary>
     void setCoinMachineDestroy() {
-        if (coinSpeedLevel == 4) {
+        if (coinSpeedLevel == 5) {
             coinSpeedLevel--;
             coinSpeedLevelText.text = coinSpeedLevel.ToString();
+            coinSpeedCostText.text = coinSpeedCost.ToString();
             teamCoinLimited = 900;
             coinLimited.text = teamCoinLimited.ToString();
         }
-        else if (coinSpeedLevel == 3) {
+        else if (coinSpeedLevel == 4) {
             coinSpeedLevel--;
             coinSpeedLevelText.text = coinSpeedLevel.ToString();
             teamCoinLimited = 700;
             coinLimited.text = teamCoinLimited.ToString();
         }
-        else if (coinSpeedLevel == 2) {
+        else if (coinSpeedLevel == 3) {
             coinSpeedLevel--;
             coinSpeedLevelText.text = coinSpeedLevel.ToString();
             teamCoinLimited = 500;
             coinLimited.text = teamCoinLimited.ToString();
         }
-        else if (coinSpeedLevel == 1) {
+        else if (coinSpeedLevel == 2) {
             coinSpeedLevel--;
             coinSpeedLevelText.text = coinSpeedLevel.ToString();
             teamCoinLimited = 300;
+            coinLimited.text = teamCoinLimited.ToString();
+        }
+        else if (coinSpeedLevel == 1) {
+            coinSpeedLevel--;
+            coinSpeedLevelText.text = coinSpeedLevel.ToString();
+            teamCoinLimited = 200;
             coinLimited.text = teamCoinLimited.ToString();
         }
         else if (coinSpeedLevel == 0) {

@@ -190,7 +190,7 @@ namespace Tests
 			Engine.Run(3f);
 			Assert.True(gm.teamCoinAmount > 300); // the machine pays past the cap
 			Hit(machine, 1000f);
-			Assert.Equal("300", Text("coinLimited")); // level 1 down to 0 keeps level 1's cap, as commented
+			Assert.Equal("200", Text("coinLimited")); // level 1 down to 0 gives back level 0's cap
 			Assert.Equal(0, gm.coinSpeedLevel);
 		}
 
