@@ -1887,14 +1887,14 @@ public class cs_GameManager : MonoBehaviour {
                 case 0:
                     teamSprite[i].SetSprite("forkTank");
                     teamName[i].text = "forkTank";
-                    // These label prices are fixed text. For units 1 and 7, the text differs from
-                    // unitCoinPrice, and unitCoinPrice is what gets charged.
+                    // These label prices are fixed text, matching unitCoinPrice, which is what
+                    // gets charged.
                     teamPriceText[i].text = "20";
                     break;
                 case 1:
                     teamSprite[i].SetSprite("bottleTank");
                     teamName[i].text = "bottleTank";
-                    teamPriceText[i].text = "35";
+                    teamPriceText[i].text = "25";
                     break;
                 case 2:
                     teamSprite[i].SetSprite("boxTank");
@@ -1924,7 +1924,7 @@ public class cs_GameManager : MonoBehaviour {
                 case 7:
                     teamSprite[i].SetSprite("doubleTank");
                     teamName[i].text = "doubleTank";
-                    teamPriceText[i].text = "70";
+                    teamPriceText[i].text = "80";
                     break;
                 case 8:
                     teamSprite[i].SetSprite("gunTank");
