@@ -3038,11 +3038,11 @@ public class cs_GameManager : MonoBehaviour {
     }
 
     int itemRandomNum() {
-        // Returns 1-5 by total kills on this stage. Exactly 20 kills gives 0.
+        // Returns 1-5 by total kills on this stage.
         if (killEnemyNum < 20) {
             return 1;
         }
-        else if (killEnemyNum > 20 && killEnemyNum <= 50) {
+        else if (killEnemyNum >= 20 && killEnemyNum <= 50) {
             return 2;
         }
         else if (killEnemyNum > 50 && killEnemyNum <= 80) {
