@@ -215,10 +215,11 @@ public class cs_GameManager : MonoBehaviour {
     bool playerFireReady = true;
 
     //ARR
+    // Names of spawned enemies from slot 1 on; it starts with 100 names and grows by 100 when full.
     public string[] EnemyArr = new string[100];
     /// <summary>
     /// Names of spawned team units, written at teamArrNum and then incremented. Slot 0 is used, and
-    /// the array holds 100 names.
+    /// the array holds 100 names, then grows by 100 at a time.
     /// </summary>
     public string[] teamArr = new string[100];
 
@@ -761,6 +762,7 @@ public class cs_GameManager : MonoBehaviour {
             MkEnemy1.SendMessage("setGoldEnemyLevel", num);
             MkEnemy1.SendMessage("setGoldEnemyLevel", num);
             MkEnemy1.name = enemyName;
+            if (EnemyArrNum >= EnemyArr.Length) System.Array.Resize(ref EnemyArr, EnemyArr.Length + 100);
             EnemyArr[EnemyArrNum] = enemyName;
         }
         else if (num < 3) {
@@ -772,6 +774,7 @@ public class cs_GameManager : MonoBehaviour {
             MkEnemy1.SendMessage("setGoldEnemyLevel", num);
             MkEnemy1.SendMessage("setGoldEnemyLevel", num);
             MkEnemy1.name = enemyName;
+            if (EnemyArrNum >= EnemyArr.Length) System.Array.Resize(ref EnemyArr, EnemyArr.Length + 100);
             EnemyArr[EnemyArrNum] = enemyName;
         }
         else {
@@ -1060,6 +1063,7 @@ public class cs_GameManager : MonoBehaviour {
 
             MkEnemy1.SendMessage("setEnemyLayerNum", EnemyNum);
             MkEnemy1.name = enemyName;
+            if (EnemyArrNum >= EnemyArr.Length) System.Array.Resize(ref EnemyArr, EnemyArr.Length + 100);
             EnemyArr[EnemyArrNum] = enemyName;
             IsEnemySlot1 = true;
             EFF_enemyUnitMakeSlot1.SetActive(false);
@@ -1120,6 +1124,7 @@ public class cs_GameManager : MonoBehaviour {
 
             MkEnemy2.SendMessage("setEnemyLayerNum", EnemyNum);
             MkEnemy2.name = enemyName;
+            if (EnemyArrNum >= EnemyArr.Length) System.Array.Resize(ref EnemyArr, EnemyArr.Length + 100);
             EnemyArr[EnemyArrNum] = enemyName;
             IsEnemySlot2 = true;
             EFF_enemyUnitMakeSlot2.SetActive(false);
@@ -1180,6 +1185,7 @@ public class cs_GameManager : MonoBehaviour {
 
             MkEnemy3.SendMessage("setEnemyLayerNum", EnemyNum);
             MkEnemy3.name = enemyName;
+            if (EnemyArrNum >= EnemyArr.Length) System.Array.Resize(ref EnemyArr, EnemyArr.Length + 100);
             EnemyArr[EnemyArrNum] = enemyName;
             IsEnemySlot3 = true;
             EFF_enemyUnitMakeSlot3.SetActive(false);
@@ -1217,6 +1223,7 @@ public class cs_GameManager : MonoBehaviour {
 
             MkEnemyAir.SendMessage("setEnemyLayerNum", EnemyNum);
             MkEnemyAir.name = enemyName;
+            if (EnemyArrNum >= EnemyArr.Length) System.Array.Resize(ref EnemyArr, EnemyArr.Length + 100);
             EnemyArr[EnemyArrNum] = enemyName;
             IsEnemySlotAir = true;
             EFF_enemyUnitMakeSlotAir.SetActive(false);
@@ -1233,8 +1240,8 @@ public class cs_GameManager : MonoBehaviour {
         if(IsPause == false) {
             // The roll is 0-99. Each band of nine stages has an early table and a late table for
             // its last three stages. For example, stages 15-17 give unit 0 at 0-29, unit 1 at
-            // 30-59, unit 2 at 60-79, and otherwise unit 3 only if more than 75 enemy coins are
-            // held.
+            // 30-59, unit 2 at 60-79, and otherwise unit 3 if more than 75 enemy coins are held,
+            // else unit 2.
             int creatIum = Random.Range(0, 100);
             if(stageNum < 9)
             {
@@ -1266,10 +1273,13 @@ public class cs_GameManager : MonoBehaviour {
                         enemyMakeUnitNumber = 2;
                     }
                     else {
-                        // If the coins are short here, enemyMakeUnitNumber keeps its previous
-                        // value.
+                        // If the coins are short here, unit 2 is made, as the band's earlier
+                        // stages give for this roll.
                         if (EnemyCoinAmount > enemyUnitCoinPrice[3]) {
                             enemyMakeUnitNumber = 3;
+                        }
+                        else {
+                            enemyMakeUnitNumber = 2;
                         }
                     }
                 }
@@ -1363,7 +1373,7 @@ public class cs_GameManager : MonoBehaviour {
                     {
                         enemyMakeUnitNumber = 4;
                     }
-                    else if (creatIum >= 60 && creatIum < 80)
+                    else if (creatIum >= 80 && creatIum < 90)
                     {
                         enemyMakeUnitNumber = 6;
                     }
@@ -1422,7 +1432,7 @@ public class cs_GameManager : MonoBehaviour {
                     {
                         enemyMakeUnitNumber = 5;
                     }
-                    else if (creatIum >= 60 && creatIum < 80)
+                    else if (creatIum >= 80 && creatIum < 90)
                     {
                         enemyMakeUnitNumber = 6;
                     }
@@ -1452,7 +1462,7 @@ public class cs_GameManager : MonoBehaviour {
                     {
                         enemyMakeUnitNumber = 4;
                     }
-                    else if (creatIum >= 60 && creatIum < 80)
+                    else if (creatIum >= 80 && creatIum < 90)
                     {
                         enemyMakeUnitNumber = 6;
                     }
@@ -1485,7 +1495,7 @@ public class cs_GameManager : MonoBehaviour {
                     {
                         enemyMakeUnitNumber = 6;
                     }
-                    else if (creatIum >= 60 && creatIum < 80)
+                    else if (creatIum >= 80 && creatIum < 90)
                     {
                         enemyMakeUnitNumber = 7;
                     }
@@ -1515,7 +1525,7 @@ public class cs_GameManager : MonoBehaviour {
                     {
                         enemyMakeUnitNumber = 5;
                     }
-                    else if (creatIum >= 60 && creatIum < 80)
+                    else if (creatIum >= 80 && creatIum < 90)
                     {
                         enemyMakeUnitNumber = 6;
                     }
@@ -1578,7 +1588,7 @@ public class cs_GameManager : MonoBehaviour {
                     {
                         enemyMakeUnitNumber = 6;
                     }
-                    else if (creatIum >= 60 && creatIum < 80)
+                    else if (creatIum >= 80 && creatIum < 90)
                     {
                         enemyMakeUnitNumber = 7;
                     }
@@ -1877,14 +1887,14 @@ public class cs_GameManager : MonoBehaviour {
                 case 0:
                     teamSprite[i].SetSprite("forkTank");
                     teamName[i].text = "forkTank";
-                    // These label prices are fixed text. For units 1 and 7, the text differs from
-                    // unitCoinPrice, and unitCoinPrice is what gets charged.
+                    // These label prices are fixed text, matching unitCoinPrice, which is what
+                    // gets charged.
                     teamPriceText[i].text = "20";
                     break;
                 case 1:
                     teamSprite[i].SetSprite("bottleTank");
                     teamName[i].text = "bottleTank";
-                    teamPriceText[i].text = "35";
+                    teamPriceText[i].text = "25";
                     break;
                 case 2:
                     teamSprite[i].SetSprite("boxTank");
@@ -1914,7 +1924,7 @@ public class cs_GameManager : MonoBehaviour {
                 case 7:
                     teamSprite[i].SetSprite("doubleTank");
                     teamName[i].text = "doubleTank";
-                    teamPriceText[i].text = "70";
+                    teamPriceText[i].text = "80";
                     break;
                 case 8:
                     teamSprite[i].SetSprite("gunTank");
@@ -2429,32 +2439,39 @@ public class cs_GameManager : MonoBehaviour {
 
     /// <summary>
     /// A destroyed machine lowers the level by one and restores the previous cap. For example,
-    /// level 3 becomes 2 with a cap of 700. At level 0, the level goes to -1 with the base cap of
-    /// 200.
+    /// level 3 becomes 2 with a cap of 500, and level 5 (MAX) becomes 4 with 900 and its cost shown
+    /// again. At level 0, the level goes to -1 with the base cap of 200.
     /// </summary>
     void setCoinMachineDestroy() {
-        if (coinSpeedLevel == 4) {
+        if (coinSpeedLevel == 5) {
             coinSpeedLevel--;
             coinSpeedLevelText.text = coinSpeedLevel.ToString();
+            coinSpeedCostText.text = coinSpeedCost.ToString();
             teamCoinLimited = 900;
             coinLimited.text = teamCoinLimited.ToString();
         }
-        else if (coinSpeedLevel == 3) {
+        else if (coinSpeedLevel == 4) {
             coinSpeedLevel--;
             coinSpeedLevelText.text = coinSpeedLevel.ToString();
             teamCoinLimited = 700;
             coinLimited.text = teamCoinLimited.ToString();
         }
-        else if (coinSpeedLevel == 2) {
+        else if (coinSpeedLevel == 3) {
             coinSpeedLevel--;
             coinSpeedLevelText.text = coinSpeedLevel.ToString();
             teamCoinLimited = 500;
             coinLimited.text = teamCoinLimited.ToString();
         }
-        else if (coinSpeedLevel == 1) {
+        else if (coinSpeedLevel == 2) {
             coinSpeedLevel--;
             coinSpeedLevelText.text = coinSpeedLevel.ToString();
             teamCoinLimited = 300;
+            coinLimited.text = teamCoinLimited.ToString();
+        }
+        else if (coinSpeedLevel == 1) {
+            coinSpeedLevel--;
+            coinSpeedLevelText.text = coinSpeedLevel.ToString();
+            teamCoinLimited = 200;
             coinLimited.text = teamCoinLimited.ToString();
         }
         else if (coinSpeedLevel == 0) {
@@ -2642,6 +2659,7 @@ public class cs_GameManager : MonoBehaviour {
         GameObject Clone = Instantiate(teamUnitArray[unitNum], mkPoint.transform.position, Quaternion.identity) as GameObject;
         Clone.SendMessage("setTeamLayerNum", teamNum);
         Clone.name = teamName;
+        if (teamArrNum >= teamArr.Length) System.Array.Resize(ref teamArr, teamArr.Length + 100);
         teamArr[teamArrNum] = teamName;
         teamArrNum++;
     }
@@ -3020,11 +3038,11 @@ public class cs_GameManager : MonoBehaviour {
     }
 
     int itemRandomNum() {
-        // Returns 1-5 by total kills on this stage. Exactly 20 kills gives 0.
+        // Returns 1-5 by total kills on this stage.
         if (killEnemyNum < 20) {
             return 1;
         }
-        else if (killEnemyNum > 20 && killEnemyNum <= 50) {
+        else if (killEnemyNum >= 20 && killEnemyNum <= 50) {
             return 2;
         }
         else if (killEnemyNum > 50 && killEnemyNum <= 80) {

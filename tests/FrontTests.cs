@@ -48,6 +48,17 @@ namespace Tests
 			Assert.Equal(chosen, PlayerPrefs.GetInt("player_heroSelectNum"));
 		}
 
+		// A saved choice of the unlocked car is shown again when the screen opens.
+		[Fact]
+		public void HeroSelectRestoresTheSavedCar()
+		{
+			Front.Enter("HeroSelect", "activityHero0", 1, "activityHero1", 1, "player_heroSelectNum", 1);
+			var heroes = Front.Get<cs_HeroManager>("HeroManager");
+			Assert.True(heroes.sportsCarImage.activeSelf && heroes.selectCheck[1].activeSelf);
+			Assert.False(heroes.TractorImage.activeSelf || heroes.selectCheck[0].activeSelf);
+			Assert.Equal(new[] { "SELECT", "ACTIVITY" }, heroes.infoText.Select(t => t.text));
+		}
+
 		// J3: the saved slots and unlocks are shown; unlocked units fill the next slot, locked ones
 		// and a second tap on the same unit do not; reSetButton empties every slot.
 		[Fact]
@@ -120,6 +131,18 @@ namespace Tests
 			Assert.Equal(10f, panel.MyHeroObject.transform.position.y);
 			World.Click("TeamManager", "goTitle");
 			Assert.Equal("Title", Engine.CurrentScene);
+		}
+
+		// A unit button stores the number whose picture the slot shows for it.
+		[Theory]
+		[InlineData("bottleTank", 1)]
+		[InlineData("BasicHowitzer", 14)]
+		public void TeamPanelButtonsStoreTheirOwnUnit(string button, int unit)
+		{
+			Front.Enter("TeamSet");
+			foreach (string click in new[] { "reset", button, "save" })
+				World.Click("TeamManager", click);
+			Assert.Equal(unit, PlayerPrefs.GetInt("team1"));
 		}
 
 		static readonly Color Green = new Color(0.55f, 0.82f, 0.29f);
