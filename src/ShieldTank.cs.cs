@@ -188,9 +188,9 @@ public class cs_ShieldTank : MonoBehaviour {
 			if(DamArr[1] >= Random.Range(0f,1f))
 			{
 				if(DamArr[2] <= transform.position.x){
-					transform.Translate(new Vector2(-0.2f,0));
-				}else{
 					transform.Translate(new Vector2(0.2f,0));
+				}else{
+					transform.Translate(new Vector2(-0.2f,0));
 				}
 			}
 			

@@ -267,14 +267,14 @@ public class cs_Heli : MonoBehaviour {
             if (DamArr[1] >= Random.Range(0f, 1f))
             {
                 // Pushes away from the attacker: an attacker on the left or at the same X moves
-                // the helicopter 0.2 to the left in local space.
+                // the helicopter 0.2 to the right in local space.
                 if (DamArr[2] <= transform.position.x)
                 {
-                    transform.Translate(new Vector2(-0.2f, 0f));
+                    transform.Translate(new Vector2(0.2f, 0f));
                 }
                 else
                 {
-                    transform.Translate(new Vector2(0.2f, 0f));
+                    transform.Translate(new Vector2(-0.2f, 0f));
                 }
             }
 

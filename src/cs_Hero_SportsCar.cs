@@ -614,11 +614,11 @@ public class cs_Hero_SportsCar : MonoBehaviour {
         {
             if (DamArr[2] <= transform.position.x)
             {
-                transform.Translate(new Vector2(-0.2f, 0f));
+                transform.Translate(new Vector2(0.2f, 0f));
             }
             else
             {
-                transform.Translate(new Vector2(0.2f, 0f));
+                transform.Translate(new Vector2(-0.2f, 0f));
             }
         }
 

@@ -572,9 +572,9 @@ public class cs_Hero_Tracktor : MonoBehaviour {
 			// Knock-back pushes away from the attacker: an attacker at or left of this x moves it
 			// 0.2 right in local space, otherwise 0.2 left.
 			if(DamArr[2] <= transform.position.x){
-				transform.Translate(new Vector2(-0.2f,0));
-			}else{
 				transform.Translate(new Vector2(0.2f,0));
+			}else{
+				transform.Translate(new Vector2(-0.2f,0));
 			}
 		}
 

@@ -256,12 +256,12 @@ public class cs_SniperTank : MonoBehaviour {
 			GetComponent<AudioSource>().Play();
 			
 			if(DamArr[1] >= Random.Range(0f, 1f)){
-				// An attacker at or left of this unit pushes it left by 0.2; one to its right
-				// pushes it right.
+				// An attacker at or left of this unit pushes it right by 0.2, away from it; one
+				// to its right pushes it left.
 				if(DamArr[2] <= transform.position.x){
-					transform.Translate(new Vector2(-0.2f, 0f));
-				}else{
 					transform.Translate(new Vector2(0.2f, 0f));
+				}else{
+					transform.Translate(new Vector2(-0.2f, 0f));
 				}
 			}
 			

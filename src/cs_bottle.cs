@@ -254,9 +254,9 @@ public class cs_bottle : MonoBehaviour {
 			if(DamArr[1] >= Random.Range(0f, 1f)){
 				// Knockback moves away from an attacker at or left of it, by 0.2 on x.
 				if(DamArr[2] <= transform.position.x){
-					transform.Translate(new Vector2(-0.2f, 0f));
-				}else{
 					transform.Translate(new Vector2(0.2f, 0f));
+				}else{
+					transform.Translate(new Vector2(-0.2f, 0f));
 				}
 			}
 			

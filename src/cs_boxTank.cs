@@ -222,11 +222,11 @@ public class cs_boxTank : MonoBehaviour
         	GetComponent<AudioSource>().Play();
 			if(DamArr[1] >= UnityEngine.Random.Range(0f,1f)){
 				if(DamArr[2] <= this.transform.position.x){
-					// An attacker at or left of this unit moves it -0.2, the opposite sign from
+					// An attacker at or left of this unit moves it +0.2, away from it, as in
 					// cs_boxBottle.
-					transform.Translate(new Vector2(-0.2f,0));
+					transform.Translate(new Vector2(0.2f,0));
 				}else{
-					transform.Translate(new Vector2(0.2f,0));					
+					transform.Translate(new Vector2(-0.2f,0));					
 				}			
 			}
 			

@@ -220,12 +220,12 @@ public class cs_doubleBazooTank : MonoBehaviour
 			Instantiate(hitEff,pos,Quaternion.identity);
 			GetComponent<AudioSource>().clip=S_HitEFF;	
         	GetComponent<AudioSource>().Play();
-			// An attacker at or left of this unit moves it -0.2, otherwise +0.2.
+			// An attacker at or left of this unit moves it +0.2, away from it, otherwise -0.2.
 			if(DamArr[1] >= UnityEngine.Random.Range(0f,1f)){
 				if(DamArr[2] <= this.transform.position.x){
-					transform.Translate(new Vector2(-0.2f,0));
+					transform.Translate(new Vector2(0.2f,0));
 				}else{
-					transform.Translate(new Vector2(0.2f,0));					
+					transform.Translate(new Vector2(-0.2f,0));					
 				}			
 			}			
 			showDamageNumber();		

@@ -114,6 +114,20 @@ namespace Tests
 			Assert.Equal(10f, gm.currentSpecialTime, 1);
 		}
 
+		// A knock-back pushes the hero away from the attacker.
+		[Theory]
+		[InlineData(0)]
+		[InlineData(1)]
+		public void HeroIsKnockedBackAwayFromTheAttacker(int hero)
+		{
+			Battle(1, hero);
+			float x = Hero.transform.position.x;
+			Hero.SendMessage("hited", new float[] { 1f, 1f, x - 3f, 0f });
+			Assert.Equal(x + 0.2f, Hero.transform.position.x, 4);
+			Hero.SendMessage("hited", new float[] { 1f, 1f, x + 3f, 0f });
+			Assert.Equal(x, Hero.transform.position.x, 4);
+		}
+
 		// The car's shells deal its Damage, 20, and 30 from level 1, to an enemy that GM's AI makes.
 		[Fact]
 		public void SportsCarShellsCarryItsDamage()

@@ -244,17 +244,17 @@ namespace Tests
 			}
 		}
 
-		// Knock-back as each class writes it: an attacker at or left of the unit moves it -0.2 in
-		// cs_forkTank, cs_boxTank, cs_SniperTank, cs_Heli, and +0.2 in cs_boxBottle, cs_GunTank,
-		// cs_DragonTank, cs_Tanker, cs_BazooTank; an attacker on the right the other way.
+		// Knock-back pushes away from the attacker: one at or left of the unit moves it +0.2, one on
+		// the right -0.2.
 		[Theory]
-		[InlineData("pf_fork", -0.2f)]
-		[InlineData("pf_BoxTank", -0.2f)]
-		[InlineData("pf_Heli", -0.2f)]
+		[InlineData("pf_fork", 0.2f)]
+		[InlineData("pf_Bottle", 0.2f)]
+		[InlineData("pf_BoxTank", 0.2f)]
+		[InlineData("pf_Heli", 0.2f)]
 		[InlineData("pf_BoxBottle", 0.2f)]
 		[InlineData("pf_Tanker", 0.2f)]
 		[InlineData("pf_GunTank", 0.2f)]
-		public void KnockBackDirectionAsWritten(string prefab, float fromLeft)
+		public void KnockBackPushesAwayFromTheAttacker(string prefab, float fromLeft)
 		{
 			GameObject unit = Deploy(prefab);
 			Engine.Create("turnPointZero");
