@@ -38,6 +38,7 @@ public class cs_MSLR : MonoBehaviour {
 
 	public Vector2 fireVector = new Vector2(1f,1f);
 	public string Target;
+	GameObject TargetObject;
 	private Animator anim;
 
 
@@ -176,9 +177,9 @@ public class cs_MSLR : MonoBehaviour {
 	}
 	void sendDMG()
 	{
-		// The name comes from the last successful line cast; Find returns the first object with
-		// that name.
-		GameObject.Find(Target).SendMessage("hited", new float[] { Damage, 0f, transform.position.x, 0f });
+		// TargetObject is what the last successful line cast hit; once destroyed it is skipped.
+		if(TargetObject != null)
+			TargetObject.SendMessage("hited", new float[] { Damage, 0f, transform.position.x, 0f });
 		anim.SetTrigger("IDEL");
 	}
 
@@ -193,6 +194,7 @@ public class cs_MSLR : MonoBehaviour {
 
 			IsTarget = true;
 			Target = hit.transform.name;
+			TargetObject = hit.transform.gameObject;
 			float dist = Vector2.Distance(transform.position,hit.transform.position);
 			// Range sets the shot arc: past 6.5 fire flatter at (1,1), 4.5 to 6.5 at (0.5,1.4),
 			// under 4.5 steeply at (0.2,1.5). A distance of exactly 4.5 or 6.5 keeps the previous

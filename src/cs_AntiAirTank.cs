@@ -34,6 +34,7 @@ public class cs_AntiAirTank : MonoBehaviour {
     bool IsGroundFire;
     public string Target;
     public string groundTarget;
+    GameObject groundEnemy;
     Animator anim;
     public AudioClip S_fireEFF;
     public AudioClip S_DesEFF;
@@ -122,7 +123,8 @@ public class cs_AntiAirTank : MonoBehaviour {
             else if (groundHit2D)
             {
                 string name = groundHit2D.transform.name;
-                GameObject enemy = GameObject.Find(name);
+                GameObject enemy = groundHit2D.transform.gameObject;
+                groundEnemy = enemy;
                 groundTarget = enemy.name;
                 if (!IsGroundFire)
                 {
@@ -175,7 +177,8 @@ public class cs_AntiAirTank : MonoBehaviour {
 
         GetComponent<AudioSource>().clip = S_fireEFF;
         GetComponent<AudioSource>().Play();
-        // Ground damage lands immediately by name lookup, with no projectile travelling.
+        // Ground damage lands immediately on the enemy the ground ray hit, with no projectile
+        // travelling.
         sendGroundDMG();
     }
 
@@ -186,7 +189,8 @@ public class cs_AntiAirTank : MonoBehaviour {
     }
     void sendGroundDMG()
     {
-        GameObject.Find (groundTarget). SendMessage ("hited", DamArr);
+        if (groundEnemy != null)
+            groundEnemy. SendMessage ("hited", DamArr);
     }
 
     /// <summary>

@@ -20,6 +20,7 @@ public class cs_Bloom : MonoBehaviour {
     private bool IsFire;
     private bool IsMove;
 	public string Target;
+    private GameObject TargetObject;
 	private Animator anim;
 
     public AudioClip S_fireEFF;
@@ -101,13 +102,13 @@ public class cs_Bloom : MonoBehaviour {
 					transform.Translate(new Vector2(MoveForce,Random.Range(-0.01f,0.01f)));
 					IsMove = true; 
 				}else{
-					// Lookup is by name, so another object sharing the name can be chased instead;
-					// a missing target means moving right again.
-					if(GameObject.Find(Target)==null){
+					// The chase is after the object the ray hit; once it is destroyed the bomber
+					// moves right again.
+					if(TargetObject==null){
 						MoveForce = 0.012f;
 						transform.Translate(new Vector2(MoveForce,Random.Range(-0.01f,0.01f)));
 						}else{
-							var target = GameObject.Find(Target);
+							var target = TargetObject;
 								// Steers toward the target's x; at equal x it stays still.
 								if(transform.position.x-target.transform.position.x>0){
 										MoveForce = -0.012f;
@@ -162,6 +163,7 @@ public class cs_Bloom : MonoBehaviour {
         {
             IsTarget = true;
 			Target = hit.transform.name;
+            TargetObject = hit.transform.gameObject;
             float distanceToTarget = Vector2.Distance(transform.position, hit.transform.position);
             return true;
         }

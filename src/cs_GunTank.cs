@@ -27,6 +27,7 @@ public class cs_GunTank : MonoBehaviour {
     private bool IsFire;
     private bool IsMove;
 	public string Target;
+    private GameObject TargetObject;
 	private Animator anim;
     public tk2dSprite Circle;
 
@@ -165,15 +166,15 @@ public class cs_GunTank : MonoBehaviour {
     
     void sendDMG()
     {
-        // IsTarget is from the latest linecast; the name is looked up again, so a target destroyed
-        // since then makes Find return null.
-        if(IsTarget)
+        // IsTarget and TargetObject are from the latest linecast; a target destroyed since then is
+        // skipped.
+        if(IsTarget && TargetObject != null)
         {
             float thisX = transform.position.x;
             DamArr[2]=thisX;
             // The same array goes out each time, so a receiver sees index 2 as this tank's current
             // x for knockback direction.
-            GameObject.Find(Target).SendMessage("hited", DamArr);
+            TargetObject.SendMessage("hited", DamArr);
             anim.SetTrigger("IDEL");
         }
     }
@@ -185,6 +186,7 @@ public class cs_GunTank : MonoBehaviour {
         {
             IsTarget = true;
 			Target = hit.transform.name;
+            TargetObject = hit.transform.gameObject;
             float distanceToTarget = Vector2.Distance(transform.position, hit.transform.position);
             return true;
         }

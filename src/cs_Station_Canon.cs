@@ -77,9 +77,8 @@ public class cs_Station_Canon : MonoBehaviour {
 			
 			TargetName = hitinfo.transform.name;
 			
-			// Lookup by name returns the first object with that name, which may not be the object
-			// the ray hit when names repeat.
-			Target = GameObject.Find(TargetName).transform;
+			// The object the ray hit, whatever other objects share its name.
+			Target = hitinfo.transform;
 			
 			float Distance = Vector2.Distance(transform.position, Target.position);
 			

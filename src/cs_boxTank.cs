@@ -26,6 +26,7 @@ public class cs_boxTank : MonoBehaviour
 	private bool IsFire; //是否射擊
 	private bool IsMove; //是否移動
 	public string Target; //目標的名字
+	private GameObject TargetObject;
 	private Animator anim;  //動畫
 
 	//射擊音效
@@ -173,9 +174,9 @@ public class cs_boxTank : MonoBehaviour
 		float tPosX = this.transform.position.x;
 		// The target uses this x to choose its knockback direction.
 		DamArr[2] = tPosX; //方向的位置 
-		// Target is looked up by name. If no object has that name, no damage is sent.
-		if(GameObject.Find(Target)!=null){					
-			GameObject.Find(Target).SendMessage("hited",DamArr);	
+		// TargetObject is what the ray hit. Once it is destroyed, no damage is sent.
+		if(TargetObject!=null){					
+			TargetObject.SendMessage("hited",DamArr);	
 		}
 		anim.SetTrigger("IDEL");
 	}
@@ -187,6 +188,7 @@ public class cs_boxTank : MonoBehaviour
 		if( hit ){			
 			IsTarget = true;
 			Target = hit.transform.name;
+			TargetObject = hit.transform.gameObject;
 			// The distance is computed but does not affect firing here. This unit has no
 			// FireForce.
 			float dis = Vector2.Distance(this.transform.position, hit.transform.position);

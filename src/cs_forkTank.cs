@@ -17,6 +17,7 @@ public class cs_forkTank : MonoBehaviour {
 	bool IsFire;
 	bool IsMove;
 	public string Target;
+	GameObject TargetObject;
 	float MoveForce=0.012f;
 	float fireDelay=2;
 	Animator anim;
@@ -165,11 +166,10 @@ public class cs_forkTank : MonoBehaviour {
 
 		float x=transform.position.x;
 		DamArr [2] = x;
-		// Target is the name from the last LineCast hit. Find returns the first object with that
-		// name.
-		if (GameObject.Find (Target) != null) {
+		// TargetObject is what the last LineCast hit; it is skipped once destroyed.
+		if (TargetObject != null) {
 
-			GameObject.Find (Target).SendMessage ("hited", DamArr);
+			TargetObject.SendMessage ("hited", DamArr);
 		}
 
 		anim.SetTrigger ("IDEL");
@@ -181,6 +181,7 @@ public class cs_forkTank : MonoBehaviour {
 		if (hit) {
 			IsTarget = true;
 			Target=hit.transform.name;
+			TargetObject=hit.transform.gameObject;
 			float dis=Vector2.Distance(transform.position,hit.transform.position);
 			return true;
 		} else {

@@ -592,6 +592,29 @@ namespace Tests
 			Assert.DoesNotContain(World.Log, l => l.Contains("setTargetName"));
 		}
 
+		// J20: the cannon aims at the enemy on its line, not at one made earlier under the same name.
+		[Fact]
+		public void StationCannonTargetsTheEnemyOnItsLineNotAnotherOfTheSameName()
+		{
+			Battle(1);
+			gm.teamCoinAmount = 350;
+			Tap("setCoolTimeUpgrade");
+			Tap("setCoolTimeUpgrade");
+			Tap("setCoolTimeUpgrade");
+			GameObject Enemy(float x)
+			{
+				GameObject e = Engine.Create("Enemy5");
+				e.layer = 20;
+				e.transform.position = new Vector3(x, 3.3f, 0f);
+				Engine.Box(e, 1f, 1f, true);
+				return e;
+			}
+			Enemy(30f);
+			GameObject near = Enemy(8.5f);
+			Engine.Step();
+			Assert.Equal(near.transform, gm.teamCanon.GetComponent<cs_Station_Canon>().Target);
+		}
+
 		// J24: the enemy coin tower comes up with its upper heads hidden; its level-up shows one.
 		[Fact]
 		public void EnemyCoinTowerShowsItsHeadsOnlyAsItLevelsUp()

@@ -100,6 +100,26 @@ namespace Tests
 			Assert.Equal(new[] { damage }, Lost());
 		}
 
+		// J27, J34: the shot reaches the enemy the ray hit, not one made earlier under the same name.
+		[Theory]
+		[InlineData("pf_fork", 15f)]
+		[InlineData("pf_GunTank", 12f)]
+		public void DirectFireHitsTheEnemyOnItsRayNotAnotherOfTheSameName(string prefab, float damage)
+		{
+			GameObject tank = Deploy(prefab);
+			cs_Enemy1 Enemy(float x)
+			{
+				var e = (GameObject)Object.Instantiate(Resources.Load("Prefab/pf_Enemy1"), new Vector3(x, 3.1f, 0f), Quaternion.identity);
+				e.name = "Enemy5";
+				return e.GetComponent<cs_Enemy1>();
+			}
+			cs_Enemy1 far = Enemy(30f), near = Enemy(2.2f);
+			Engine.Step();
+			tank.SendMessage("sendDMG");
+			Assert.Equal(80f - damage, near.HP);
+			Assert.Equal(80f, far.HP);
+		}
+
 		// J28, J30, J33, J40
 		[Theory]
 		[InlineData(1, "fireBullet", 10f)]
