@@ -34,6 +34,7 @@ public class cs_MSLR : MonoBehaviour {
 	bool IsTarget;
 	bool IsFire;
 	bool IsMove;
+	bool IsDie;
 	private float Damage = 20f;
 
 	public Vector2 fireVector = new Vector2(1f,1f);
@@ -219,6 +220,7 @@ public class cs_MSLR : MonoBehaviour {
 
 	//피격당했을때
 	void hited(float[] DamArr){
+		if(IsDie) return;
 
 		HP = HP - DamArr[0];
 
@@ -227,6 +229,7 @@ public class cs_MSLR : MonoBehaviour {
 		// When HP reaches 0 the tank shows the number, spawns the destroy effect, and goes after
 		// 0.1 s; there is no knock-back or bar update.
 		if(HP <= 0){
+			IsDie = true;
 			
 			showDamageNumber();
 

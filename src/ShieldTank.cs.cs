@@ -14,6 +14,7 @@ public class cs_ShieldTank : MonoBehaviour {
 
 	bool IsTarget;
 	bool IsMove;
+	bool IsDie;
 
 	public float DamForceRandom = 0.1f;
 	public string Target;
@@ -149,6 +150,7 @@ public class cs_ShieldTank : MonoBehaviour {
 	
 	//피격당했을때
 	void hited(float[] DamArr){
+		if(IsDie) return;
 		
 		HP = HP - DamArr[0];
 		ShowNum = (int)DamArr[0];
@@ -156,6 +158,7 @@ public class cs_ShieldTank : MonoBehaviour {
 		//크리티컬 여부에 따라서 DamArr[3] 1f = true - 크리티컬 
 		
 		if(HP <= 0){		
+			IsDie = true;
 			
 			showDamageNumber();
 			

@@ -32,6 +32,7 @@ public class cs_AntiAirTank : MonoBehaviour {
     bool IsFire;
     bool IsMove;
     bool IsGroundFire;
+    bool IsDie;
     public string Target;
     public string groundTarget;
     GameObject groundEnemy;
@@ -198,10 +199,12 @@ public class cs_AntiAirTank : MonoBehaviour {
     /// </summary>
     void hited(float[] DamArr)
     {
+        if (IsDie) return;
         HP -= DamArr[0];
         ShowNum = (int)DamArr[0];
         if (HP <= 0)
         {
+            IsDie = true;
             showDamageNumber();
             Vector2 pos = transform.position;
             pos.x += 0.5f;

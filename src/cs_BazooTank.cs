@@ -19,6 +19,7 @@ public class cs_BazooTank : MonoBehaviour {
     private bool IsTarget;
     private bool IsFire;
     private bool IsMove;
+    private bool IsDie;
 	public string Target;
 	private Animator anim;
 
@@ -198,10 +199,12 @@ public class cs_BazooTank : MonoBehaviour {
     //치명타까지 고려했으므로, 치명타 스킬 적용도 가능하다. 
     void hited(float[] DamArr)
     {
+        if (IsDie) return;
         HP -= DamArr[0];
         ShowNum = (int)DamArr[0];
         if (HP <= 0.0f)
         {
+            IsDie = true;
             showDamageNumber();
             if (DamArr[3] == 1)
             {

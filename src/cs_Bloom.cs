@@ -19,6 +19,7 @@ public class cs_Bloom : MonoBehaviour {
     private bool IsTarget;
     private bool IsFire;
     private bool IsMove;
+    private bool IsDie;
 	public string Target;
     private GameObject TargetObject;
 	private Animator anim;
@@ -178,12 +179,14 @@ public class cs_Bloom : MonoBehaviour {
 
 	void hited(float[] DamArr)
     {
+        if (IsDie) return;
         HP -= DamArr[0];
         ShowNum = (int)DamArr[0];
         // On death the bar is still rescaled, so HP at or below zero gives zero or negative x for
         // the 0.1 s before destruction.
         if (HP <= 0.0f)
         {
+            IsDie = true;
              showDamageNumber();
             Vector2 vec = transform.position;
             var eff = Instantiate(desEff, vec, Quaternion.identity) as GameObject;

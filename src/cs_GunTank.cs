@@ -26,6 +26,7 @@ public class cs_GunTank : MonoBehaviour {
     private bool IsTarget;
     private bool IsFire;
     private bool IsMove;
+    private bool IsDie;
 	public string Target;
     private GameObject TargetObject;
 	private Animator anim;
@@ -203,10 +204,12 @@ public class cs_GunTank : MonoBehaviour {
     /// </summary>
     void hited(float[] DamArr)
     {
+        if (IsDie) return;
         HP -= DamArr[0];
         ShowNum = (int)DamArr[0];
         if (HP <= 0.0f)
         {
+            IsDie = true;
             showDamageNumber();
             if (DamArr[3] == 1)
             {

@@ -235,11 +235,13 @@ public class cs_Heli : MonoBehaviour {
     /// </summary>
     void hited(float[] DamArr)  //데미지 , 넉백확률, 히트 유닛 X좌표, 크리티컬 여부
     {
+        if (IsDie) return;
         HP -= DamArr[0];
         ShowNum = (int)DamArr[0];
         //숫자표시
         if (HP <= 0)
         {
+            IsDie = true;
             showDamageNumber();
             if (DamArr[3] == 1)
             {
@@ -251,7 +253,7 @@ public class cs_Heli : MonoBehaviour {
             pos.x += 0.5f;
             GameObject desClone = Instantiate(desEff, pos, Quaternion.identity) as GameObject;
             // The short delay gives the damage number and explosion a frame to spawn before
-            // removal; hits within that window can run this branch again.
+            // removal; IsDie turns away hits within that window.
             Destroy(gameObject, 0.1f);
         }
         else

@@ -33,6 +33,7 @@ public class cs_SniperTank : MonoBehaviour {
 	bool IsTarget;
 	bool IsFire;
 	bool IsMove;
+	bool IsDie;
 	public string Target;
 
 	Animator anim;
@@ -217,11 +218,13 @@ public class cs_SniperTank : MonoBehaviour {
 	}
 	
 	void hited(float[] DamArr){
+		if(IsDie) return;
 		
 		HP = HP - DamArr[0];
 		ShowNum = (int)DamArr[0];
 		
 		if(HP <= 0){
+			IsDie = true;
 			
 			showDamageNumber();
 			

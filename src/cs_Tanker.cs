@@ -24,6 +24,7 @@ public class cs_Tanker : MonoBehaviour {
 	bool IsFire;
 	
 	bool IsMove;
+	bool IsDie;
 
 	Animator anim;
 
@@ -127,11 +128,13 @@ public class cs_Tanker : MonoBehaviour {
 	}
 	
 	void hited(float[] DamArr){
+		if(IsDie) return;
 		
 		HP = HP - DamArr[0];
 		ShowNum = (int)DamArr[0];
 		
 		if(HP <= 0){
+			IsDie = true;
 			
 			showDamageNumber();
 			

@@ -6,6 +6,7 @@ public class cs_TankerWapon : MonoBehaviour {
 	private float Damage;
 	public float HPAmount = 500;
 	public float DamForceRandom = 0.5f;
+	private bool IsDie;
 	/// <summary>
 	/// Hit payload passed to every "hited" receiver: [0] damage, [1] force randomness, [2] sender x
 	/// position, [3] critical flag, which is always 0 here.
@@ -67,8 +68,10 @@ public class cs_TankerWapon : MonoBehaviour {
 	}
 
 	void hited(float[] DamArr){
+		if (IsDie) return;
 		HP -= DamArr [0];
 		if (HP <= 0) {
+			IsDie = true;
 			Vector2 POS = transform.position;
 			GameObject DesEff = Instantiate (desEff, POS, Quaternion.identity)as GameObject;
 			gameObject.GetComponent<AudioSource>().clip =S_DesEFF;

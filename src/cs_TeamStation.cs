@@ -35,6 +35,8 @@ public class cs_TeamStation : MonoBehaviour {
 	
 	int defence;
 	
+	bool IsDie;
+	
 	public tk2dSprite body;
 	
 	void Start () {
@@ -109,12 +111,14 @@ public class cs_TeamStation : MonoBehaviour {
 	
 	void hited(float[] DamArr){
 		
+		if(IsDie) return;
 		// Damage taken is scaled by 100/(100+defence): at 150 defence a 100 hit does 40, at 300 it
 		// does 25.
 		float num = 100f / (100f + defence);
 		
 		HP = HP - (DamArr[0] * num);
 		if(HP <= 0){
+			IsDie = true;
 			
 			Instantiate(desEff, transform.position, Quaternion.identity);
 			

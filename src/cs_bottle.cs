@@ -29,6 +29,7 @@ public class cs_bottle : MonoBehaviour {
 	bool IsFire;
 	
 	bool IsMove;
+	bool IsDie;
 	
 	public string Target;
 	
@@ -218,11 +219,13 @@ public class cs_bottle : MonoBehaviour {
 	}
 
 	void hited(float[] DamArr){
+		if(IsDie) return;
 		
 		HP -= DamArr[0];
 		ShowNum = (int)DamArr[0];
 		
 		if(HP <= 0){
+			IsDie = true;
 			showDamageNumber();
 		
 			if(DamArr[3] == 1){

@@ -30,6 +30,7 @@ public class cs_boxBottle : MonoBehaviour
 	private bool IsTarget; //是否有目標
 	private bool IsFire; //是否射擊
 	private bool IsMove; //是否移動
+	private bool IsDie;
 	public string Target; //目標的名字
 	private Animator anim;  //動畫
 
@@ -227,11 +228,13 @@ public class cs_boxBottle : MonoBehaviour
 	
 	//受攻
 	private void hited(float[] DamArr){		
+		if(IsDie) return;
 		// DamArr needs at least 4 entries: [0] damage, [1] knockback chance 0 to 1, [2] attacker
 		// x, [3] 1 for a critical.
 		HP -= DamArr[0];
 		ShowNum = (int)DamArr[0];
 		if(HP <= 0){							
+			IsDie = true;
 			showDamageNumber();		
 			if(DamArr[3] == 1){					
 				Vector2 posc = this.transform.position;

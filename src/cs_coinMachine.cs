@@ -18,6 +18,7 @@ public class cs_coinMachine : MonoBehaviour {
 	private int ShowNum;
 
 	private Vector2 POS;
+	private bool IsDie;
 	// Level 1's 0.9 s coin interval, until GM sends the machine's level.
 	private float coinSpeed = 0.9f;
 
@@ -83,9 +84,11 @@ public class cs_coinMachine : MonoBehaviour {
 	}
 
 	void hited(float[] DamArr){
+		if (IsDie) return;
 		HP -= DamArr [0];
 		ShowNum = (int)DamArr[0];
 		if (HP <= 0) {
+			IsDie = true;
 			// Stops getCoin so no coins arrive during the 0.3 s destroy delay.
 			CancelInvoke();
 			Vector3 POS =transform.position;
@@ -118,6 +121,7 @@ public class cs_coinMachine : MonoBehaviour {
 
 	void OnCollisionEnter2D(Collision2D other){
 		if (other.gameObject.tag == "UFO") {
+			IsDie = true;
 			other.gameObject.SendMessage("hited",DamArr);
 			GameObject.Find("GM").SendMessage("setCoinMachineDestroy");
 			Destroy (gameObject,0.1f);

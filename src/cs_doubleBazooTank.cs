@@ -32,6 +32,7 @@ public class cs_doubleBazooTank : MonoBehaviour
 	private bool IsTarget; //是否有目標
 	private bool IsFire; //是否射擊
 	private bool IsMove; //是否移動
+	private bool IsDie;
 	public string Target; //目標的名字
 	private Animator anim;  //動畫
 
@@ -199,9 +200,11 @@ public class cs_doubleBazooTank : MonoBehaviour
 	
 	//受攻
 	private void hited(float[] DamArr){		
+		if(IsDie) return;
 		HP -= DamArr[0];
 		ShowNum = (int)DamArr[0];
 		if(HP <= 0){							
+			IsDie = true;
 			showDamageNumber();		
 			if(DamArr[3] == 1){					
 				Vector2 posc = this.transform.position;

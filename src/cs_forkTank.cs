@@ -16,6 +16,7 @@ public class cs_forkTank : MonoBehaviour {
 	bool IsTarget;
 	bool IsFire;
 	bool IsMove;
+	bool IsDie;
 	public string Target;
 	GameObject TargetObject;
 	float MoveForce=0.012f;
@@ -191,9 +192,11 @@ public class cs_forkTank : MonoBehaviour {
 	}
 	
 	void hited(float[] DamArr){
+		if (IsDie) return;
 		HP -= DamArr[0];
 		ShowNum = (int)DamArr [0];
 		if (HP <= 0) {
+			IsDie = true;
 			showDamageNumber();
 			if(DamArr[3]==1){
 				Vector2 crt = transform.position;

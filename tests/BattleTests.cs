@@ -179,6 +179,17 @@ namespace Tests
 			Assert.Equal("StageMap", Engine.CurrentScene);
 		}
 
+		// Two shells in the station's last 0.5 s: it dies once, with one death effect.
+		[Fact]
+		public void StationDiesOnceWhenHitAgainBeforeItIsGone()
+		{
+			Battle(1);
+			GameObject station = GameObject.Find("teamStation");
+			Hit(station, 2000f);
+			Hit(station, 2000f);
+			Assert.Single(Engine.SceneObjects(), g => g.live && g.name == "desEff(Clone)");
+		}
+
 		// J14
 		[Fact]
 		public void CoinsTickToTheCapAndAMachineRaisesItAndPays()
