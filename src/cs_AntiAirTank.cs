@@ -123,6 +123,9 @@ public class cs_AntiAirTank : MonoBehaviour {
             }
             else if (groundHit2D)
             {
+                // The air target has left the air ray, so its schedule stops.
+                CancelInvoke("fire");
+                IsFire = false;
                 string name = groundHit2D.transform.name;
                 GameObject enemy = groundHit2D.transform.gameObject;
                 groundEnemy = enemy;
@@ -155,7 +158,7 @@ public class cs_AntiAirTank : MonoBehaviour {
     }
 
     /// <summary>
-    /// The bullet is always told 50 damage, so the upgraded Damage value never reaches it.
+    /// The bullet is told this tank's Damage, 65 with the item9 upgrade.
     /// </summary>
     void fire()
     {
@@ -165,7 +168,7 @@ public class cs_AntiAirTank : MonoBehaviour {
 
         GameObject fireEff1 = Instantiate(fireEff, pos, Quaternion.identity) as GameObject;
         bullet1.SendMessage("bulletSetTarget", Target);
-        bullet1.SendMessage("setDamage", 50f);
+        bullet1.SendMessage("setDamage", Damage);
         GetComponent<AudioSource>().clip = S_fireEFF;
         GetComponent<AudioSource>().Play();
 

@@ -191,11 +191,13 @@ namespace Tests
 			Assert.Empty(Lost());
 		}
 
-		// J37
-		[Fact]
-		public void ArcherfishFiresOnGroundAndAirEnemies()
+		// J37: the missile carries the tank's Damage, 50, or 65 with item9.
+		[Theory]
+		[InlineData("", 30f)]
+		[InlineData("item9", 15f)]
+		public void ArcherfishFiresOnGroundAndAirEnemies(string item, float goldLeft)
 		{
-			GameObject tank = Buy(11);
+			GameObject tank = Buy(11, item.Split(' ', StringSplitOptions.RemoveEmptyEntries));
 			Until(() => Lost().Any());
 			Assert.Equal(new[] { 20f }, Lost());
 
@@ -204,7 +206,29 @@ namespace Tests
 			World.Click("GM", "makeGreenMonster", 0);
 			var gold = GameObject.Find(gm.EnemyArr.Last(n => n != null)).GetComponent<cs_EnemyGold>();
 			Until(() => gold.HP < 80f);
-			Assert.Equal(30f, gold.HP);
+			Assert.Equal(goldLeft, gold.HP);
+		}
+
+		// J37: an air target that leaves the air ray while an enemy stays on the ground ray is fired
+		// at no more.
+		[Fact]
+		public void ArcherfishStopsFiringMissilesWhenTheAirTargetLeaves()
+		{
+			Deploy("pf_archerFish");
+			GameObject Enemy(string name, float x, float y)
+			{
+				GameObject e = Engine.Create(name);
+				e.layer = 20;
+				e.transform.position = new Vector3(x, y, 0f);
+				Engine.Box(e, 0.4f, 0.4f, true);
+				return e;
+			}
+			Enemy("walker", 2f, 3.3f);
+			GameObject flyer = Enemy("flyer", 1.5f, 5.55f); // on the air ray, below the tank's air zone
+			Engine.Step();
+			flyer.transform.position = new Vector3(20f, 12f, 0f);
+			Engine.Run(1.5f);
+			Assert.DoesNotContain(Engine.SceneObjects(), g => g.live && g.name == "pf_antiAirBullet(Clone)");
 		}
 
 		// J38
