@@ -513,8 +513,8 @@ public class cs_Hero_SportsCar : MonoBehaviour {
 
         }
 
-        // When MP is exactly 0, passive regeneration never starts; only recoverlyMP can refill it.
-        if (MP < startMP && MP > 0)
+        // MP regenerates from 0 as well, as a skill can spend it to exactly 0.
+        if (MP < startMP && MP >= 0)
         {
             MP = Mathf.Min(MP + 2, startMP);
 
@@ -672,12 +672,8 @@ public class cs_Hero_SportsCar : MonoBehaviour {
         Vector3 theScale2 = levelUP_EFF.transform.localScale;
         theScale.x *= -1;
 
-        // The effect's scale is negated only when the car turns to face left, so its orientation
-        // is not simply mirrored back on each turn.
-        if (theScale.x < 0)
-        {
-            theScale2.x *= -1;
-        }
+        // The effect's scale is negated on every turn, so it stays in step with the car's facing.
+        theScale2.x *= -1;
         
         transform.localScale = theScale;
         levelUP_EFF.transform.localScale = theScale2;

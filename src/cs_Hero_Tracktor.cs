@@ -450,8 +450,8 @@ public class cs_Hero_Tracktor : MonoBehaviour {
 
 	void autoRecoveringHPMP()
 	{
-		// Regen skips at full and at zero or less; HP gains 1 and MP gains 2 per tick, and MP can
-		// go past startMP by 1.
+		// Regen skips at full, and HP at zero or less; MP regenerates from 0 too. HP gains 1 and MP
+		// gains 2 per tick, and MP can go past startMP by 1.
 		if(HP < startHP && HP > 0)
 		{
 			HP++;
@@ -467,7 +467,7 @@ public class cs_Hero_Tracktor : MonoBehaviour {
 		}
 
 
-		if(MP < startMP && MP > 0)
+		if(MP < startMP && MP >= 0)
 		{
 			MP = MP + 2.0f;
 		
@@ -624,11 +624,8 @@ public class cs_Hero_Tracktor : MonoBehaviour {
 		Vector3 theScale = transform.localScale;
 		Vector3 effScale = levelUP_EFF.transform.localScale;
 		theScale.x *= -1;
-		// The effect is mirrored only when the hero turns to face left, so facing right again
-		// leaves its sign unchanged.
-		if(theScale.x < 0){
-			effScale.x *= -1;
-		}
+		// The effect is mirrored on every turn, so it stays in step with the hero's facing.
+		effScale.x *= -1;
 		transform.localScale = theScale;
 		levelUP_EFF.transform.localScale = effScale;
 

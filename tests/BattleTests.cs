@@ -114,6 +114,20 @@ namespace Tests
 			Assert.Equal(10f, gm.currentSpecialTime, 1);
 		}
 
+		// The skill can spend MP to exactly 0, from which it regrows by itself.
+		[Theory]
+		[InlineData(0)]
+		[InlineData(1)]
+		public void HeroMpRegrowsFromZero(int hero)
+		{
+			Battle(1, hero);
+			for (int i = 0; i < 5; i++) Hero.SendMessage("setSpecial");
+			tk2dTextMesh mp = GameObject.Find("MPText").GetComponent<tk2dTextMesh>();
+			Assert.Equal("0/150", mp.text);
+			Engine.Run(5.1f);
+			Assert.NotEqual("0/150", mp.text);
+		}
+
 		// A knock-back pushes the hero away from the attacker.
 		[Theory]
 		[InlineData(0)]
