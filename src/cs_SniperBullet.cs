@@ -56,6 +56,8 @@ public class cs_SniperBullet : MonoBehaviour {
 	}
 
 	void OnTriggerEnter2D(Collider2D other){
+		// The target is told this bullet's x, to be knocked back away from it.
+		DamArr [2] = transform.position.x;
 		// Penetration 0 ends on the first layer 20 hit. Penetration 1 passes through once, and the
 		// next hit deals 70%, e.g. 100 then 70. Any other count makes these contacts do nothing.
 		if (other.gameObject.layer == 20 && panetrationNum == 0) {
