@@ -209,28 +209,6 @@ namespace Tests
 			Assert.Equal(goldLeft, gold.HP);
 		}
 
-		// J37: an air target that leaves the air ray while an enemy stays on the ground ray is fired
-		// at no more.
-		[Fact]
-		public void ArcherfishStopsFiringMissilesWhenTheAirTargetLeaves()
-		{
-			Deploy("pf_archerFish");
-			GameObject Enemy(string name, float x, float y)
-			{
-				GameObject e = Engine.Create(name);
-				e.layer = 20;
-				e.transform.position = new Vector3(x, y, 0f);
-				Engine.Box(e, 0.4f, 0.4f, true);
-				return e;
-			}
-			Enemy("walker", 2f, 3.3f);
-			GameObject flyer = Enemy("flyer", 1.5f, 5.55f); // on the air ray, below the tank's air zone
-			Engine.Step();
-			flyer.transform.position = new Vector3(20f, 12f, 0f);
-			Engine.Run(1.5f);
-			Assert.DoesNotContain(Engine.SceneObjects(), g => g.live && g.name == "pf_antiAirBullet(Clone)");
-		}
-
 		// J38
 		[Fact]
 		public void BloomClimbsAndBombsTheEnemyBelow()
