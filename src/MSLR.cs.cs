@@ -34,10 +34,12 @@ public class cs_MSLR : MonoBehaviour {
 	bool IsTarget;
 	bool IsFire;
 	bool IsMove;
+	bool IsDie;
 	private float Damage = 20f;
 
 	public Vector2 fireVector = new Vector2(1f,1f);
 	public string Target;
+	GameObject TargetObject;
 	private Animator anim;
 
 
@@ -176,9 +178,9 @@ public class cs_MSLR : MonoBehaviour {
 	}
 	void sendDMG()
 	{
-		// The name comes from the last successful line cast; Find returns the first object with
-		// that name.
-		GameObject.Find(Target).SendMessage("hited", new float[] { Damage, 0f, transform.position.x, 0f });
+		// TargetObject is what the last successful line cast hit; once destroyed it is skipped.
+		if(TargetObject != null)
+			TargetObject.SendMessage("hited", new float[] { Damage, 0f, transform.position.x, 0f });
 		anim.SetTrigger("IDEL");
 	}
 
@@ -193,6 +195,7 @@ public class cs_MSLR : MonoBehaviour {
 
 			IsTarget = true;
 			Target = hit.transform.name;
+			TargetObject = hit.transform.gameObject;
 			float dist = Vector2.Distance(transform.position,hit.transform.position);
 			// Range sets the shot arc: past 6.5 fire flatter at (1,1), 4.5 to 6.5 at (0.5,1.4),
 			// under 4.5 steeply at (0.2,1.5). A distance of exactly 4.5 or 6.5 keeps the previous
@@ -217,6 +220,7 @@ public class cs_MSLR : MonoBehaviour {
 
 	//피격당했을때
 	void hited(float[] DamArr){
+		if(IsDie) return;
 
 		HP = HP - DamArr[0];
 
@@ -225,6 +229,7 @@ public class cs_MSLR : MonoBehaviour {
 		// When HP reaches 0 the tank shows the number, spawns the destroy effect, and goes after
 		// 0.1 s; there is no knock-back or bar update.
 		if(HP <= 0){
+			IsDie = true;
 			
 			showDamageNumber();
 
@@ -249,9 +254,9 @@ public class cs_MSLR : MonoBehaviour {
 			if(DamArr[1] >= Random.Range(0f,1f))
 			{
 				if(DamArr[2] <= transform.position.x){
-					transform.Translate(new Vector2(-0.2f,0));
-				}else{
 					transform.Translate(new Vector2(0.2f,0));
+				}else{
+					transform.Translate(new Vector2(-0.2f,0));
 				}
 			}
 			showDamageNumber();

@@ -32,8 +32,10 @@ public class cs_AntiAirTank : MonoBehaviour {
     bool IsFire;
     bool IsMove;
     bool IsGroundFire;
+    bool IsDie;
     public string Target;
     public string groundTarget;
+    GameObject groundEnemy;
     Animator anim;
     public AudioClip S_fireEFF;
     public AudioClip S_DesEFF;
@@ -121,8 +123,12 @@ public class cs_AntiAirTank : MonoBehaviour {
             }
             else if (groundHit2D)
             {
+                // The air target has left the air ray, so its schedule stops.
+                CancelInvoke("fire");
+                IsFire = false;
                 string name = groundHit2D.transform.name;
-                GameObject enemy = GameObject.Find(name);
+                GameObject enemy = groundHit2D.transform.gameObject;
+                groundEnemy = enemy;
                 groundTarget = enemy.name;
                 if (!IsGroundFire)
                 {
@@ -152,7 +158,7 @@ public class cs_AntiAirTank : MonoBehaviour {
     }
 
     /// <summary>
-    /// The bullet is always told 50 damage, so the upgraded Damage value never reaches it.
+    /// The bullet is told this tank's Damage, 65 with the item9 upgrade.
     /// </summary>
     void fire()
     {
@@ -162,7 +168,7 @@ public class cs_AntiAirTank : MonoBehaviour {
 
         GameObject fireEff1 = Instantiate(fireEff, pos, Quaternion.identity) as GameObject;
         bullet1.SendMessage("bulletSetTarget", Target);
-        bullet1.SendMessage("setDamage", 50f);
+        bullet1.SendMessage("setDamage", Damage);
         GetComponent<AudioSource>().clip = S_fireEFF;
         GetComponent<AudioSource>().Play();
 
@@ -175,7 +181,8 @@ public class cs_AntiAirTank : MonoBehaviour {
 
         GetComponent<AudioSource>().clip = S_fireEFF;
         GetComponent<AudioSource>().Play();
-        // Ground damage lands immediately by name lookup, with no projectile travelling.
+        // Ground damage lands immediately on the enemy the ground ray hit, with no projectile
+        // travelling.
         sendGroundDMG();
     }
 
@@ -186,7 +193,8 @@ public class cs_AntiAirTank : MonoBehaviour {
     }
     void sendGroundDMG()
     {
-        GameObject.Find (groundTarget). SendMessage ("hited", DamArr);
+        if (groundEnemy != null)
+            groundEnemy. SendMessage ("hited", DamArr);
     }
 
     /// <summary>
@@ -194,10 +202,12 @@ public class cs_AntiAirTank : MonoBehaviour {
     /// </summary>
     void hited(float[] DamArr)
     {
+        if (IsDie) return;
         HP -= DamArr[0];
         ShowNum = (int)DamArr[0];
         if (HP <= 0)
         {
+            IsDie = true;
             showDamageNumber();
             Vector2 pos = transform.position;
             pos.x += 0.5f;

@@ -19,7 +19,9 @@ public class cs_Bloom : MonoBehaviour {
     private bool IsTarget;
     private bool IsFire;
     private bool IsMove;
+    private bool IsDie;
 	public string Target;
+    private GameObject TargetObject;
 	private Animator anim;
 
     public AudioClip S_fireEFF;
@@ -101,13 +103,13 @@ public class cs_Bloom : MonoBehaviour {
 					transform.Translate(new Vector2(MoveForce,Random.Range(-0.01f,0.01f)));
 					IsMove = true; 
 				}else{
-					// Lookup is by name, so another object sharing the name can be chased instead;
-					// a missing target means moving right again.
-					if(GameObject.Find(Target)==null){
+					// The chase is after the object the ray hit; once it is destroyed the bomber
+					// moves right again.
+					if(TargetObject==null){
 						MoveForce = 0.012f;
 						transform.Translate(new Vector2(MoveForce,Random.Range(-0.01f,0.01f)));
 						}else{
-							var target = GameObject.Find(Target);
+							var target = TargetObject;
 								// Steers toward the target's x; at equal x it stays still.
 								if(transform.position.x-target.transform.position.x>0){
 										MoveForce = -0.012f;
@@ -162,6 +164,7 @@ public class cs_Bloom : MonoBehaviour {
         {
             IsTarget = true;
 			Target = hit.transform.name;
+            TargetObject = hit.transform.gameObject;
             float distanceToTarget = Vector2.Distance(transform.position, hit.transform.position);
             return true;
         }
@@ -176,12 +179,14 @@ public class cs_Bloom : MonoBehaviour {
 
 	void hited(float[] DamArr)
     {
+        if (IsDie) return;
         HP -= DamArr[0];
         ShowNum = (int)DamArr[0];
         // On death the bar is still rescaled, so HP at or below zero gives zero or negative x for
         // the 0.1 s before destruction.
         if (HP <= 0.0f)
         {
+            IsDie = true;
              showDamageNumber();
             Vector2 vec = transform.position;
             var eff = Instantiate(desEff, vec, Quaternion.identity) as GameObject;

@@ -26,7 +26,9 @@ public class cs_GunTank : MonoBehaviour {
     private bool IsTarget;
     private bool IsFire;
     private bool IsMove;
+    private bool IsDie;
 	public string Target;
+    private GameObject TargetObject;
 	private Animator anim;
     public tk2dSprite Circle;
 
@@ -165,15 +167,15 @@ public class cs_GunTank : MonoBehaviour {
     
     void sendDMG()
     {
-        // IsTarget is from the latest linecast; the name is looked up again, so a target destroyed
-        // since then makes Find return null.
-        if(IsTarget)
+        // IsTarget and TargetObject are from the latest linecast; a target destroyed since then is
+        // skipped.
+        if(IsTarget && TargetObject != null)
         {
             float thisX = transform.position.x;
             DamArr[2]=thisX;
             // The same array goes out each time, so a receiver sees index 2 as this tank's current
             // x for knockback direction.
-            GameObject.Find(Target).SendMessage("hited", DamArr);
+            TargetObject.SendMessage("hited", DamArr);
             anim.SetTrigger("IDEL");
         }
     }
@@ -185,6 +187,7 @@ public class cs_GunTank : MonoBehaviour {
         {
             IsTarget = true;
 			Target = hit.transform.name;
+            TargetObject = hit.transform.gameObject;
             float distanceToTarget = Vector2.Distance(transform.position, hit.transform.position);
             return true;
         }
@@ -201,10 +204,12 @@ public class cs_GunTank : MonoBehaviour {
     /// </summary>
     void hited(float[] DamArr)
     {
+        if (IsDie) return;
         HP -= DamArr[0];
         ShowNum = (int)DamArr[0];
         if (HP <= 0.0f)
         {
+            IsDie = true;
             showDamageNumber();
             if (DamArr[3] == 1)
             {

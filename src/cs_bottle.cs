@@ -29,6 +29,7 @@ public class cs_bottle : MonoBehaviour {
 	bool IsFire;
 	
 	bool IsMove;
+	bool IsDie;
 	
 	public string Target;
 	
@@ -218,11 +219,13 @@ public class cs_bottle : MonoBehaviour {
 	}
 
 	void hited(float[] DamArr){
+		if(IsDie) return;
 		
 		HP -= DamArr[0];
 		ShowNum = (int)DamArr[0];
 		
 		if(HP <= 0){
+			IsDie = true;
 			showDamageNumber();
 		
 			if(DamArr[3] == 1){
@@ -254,9 +257,9 @@ public class cs_bottle : MonoBehaviour {
 			if(DamArr[1] >= Random.Range(0f, 1f)){
 				// Knockback moves away from an attacker at or left of it, by 0.2 on x.
 				if(DamArr[2] <= transform.position.x){
-					transform.Translate(new Vector2(-0.2f, 0f));
-				}else{
 					transform.Translate(new Vector2(0.2f, 0f));
+				}else{
+					transform.Translate(new Vector2(-0.2f, 0f));
 				}
 			}
 			

@@ -25,7 +25,9 @@ public class cs_boxTank : MonoBehaviour
 	private bool IsTarget; //是否有目標
 	private bool IsFire; //是否射擊
 	private bool IsMove; //是否移動
+	private bool IsDie;
 	public string Target; //目標的名字
+	private GameObject TargetObject;
 	private Animator anim;  //動畫
 
 	//射擊音效
@@ -173,9 +175,9 @@ public class cs_boxTank : MonoBehaviour
 		float tPosX = this.transform.position.x;
 		// The target uses this x to choose its knockback direction.
 		DamArr[2] = tPosX; //方向的位置 
-		// Target is looked up by name. If no object has that name, no damage is sent.
-		if(GameObject.Find(Target)!=null){					
-			GameObject.Find(Target).SendMessage("hited",DamArr);	
+		// TargetObject is what the ray hit. Once it is destroyed, no damage is sent.
+		if(TargetObject!=null){					
+			TargetObject.SendMessage("hited",DamArr);	
 		}
 		anim.SetTrigger("IDEL");
 	}
@@ -187,6 +189,7 @@ public class cs_boxTank : MonoBehaviour
 		if( hit ){			
 			IsTarget = true;
 			Target = hit.transform.name;
+			TargetObject = hit.transform.gameObject;
 			// The distance is computed but does not affect firing here. This unit has no
 			// FireForce.
 			float dis = Vector2.Distance(this.transform.position, hit.transform.position);
@@ -199,9 +202,11 @@ public class cs_boxTank : MonoBehaviour
 	
 	//受攻
 	private void hited(float[] DamArr){		
+		if(IsDie) return;
 		HP -= DamArr[0];
 		ShowNum = (int)DamArr[0];
 		if(HP <= 0){							
+			IsDie = true;
 			showDamageNumber();		
 			if(DamArr[3] == 1){					
 				Vector2 posc = this.transform.position;
@@ -222,11 +227,11 @@ public class cs_boxTank : MonoBehaviour
         	GetComponent<AudioSource>().Play();
 			if(DamArr[1] >= UnityEngine.Random.Range(0f,1f)){
 				if(DamArr[2] <= this.transform.position.x){
-					// An attacker at or left of this unit moves it -0.2, the opposite sign from
+					// An attacker at or left of this unit moves it +0.2, away from it, as in
 					// cs_boxBottle.
-					transform.Translate(new Vector2(-0.2f,0));
+					transform.Translate(new Vector2(0.2f,0));
 				}else{
-					transform.Translate(new Vector2(0.2f,0));					
+					transform.Translate(new Vector2(-0.2f,0));					
 				}			
 			}
 			

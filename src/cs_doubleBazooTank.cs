@@ -32,6 +32,7 @@ public class cs_doubleBazooTank : MonoBehaviour
 	private bool IsTarget; //是否有目標
 	private bool IsFire; //是否射擊
 	private bool IsMove; //是否移動
+	private bool IsDie;
 	public string Target; //目標的名字
 	private Animator anim;  //動畫
 
@@ -199,9 +200,11 @@ public class cs_doubleBazooTank : MonoBehaviour
 	
 	//受攻
 	private void hited(float[] DamArr){		
+		if(IsDie) return;
 		HP -= DamArr[0];
 		ShowNum = (int)DamArr[0];
 		if(HP <= 0){							
+			IsDie = true;
 			showDamageNumber();		
 			if(DamArr[3] == 1){					
 				Vector2 posc = this.transform.position;
@@ -220,12 +223,12 @@ public class cs_doubleBazooTank : MonoBehaviour
 			Instantiate(hitEff,pos,Quaternion.identity);
 			GetComponent<AudioSource>().clip=S_HitEFF;	
         	GetComponent<AudioSource>().Play();
-			// An attacker at or left of this unit moves it -0.2, otherwise +0.2.
+			// An attacker at or left of this unit moves it +0.2, away from it, otherwise -0.2.
 			if(DamArr[1] >= UnityEngine.Random.Range(0f,1f)){
 				if(DamArr[2] <= this.transform.position.x){
-					transform.Translate(new Vector2(-0.2f,0));
+					transform.Translate(new Vector2(0.2f,0));
 				}else{
-					transform.Translate(new Vector2(0.2f,0));					
+					transform.Translate(new Vector2(-0.2f,0));					
 				}			
 			}			
 			showDamageNumber();		

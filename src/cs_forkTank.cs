@@ -16,7 +16,9 @@ public class cs_forkTank : MonoBehaviour {
 	bool IsTarget;
 	bool IsFire;
 	bool IsMove;
+	bool IsDie;
 	public string Target;
+	GameObject TargetObject;
 	float MoveForce=0.012f;
 	float fireDelay=2;
 	Animator anim;
@@ -165,11 +167,10 @@ public class cs_forkTank : MonoBehaviour {
 
 		float x=transform.position.x;
 		DamArr [2] = x;
-		// Target is the name from the last LineCast hit. Find returns the first object with that
-		// name.
-		if (GameObject.Find (Target) != null) {
+		// TargetObject is what the last LineCast hit; it is skipped once destroyed.
+		if (TargetObject != null) {
 
-			GameObject.Find (Target).SendMessage ("hited", DamArr);
+			TargetObject.SendMessage ("hited", DamArr);
 		}
 
 		anim.SetTrigger ("IDEL");
@@ -181,6 +182,7 @@ public class cs_forkTank : MonoBehaviour {
 		if (hit) {
 			IsTarget = true;
 			Target=hit.transform.name;
+			TargetObject=hit.transform.gameObject;
 			float dis=Vector2.Distance(transform.position,hit.transform.position);
 			return true;
 		} else {
@@ -190,9 +192,11 @@ public class cs_forkTank : MonoBehaviour {
 	}
 	
 	void hited(float[] DamArr){
+		if (IsDie) return;
 		HP -= DamArr[0];
 		ShowNum = (int)DamArr [0];
 		if (HP <= 0) {
+			IsDie = true;
 			showDamageNumber();
 			if(DamArr[3]==1){
 				Vector2 crt = transform.position;
@@ -213,9 +217,9 @@ public class cs_forkTank : MonoBehaviour {
 			// from the sender's x.
 			if(DamArr[1]>=Random.Range(0f,1f)){
 				if(DamArr[2] <= transform.position.x ){
-				transform.Translate(new Vector2 (-0.2f,0));
-				}else{
 				transform.Translate(new Vector2 (0.2f,0));
+				}else{
+				transform.Translate(new Vector2 (-0.2f,0));
 				}
 			}
 			showDamageNumber();

@@ -114,6 +114,34 @@ namespace Tests
 			Assert.Equal(10f, gm.currentSpecialTime, 1);
 		}
 
+		// The skill can spend MP to exactly 0, from which it regrows by itself.
+		[Theory]
+		[InlineData(0)]
+		[InlineData(1)]
+		public void HeroMpRegrowsFromZero(int hero)
+		{
+			Battle(1, hero);
+			for (int i = 0; i < 5; i++) Hero.SendMessage("setSpecial");
+			tk2dTextMesh mp = GameObject.Find("MPText").GetComponent<tk2dTextMesh>();
+			Assert.Equal("0/150", mp.text);
+			Engine.Run(5.1f);
+			Assert.NotEqual("0/150", mp.text);
+		}
+
+		// A knock-back pushes the hero away from the attacker.
+		[Theory]
+		[InlineData(0)]
+		[InlineData(1)]
+		public void HeroIsKnockedBackAwayFromTheAttacker(int hero)
+		{
+			Battle(1, hero);
+			float x = Hero.transform.position.x;
+			Hero.SendMessage("hited", new float[] { 1f, 1f, x - 3f, 0f });
+			Assert.Equal(x + 0.2f, Hero.transform.position.x, 4);
+			Hero.SendMessage("hited", new float[] { 1f, 1f, x + 3f, 0f });
+			Assert.Equal(x, Hero.transform.position.x, 4);
+		}
+
 		// The car's shells deal its Damage, 20, and 30 from level 1, to an enemy that GM's AI makes.
 		[Fact]
 		public void SportsCarShellsCarryItsDamage()
@@ -163,6 +191,17 @@ namespace Tests
 			Tap("gameOver");
 			Assert.Equal(7, PlayerPrefs.GetInt("gold"));
 			Assert.Equal("StageMap", Engine.CurrentScene);
+		}
+
+		// Two shells in the station's last 0.5 s: it dies once, with one death effect.
+		[Fact]
+		public void StationDiesOnceWhenHitAgainBeforeItIsGone()
+		{
+			Battle(1);
+			GameObject station = GameObject.Find("teamStation");
+			Hit(station, 2000f);
+			Hit(station, 2000f);
+			Assert.Single(Engine.SceneObjects(), g => g.live && g.name == "desEff(Clone)");
 		}
 
 		// J14
@@ -612,6 +651,29 @@ namespace Tests
 			Engine.Run(3f);
 			Assert.NotNull(GameObject.Find("canonShell(Clone)"));
 			Assert.DoesNotContain(World.Log, l => l.Contains("setTargetName"));
+		}
+
+		// J20: the cannon aims at the enemy on its line, not at one made earlier under the same name.
+		[Fact]
+		public void StationCannonTargetsTheEnemyOnItsLineNotAnotherOfTheSameName()
+		{
+			Battle(1);
+			gm.teamCoinAmount = 350;
+			Tap("setCoolTimeUpgrade");
+			Tap("setCoolTimeUpgrade");
+			Tap("setCoolTimeUpgrade");
+			GameObject Enemy(float x)
+			{
+				GameObject e = Engine.Create("Enemy5");
+				e.layer = 20;
+				e.transform.position = new Vector3(x, 3.3f, 0f);
+				Engine.Box(e, 1f, 1f, true);
+				return e;
+			}
+			Enemy(30f);
+			GameObject near = Enemy(8.5f);
+			Engine.Step();
+			Assert.Equal(near.transform, gm.teamCanon.GetComponent<cs_Station_Canon>().Target);
 		}
 
 		// J24: the enemy coin tower comes up with its upper heads hidden; its level-up shows one.

@@ -100,6 +100,26 @@ namespace Tests
 			Assert.Equal(new[] { damage }, Lost());
 		}
 
+		// J27, J34: the shot reaches the enemy the ray hit, not one made earlier under the same name.
+		[Theory]
+		[InlineData("pf_fork", 15f)]
+		[InlineData("pf_GunTank", 12f)]
+		public void DirectFireHitsTheEnemyOnItsRayNotAnotherOfTheSameName(string prefab, float damage)
+		{
+			GameObject tank = Deploy(prefab);
+			cs_Enemy1 Enemy(float x)
+			{
+				var e = (GameObject)Object.Instantiate(Resources.Load("Prefab/pf_Enemy1"), new Vector3(x, 3.1f, 0f), Quaternion.identity);
+				e.name = "Enemy5";
+				return e.GetComponent<cs_Enemy1>();
+			}
+			cs_Enemy1 far = Enemy(30f), near = Enemy(2.2f);
+			Engine.Step();
+			tank.SendMessage("sendDMG");
+			Assert.Equal(80f - damage, near.HP);
+			Assert.Equal(80f, far.HP);
+		}
+
 		// J28, J30, J33, J40
 		[Theory]
 		[InlineData(1, "fireBullet", 10f)]
@@ -171,11 +191,13 @@ namespace Tests
 			Assert.Empty(Lost());
 		}
 
-		// J37
-		[Fact]
-		public void ArcherfishFiresOnGroundAndAirEnemies()
+		// J37: the missile carries the tank's Damage, 50, or 65 with item9.
+		[Theory]
+		[InlineData("", 30f)]
+		[InlineData("item9", 15f)]
+		public void ArcherfishFiresOnGroundAndAirEnemies(string item, float goldLeft)
 		{
-			GameObject tank = Buy(11);
+			GameObject tank = Buy(11, item.Split(' ', StringSplitOptions.RemoveEmptyEntries));
 			Until(() => Lost().Any());
 			Assert.Equal(new[] { 20f }, Lost());
 
@@ -184,7 +206,7 @@ namespace Tests
 			World.Click("GM", "makeGreenMonster", 0);
 			var gold = GameObject.Find(gm.EnemyArr.Last(n => n != null)).GetComponent<cs_EnemyGold>();
 			Until(() => gold.HP < 80f);
-			Assert.Equal(30f, gold.HP);
+			Assert.Equal(goldLeft, gold.HP);
 		}
 
 		// J38
@@ -244,17 +266,17 @@ namespace Tests
 			}
 		}
 
-		// Knock-back as each class writes it: an attacker at or left of the unit moves it -0.2 in
-		// cs_forkTank, cs_boxTank, cs_SniperTank, cs_Heli, and +0.2 in cs_boxBottle, cs_GunTank,
-		// cs_DragonTank, cs_Tanker, cs_BazooTank; an attacker on the right the other way.
+		// Knock-back pushes away from the attacker: one at or left of the unit moves it +0.2, one on
+		// the right -0.2.
 		[Theory]
-		[InlineData("pf_fork", -0.2f)]
-		[InlineData("pf_BoxTank", -0.2f)]
-		[InlineData("pf_Heli", -0.2f)]
+		[InlineData("pf_fork", 0.2f)]
+		[InlineData("pf_Bottle", 0.2f)]
+		[InlineData("pf_BoxTank", 0.2f)]
+		[InlineData("pf_Heli", 0.2f)]
 		[InlineData("pf_BoxBottle", 0.2f)]
 		[InlineData("pf_Tanker", 0.2f)]
 		[InlineData("pf_GunTank", 0.2f)]
-		public void KnockBackDirectionAsWritten(string prefab, float fromLeft)
+		public void KnockBackPushesAwayFromTheAttacker(string prefab, float fromLeft)
 		{
 			GameObject unit = Deploy(prefab);
 			Engine.Create("turnPointZero");
