@@ -147,9 +147,11 @@ public class cs_Enemy1 : MonoBehaviour {
 		HitedOBJ=_name;
 	}
 	private void hited(float[] DamArr){
+		if(IsDie) return;
 		HP-=DamArr[0];
 		ShowNum=(int)DamArr[0];
 		if(HP<=0){
+			IsDie=true;
 			showDamageNumber();
 
 			// DamArr[3] equal to 1 marks a critical hit and spawns CriticalText.

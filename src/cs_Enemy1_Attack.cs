@@ -189,9 +189,11 @@ public class cs_Enemy1_Attack : MonoBehaviour {
 	/// three entries throws on a surviving hit.
 	/// </summary>
 	void hited(float[] DamArr){
+		if (IsDie) return;
 		HP -= DamArr[0];
 				ShowNum = (int)DamArr[0];
 		if (HP <= 0) {
+						IsDie = true;
 						showDamageNumber ();
 						Vector2 v2 = transform.position;
 						v2.y += 0.5f;
@@ -201,8 +203,7 @@ public class cs_Enemy1_Attack : MonoBehaviour {
 			GM.SendMessage ("checkEnemyKill", 1);
 		}
 						// The short delay lets the destruction effect and damage number spawn
-						// before the object goes; further hits in that window subtract again and
-						// can report the kill twice.
+						// before the object goes; IsDie turns away further hits in that window.
 						Destroy (gameObject,0.1f);
 					
 		} else {

@@ -206,9 +206,11 @@ public class cs_Enemy2Attack : MonoBehaviour {
 	/// Same hit handling as the other enemies: DamArr is damage, knockback chance, attacker x.
 	/// </summary>
 	void hited(float[] DamArr){
+		if (IsDie) return;
 		HP -= DamArr[0];
 		ShowNum = (int)DamArr [0];
 		if (HP <= 0) {
+						IsDie = true;
 						showDamageNumber ();
 			Vector2 v2 = transform.position;
 			v2.y += 0.5f;

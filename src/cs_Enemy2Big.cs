@@ -179,16 +179,17 @@ public class cs_Enemy2Big : MonoBehaviour {
 	}
 
 	void hited(float[] DamArr){
+		if (IsDie) return;
 		HP -= DamArr[0];
 		ShowNum = (int)DamArr [0];
 		if (HP <= 0) {
+						IsDie = true;
 						showDamageNumber ();
 			Vector2 v2 = transform.position;
 			v2.y += 0.5f;
 						GameObject prefab = Instantiate (Eff_meteorite, v2, Quaternion.identity) as GameObject;
 			prefab.SendMessage ("setMaxNum", 5);
-						// Destroyed after 0.1 s; hits in that window run the death branch again
-						// and spawn another effect.
+						// Destroyed after 0.1 s; IsDie turns away hits in that window.
 						Destroy (gameObject, 0.1f);
 				} 
 		else {

@@ -144,9 +144,11 @@ public class cs_Enemy2Defence : MonoBehaviour {
 	/// starting 800.
 	/// </summary>
 	void hited(float[] DamArr){
+		if (IsDie) return;
 		HP -= DamArr[0];
 		ShowNum = (int)DamArr [0];
 		if (HP <= 0) {
+			IsDie = true;
 			showDamageNumber ();
 			Vector2 v2 = transform.position;
 			v2.y += 0.5f;

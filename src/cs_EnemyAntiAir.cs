@@ -10,6 +10,7 @@ public class cs_EnemyAntiAir : MonoBehaviour {
 	bool IsTarget = false;
 	bool IsFire =false;
 	bool IsMove = false;
+	bool IsDie = false;
 
 
 
@@ -114,11 +115,13 @@ public class cs_EnemyAntiAir : MonoBehaviour {
 	/// DamArr layout: [0] damage, [1] knockback chance, [2] attacker x, [3] team damage.
 	/// </summary>
 	void hited(float[] DamArr){
+		if (IsDie) return;
 		HP -= DamArr[0];
 		ShowNum = (int)DamArr[0];
 		// At zero or below the object is destroyed after 0.5 seconds, leaving time for the death
-		// sound; further hits in that window run this again.
+		// sound; IsDie turns away further hits in that window.
 		if (HP <= 0){
+			IsDie = true;
 			Instantiate(desEff, transform.position, Quaternion.identity);
 			GetComponent<AudioSource>().clip = S_DesEFF;
 			GetComponent<AudioSource>().Play();

@@ -12,6 +12,7 @@ public class cs_EnemyBigTank : MonoBehaviour {
 	bool IsTarget = false;
 	bool IsFire = false;
 	bool IsMove = false;
+	bool IsDie = false;
 
 	
 	public string Target;
@@ -100,9 +101,11 @@ public class cs_EnemyBigTank : MonoBehaviour {
 		}
 	}
 	void hited(float[] DamArr){
+		if (IsDie) return;
 		HP -= DamArr[0];
 		ShowNum = (int)DamArr[0];
 		if (HP <= 0){
+			IsDie = true;
 			// The killing blow still shows its number before the death effect.
 			showDamageNumber();
 			Vector2 pos = transform.position;

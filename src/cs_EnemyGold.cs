@@ -234,6 +234,7 @@ public class cs_EnemyGold : MonoBehaviour
 
     void hited(float [] DamArr)
     {
+		if (IsDie) return;
 		// DamArr layout as used here: [0] damage, [1] knockback chance 0 to 1, [2] attacker x, [3]
 		// 1 for a critical.
 		HP = HP - DamArr[0];
@@ -244,6 +245,7 @@ public class cs_EnemyGold : MonoBehaviour
 		if (HP <= 0 && !IsHited)
         {
 
+			IsDie = true;
 			IsHited = true;
 			showDamageNumber();
 

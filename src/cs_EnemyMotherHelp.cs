@@ -48,6 +48,7 @@ public class cs_EnemyMotherHelp : MonoBehaviour {
     private bool IsTarget = false;       // 타깃이있는지 체크함
     private bool IsFire = false;         // 발사 중이면 이동 안하게 체크해줌
     private bool IsMove = false;
+    private bool IsDie = false;
 
     public string Target;
     private float fireForce = 150;        //화살 쏠때 튀어나가는 방식의 힘 조절
@@ -197,6 +198,7 @@ public class cs_EnemyMotherHelp : MonoBehaviour {
     //HitScript에 의해 호출되는 KillEnemy에서 호출됨
     void hited(float[] DamArr)
 	{
+		if (IsDie) return;
 		HP = HP - DamArr[0];
 
 		ShowNum = (int)DamArr[0];
@@ -204,6 +206,7 @@ public class cs_EnemyMotherHelp : MonoBehaviour {
 		//체력이 0일 경우(죽는 조건)
 		if (HP <= 0)
 		{
+			IsDie = true;
 			showDamageNumber();
 
 			Vector2 C = this.transform.position;

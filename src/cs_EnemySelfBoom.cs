@@ -60,6 +60,7 @@ public class cs_EnemySelfBoom : MonoBehaviour
     public tk2dSprite body;     // 적 타입01 의 몸
     public tk2dSprite boom; //자폭 여부
     public bool IsPause;   //
+    private bool IsDie = false;
 
 
     public Transform startRay;
@@ -159,6 +160,7 @@ public class cs_EnemySelfBoom : MonoBehaviour
 
 	void hited(float [] DamArr)
     {
+        if (IsDie) return;
         HP = HP - DamArr[0];
 
         ShowNum = (int)DamArr[0];
@@ -166,6 +168,7 @@ public class cs_EnemySelfBoom : MonoBehaviour
 		//체력이 0일 경우(죽는 조건)
 		if (HP <= 0)
         {
+            IsDie = true;
             showDamageNumber();
 
 			Vector2 C = this.transform.position;

@@ -20,6 +20,7 @@ public class cs_EnemyTanker : MonoBehaviour {
 		bool IsTarget;				//是否有目標
 		bool IsFire;				//是否正在開火
 		bool IsMove;
+		bool IsDie;
 		public string Target;
 		public Vector2 fireVector = new Vector2(-1,0.5f);
 		Animator anim;
@@ -186,9 +187,11 @@ public class cs_EnemyTanker : MonoBehaviour {
 		/// DamArr[0] is the damage amount; only that element is read here.
 		/// </summary>
 		void hited(float[] DamArr){
+			if(IsDie) return;
 			HP -= DamArr[0];
 			ShowNum = (int)DamArr[0];
 			if(HP <=0){
+				IsDie = true;
 				showDamageNumber();
 				Vector2 tmpPos = transform.position;
 				tmpPos.y +=0.5f;

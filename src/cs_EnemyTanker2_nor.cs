@@ -148,9 +148,11 @@ public class cs_EnemyTanker2_nor : MonoBehaviour {
 	}
 	
 	void hited(float[] DamArr){
+		if(IsDie) return;
 		HP -= DamArr[0];
 		ShowNum = (int)DamArr[0];
 		if(HP <=0){
+			IsDie = true;
 			showDamageNumber();
 			Vector2 tmpPos = transform.position;
 			GameObject tmpMet = Instantiate(Eff_meteorite,tmpPos,Quaternion.identity)as GameObject;

@@ -133,9 +133,11 @@ public class cs_Enemy_Stick : MonoBehaviour {
 	}
 	
 	void hited(float[] DamArr){
+		if(IsDie) return;
 		HP -= DamArr[0];
 		ShowNum = (int)DamArr[0];
 		if(HP <=0){
+			IsDie = true;
 			showDamageNumber();
 			if(DamArr[3] == 1){
 				Vector2 tmppos=transform.position;
@@ -149,8 +151,8 @@ public class cs_Enemy_Stick : MonoBehaviour {
 			if(GM != null){
 				GM.SendMessage("checkEnemyKill",1);
 			}
-			// The short delay lets the effects and damage number spawn before removal; HP is not
-			// checked again, so extra hits in this window can report further kills.
+			// The short delay lets the effects and damage number spawn before removal; IsDie turns
+			// away extra hits in this window.
 			Destroy(gameObject,0.1f);
 		}else{
 			

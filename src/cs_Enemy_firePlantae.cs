@@ -102,10 +102,12 @@ public class cs_Enemy_firePlantae : MonoBehaviour {
 	/// </summary>
 	void hited(float[] DamArr)
 	{
+		if (IsDie) return;
 		HP -= DamArr [0];
 		ShowNum = (int)DamArr[0];
 		
 		if (HP <= 0) {
+			IsDie = true;
 			showDamageNumber ();
 			if(DamArr[3] == 1)
 			{

@@ -154,10 +154,12 @@ public class cs_Enemytanker2Attack : MonoBehaviour {
 	
 	void hited(float[] DamArr)
 	{
+		if (IsDie) return;
 		HP -= DamArr [0];
 		ShowNum = (int)DamArr[0];
 		
 		if (HP <= 0) {
+			IsDie = true;
 			showDamageNumber ();
 			Vector2 v1 = transform.position;
 			GameObject gg = Instantiate (Eff_meteorite,v1, Quaternion.identity)as GameObject;

@@ -200,10 +200,12 @@ public class cs_UFO1 : MonoBehaviour {
 	}
 	void hited(float[] DamArr)
 	{		
+		if (IsDie) return;
 		HP -= DamArr [0];
 		ShowNum = (int)DamArr[0];
 
 		if (HP <= 0) {
+			IsDie = true;
 			showDamageNumber();
 			Vector2 v1 = transform.position;
 			v1.y += 0.5f;

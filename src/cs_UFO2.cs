@@ -209,9 +209,12 @@ public class cs_UFO2 : MonoBehaviour {
 	/// DamArr holds damage at [0], knockback chance at [1] and the hit source x at [2].
 	/// </summary>
 	void hited(float[] DamArr){
+        if(IsDie) return;
         HP -= DamArr[0];
         ShowNum = (int)DamArr[0];
 		if(HP <= 0){
+            IsDie = true;
+            CancelInvoke();
             showDamageNumber();
             Vector2 hitPos = transform.position;
             hitPos.y += 0.5f;

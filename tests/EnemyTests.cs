@@ -93,6 +93,21 @@ namespace Tests
 			Assert.Equal(1, gm.currentKillEnemyNum);
 		}
 
+		// J41, J43: a further hit in the 0.1 s before the dead unit goes counts no second kill.
+		[Theory]
+		[InlineData(0)]
+		[InlineData(1)]
+		[InlineData(4)]
+		public void HitOnTheDyingUnitCountsNoSecondKill(int unit)
+		{
+			Battle(1);
+			GameObject enemy = Make(unit);
+			enemy.SendMessage("hited", Dam(1000f));
+			enemy.SendMessage("hited", Dam(12f));
+			Engine.Run(0.2f);
+			Assert.Equal(1, gm.currentKillEnemyNum);
+		}
+
 		// J44: the self-bomber that Scene #2 holds walks up to the hero, blasts it with its range and
 		// is gone.
 		[Fact]
