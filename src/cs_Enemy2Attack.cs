@@ -217,6 +217,8 @@ public class cs_Enemy2Attack : MonoBehaviour {
 						GameObject prefab = Instantiate (Eff_meteorite, v2, Quaternion.identity) as GameObject;
 			// Death effect is given a count of 5, more than the small enemy's 2.
 			prefab.SendMessage ("setMaxNum", 5);
+			GameObject GM = GameObject.Find ("GM");
+			if (GM != null) GM.SendMessage ("checkEnemyKill", 1);
 						Destroy (gameObject, 0.1f);
 				} 
 		else {

@@ -108,6 +108,19 @@ namespace Tests
 			Assert.Equal(1, gm.currentKillEnemyNum);
 		}
 
+		// J42: the three-arm lobber (GM loads it but makes none, so made here from its prefab) counts
+		// as GM's kill at its death.
+		[Fact]
+		public void ThreeArmLobberCountsAsAKill()
+		{
+			Battle(1);
+			Object.Instantiate((GameObject)Engine.Assets["Prefab/pf_Enemy2_Attack"], new Vector3(20f, 3.1f, 0f), Quaternion.identity);
+			Engine.Step();
+			GameObject.Find("pf_Enemy2_Attack(Clone)").SendMessage("hited", Dam(500f));
+			Engine.Run(0.2f);
+			Assert.Equal(1, gm.currentKillEnemyNum);
+		}
+
 		// J44: the self-bomber that Scene #2 holds walks up to the hero, blasts it with its range and
 		// is gone.
 		[Fact]
