@@ -145,8 +145,8 @@ public class cs_EnemySelfBoom : MonoBehaviour
 		body.color = new Color (1f, 0.07f, 0f);
 
 		yield return new WaitForSeconds(0.2f);
-		// Here the meteor field is switched on as a child object; on death it is instead
-		// instantiated as a copy.
+		// Here the meteor field is switched on as a child object; on death a copy of it is
+		// instantiated and switched on instead.
 		Eff_meteorite.SetActive (true);
 
 		GetComponent<AudioSource>().clip = S_fireEFF;
@@ -175,6 +175,7 @@ public class cs_EnemySelfBoom : MonoBehaviour
 			C.y = C.y + 0.5f;
 
 			GameObject Eff = Instantiate(Eff_meteorite, C, Quaternion.identity) as GameObject;
+			Eff.SetActive(true);
 			// Being killed before exploding drops a meteor with a maximum of 5.
 			Eff.SendMessage("setMaxNum", 5);
 

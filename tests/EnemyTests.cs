@@ -132,6 +132,23 @@ namespace Tests
 			Assert.Equal(new[] { "30" }, Numbers());
 		}
 
+		// J44: the self-bomber killed before its blast leaves its coin burst: the copy of its burst
+		// child, which only the blast would switch on (so made an inactive child here), is switched on.
+		[Fact]
+		public void SelfBomberKilledBeforeItsBlastLeavesItsBurst()
+		{
+			Battle(9);
+			var bomber = GameObject.Find("EnemySelfBoom").GetComponent<cs_EnemySelfBoom>();
+			GameObject burst = (GameObject)Object.Instantiate(bomber.Eff_meteorite, bomber.transform.position, Quaternion.identity);
+			burst.name = "Eff_meteorite";
+			burst.transform.parent = bomber.transform;
+			burst.SetActive(false);
+			bomber.Eff_meteorite = burst;
+			bomber.SendMessage("hited", Dam(150f));
+			Engine.Run(0.3f);
+			Assert.NotNull(GameObject.Find("Eff_meteorite(Clone)"));
+		}
+
 		// J48: the turrets the band scenes hold find the hero on their line and hurt it: the fire
 		// plant's bullet, the big tank's shell that splits into five 50-damage bursts, and the enemy
 		// anti-air's lobbed shell (animation events sent by name).
