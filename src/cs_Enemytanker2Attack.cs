@@ -110,8 +110,8 @@ public class cs_Enemytanker2Attack : MonoBehaviour {
 	
 	void firePros()
 	{
-		// IsFire stays true until changeBodyColor clears it, so the enemy neither moves nor
-		// re-triggers during the attack.
+		// IsFire stays true until changeBodyColor clears it (or fire, finding the game paused),
+		// so the enemy neither moves nor re-triggers during the attack.
 		IsFire = true;
 		anim.SetTrigger("IDEL");
 		Invoke ("fire", 2.0f);
@@ -122,6 +122,8 @@ public class cs_Enemytanker2Attack : MonoBehaviour {
 			anim.SetTrigger ("FIRE");
 			blade.SetActive (true);
 			body.color = new Color (0.2f, 0, 0);
+		} else {
+			IsFire = false;
 		}
 	}
 	

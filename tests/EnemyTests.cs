@@ -307,5 +307,23 @@ namespace Tests
 			Assert.Equal(rams + 1, shown.Count(t => t == "Number(Clone) = 20"));
 			Assert.DoesNotContain(World.Log, l => l.Contains("Exception"));
 		}
+
+		// J45: the blade tanker (enemy unit 7), paused in the 2 s between stopping at the hero and
+		// its swing, swings once play goes on.
+		[Fact]
+		public void BladeTankerPausedBeforeItsSwingSwingsAfterThePause()
+		{
+			TankerBattle(7);
+			for (int i = 0; i < 3000 && GameObject.Find("Enemy5") == null; i++) Engine.Step();
+			Transform tanker = GameObject.Find("Enemy5").transform;
+			float x = float.MaxValue;
+			for (int i = 0; i < 3000 && tanker.position.x < x; i++) { x = tanker.position.x; Engine.Step(); }
+			World.Click("GM", "pauseClick");
+			Engine.Run(3f);
+			World.Click("GM", "cancelClick");
+			Engine.Run(3f);
+			Engine.OnText = null;
+			Assert.True(tanker.GetComponent<cs_Enemytanker2Attack>().blade.activeSelf);
+		}
 	}
 }
