@@ -88,6 +88,9 @@ public class cs_UFO1 : MonoBehaviour {
 				} 
 			} else if (groundCast ()) {
 				groundFireInvoke ();
+				// Nothing is on the air line, so its repeating AirFire stops here as well.
+				CancelInvoke ();
+				IsAirFire = false;
 			} else {
 				move ();
 				// Cancels any repeating AirFire once nothing is in range, so re-entering range

@@ -177,6 +177,27 @@ namespace Tests
 			Assert.Contains("50", shown.Where(s => s.at.y > 6f).Select(s => s.text));
 		}
 
+		// J46: UFO1, stopped over the hero, turns from flaming it to firing at a helicopter on its air
+		// line; once the helicopter has flown past, it fires no more 20-damage shots at it.
+		[Fact]
+		public void Ufo1StopsItsAirFireWhenTheHelicopterHasPassed()
+		{
+			Battle(63, 15f, 13);
+			gm.teamCoinAmount = 200;
+			World.Click("GM", "team1Button");
+			Transform ufo = Make(8).transform;
+			GameObject heli = null;
+			for (int i = 0; i < 3000 && (heli == null || heli.transform.position.x < ufo.position.x); i++)
+			{
+				Engine.Step();
+				heli = GameObject.Find("team5");
+			}
+			int shots = Numbers().Count(n => n == "20");
+			Engine.Run(10f);
+			Assert.Contains("30", Numbers());
+			Assert.Equal(shots, Numbers().Count(n => n == "20"));
+		}
+
 		// J48: Scene #7's spawner sends out six UFOs, Enemy1..Enemy6, from 5 s every 10 s, and no more.
 		[Fact]
 		public void SpawnerOfScene7SendsSixUfos()
