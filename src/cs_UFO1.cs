@@ -105,7 +105,7 @@ public class cs_UFO1 : MonoBehaviour {
 		RaycastHit2D Team1 = Physics2D.Linecast (StartRay.position, airRay.position, 1 << LayerMask.NameToLayer ("Team"));
 		
 		if (Team1) {
-			// Stores the hit transform so AirFire can pass its name to the bullet.
+			// Stores the hit transform so AirFire can pass its object to the bullet.
 			Target = Team1.transform;
 			float dis = Vector2.Distance(transform.position,Team1.transform.position);
 			return true;
@@ -151,9 +151,8 @@ public class cs_UFO1 : MonoBehaviour {
 			GameObject bu = Instantiate (Bullet, StartRay.position, Quaternion.identity)as GameObject;
 			GameObject effFire = Instantiate (fireEff, StartRay.position, Quaternion.identity)as GameObject;
 			
-			// The bullet finds its target again by name, so any object sharing that name may be
-			// picked instead.
-			bu.SendMessage ("bulletSetTarget", Target.name);
+			// The bullet gets the object itself, not its name, which other objects may share.
+			bu.SendMessage ("bulletSetTarget", Target.gameObject);
 			GetComponent<AudioSource> ().clip = s_Fire;
 			GetComponent<AudioSource> ().Play ();
 		}

@@ -40,9 +40,9 @@ public class cs_UFO1Bullet : MonoBehaviour {
 		}
 	}
 
-	void bulletSetTarget(string _target)
+	void bulletSetTarget(GameObject _target)
 	{
-		Target = GameObject.Find (_target);
+		Target = _target;
 	}
 	
 	void OnTriggerEnter2D(Collider2D other){
