@@ -15,6 +15,7 @@ public class cs_EnemyAntiAir : MonoBehaviour {
 
 
 	public string Target;
+	GameObject TargetOBJ;
 	Animator anim;
 	float fireForce = 150;
 	float MoveForce = 0.01f;
@@ -92,10 +93,10 @@ public class cs_EnemyAntiAir : MonoBehaviour {
 		GetComponent<AudioSource>().Play();
 	}
 	void sendDMG(){
-		// Looks the target up by the name LineCast stored; if no object has that name, Target is
-		// null and SendMessage throws.
-		GameObject Target = GameObject.Find(this.Target);
-		Target.SendMessage("hited",new float[]{Damage,0,transform.position.x,0});
+		// Hits the object LineCast last found, not one found again by its name (which several
+		// may share); once it is gone the blow is skipped.
+		GameObject Target = TargetOBJ;
+		if (Target != null) Target.SendMessage("hited",new float[]{Damage,0,transform.position.x,0});
 		anim.SetTrigger("IDEL");
 	}
 	bool LineCast(){
@@ -103,6 +104,7 @@ public class cs_EnemyAntiAir : MonoBehaviour {
 		if (ray) {
 			IsTarget = true;
 			Target = ray.transform.name;
+			TargetOBJ = ray.transform.gameObject;
 			float TargetDistance = Vector2.Distance(this.transform.position,ray.transform.position);
 			return true;
 		}

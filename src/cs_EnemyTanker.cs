@@ -22,6 +22,7 @@ public class cs_EnemyTanker : MonoBehaviour {
 		bool IsMove;
 		bool IsDie;
 		public string Target;
+		GameObject TargetOBJ;
 		public Vector2 fireVector = new Vector2(-1,0.5f);
 		Animator anim;
 		
@@ -145,9 +146,9 @@ public class cs_EnemyTanker : MonoBehaviour {
 		}
 		
 		void sendDMG(){
-			// GameObject.Find needs a unique name; if several objects share Target's name, any one
-			// of them may be hit.
-			GameObject.Find(Target).SendMessage("hited",new float[]{Damage,0,transform.position.x,0});
+			// Hits the object LineCast last found, not one found again by its name (which several
+			// may share); once it is gone the blow is skipped.
+			if(TargetOBJ != null) TargetOBJ.SendMessage("hited",new float[]{Damage,0,transform.position.x,0});
 			anim.SetTrigger("IDEL");
 		}
 
@@ -161,9 +162,11 @@ public class cs_EnemyTanker : MonoBehaviour {
 				float tmpNum=0;
 				if(hitTeam){
 					Target = hitTeam.transform.name;
+					TargetOBJ = hitTeam.transform.gameObject;
 					tmpNum = Vector2.Distance(transform.position,hitTeam.transform.position);
 				}else{
 					Target = hitTeam2.transform.name;
+					TargetOBJ = hitTeam2.transform.gameObject;
 					tmpNum = Vector2.Distance(transform.position,hitTeam2.transform.position);
 				}
 				// Nearer targets get a steeper, shorter lob. A distance of exactly 6.5 or 4.5

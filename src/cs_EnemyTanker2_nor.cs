@@ -20,6 +20,7 @@ public class cs_EnemyTanker2_nor : MonoBehaviour {
 	bool IsDie;
 	bool IsSound;
 	public string Target;
+	GameObject TargetOBJ;
 	Animator anim;
 	public AudioClip S_HitEFF;
 	public AudioClip S_fireEFF;
@@ -73,6 +74,7 @@ public class cs_EnemyTanker2_nor : MonoBehaviour {
 		{
 			IsTarget = true;
 			Target = hitTeam ? hitTeam.transform.name : hitTeam2.transform.name;
+			TargetOBJ = hitTeam ? hitTeam.transform.gameObject : hitTeam2.transform.gameObject;
 			return true;
 		}else
 		{
@@ -127,7 +129,7 @@ public class cs_EnemyTanker2_nor : MonoBehaviour {
 	}
 	
 	void sendDMG(){
-		GameObject.Find(Target).SendMessage("hited",DamArr);
+		if(TargetOBJ != null) TargetOBJ.SendMessage("hited",DamArr);
 	}
 	
 	void OnCollisionEnter2D(Collision2D other){

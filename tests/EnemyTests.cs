@@ -165,6 +165,22 @@ namespace Tests
 			Assert.Contains(damage, Numbers());
 		}
 
+		// J48: the enemy anti-air's blow (sendDMG, an animation event) on a unit it found that has
+		// died since is skipped, without an error.
+		[Fact]
+		public void AntiAirBlowOnAUnitGoneSinceIsSkipped()
+		{
+			Battle(36);
+			gm.teamCoinAmount = 200;
+			World.Click("GM", "team1Button");
+			var antiAir = GameObject.Find("EnemyAntiAir").GetComponent<cs_EnemyAntiAir>();
+			for (int i = 0; i < 3000 && antiAir.Target != "team5"; i++) Engine.Step();
+			GameObject.Find("team5").SendMessage("hited", Dam(1000f));
+			Engine.Run(0.5f);
+			antiAir.gameObject.SendMessage("sendDMG");
+			Assert.DoesNotContain(World.Log, l => l.Contains("Exception"));
+		}
+
 		// J48: Scene #6's air tower shoots 50-damage homing shots at a helicopter bought with GM's
 		// first unit button as it flies over.
 		[Fact]
