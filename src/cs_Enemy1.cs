@@ -201,7 +201,7 @@ public class cs_Enemy1 : MonoBehaviour {
 
 			// Bar width is the HP fraction, e.g. 80 HP hit for 12 leaves 68/80 = 0.85.
 			float a=HP/HPAmount;
-			Vector3 v3= transform.localScale;
+			Vector3 v3= HPBar.transform.localScale;
 			v3.x=a;
 			HPBar.transform.localScale = v3;
 

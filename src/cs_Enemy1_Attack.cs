@@ -223,9 +223,9 @@ public class cs_Enemy1_Attack : MonoBehaviour {
 						}
 						showDamageNumber ();
 						// HP bar width is the remaining fraction, e.g. 60 of 100 gives 0.6; y and
-						// z come from this enemy's scale, not the bar's.
+						// z stay the bar's own.
 						float hp = HP / HPAmount;
-						Vector3 ScaleX = new Vector3 (hp,transform.localScale.y,transform.localScale.z);
+						Vector3 ScaleX = new Vector3 (hp,HPBar.transform.localScale.y,HPBar.transform.localScale.z);
 						HPBar.transform.localScale = ScaleX;
 				}
 	}

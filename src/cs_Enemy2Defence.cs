@@ -172,7 +172,7 @@ public class cs_Enemy2Defence : MonoBehaviour {
 			showDamageNumber ();
 			
 			float hp = HP / HPAmount;
-			Vector3 ScaleX = new Vector3 (hp,transform.localScale.y,transform.localScale.z);
+			Vector3 ScaleX = new Vector3 (hp,HPBar.transform.localScale.y,HPBar.transform.localScale.z);
 			HPBar.transform.localScale = ScaleX;
 		}
 	}

@@ -154,7 +154,7 @@ public class cs_EnemyAntiAir : MonoBehaviour {
 
 			//HP Bar
 			float hpparcent = HP/HPAmount;
-			Vector3 HBarSize = transform.localScale;
+			Vector3 HBarSize = HPBar.transform.localScale;
 			HBarSize.x = hpparcent;
 			HPBar.transform.localScale = HBarSize;
 		}

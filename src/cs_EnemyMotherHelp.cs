@@ -243,7 +243,7 @@ public class cs_EnemyMotherHelp : MonoBehaviour {
 
 			//체력바 설정
 			float tempA = (float)HP /(float)HPAmount;
-			Vector3 tempScale = this.transform.localScale;
+			Vector3 tempScale = HPBar.transform.localScale;
 			tempScale.x = tempA;
 			HPBar.transform.localScale = tempScale;
             }

@@ -208,7 +208,7 @@ public class cs_EnemySelfBoom : MonoBehaviour
 
 			//체력바 설정
 			float tempA = (float)HP /(float)HPAmount;
-			Vector3 tempScale = this.transform.localScale;
+			Vector3 tempScale = HPBar.transform.localScale;
 			tempScale.x = tempA;
 			HPBar.gameObject.transform.localScale = tempScale;
 		}

@@ -209,9 +209,9 @@ public class cs_EnemyTanker : MonoBehaviour {
 				GetComponent<AudioSource>().Play();
 				showDamageNumber();
 				float tmp = HP/HPAmount;
-				Vector3 TMPS = transform.localScale;
-				// HP bar width is remaining HP over max HP, e.g. 300 of 500 gives 0.6, using this
-				// unit's Y and Z scale.
+				Vector3 TMPS = HPBar.transform.localScale;
+				// HP bar width is remaining HP over max HP, e.g. 300 of 500 gives 0.6, keeping the
+				// bar's own Y and Z scale.
 				TMPS.x = tmp;
 				HPBar.transform.localScale = TMPS;
 			}

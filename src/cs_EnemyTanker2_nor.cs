@@ -177,7 +177,7 @@ public class cs_EnemyTanker2_nor : MonoBehaviour {
 			}
 			showDamageNumber();
 			float tmp = HP/HPAmount;
-			Vector3 TMPS = transform.localScale;
+			Vector3 TMPS = HPBar.transform.localScale;
 			TMPS.x = tmp;
 			HPBar.transform.localScale = TMPS;
 		}

@@ -179,7 +179,7 @@ public class cs_Enemy_Stick : MonoBehaviour {
 				Instantiate(CriticalText,tmppos,Quaternion.identity);
 			}
 			float tmp = HP/HPAmount;
-			Vector3 TMPS = transform.localScale;
+			Vector3 TMPS = HPBar.transform.localScale;
 			TMPS.x = tmp;
 			HPBar.transform.localScale = TMPS;
 		}

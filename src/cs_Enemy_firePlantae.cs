@@ -136,10 +136,10 @@ public class cs_Enemy_firePlantae : MonoBehaviour {
 				CriticalTextP.y = transform.position.y + 1.0f;
 				Instantiate (CriticalText, CriticalTextP, Quaternion.identity);
 			}
-			// HP bar width is HP over starting HP, e.g. 90 of 120 gives 0.75; it reuses this
-			// object's y and z scale.
+			// HP bar width is HP over starting HP, e.g. 90 of 120 gives 0.75; it keeps the bar's
+			// own y and z scale.
 			float hpPercentage = (HP / HPAmount);
-			Vector3 scale = this.transform.localScale;
+			Vector3 scale = HPBar.transform.localScale;
 			scale.x = hpPercentage;
 			HPBar.transform.localScale = scale;
 		}

@@ -188,7 +188,7 @@ public class cs_Enemytanker2Attack : MonoBehaviour {
 			showDamageNumber ();
 			// E.g. 550 of 1100 HP gives a bar scaled to 0.5 on x.
 			float hpPercentage = (HP / HPAmount);
-			Vector3 scale = transform.localScale;
+			Vector3 scale = HPBar.localScale;
 			scale.x = hpPercentage;
 			HPBar.localScale = scale;
 		}

@@ -224,7 +224,7 @@ public class cs_UFO1 : MonoBehaviour {
 			// HPAmount is fixed at 300, so a changed public HP will not scale the bar from a full
 			// width of 1.
 			float hpPercentage = (HP / HPAmount);
-			Vector3 scale = transform.localScale;
+			Vector3 scale = HPBar.transform.localScale;
 			scale.x = hpPercentage;
 			HPBar.transform.localScale = scale;
 		}

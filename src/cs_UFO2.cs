@@ -245,9 +245,9 @@ public class cs_UFO2 : MonoBehaviour {
 			}
             showDamageNumber();
 			// Bar width is the remaining HP fraction, e.g. 150 / 300 gives x scale 0.5; the other
-			// axes copy this unit's scale.
+			// axes keep the bar's own scale.
 			float  HPBarNum = HP / HPAmount;
-			Vector3 scale = transform.localScale;
+			Vector3 scale = HPBar.transform.localScale;
 			scale.x = HPBarNum;
 			HPBar.transform.localScale = scale;
 		}
