@@ -57,6 +57,7 @@ public class cs_enemyDamageZone : MonoBehaviour {
     {
         if (other.gameObject.layer == 15)
         {
+            DamArr[2] = this.transform.position.x;
             other.gameObject.SendMessage("hited", DamArr);
         }
     }
