@@ -147,9 +147,11 @@ public class cs_Enemy1 : MonoBehaviour {
 		HitedOBJ=_name;
 	}
 	private void hited(float[] DamArr){
+		if(IsDie) return;
 		HP-=DamArr[0];
 		ShowNum=(int)DamArr[0];
 		if(HP<=0){
+			IsDie=true;
 			showDamageNumber();
 
 			// DamArr[3] equal to 1 marks a critical hit and spawns CriticalText.
@@ -199,7 +201,7 @@ public class cs_Enemy1 : MonoBehaviour {
 
 			// Bar width is the HP fraction, e.g. 80 HP hit for 12 leaves 68/80 = 0.85.
 			float a=HP/HPAmount;
-			Vector3 v3= transform.localScale;
+			Vector3 v3= HPBar.transform.localScale;
 			v3.x=a;
 			HPBar.transform.localScale = v3;
 

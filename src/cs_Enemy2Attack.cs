@@ -206,15 +206,19 @@ public class cs_Enemy2Attack : MonoBehaviour {
 	/// Same hit handling as the other enemies: DamArr is damage, knockback chance, attacker x.
 	/// </summary>
 	void hited(float[] DamArr){
+		if (IsDie) return;
 		HP -= DamArr[0];
 		ShowNum = (int)DamArr [0];
 		if (HP <= 0) {
+						IsDie = true;
 						showDamageNumber ();
 			Vector2 v2 = transform.position;
 			v2.y += 0.5f;
 						GameObject prefab = Instantiate (Eff_meteorite, v2, Quaternion.identity) as GameObject;
 			// Death effect is given a count of 5, more than the small enemy's 2.
 			prefab.SendMessage ("setMaxNum", 5);
+			GameObject GM = GameObject.Find ("GM");
+			if (GM != null) GM.SendMessage ("checkEnemyKill", 1);
 						Destroy (gameObject, 0.1f);
 				} 
 		else {
@@ -233,7 +237,7 @@ public class cs_Enemy2Attack : MonoBehaviour {
 						showDamageNumber ();
 
 						float hp = HP / HPAmount;
-						Vector3 ScaleX = new Vector3 (hp, transform.localScale.y, transform.localScale.z);
+						Vector3 ScaleX = new Vector3 (hp, HPBar.transform.localScale.y, HPBar.transform.localScale.z);
 						HPBar.transform.localScale = ScaleX;
 				}
 	}

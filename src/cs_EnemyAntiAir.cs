@@ -10,10 +10,12 @@ public class cs_EnemyAntiAir : MonoBehaviour {
 	bool IsTarget = false;
 	bool IsFire =false;
 	bool IsMove = false;
+	bool IsDie = false;
 
 
 
 	public string Target;
+	GameObject TargetOBJ;
 	Animator anim;
 	float fireForce = 150;
 	float MoveForce = 0.01f;
@@ -91,10 +93,10 @@ public class cs_EnemyAntiAir : MonoBehaviour {
 		GetComponent<AudioSource>().Play();
 	}
 	void sendDMG(){
-		// Looks the target up by the name LineCast stored; if no object has that name, Target is
-		// null and SendMessage throws.
-		GameObject Target = GameObject.Find(this.Target);
-		Target.SendMessage("hited",new float[]{Damage,0,transform.position.x,0});
+		// Hits the object LineCast last found, not one found again by its name (which several
+		// may share); once it is gone the blow is skipped.
+		GameObject Target = TargetOBJ;
+		if (Target != null) Target.SendMessage("hited",new float[]{Damage,0,transform.position.x,0});
 		anim.SetTrigger("IDEL");
 	}
 	bool LineCast(){
@@ -102,6 +104,7 @@ public class cs_EnemyAntiAir : MonoBehaviour {
 		if (ray) {
 			IsTarget = true;
 			Target = ray.transform.name;
+			TargetOBJ = ray.transform.gameObject;
 			float TargetDistance = Vector2.Distance(this.transform.position,ray.transform.position);
 			return true;
 		}
@@ -114,11 +117,13 @@ public class cs_EnemyAntiAir : MonoBehaviour {
 	/// DamArr layout: [0] damage, [1] knockback chance, [2] attacker x, [3] team damage.
 	/// </summary>
 	void hited(float[] DamArr){
+		if (IsDie) return;
 		HP -= DamArr[0];
 		ShowNum = (int)DamArr[0];
 		// At zero or below the object is destroyed after 0.5 seconds, leaving time for the death
-		// sound; further hits in that window run this again.
+		// sound; IsDie turns away further hits in that window.
 		if (HP <= 0){
+			IsDie = true;
 			Instantiate(desEff, transform.position, Quaternion.identity);
 			GetComponent<AudioSource>().clip = S_DesEFF;
 			GetComponent<AudioSource>().Play();
@@ -149,7 +154,7 @@ public class cs_EnemyAntiAir : MonoBehaviour {
 
 			//HP Bar
 			float hpparcent = HP/HPAmount;
-			Vector3 HBarSize = transform.localScale;
+			Vector3 HBarSize = HPBar.transform.localScale;
 			HBarSize.x = hpparcent;
 			HPBar.transform.localScale = HBarSize;
 		}

@@ -60,6 +60,7 @@ public class cs_EnemySelfBoom : MonoBehaviour
     public tk2dSprite body;     // 적 타입01 의 몸
     public tk2dSprite boom; //자폭 여부
     public bool IsPause;   //
+    private bool IsDie = false;
 
 
     public Transform startRay;
@@ -144,8 +145,8 @@ public class cs_EnemySelfBoom : MonoBehaviour
 		body.color = new Color (1f, 0.07f, 0f);
 
 		yield return new WaitForSeconds(0.2f);
-		// Here the meteor field is switched on as a child object; on death it is instead
-		// instantiated as a copy.
+		// Here the meteor field is switched on as a child object; on death a copy of it is
+		// instantiated and switched on instead.
 		Eff_meteorite.SetActive (true);
 
 		GetComponent<AudioSource>().clip = S_fireEFF;
@@ -159,6 +160,7 @@ public class cs_EnemySelfBoom : MonoBehaviour
 
 	void hited(float [] DamArr)
     {
+        if (IsDie) return;
         HP = HP - DamArr[0];
 
         ShowNum = (int)DamArr[0];
@@ -166,12 +168,14 @@ public class cs_EnemySelfBoom : MonoBehaviour
 		//체력이 0일 경우(죽는 조건)
 		if (HP <= 0)
         {
+            IsDie = true;
             showDamageNumber();
 
 			Vector2 C = this.transform.position;
 			C.y = C.y + 0.5f;
 
 			GameObject Eff = Instantiate(Eff_meteorite, C, Quaternion.identity) as GameObject;
+			Eff.SetActive(true);
 			// Being killed before exploding drops a meteor with a maximum of 5.
 			Eff.SendMessage("setMaxNum", 5);
 
@@ -204,7 +208,7 @@ public class cs_EnemySelfBoom : MonoBehaviour
 
 			//체력바 설정
 			float tempA = (float)HP /(float)HPAmount;
-			Vector3 tempScale = this.transform.localScale;
+			Vector3 tempScale = HPBar.transform.localScale;
 			tempScale.x = tempA;
 			HPBar.gameObject.transform.localScale = tempScale;
 		}

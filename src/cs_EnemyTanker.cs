@@ -20,7 +20,9 @@ public class cs_EnemyTanker : MonoBehaviour {
 		bool IsTarget;				//是否有目標
 		bool IsFire;				//是否正在開火
 		bool IsMove;
+		bool IsDie;
 		public string Target;
+		GameObject TargetOBJ;
 		public Vector2 fireVector = new Vector2(-1,0.5f);
 		Animator anim;
 		
@@ -144,9 +146,9 @@ public class cs_EnemyTanker : MonoBehaviour {
 		}
 		
 		void sendDMG(){
-			// GameObject.Find needs a unique name; if several objects share Target's name, any one
-			// of them may be hit.
-			GameObject.Find(Target).SendMessage("hited",new float[]{Damage,0,transform.position.x,0});
+			// Hits the object LineCast last found, not one found again by its name (which several
+			// may share); once it is gone the blow is skipped.
+			if(TargetOBJ != null) TargetOBJ.SendMessage("hited",new float[]{Damage,0,transform.position.x,0});
 			anim.SetTrigger("IDEL");
 		}
 
@@ -160,9 +162,11 @@ public class cs_EnemyTanker : MonoBehaviour {
 				float tmpNum=0;
 				if(hitTeam){
 					Target = hitTeam.transform.name;
+					TargetOBJ = hitTeam.transform.gameObject;
 					tmpNum = Vector2.Distance(transform.position,hitTeam.transform.position);
 				}else{
 					Target = hitTeam2.transform.name;
+					TargetOBJ = hitTeam2.transform.gameObject;
 					tmpNum = Vector2.Distance(transform.position,hitTeam2.transform.position);
 				}
 				// Nearer targets get a steeper, shorter lob. A distance of exactly 6.5 or 4.5
@@ -186,9 +190,11 @@ public class cs_EnemyTanker : MonoBehaviour {
 		/// DamArr[0] is the damage amount; only that element is read here.
 		/// </summary>
 		void hited(float[] DamArr){
+			if(IsDie) return;
 			HP -= DamArr[0];
 			ShowNum = (int)DamArr[0];
 			if(HP <=0){
+				IsDie = true;
 				showDamageNumber();
 				Vector2 tmpPos = transform.position;
 				tmpPos.y +=0.5f;
@@ -203,9 +209,9 @@ public class cs_EnemyTanker : MonoBehaviour {
 				GetComponent<AudioSource>().Play();
 				showDamageNumber();
 				float tmp = HP/HPAmount;
-				Vector3 TMPS = transform.localScale;
-				// HP bar width is remaining HP over max HP, e.g. 300 of 500 gives 0.6, using this
-				// unit's Y and Z scale.
+				Vector3 TMPS = HPBar.transform.localScale;
+				// HP bar width is remaining HP over max HP, e.g. 300 of 500 gives 0.6, keeping the
+				// bar's own Y and Z scale.
 				TMPS.x = tmp;
 				HPBar.transform.localScale = TMPS;
 			}

@@ -20,6 +20,7 @@ public class cs_EnemyTanker2_nor : MonoBehaviour {
 	bool IsDie;
 	bool IsSound;
 	public string Target;
+	GameObject TargetOBJ;
 	Animator anim;
 	public AudioClip S_HitEFF;
 	public AudioClip S_fireEFF;
@@ -73,6 +74,7 @@ public class cs_EnemyTanker2_nor : MonoBehaviour {
 		{
 			IsTarget = true;
 			Target = hitTeam ? hitTeam.transform.name : hitTeam2.transform.name;
+			TargetOBJ = hitTeam ? hitTeam.transform.gameObject : hitTeam2.transform.gameObject;
 			return true;
 		}else
 		{
@@ -127,7 +129,7 @@ public class cs_EnemyTanker2_nor : MonoBehaviour {
 	}
 	
 	void sendDMG(){
-		GameObject.Find(Target).SendMessage("hited",DamArr);
+		if(TargetOBJ != null) TargetOBJ.SendMessage("hited",DamArr);
 	}
 	
 	void OnCollisionEnter2D(Collision2D other){
@@ -148,9 +150,11 @@ public class cs_EnemyTanker2_nor : MonoBehaviour {
 	}
 	
 	void hited(float[] DamArr){
+		if(IsDie) return;
 		HP -= DamArr[0];
 		ShowNum = (int)DamArr[0];
 		if(HP <=0){
+			IsDie = true;
 			showDamageNumber();
 			Vector2 tmpPos = transform.position;
 			GameObject tmpMet = Instantiate(Eff_meteorite,tmpPos,Quaternion.identity)as GameObject;
@@ -173,7 +177,7 @@ public class cs_EnemyTanker2_nor : MonoBehaviour {
 			}
 			showDamageNumber();
 			float tmp = HP/HPAmount;
-			Vector3 TMPS = transform.localScale;
+			Vector3 TMPS = HPBar.transform.localScale;
 			TMPS.x = tmp;
 			HPBar.transform.localScale = TMPS;
 		}

@@ -110,8 +110,8 @@ public class cs_Enemytanker2Attack : MonoBehaviour {
 	
 	void firePros()
 	{
-		// IsFire stays true until changeBodyColor clears it, so the enemy neither moves nor
-		// re-triggers during the attack.
+		// IsFire stays true until changeBodyColor clears it (or fire, finding the game paused),
+		// so the enemy neither moves nor re-triggers during the attack.
 		IsFire = true;
 		anim.SetTrigger("IDEL");
 		Invoke ("fire", 2.0f);
@@ -122,6 +122,8 @@ public class cs_Enemytanker2Attack : MonoBehaviour {
 			anim.SetTrigger ("FIRE");
 			blade.SetActive (true);
 			body.color = new Color (0.2f, 0, 0);
+		} else {
+			IsFire = false;
 		}
 	}
 	
@@ -154,10 +156,12 @@ public class cs_Enemytanker2Attack : MonoBehaviour {
 	
 	void hited(float[] DamArr)
 	{
+		if (IsDie) return;
 		HP -= DamArr [0];
 		ShowNum = (int)DamArr[0];
 		
 		if (HP <= 0) {
+			IsDie = true;
 			showDamageNumber ();
 			Vector2 v1 = transform.position;
 			GameObject gg = Instantiate (Eff_meteorite,v1, Quaternion.identity)as GameObject;
@@ -184,7 +188,7 @@ public class cs_Enemytanker2Attack : MonoBehaviour {
 			showDamageNumber ();
 			// E.g. 550 of 1100 HP gives a bar scaled to 0.5 on x.
 			float hpPercentage = (HP / HPAmount);
-			Vector3 scale = transform.localScale;
+			Vector3 scale = HPBar.localScale;
 			scale.x = hpPercentage;
 			HPBar.localScale = scale;
 		}

@@ -88,6 +88,9 @@ public class cs_UFO1 : MonoBehaviour {
 				} 
 			} else if (groundCast ()) {
 				groundFireInvoke ();
+				// Nothing is on the air line, so its repeating AirFire stops here as well.
+				CancelInvoke ();
+				IsAirFire = false;
 			} else {
 				move ();
 				// Cancels any repeating AirFire once nothing is in range, so re-entering range
@@ -102,7 +105,7 @@ public class cs_UFO1 : MonoBehaviour {
 		RaycastHit2D Team1 = Physics2D.Linecast (StartRay.position, airRay.position, 1 << LayerMask.NameToLayer ("Team"));
 		
 		if (Team1) {
-			// Stores the hit transform so AirFire can pass its name to the bullet.
+			// Stores the hit transform so AirFire can pass its object to the bullet.
 			Target = Team1.transform;
 			float dis = Vector2.Distance(transform.position,Team1.transform.position);
 			return true;
@@ -148,9 +151,8 @@ public class cs_UFO1 : MonoBehaviour {
 			GameObject bu = Instantiate (Bullet, StartRay.position, Quaternion.identity)as GameObject;
 			GameObject effFire = Instantiate (fireEff, StartRay.position, Quaternion.identity)as GameObject;
 			
-			// The bullet finds its target again by name, so any object sharing that name may be
-			// picked instead.
-			bu.SendMessage ("bulletSetTarget", Target.name);
+			// The bullet gets the object itself, not its name, which other objects may share.
+			bu.SendMessage ("bulletSetTarget", Target.gameObject);
 			GetComponent<AudioSource> ().clip = s_Fire;
 			GetComponent<AudioSource> ().Play ();
 		}
@@ -200,10 +202,12 @@ public class cs_UFO1 : MonoBehaviour {
 	}
 	void hited(float[] DamArr)
 	{		
+		if (IsDie) return;
 		HP -= DamArr [0];
 		ShowNum = (int)DamArr[0];
 
 		if (HP <= 0) {
+			IsDie = true;
 			showDamageNumber();
 			Vector2 v1 = transform.position;
 			v1.y += 0.5f;
@@ -220,7 +224,7 @@ public class cs_UFO1 : MonoBehaviour {
 			// HPAmount is fixed at 300, so a changed public HP will not scale the bar from a full
 			// width of 1.
 			float hpPercentage = (HP / HPAmount);
-			Vector3 scale = transform.localScale;
+			Vector3 scale = HPBar.transform.localScale;
 			scale.x = hpPercentage;
 			HPBar.transform.localScale = scale;
 		}

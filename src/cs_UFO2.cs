@@ -209,9 +209,12 @@ public class cs_UFO2 : MonoBehaviour {
 	/// DamArr holds damage at [0], knockback chance at [1] and the hit source x at [2].
 	/// </summary>
 	void hited(float[] DamArr){
+        if(IsDie) return;
         HP -= DamArr[0];
         ShowNum = (int)DamArr[0];
 		if(HP <= 0){
+            IsDie = true;
+            CancelInvoke();
             showDamageNumber();
             Vector2 hitPos = transform.position;
             hitPos.y += 0.5f;
@@ -242,9 +245,9 @@ public class cs_UFO2 : MonoBehaviour {
 			}
             showDamageNumber();
 			// Bar width is the remaining HP fraction, e.g. 150 / 300 gives x scale 0.5; the other
-			// axes copy this unit's scale.
+			// axes keep the bar's own scale.
 			float  HPBarNum = HP / HPAmount;
-			Vector3 scale = transform.localScale;
+			Vector3 scale = HPBar.transform.localScale;
 			scale.x = HPBarNum;
 			HPBar.transform.localScale = scale;
 		}

@@ -93,6 +93,34 @@ namespace Tests
 			Assert.Equal(1, gm.currentKillEnemyNum);
 		}
 
+		// J41, J43: a further hit in the 0.1 s before the dead unit goes counts no second kill.
+		[Theory]
+		[InlineData(0)]
+		[InlineData(1)]
+		[InlineData(4)]
+		public void HitOnTheDyingUnitCountsNoSecondKill(int unit)
+		{
+			Battle(1);
+			GameObject enemy = Make(unit);
+			enemy.SendMessage("hited", Dam(1000f));
+			enemy.SendMessage("hited", Dam(12f));
+			Engine.Run(0.2f);
+			Assert.Equal(1, gm.currentKillEnemyNum);
+		}
+
+		// J42: the three-arm lobber (GM loads it but makes none, so made here from its prefab) counts
+		// as GM's kill at its death.
+		[Fact]
+		public void ThreeArmLobberCountsAsAKill()
+		{
+			Battle(1);
+			Object.Instantiate((GameObject)Engine.Assets["Prefab/pf_Enemy2_Attack"], new Vector3(20f, 3.1f, 0f), Quaternion.identity);
+			Engine.Step();
+			GameObject.Find("pf_Enemy2_Attack(Clone)").SendMessage("hited", Dam(500f));
+			Engine.Run(0.2f);
+			Assert.Equal(1, gm.currentKillEnemyNum);
+		}
+
 		// J44: the self-bomber that Scene #2 holds walks up to the hero, blasts it with its range and
 		// is gone.
 		[Fact]
@@ -102,6 +130,23 @@ namespace Tests
 			Engine.Run(15f);
 			Assert.Null(GameObject.Find("EnemySelfBoom"));
 			Assert.Equal(new[] { "30" }, Numbers());
+		}
+
+		// J44: the self-bomber killed before its blast leaves its coin burst: the copy of its burst
+		// child, which only the blast would switch on (so made an inactive child here), is switched on.
+		[Fact]
+		public void SelfBomberKilledBeforeItsBlastLeavesItsBurst()
+		{
+			Battle(9);
+			var bomber = GameObject.Find("EnemySelfBoom").GetComponent<cs_EnemySelfBoom>();
+			GameObject burst = (GameObject)Object.Instantiate(bomber.Eff_meteorite, bomber.transform.position, Quaternion.identity);
+			burst.name = "Eff_meteorite";
+			burst.transform.parent = bomber.transform;
+			burst.SetActive(false);
+			bomber.Eff_meteorite = burst;
+			bomber.SendMessage("hited", Dam(150f));
+			Engine.Run(0.3f);
+			Assert.NotNull(GameObject.Find("Eff_meteorite(Clone)"));
 		}
 
 		// J48: the turrets the band scenes hold find the hero on their line and hurt it: the fire
@@ -120,6 +165,22 @@ namespace Tests
 			Assert.Contains(damage, Numbers());
 		}
 
+		// J48: the enemy anti-air's blow (sendDMG, an animation event) on a unit it found that has
+		// died since is skipped, without an error.
+		[Fact]
+		public void AntiAirBlowOnAUnitGoneSinceIsSkipped()
+		{
+			Battle(36);
+			gm.teamCoinAmount = 200;
+			World.Click("GM", "team1Button");
+			var antiAir = GameObject.Find("EnemyAntiAir").GetComponent<cs_EnemyAntiAir>();
+			for (int i = 0; i < 3000 && antiAir.Target != "team5"; i++) Engine.Step();
+			GameObject.Find("team5").SendMessage("hited", Dam(1000f));
+			Engine.Run(0.5f);
+			antiAir.gameObject.SendMessage("sendDMG");
+			Assert.DoesNotContain(World.Log, l => l.Contains("Exception"));
+		}
+
 		// J48: Scene #6's air tower shoots 50-damage homing shots at a helicopter bought with GM's
 		// first unit button as it flies over.
 		[Fact]
@@ -130,6 +191,27 @@ namespace Tests
 			World.Click("GM", "team1Button");
 			Engine.Run(40f);
 			Assert.Contains("50", shown.Where(s => s.at.y > 6f).Select(s => s.text));
+		}
+
+		// J46: UFO1, stopped over the hero, turns from flaming it to firing at a helicopter on its air
+		// line; once the helicopter has flown past, it fires no more 20-damage shots at it.
+		[Fact]
+		public void Ufo1StopsItsAirFireWhenTheHelicopterHasPassed()
+		{
+			Battle(63, 15f, 13);
+			gm.teamCoinAmount = 200;
+			World.Click("GM", "team1Button");
+			Transform ufo = Make(8).transform;
+			GameObject heli = null;
+			for (int i = 0; i < 3000 && (heli == null || heli.transform.position.x < ufo.position.x); i++)
+			{
+				Engine.Step();
+				heli = GameObject.Find("team5");
+			}
+			int shots = Numbers().Count(n => n == "20");
+			Engine.Run(10f);
+			Assert.Contains("30", Numbers());
+			Assert.Equal(shots, Numbers().Count(n => n == "20"));
 		}
 
 		// J48: Scene #7's spawner sends out six UFOs, Enemy1..Enemy6, from 5 s every 10 s, and no more.
@@ -331,6 +413,24 @@ namespace Tests
 			Assert.True(rams >= 2);
 			Assert.Equal(rams + 1, shown.Count(t => t == "Number(Clone) = 20"));
 			Assert.DoesNotContain(World.Log, l => l.Contains("Exception"));
+		}
+
+		// J45: the blade tanker (enemy unit 7), paused in the 2 s between stopping at the hero and
+		// its swing, swings once play goes on.
+		[Fact]
+		public void BladeTankerPausedBeforeItsSwingSwingsAfterThePause()
+		{
+			TankerBattle(7);
+			for (int i = 0; i < 3000 && GameObject.Find("Enemy5") == null; i++) Engine.Step();
+			Transform tanker = GameObject.Find("Enemy5").transform;
+			float x = float.MaxValue;
+			for (int i = 0; i < 3000 && tanker.position.x < x; i++) { x = tanker.position.x; Engine.Step(); }
+			World.Click("GM", "pauseClick");
+			Engine.Run(3f);
+			World.Click("GM", "cancelClick");
+			Engine.Run(3f);
+			Engine.OnText = null;
+			Assert.True(tanker.GetComponent<cs_Enemytanker2Attack>().blade.activeSelf);
 		}
 	}
 }
