@@ -53,6 +53,15 @@ namespace Tests
 			return GameObject.Find("Enemy5");
 		}
 
+		/// <summary>A base or boss that no scene holds, built from its class at x 20 on the enemy layer.</summary>
+		static T Built<T>(string name) where T : MonoBehaviour
+		{
+			GameObject go = Play.Game.Obj(name, null, 20f, 3.1f, 20);
+			Engine.Add<Animator>(go);
+			Engine.Add<AudioSource>(go);
+			return Engine.Add<T>(go);
+		}
+
 		static IEnumerable<string> Numbers() { return shown.Select(s => s.text); }
 
 		static float[] Dam(float d, float knock = 0f) { return new float[] { d, knock, 0f, 0f }; }
@@ -316,10 +325,8 @@ namespace Tests
 		public void LegacyBaseTurnsBossOnStage8AndClearsElsewhere(int stage, bool clears)
 		{
 			Battle(stage);
-			GameObject go = Play.Game.Obj("EnemyStation3", null, 20f, 3.1f, 20);
-			Engine.Add<Animator>(go);
-			Engine.Add<AudioSource>(go);
-			var b = Engine.Add<_cs_EnemyStation_3>(go);
+			var b = Built<_cs_EnemyStation_3>("EnemyStation3");
+			GameObject go = b.gameObject;
 			b.Enemy1 = b.Enemy1_Attack = b.Enemy2 = b.Enemy2_Attack = b.Enemy2_Defence = ((GameObject)Engine.Assets["Prefab/pf_Enemy1"]).transform;
 			Play.Game.Fill(b);
 			Engine.Run(1f);
@@ -336,10 +343,8 @@ namespace Tests
 		public void LegacyBossOfStage8HasItsBarAndDies()
 		{
 			Battle(8);
-			GameObject go = Play.Game.Obj("EnemyStation3", null, 20f, 3.1f, 20);
-			Engine.Add<Animator>(go);
-			Engine.Add<AudioSource>(go);
-			var b = Engine.Add<_cs_EnemyStation_3>(go);
+			var b = Built<_cs_EnemyStation_3>("EnemyStation3");
+			GameObject go = b.gameObject;
 			Play.Game.Fill(b);
 			Engine.Step();
 			go.SendMessage("hited", Dam(500f));
@@ -356,10 +361,9 @@ namespace Tests
 		public void Stage1BossDiesOnce()
 		{
 			Battle(9);
-			GameObject go = Play.Game.Obj("Stage1Boss", null, 20f, 3.1f, 20);
-			Engine.Add<Animator>(go);
-			Engine.Add<AudioSource>(go);
-			Play.Game.Fill(Engine.Add<cs_EnemyStage1Boss>(go));
+			var boss = Built<cs_EnemyStage1Boss>("Stage1Boss");
+			GameObject go = boss.gameObject;
+			Play.Game.Fill(boss);
 			Engine.Step();
 			go.SendMessage("hited", Dam(100f));
 			go.SendMessage("hited", Dam(7f));
