@@ -269,14 +269,14 @@ namespace Tests
 		// Knock-back pushes away from the attacker: one at or left of the unit moves it +0.2, one on
 		// the right -0.2.
 		[Theory]
-		[InlineData("pf_fork", 0.2f)]
-		[InlineData("pf_Bottle", 0.2f)]
-		[InlineData("pf_BoxTank", 0.2f)]
-		[InlineData("pf_Heli", 0.2f)]
-		[InlineData("pf_BoxBottle", 0.2f)]
-		[InlineData("pf_Tanker", 0.2f)]
-		[InlineData("pf_GunTank", 0.2f)]
-		public void KnockBackPushesAwayFromTheAttacker(string prefab, float fromLeft)
+		[InlineData("pf_fork")]
+		[InlineData("pf_Bottle")]
+		[InlineData("pf_BoxTank")]
+		[InlineData("pf_Heli")]
+		[InlineData("pf_BoxBottle")]
+		[InlineData("pf_Tanker")]
+		[InlineData("pf_GunTank")]
+		public void KnockBackPushesAwayFromTheAttacker(string prefab)
 		{
 			GameObject unit = Deploy(prefab);
 			Engine.Create("turnPointZero");
@@ -284,7 +284,7 @@ namespace Tests
 			Engine.Step();
 			float x = unit.transform.position.x;
 			unit.SendMessage("hited", new[] { 1f, 1f, x - 3f, 0f });
-			Assert.Equal(x + fromLeft, unit.transform.position.x, 4);
+			Assert.Equal(x + 0.2f, unit.transform.position.x, 4);
 			unit.SendMessage("hited", new[] { 1f, 1f, x + 3f, 0f });
 			Assert.Equal(x, unit.transform.position.x, 4);
 		}
