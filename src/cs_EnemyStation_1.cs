@@ -88,7 +88,7 @@ public class cs_EnemyStation_1 : MonoBehaviour {
 			
 			Vector2 temppos = transform.position;
 			temppos.y += 0.5f;
-			GameObject TempGameObj = Instantiate(Eff_meteorite, temppos, Quaternion.identity)as GameObject;
+			Instantiate(Eff_meteorite, temppos, Quaternion.identity);
 			// Reaching zero or below signals the stage clear to GM. The object is then destroyed
 			// after 0.1 s.
 			GM.SendMessage("stageClearResult");
@@ -98,7 +98,7 @@ public class cs_EnemyStation_1 : MonoBehaviour {
 		{
 			Vector2 temppos = transform.position;
 			temppos.y += 0.5f;
-			GameObject TempGameObj = Instantiate(hitEff, temppos, Quaternion.identity) as GameObject;
+			Instantiate(hitEff, temppos, Quaternion.identity);
 			
 			GetComponent<AudioSource>().clip = S_HitEFF;
 			GetComponent<AudioSource>().Play();

@@ -123,7 +123,7 @@ public class cs_EnemyStation_2 : MonoBehaviour {
 			BulletEx.SendMessage("setDamage",30f);
 			BulletEx.GetComponent<Rigidbody2D>().AddForce(new Vector2(Random.Range(-1f,-0.7f),0.5f) * FireForce);
 			
-			Transform TempEffect = Instantiate(fireEff,FirePoint.transform.position,Quaternion.identity) as Transform;
+			Instantiate(fireEff,FirePoint.transform.position,Quaternion.identity);
 			GetComponent<AudioSource>().clip = s_Fire;
 			GetComponent<AudioSource>().Play();
 		}
@@ -132,7 +132,6 @@ public class cs_EnemyStation_2 : MonoBehaviour {
 	
 	bool LineCast ()
 	{
-		int Result = 0;
 		RaycastHit2D Hit1 = Physics2D.Linecast (StartRay.position,EndRay.position, 1<< LayerMask.NameToLayer("TeamShield"));
 		RaycastHit2D Hit2 = Physics2D.Linecast (StartRay.position,EndRay.position, 1<< LayerMask.NameToLayer("Team"));
 		
@@ -202,7 +201,7 @@ public class cs_EnemyStation_2 : MonoBehaviour {
 			
 			Vector2 temppos = transform.position;
 			temppos.y += 0.5f;
-			GameObject TempGameObj = Instantiate(Eff_meteorite, temppos, Quaternion.identity)as GameObject;
+			Instantiate(Eff_meteorite, temppos, Quaternion.identity);
 			// Zero or less reports the stage clear to GM and removes the station after 0.1 s.
 			GM.SendMessage("stageClearResult");
 			Destroy(gameObject,0.1f);	
@@ -211,7 +210,7 @@ public class cs_EnemyStation_2 : MonoBehaviour {
 		{
 			Vector2 temppos = transform.position;
 			temppos.y += 0.5f;
-			GameObject TempGameObj = Instantiate(hitEff, temppos, Quaternion.identity) as GameObject;
+			Instantiate(hitEff, temppos, Quaternion.identity);
 			
 			GetComponent<AudioSource>().clip = S_HitEFF;
 			GetComponent<AudioSource>().Play();

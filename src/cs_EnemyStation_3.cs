@@ -130,7 +130,7 @@ public class cs_EnemyStation_3 : MonoBehaviour {
 			// shells fall shorter on some shots.
 			BulletEx.GetComponent<Rigidbody2D>().AddForce(new Vector2(Random.Range(-1f,-0.7f),0.5f) * FireForce);
 			
-			GameObject TempEffect = Instantiate(fireEff,FirePoint1.transform.position,Quaternion.identity) as GameObject;
+			Instantiate(fireEff,FirePoint1.transform.position,Quaternion.identity);
 			GetComponent<AudioSource>().clip = s_Fire;
 			GetComponent<AudioSource>().Play();
 		
@@ -139,7 +139,7 @@ public class cs_EnemyStation_3 : MonoBehaviour {
 			BulletEx.SendMessage("setDamage",35f);
 			BulletEx.GetComponent<Rigidbody2D>().AddForce(new Vector2(Random.Range(-1f,-0.5f),0.5f) * FireForce);
 			
-			TempEffect = Instantiate(fireEff,FirePoint2.transform.position,Quaternion.identity) as GameObject;
+			Instantiate(fireEff,FirePoint2.transform.position,Quaternion.identity);
 			GetComponent<AudioSource>().clip = s_Fire;
 			GetComponent<AudioSource>().Play();
 		}
@@ -221,7 +221,7 @@ public class cs_EnemyStation_3 : MonoBehaviour {
 			
 			Vector2 temppos = transform.position;
 			temppos.y += 0.5f;
-			GameObject TempGameObj = Instantiate(Eff_meteorite, temppos, Quaternion.identity)as GameObject;
+			Instantiate(Eff_meteorite, temppos, Quaternion.identity);
 			// Destruction reports the stage clear to GM. The object is removed after 0.1 s.
 			GM.SendMessage("stageClearResult");
 			Destroy(gameObject,0.1f);	
@@ -230,7 +230,7 @@ public class cs_EnemyStation_3 : MonoBehaviour {
 		{
 			Vector2 temppos = transform.position;
 			temppos.y += 0.5f;
-			GameObject TempGameObj = Instantiate(hitEff, temppos, Quaternion.identity) as GameObject;
+			Instantiate(hitEff, temppos, Quaternion.identity);
 			
 			GetComponent<AudioSource>().clip = S_HitEFF;
 			GetComponent<AudioSource>().Play();

@@ -122,7 +122,7 @@ public class cs_EnemyStation_4 : MonoBehaviour {
 			// The negative x sends the shot to the left with an upward arc. The random x spreads
 			// the two shots apart.
 			BulletPref1.GetComponent<Rigidbody2D>().AddForce((new Vector2(Random.Range(-0.5f,-1),1))*FireForce);
-			Transform effPref1 = Instantiate(fireEff,FirePoint1.transform.position,Quaternion.identity) as Transform;
+			Instantiate(fireEff,FirePoint1.transform.position,Quaternion.identity);
 			GetComponent<AudioSource>().clip = s_Fire;
 			GetComponent<AudioSource>().Play();
 			
@@ -130,7 +130,7 @@ public class cs_EnemyStation_4 : MonoBehaviour {
 			BulletPref2.SendMessage("setDamage",12f);
 			BulletPref2.SendMessage("setDestroyTime",5f);
 			BulletPref2.GetComponent<Rigidbody2D>().AddForce((new Vector2(Random.Range(-1.0f,-1.2f),1))*FireForce);
-			Transform effPref2 = Instantiate(fireEff,FirePoint2.transform.position,Quaternion.identity) as Transform;
+			Instantiate(fireEff,FirePoint2.transform.position,Quaternion.identity);
 			GetComponent<AudioSource>().clip = s_Fire;
 			GetComponent<AudioSource>().Play();
 		}
@@ -145,7 +145,7 @@ public class cs_EnemyStation_4 : MonoBehaviour {
 		BulletPref3.SendMessage("setDamage",30f);
 		BulletPref3.SendMessage("setDestroyTime",5f);
 		BulletPref3.GetComponent<Rigidbody2D>().AddForce((new Vector2(Random.Range(-0.5f,-0.8f),1.5f))*FireForce);
-		Transform effPref3 = Instantiate(fireEff,FirePoint3.transform.position,Quaternion.identity) as Transform;
+		Instantiate(fireEff,FirePoint3.transform.position,Quaternion.identity);
 		GetComponent<AudioSource>().clip = s_Fire;
 		GetComponent<AudioSource>().Play();
 	}
@@ -172,7 +172,7 @@ public class cs_EnemyStation_4 : MonoBehaviour {
 			showDamageNumber();
 			Vector2 pos = transform.position;
 			pos.y +=0.5f;
-			GameObject Effpref = Instantiate(Eff_meteorite,pos,Quaternion.identity) as GameObject;
+			Instantiate(Eff_meteorite,pos,Quaternion.identity);
 			
 			GM.SendMessage("stageClearResult");
 			// The 0.1 s delay leaves the object alive for one more moment after the kill.

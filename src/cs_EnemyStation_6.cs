@@ -130,7 +130,7 @@ public class cs_EnemyStation_6 : MonoBehaviour {
 		// Random.Range is given its bounds high-first. The upward component still falls between
 		// 0.3 and 1.
 		BulletPref.GetComponent<Rigidbody2D>().AddForce((new Vector2(Random.Range(-1.5f,-0.5f),Random.Range(1f,0.3f)))*FireForce);
-		Transform effPref = Instantiate(fireEff,FirePoint5.transform.position,Quaternion.identity) as Transform;
+		Instantiate(fireEff,FirePoint5.transform.position,Quaternion.identity);
 		GetComponent<AudioSource>().clip = s_Fire;
 		GetComponent<AudioSource>().Play();
 	}
@@ -139,7 +139,7 @@ public class cs_EnemyStation_6 : MonoBehaviour {
 		Transform BulletPref = Instantiate(Bullet,FirePoint4.transform.position,Quaternion.identity) as Transform;
 		BulletPref.SendMessage("setDamage",12f);
 		BulletPref.GetComponent<Rigidbody2D>().AddForce((new Vector2(Random.Range(-1.5f,-0.5f),Random.Range(1f,0.3f)))*FireForce);
-		Transform effPref = Instantiate(fireEff,FirePoint4.transform.position,Quaternion.identity) as Transform;
+		Instantiate(fireEff,FirePoint4.transform.position,Quaternion.identity);
 		GetComponent<AudioSource>().clip = s_Fire;
 		GetComponent<AudioSource>().Play();
 	}
@@ -148,7 +148,7 @@ public class cs_EnemyStation_6 : MonoBehaviour {
 		Transform BulletPref = Instantiate(Bullet,FirePoint3.transform.position,Quaternion.identity) as Transform;
 		BulletPref.SendMessage("setDamage",12f);
 		BulletPref.GetComponent<Rigidbody2D>().AddForce((new Vector2(Random.Range(-1.5f,-0.5f),Random.Range(1f,0.3f)))*FireForce);
-		Transform effPref = Instantiate(fireEff,FirePoint3.transform.position,Quaternion.identity) as Transform;
+		Instantiate(fireEff,FirePoint3.transform.position,Quaternion.identity);
 		GetComponent<AudioSource>().clip = s_Fire;
 		GetComponent<AudioSource>().Play();
 	}
@@ -157,7 +157,7 @@ public class cs_EnemyStation_6 : MonoBehaviour {
 		Transform BulletPref = Instantiate(Bullet,FirePoint2.transform.position,Quaternion.identity) as Transform;
 		BulletPref.SendMessage("setDamage",12f);
 		BulletPref.GetComponent<Rigidbody2D>().AddForce((new Vector2(Random.Range(-1.5f,-0.5f),Random.Range(1f,0.3f)))*FireForce);
-		Transform effPref = Instantiate(fireEff,FirePoint2.transform.position,Quaternion.identity) as Transform;
+		Instantiate(fireEff,FirePoint2.transform.position,Quaternion.identity);
 		GetComponent<AudioSource>().clip = s_Fire;
 		GetComponent<AudioSource>().Play();
 	}
@@ -167,7 +167,7 @@ public class cs_EnemyStation_6 : MonoBehaviour {
 		Transform BulletPref = Instantiate(Bullet,FirePoint1.transform.position,head.transform.rotation) as Transform;
 		BulletPref.SendMessage("setDamage",12f);
 		BulletPref.GetComponent<Rigidbody2D>().AddForce((new Vector2(Random.Range(-1.5f,-0.5f),Random.Range(1f,0.3f)))*FireForce);
-		Transform effPref = Instantiate(fireEff,FirePoint1.transform.position,head.transform.rotation) as Transform;
+		Instantiate(fireEff,FirePoint1.transform.position,head.transform.rotation);
 		GetComponent<AudioSource>().clip = s_Fire;
 		GetComponent<AudioSource>().Play();
 	}
@@ -196,7 +196,7 @@ public class cs_EnemyStation_6 : MonoBehaviour {
 			showDamageNumber();
 			Vector2 pos = transform.position;
 			pos.y +=0.5f;
-			GameObject Effpref = Instantiate(Eff_meteorite,pos,Quaternion.identity) as GameObject;
+			Instantiate(Eff_meteorite,pos,Quaternion.identity);
 			
 			GM.SendMessage("stageClearResult");
 			Destroy(this.gameObject,0.1f);

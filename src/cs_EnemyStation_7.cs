@@ -137,17 +137,17 @@ public class cs_EnemyStation_7 : MonoBehaviour {
             // All three shots go left. The first aims lower, with y between 0.1 and 0.5, and the
             // other two between 0.5 and 1.
             BulletPref.GetComponent<Rigidbody2D>().AddForce((new Vector2(-1, Random.Range(0.5f, 0.1f))) * FireForce);
-            Transform effPref = Instantiate(fireEff, FirePoint1.transform.position, Quaternion.identity) as Transform;
+            Instantiate(fireEff, FirePoint1.transform.position, Quaternion.identity);
 
             Transform BulletPref2 = Instantiate(Bullet, FirePoint2.transform.position, Quaternion.identity) as Transform;
             BulletPref2.SendMessage("setDamage", 20f);
             BulletPref2.GetComponent<Rigidbody2D>().AddForce((new Vector2(-1, Random.Range(1f, 0.5f))) * FireForce);
-            Transform effPref2 = Instantiate(fireEff, FirePoint2.transform.position, Quaternion.identity) as Transform;
+            Instantiate(fireEff, FirePoint2.transform.position, Quaternion.identity);
 
             Transform BulletPref3 = Instantiate(Bullet, FirePoint3.transform.position, Quaternion.identity) as Transform;
             BulletPref3.SendMessage("setDamage", 20f);
             BulletPref3.GetComponent<Rigidbody2D>().AddForce((new Vector2(-1, Random.Range(1f, 0.5f))) * FireForce);
-            Transform effPref3 = Instantiate(fireEff, FirePoint3.transform.position, Quaternion.identity) as Transform;
+            Instantiate(fireEff, FirePoint3.transform.position, Quaternion.identity);
             // One sound plays for the whole three-shot volley.
             GetComponent<AudioSource>().clip = s_Fire;
             GetComponent<AudioSource>().Play();
@@ -202,7 +202,7 @@ public class cs_EnemyStation_7 : MonoBehaviour {
             showDamageNumber();
             Vector2 pos = transform.position;
             pos.y += 0.5f;
-            GameObject Effpref = Instantiate(Eff_meteorite, pos, Quaternion.identity) as GameObject;
+            Instantiate(Eff_meteorite, pos, Quaternion.identity);
 
             // The station is removed 0.1 s after the kill.
             Destroy(this.gameObject, 0.1f);

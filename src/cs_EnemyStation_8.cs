@@ -105,7 +105,7 @@ public class cs_EnemyStation_8 : MonoBehaviour {
             Transform BulletPref = Instantiate(Bullet, FirePoint1.transform.position, Quaternion.identity) as Transform;
             // Bullets from fire2 get no setDamage or setDestroyTime message.
             BulletPref.GetComponent<Rigidbody2D>().AddForce((new Vector2(-1, Random.Range(0.5f, 1f))) * FireForce);
-            Transform effPref = Instantiate(fireEff, FirePoint1.transform.position, Quaternion.identity) as Transform;
+            Instantiate(fireEff, FirePoint1.transform.position, Quaternion.identity);
             GetComponent<AudioSource>().clip = s_Fire;
             GetComponent<AudioSource>().Play();
         }
@@ -160,7 +160,7 @@ public class cs_EnemyStation_8 : MonoBehaviour {
             showDamageNumber();
             Vector2 pos = transform.position;
             pos.y += 0.5f;
-            GameObject Effpref = Instantiate(Eff_meteorite, pos, Quaternion.identity) as GameObject;
+            Instantiate(Eff_meteorite, pos, Quaternion.identity);
 
             GM.SendMessage("stageClearResult");
             Destroy(this.gameObject, 0.1f);
