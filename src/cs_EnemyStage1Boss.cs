@@ -114,12 +114,12 @@ public class cs_EnemyStage1Boss : MonoBehaviour
 			C.y = C.y + 0.5f;
 			// Three meteors are placed around the boss: (+0.7,+0.5), (0,+1.0) and (0,+0.5) from
 			// its position.
-			GameObject divEFF0 = Instantiate(Eff_meteorite, C, Quaternion.identity) as GameObject;
+			Instantiate(Eff_meteorite, C, Quaternion.identity);
 			C.x = C.x - 0.7f;
 			C.y = C.y + 0.5f;
-			GameObject divEFF1 = Instantiate(Eff_meteorite, C, Quaternion.identity) as GameObject;
+			Instantiate(Eff_meteorite, C, Quaternion.identity);
 			C.y = C.y - 0.5f;
-			GameObject divEFF2 = Instantiate(Eff_meteorite, C, Quaternion.identity) as GameObject;
+			Instantiate(Eff_meteorite, C, Quaternion.identity);
 			// GM is used without a null check, so a scene without "GM" throws here; IsDie keeps
 			// further hits within the 0.1 s from sending it again.
 			GM.SendMessage("stageClearResult");
@@ -136,7 +136,7 @@ public class cs_EnemyStage1Boss : MonoBehaviour
 			showDamageNumber();
 
 			//체력바 설정
-			float tempA = (float)HP /(float)HPAmount;
+			float tempA = HP / HPAmount;
 			Vector3 tempScale = this.transform.localScale;
 			tempScale.x = tempA;
 			HPBar.gameObject.transform.localScale = tempScale;

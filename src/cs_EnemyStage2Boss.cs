@@ -145,7 +145,7 @@ public class cs_EnemyStage2Boss : MonoBehaviour {
 			BulletEx.GetComponent<Rigidbody2D>().AddForce(new Vector2(Random.Range(-0.4f,-0.8f),2f) * FireForce);
 			BulletEx.SendMessage("setDamage",12f);
 			
-			Transform TempEffect = Instantiate(fireEff,Fire1Point.transform.position,Quaternion.identity) as Transform;
+			Instantiate(fireEff,Fire1Point.transform.position,Quaternion.identity);
 			GetComponent<AudioSource>().clip = s_Fire;
 			GetComponent<AudioSource>().Play();
 			
@@ -153,7 +153,7 @@ public class cs_EnemyStage2Boss : MonoBehaviour {
 			BulletEx.GetComponent<Rigidbody2D>().AddForce(new Vector2(Random.Range(-0.8f,-1.2f),2f) * FireForce);
 			BulletEx.SendMessage("setDamage",12f);
 			
-			TempEffect = Instantiate(fireEff,Fire2Point.transform.position,Quaternion.identity) as Transform;
+			Instantiate(fireEff,Fire2Point.transform.position,Quaternion.identity);
 			GetComponent<AudioSource>().clip = s_Fire;
 			GetComponent<AudioSource>().Play();
 			
@@ -161,7 +161,7 @@ public class cs_EnemyStage2Boss : MonoBehaviour {
 			BulletEx.GetComponent<Rigidbody2D>().AddForce(new Vector2(Random.Range(-1.2f,-1.4f),2f) * FireForce);
 			BulletEx.SendMessage("setDamage",12f);
 			
-			TempEffect = Instantiate(fireEff,Fire3Point.transform.position,Quaternion.identity) as Transform;
+			Instantiate(fireEff,Fire3Point.transform.position,Quaternion.identity);
 			GetComponent<AudioSource>().clip = s_Fire;
 			GetComponent<AudioSource>().Play();
 		}
@@ -192,7 +192,7 @@ public class cs_EnemyStage2Boss : MonoBehaviour {
 			Vector2 temppos = transform.position;
 			temppos.y += 0.5f;
 			// Destruction also reports the stage clear to GM. The object is removed 0.1 s later.
-			GameObject TempGameObj = Instantiate(Eff_Destroy, temppos, Quaternion.identity)as GameObject;
+			Instantiate(Eff_Destroy, temppos, Quaternion.identity);
 			GM.SendMessage("stageClearResult");
 			Destroy(gameObject, 0.1f);	
 		}
@@ -200,7 +200,7 @@ public class cs_EnemyStage2Boss : MonoBehaviour {
 		{
 			Vector2 temppos = transform.position;
 			temppos.y += 0.5f;
-			GameObject TempGameObj = Instantiate(hitEff, temppos, Quaternion.identity) as GameObject;
+			Instantiate(hitEff, temppos, Quaternion.identity);
 			GetComponent<AudioSource>().clip = S_HitEFF;
 			GetComponent<AudioSource>().Play();
 			showDamageNumber();
