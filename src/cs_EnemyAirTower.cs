@@ -44,7 +44,7 @@ public class cs_EnemyAirTower : MonoBehaviour {
 	}
 	void airFire(){
 		GameObject BulletClone = Instantiate (bullet, firePoint.transform.position, Quaternion.identity) as GameObject;
-		GameObject FireEffClone = Instantiate (fireEff, firePoint.transform.position, Quaternion.identity) as GameObject; 
+		Instantiate(fireEff, firePoint.transform.position, Quaternion.identity); 
 		// Target holds a name, not a reference; the bullet gets the string and any lookup by it
 		// finds the first object with that name.
 		BulletClone.SendMessage("bulletSetTarget",Target);

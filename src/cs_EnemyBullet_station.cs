@@ -33,7 +33,7 @@ public class cs_EnemyBullet_station : MonoBehaviour {
 		// Layer 21 is hit here but not by cs_EnemyBullet2.
 		if(other.gameObject.layer == 15 || other.gameObject.layer == 11 || other.gameObject.layer ==13 || other.gameObject.layer == 21){
 			other.gameObject.SendMessage("hited",DamArr);
-			Transform Clone = Instantiate(Eff,transform.position,Quaternion.identity) as Transform;
+			Instantiate(Eff,transform.position,Quaternion.identity);
 
 			// The 0.1 second delay lets the effect spawn before removal; more overlaps in that
 			// window hit again.

@@ -30,7 +30,7 @@ public class cs_EnemyCoinTower : MonoBehaviour {
 		}
 	}
 	void destroy(){
-		GameObject des = Instantiate(EFF_Destroy, transform.position, Quaternion.identity) as GameObject;
+		Instantiate(EFF_Destroy, transform.position, Quaternion.identity);
 		// The 0.5 second delay keeps the tower present while the destroy effect starts.
 		Destroy (this.gameObject,0.5f);
 	}

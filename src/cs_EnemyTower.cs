@@ -142,8 +142,6 @@ public class cs_EnemyTower : MonoBehaviour {
 			IsDie = true;
 			CancelInvoke();
 			showDamageNumber();
-			Vector2 tmp = transform.position;
-			tmp.y +=0.5f;
 			destroy();
 		}else{
 			Vector2 tmpPos2 = transform.position;
@@ -172,9 +170,7 @@ public class cs_EnemyTower : MonoBehaviour {
 	}
 	
 	void destroy(){
-		// Instantiating a Transform prefab "as GameObject" yields null, so tmpMet is always null;
-		// the effect still spawns.
-		GameObject tmpMet = Instantiate(EFF_Destroy,transform.position,Quaternion.identity)as GameObject;
+		Instantiate(EFF_Destroy,transform.position,Quaternion.identity);
 		GetComponent<AudioSource>().clip = S_Destroy;
 		GetComponent<AudioSource>().Play();
 		// A 0.3 second delay lets the destroy sound start before the object is removed.
