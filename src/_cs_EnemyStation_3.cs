@@ -121,9 +121,6 @@ public class _cs_EnemyStation_3 : MonoBehaviour {
 	
 	private void fire(){
 
-		Vector2 v2=transform.position;
-		Vector2 v2_1=transform.position;
-		v2_1.x-=5;
 		Debug.Log("fire");
 
 		GetComponent<AudioSource>().clip=s_Fire;
@@ -210,12 +207,11 @@ public class _cs_EnemyStation_3 : MonoBehaviour {
 			showDamageNumber();
 			Vector2 v3=transform.position;
 			v3.y+=0.5f;
-			GameObject clone=Instantiate(Eff_meteorite,v3,Quaternion.identity) as GameObject;
+			Instantiate(Eff_meteorite,v3,Quaternion.identity);
 			// On stage 8 the base does not die the first time. It becomes the boss with 1000 HP (a
 			// full bar), and the spawned units are removed; the boss then dies as any other base.
 			if(stageNum==8 && !IsChageBoss){
 				GM.SendMessage("stageBossAudioClip",1);
-				v3.y+=0.2f;
 				ChangeBoss();
 				HP=1000;
 				HPAmount=HP;
