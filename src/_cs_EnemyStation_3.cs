@@ -152,31 +152,31 @@ public class _cs_EnemyStation_3 : MonoBehaviour {
 		// Incremented before use, so names fill the slots from 1 upward.
 		EnemyArrNum++;
 		if(EnemyArrNum>=EnemyArr.Length) Array.Resize(ref EnemyArr, EnemyArr.Length*2);
-		// a is 0–9: 0–2 gives Enemy1 (30%), 3–5 Enemy1_Attack (30%), 6–7 Enemy2 (20%), 8
+		// rand is 0–9: 0–2 gives Enemy1 (30%), 3–5 Enemy1_Attack (30%), 6–7 Enemy2 (20%), 8
 		// Enemy2_Attack (10%), 9 Enemy2_Defence (10%).
-		int a = UnityEngine.Random.Range(0,10);
+		int rand = UnityEngine.Random.Range(0,10);
 
 		// The unique name lets hited() find and destroy every spawned unit later.
 		string EnemyName="Enemy"+EnemyNum;
-		if(a<3){
+		if(rand<3){
 			Transform clone = Instantiate(Enemy1,MKPoint.transform.position,Quaternion.identity) as Transform;
 			clone.SendMessage("setEnemyLayerNum",EnemyNum);
 			clone.name=EnemyName;
 			EnemyArr[EnemyArrNum]=EnemyName;
 		}
-		else if(a>=3 && a<6){
+		else if(rand>=3 && rand<6){
 			Transform clone = Instantiate(Enemy1_Attack,MKPoint.transform.position,Quaternion.identity) as Transform;
 			clone.SendMessage("setEnemyLayerNum",EnemyNum);
 			clone.name=EnemyName;
 			EnemyArr[EnemyArrNum]=EnemyName;
 		}
-		else if(a>=6 && a<8){
+		else if(rand>=6 && rand<8){
 			Transform clone = Instantiate(Enemy2,MKPoint.transform.position,Quaternion.identity) as Transform;
 			clone.SendMessage("setEnemyLayerNum",EnemyNum);
 			clone.name=EnemyName;
 			EnemyArr[EnemyArrNum]=EnemyName;
 		}
-		else if(a>=8 && a<9){
+		else if(rand>=8 && rand<9){
 			Transform clone = Instantiate(Enemy2_Attack,MKPoint.transform.position,Quaternion.identity) as Transform;
 			clone.SendMessage("setEnemyLayerNum",EnemyNum);
 			clone.name=EnemyName;
@@ -205,9 +205,9 @@ public class _cs_EnemyStation_3 : MonoBehaviour {
 		ShowNum=(int)DamArr[0];
 		if(HP<=0){
 			showDamageNumber();
-			Vector2 v3=transform.position;
-			v3.y+=0.5f;
-			Instantiate(Eff_meteorite,v3,Quaternion.identity);
+			Vector2 v2=transform.position;
+			v2.y+=0.5f;
+			Instantiate(Eff_meteorite,v2,Quaternion.identity);
 			// On stage 8 the base does not die the first time. It becomes the boss with 1000 HP (a
 			// full bar), and the spawned units are removed; the boss then dies as any other base.
 			if(stageNum==8 && !IsChageBoss){
@@ -247,9 +247,9 @@ public class _cs_EnemyStation_3 : MonoBehaviour {
 			showDamageNumber();
 			// Bar width is the remaining HP fraction, e.g. 300 HP hit for 30 gives 270/300 = 0.9.
 			// The y and z scale come from this base's own transform.
-			float a=HP/HPAmount;
+			float hpPoint=HP/HPAmount;
 			Vector3 v3= transform.localScale;
-			v3.x=a;
+			v3.x=hpPoint;
 			HPBar.transform.localScale = v3;
 
 		}

@@ -24,9 +24,9 @@ public class cs_EnemyAirTower : MonoBehaviour {
 		// shells never trigger firing.
 		RaycastHit2D rayUp = Physics2D.Linecast (airRayStart.position, airRayEnd.position, 1 << LayerMask.NameToLayer ("Team"));
 		if (rayUp) {
-			string Target1 = rayUp.transform.name;
-			GameObject Target2 = GameObject.Find(Target1);
-			Target = Target2.name;
+			string hitName = rayUp.transform.name;
+			GameObject hitObj = GameObject.Find(hitName);
+			Target = hitObj.name;
 			if(!IsFire){
 				// The IsFire guard keeps InvokeRepeating from stacking a new schedule every frame;
 				// first shot after 1 second, then every 2.

@@ -68,10 +68,10 @@ public class cs_EnemyStage1Boss : MonoBehaviour
     {
 		if (!IsPause)
 		{
-			// k is 1 to 9: 1 fires three bullets up-left, left and down-left; 3 to 6 fires one
+			// rand is 1 to 9: 1 fires three bullets up-left, left and down-left; 3 to 6 fires one
 			// bullet left; 2 and 7 to 9 fire one down-left.
-			int k = Random.Range(1, 10);
-			if (k < 2)
+			int rand = Random.Range(1, 10);
+			if (rand < 2)
 			{
 				// Bullets are cloned as Transforms, so bullet must be a prefab with a Rigidbody2D.
 				Transform divBullet0 = Instantiate(bullet, firePoint1.transform.position, Quaternion.identity) as Transform;
@@ -83,7 +83,7 @@ public class cs_EnemyStage1Boss : MonoBehaviour
 				Transform divBullet2 = Instantiate(bullet, firePoint3.transform.position, Quaternion.identity) as Transform;
 				divBullet2.GetComponent<Rigidbody2D>().AddForce(new Vector2(-1, -1) * fireForce);
 			}
-			else if (k > 2 && k < 7)
+			else if (rand > 2 && rand < 7)
 			{
 				Transform divBullet1 = Instantiate(bullet, firePoint2.transform.position, Quaternion.identity) as Transform;
 				divBullet1.GetComponent<Rigidbody2D>().AddForce(new Vector2(-1, 0) * fireForce);
@@ -109,17 +109,17 @@ public class cs_EnemyStage1Boss : MonoBehaviour
 			IsDie = true;
 			showDamageNumber();
 
-			Vector2 C = this.transform.position;
-			C.x = C.x + 0.7f;
-			C.y = C.y + 0.5f;
+			Vector2 pos = this.transform.position;
+			pos.x = pos.x + 0.7f;
+			pos.y = pos.y + 0.5f;
 			// Three meteors are placed around the boss: (+0.7,+0.5), (0,+1.0) and (0,+0.5) from
 			// its position.
-			Instantiate(Eff_meteorite, C, Quaternion.identity);
-			C.x = C.x - 0.7f;
-			C.y = C.y + 0.5f;
-			Instantiate(Eff_meteorite, C, Quaternion.identity);
-			C.y = C.y - 0.5f;
-			Instantiate(Eff_meteorite, C, Quaternion.identity);
+			Instantiate(Eff_meteorite, pos, Quaternion.identity);
+			pos.x = pos.x - 0.7f;
+			pos.y = pos.y + 0.5f;
+			Instantiate(Eff_meteorite, pos, Quaternion.identity);
+			pos.y = pos.y - 0.5f;
+			Instantiate(Eff_meteorite, pos, Quaternion.identity);
 			// GM is used without a null check, so a scene without "GM" throws here; IsDie keeps
 			// further hits within the 0.1 s from sending it again.
 			GM.SendMessage("stageClearResult");
@@ -127,9 +127,9 @@ public class cs_EnemyStage1Boss : MonoBehaviour
 		}
 		else
 		{
-			Vector2 C = this.transform.position;
-			C.y += 0.5f;
-			Instantiate(hitEff, C, Quaternion.identity);
+			Vector2 pos = this.transform.position;
+			pos.y += 0.5f;
+			Instantiate(hitEff, pos, Quaternion.identity);
 			GetComponent<AudioSource>().clip = S_HitEFF;
 			GetComponent<AudioSource>().Play();
 
@@ -144,9 +144,9 @@ public class cs_EnemyStage1Boss : MonoBehaviour
 	}
 	void showDamageNumber()
 	{
-		Vector2 C = this.transform.position;
-		C.y = this.transform.position.y + 1;
-		tk2dTextMesh divNumber = Instantiate(Number, C, Quaternion.identity) as tk2dTextMesh;
+		Vector2 pos = this.transform.position;
+		pos.y = this.transform.position.y + 1;
+		tk2dTextMesh divNumber = Instantiate(Number, pos, Quaternion.identity) as tk2dTextMesh;
 		divNumber.text = ShowNum.ToString();
 		divNumber.Commit();
 	}
