@@ -24,9 +24,9 @@ public class cs_EnemyAirTower : MonoBehaviour {
 		// shells never trigger firing.
 		RaycastHit2D rayUp = Physics2D.Linecast (airRayStart.position, airRayEnd.position, 1 << LayerMask.NameToLayer ("Team"));
 		if (rayUp) {
-			string Target1 = rayUp.transform.name;
-			GameObject Target2 = GameObject.Find(Target1);
-			Target = Target2.name;
+			string hitName = rayUp.transform.name;
+			GameObject hitObj = GameObject.Find(hitName);
+			Target = hitObj.name;
 			if(!IsFire){
 				// The IsFire guard keeps InvokeRepeating from stacking a new schedule every frame;
 				// first shot after 1 second, then every 2.
@@ -44,7 +44,7 @@ public class cs_EnemyAirTower : MonoBehaviour {
 	}
 	void airFire(){
 		GameObject BulletClone = Instantiate (bullet, firePoint.transform.position, Quaternion.identity) as GameObject;
-		GameObject FireEffClone = Instantiate (fireEff, firePoint.transform.position, Quaternion.identity) as GameObject; 
+		Instantiate(fireEff, firePoint.transform.position, Quaternion.identity); 
 		// Target holds a name, not a reference; the bullet gets the string and any lookup by it
 		// finds the first object with that name.
 		BulletClone.SendMessage("bulletSetTarget",Target);
