@@ -1,5 +1,4 @@
 using UnityEngine;
-using Stores;
 
 /// <summary>
 /// Player unit. It moves until its line cast finds an enemy, then fires on a repeating timer. Other
