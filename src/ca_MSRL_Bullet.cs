@@ -21,7 +21,7 @@ public class ca_MSRL_Bullet : MonoBehaviour {
 		if (other.gameObject.layer == 10) {
 			Range.SetActive(true);
 			if(IsBreak==false){
-				Transform boom = (Transform)Instantiate(DesEFF,transform.position,Quaternion.identity);
+				Instantiate(DesEFF,transform.position,Quaternion.identity);
 				IsBreak=true;
 			}
 			Destroy(gameObject,0.1f);

@@ -28,7 +28,7 @@ public class cs_BloomBoom : MonoBehaviour {
 			Destroy(gameObject,0.5f);
 			
 			if(IsBreak==false){
-				GameObject boom = (GameObject)Instantiate(DesEFF,transform.position,Quaternion.identity);
+				Instantiate(DesEFF,transform.position,Quaternion.identity);
 				this.GetComponent<AudioSource>().clip = S_DesEFF;
 				this.GetComponent<AudioSource> ().Play ();
 				IsBreak=true;

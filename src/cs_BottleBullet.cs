@@ -23,7 +23,7 @@ public class cs_BottleBullet : MonoBehaviour {
 			Range.SetActive(true);
 			Destroy(gameObject,0.5f);
 			if(IsBreak==false){
-				Transform boom = (Transform)Instantiate(DesEFF,transform.position,Quaternion.identity);
+				Instantiate(DesEFF,transform.position,Quaternion.identity);
 				this.GetComponent<AudioSource>().clip = S_DesEFF;
 				this.GetComponent<AudioSource> ().Play ();
 				IsBreak=true;

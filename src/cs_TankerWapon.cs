@@ -73,7 +73,7 @@ public class cs_TankerWapon : MonoBehaviour {
 		if (HP <= 0) {
 			IsDie = true;
 			Vector2 POS = transform.position;
-			GameObject DesEff = Instantiate (desEff, POS, Quaternion.identity)as GameObject;
+			Instantiate (desEff, POS, Quaternion.identity);
 			gameObject.GetComponent<AudioSource>().clip =S_DesEFF;
 			GetComponent<AudioSource> ().Play ();
 			Destroy (gameObject,0.1f);

@@ -24,7 +24,7 @@ public class cs_bazoo_bullet : MonoBehaviour {
 			// This flag keeps the effect and sound to one play, even if more colliders enter
 			// during the 0.5 s before removal.
 			if (!IsBreak) {
-				Transform DesEff =  Instantiate (DesEFF, transform.position, Quaternion.identity)as Transform;
+				Instantiate (DesEFF, transform.position, Quaternion.identity);
 				gameObject.GetComponent<AudioSource>().clip =S_DesEFF;
 				GetComponent<AudioSource> ().Play ();
 				IsBreak=true;
