@@ -166,7 +166,7 @@ public class cs_AntiAirTank : MonoBehaviour {
         Vector2 pos = StartRay.transform.position;
         GameObject bullet1 = Instantiate(bullet, pos, Quaternion.identity) as GameObject;
 
-        GameObject fireEff1 = Instantiate(fireEff, pos, Quaternion.identity) as GameObject;
+        Instantiate(fireEff, pos, Quaternion.identity);
         bullet1.SendMessage("bulletSetTarget", Target);
         bullet1.SendMessage("setDamage", Damage);
         GetComponent<AudioSource>().clip = S_fireEFF;
@@ -177,7 +177,7 @@ public class cs_AntiAirTank : MonoBehaviour {
     void groundFire()
     {
 
-        GameObject fireEff1 = Instantiate(groundFireEff, groundFirePoint.transform.position, Quaternion.identity) as GameObject;
+        Instantiate(groundFireEff, groundFirePoint.transform.position, Quaternion.identity);
 
         GetComponent<AudioSource>().clip = S_fireEFF;
         GetComponent<AudioSource>().Play();
@@ -211,7 +211,7 @@ public class cs_AntiAirTank : MonoBehaviour {
             showDamageNumber();
             Vector2 pos = transform.position;
             pos.x += 0.5f;
-            GameObject desEff1 = Instantiate(desEff, pos, Quaternion.identity) as GameObject;
+            Instantiate(desEff, pos, Quaternion.identity);
             // On death the bar drops to zero or below, so its width may turn negative just before
             // removal.
             float HPBarNum = HP / HPAmount;

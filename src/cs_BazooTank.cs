@@ -159,7 +159,7 @@ public class cs_BazooTank : MonoBehaviour {
 
     void fireEFF()
     {
-        var eff = Instantiate(fireEff, firePoint.transform.position, Quaternion.identity) as GameObject;
+        Instantiate(fireEff, firePoint.transform.position, Quaternion.identity);
         GetComponent<AudioSource>().clip = S_fireEFF;
         GetComponent<AudioSource>().Play();
     }
@@ -214,7 +214,7 @@ public class cs_BazooTank : MonoBehaviour {
             }
             Vector2 vec = transform.position;
             vec.x += 0.5f ;
-            var eff = Instantiate(desEff, vec, Quaternion.identity) as GameObject;
+            Instantiate(desEff, vec, Quaternion.identity);
             Destroy(gameObject, 0.1f);
         }
         else

@@ -151,7 +151,7 @@ public class cs_Bloom : MonoBehaviour {
        // Damage goes to the bullet at spawn, so the upgrade value counts only for bullets fired
        // after itemInit.
        bul.SendMessage("setDamage",Damage);
-        var eff = Instantiate(fireEff, pos, Quaternion.identity) as GameObject;
+        Instantiate(fireEff, pos, Quaternion.identity);
 
         GetComponent<AudioSource>().clip = S_fireEFF;
         GetComponent<AudioSource>().Play();
@@ -189,7 +189,7 @@ public class cs_Bloom : MonoBehaviour {
             IsDie = true;
              showDamageNumber();
             Vector2 vec = transform.position;
-            var eff = Instantiate(desEff, vec, Quaternion.identity) as GameObject;
+            Instantiate(desEff, vec, Quaternion.identity);
 			float curHP = HP / HPAmount;
 			Vector3 localScale = transform.localScale;
 			localScale.x = curHP;

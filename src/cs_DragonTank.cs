@@ -210,7 +210,7 @@ public class cs_DragonTank : MonoBehaviour {
             }
             Vector2 vec = transform.position;
             vec.x += 1.0f;
-            var eff = Instantiate(desEff, vec, Quaternion.identity) as GameObject;
+            Instantiate(desEff, vec, Quaternion.identity);
             Destroy(gameObject, 0.1f);
         }
         else

@@ -156,7 +156,7 @@ public class cs_GunTank : MonoBehaviour {
     void fireEFF()
     {
         Vector2 pos = StartRay.transform.position;
-        Transform eff = Instantiate(fireEff, pos, Quaternion.identity) as Transform;
+        Instantiate(fireEff, pos, Quaternion.identity);
     }
 
     void fireEFFSound()
@@ -219,7 +219,7 @@ public class cs_GunTank : MonoBehaviour {
             }
             Vector2 vec = transform.position;
             vec.x += 1.0f;
-            var eff = Instantiate(desEff, vec, Quaternion.identity) as GameObject;
+            Instantiate(desEff, vec, Quaternion.identity);
             Destroy(gameObject, 0.1f);
         }
         else

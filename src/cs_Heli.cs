@@ -251,7 +251,7 @@ public class cs_Heli : MonoBehaviour {
             }
             Vector2 pos = transform.position;
             pos.x += 0.5f;
-            GameObject desClone = Instantiate(desEff, pos, Quaternion.identity) as GameObject;
+            Instantiate(desEff, pos, Quaternion.identity);
             // The short delay gives the damage number and explosion a frame to spawn before
             // removal; IsDie turns away hits within that window.
             Destroy(gameObject, 0.1f);

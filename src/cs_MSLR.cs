@@ -171,7 +171,7 @@ public class cs_MSLR : MonoBehaviour {
 		GameObject BULLET = Instantiate(bullet,EffPos,Quaternion.identity) as GameObject;
 		BULLET.GetComponent<Rigidbody2D>().AddForce(fireVector*FF);
 
-		GameObject FIRE_EFF = Instantiate(fireEff,EffPos,Quaternion.identity) as GameObject;
+		Instantiate(fireEff,EffPos,Quaternion.identity);
 		GetComponent<AudioSource>().clip = S_fireEFF;
 		GetComponent<AudioSource>().Play();
 		
@@ -235,7 +235,7 @@ public class cs_MSLR : MonoBehaviour {
 
 			Vector2 EffPos = transform.position;
 			EffPos.x = EffPos.x+0.5f;
-			GameObject DESEff = Instantiate(desEff,EffPos,Quaternion.identity) as GameObject;
+			Instantiate(desEff,EffPos,Quaternion.identity);
 			
 			Destroy(gameObject,0.1f);
 		

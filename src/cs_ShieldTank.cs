@@ -172,7 +172,7 @@ public class cs_ShieldTank : MonoBehaviour {
 			}
 			Vector2 EffPos = transform.position;
 			EffPos.x = EffPos.x+0.5f;
-			GameObject DESEff = Instantiate(desEff,EffPos,Quaternion.identity) as GameObject;
+			Instantiate(desEff,EffPos,Quaternion.identity);
 			
 			Destroy(gameObject,0.1f);
 			

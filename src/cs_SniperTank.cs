@@ -176,9 +176,7 @@ public class cs_SniperTank : MonoBehaviour {
 	
 	void fireEFF(){
 		
-		// A GameObject prefab cast with as Transform gives null, so FIRE is always null here; the
-		// effect is still spawned.
-		Transform FIRE = Instantiate(fireEff, firePoint.transform.position, Quaternion.identity) as Transform;
+		Instantiate(fireEff, firePoint.transform.position, Quaternion.identity);
 		
 		GameObject BULLET = Instantiate(bullet, firePoint.transform.position, Quaternion.identity) as GameObject;
 		
@@ -241,7 +239,7 @@ public class cs_SniperTank : MonoBehaviour {
 			Vector2 pos = transform.position;
 			pos.x += 0.5f;
 		
-			GameObject DES = Instantiate(desEff, pos, Quaternion.identity) as GameObject;
+			Instantiate(desEff, pos, Quaternion.identity);
 			
 			// The short delay lets the damage number and death effect spawn before the object goes
 			// away.

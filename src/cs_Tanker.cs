@@ -152,7 +152,7 @@ public class cs_Tanker : MonoBehaviour {
 			Vector2 pos = transform.position;
 			pos.x += 1f;
 		
-			GameObject DES = Instantiate(desEff, pos, Quaternion.identity) as GameObject;
+			Instantiate(desEff, pos, Quaternion.identity);
 			
 			Destroy(gameObject, 0.1f);
 		}else{

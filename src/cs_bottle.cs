@@ -176,7 +176,7 @@ public class cs_bottle : MonoBehaviour {
 		Vector2 pos = StartRay.transform.position;
 		pos.y = pos.y + 0.5f;
 		
-		GameObject FIRE = Instantiate(fireEff, pos, Quaternion.identity) as GameObject;
+		Instantiate(fireEff, pos, Quaternion.identity);
 		
 		GetComponent<AudioSource>().clip = S_fireEFF;
 		GetComponent<AudioSource>().Play();
@@ -240,7 +240,7 @@ public class cs_bottle : MonoBehaviour {
 			Vector2 pos = transform.position;
 			pos.y += 0.1f;
 			pos.x += 0.5f;
-			GameObject DES = Instantiate(desEff, pos, Quaternion.identity) as GameObject;
+			Instantiate(desEff, pos, Quaternion.identity);
 			
 			Destroy(gameObject, 0.1f);
 		}else{

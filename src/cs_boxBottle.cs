@@ -244,7 +244,7 @@ public class cs_boxBottle : MonoBehaviour
 			Vector2 pos = this.transform.position;
 			pos.y += 0.5f;
 			pos.x += 0.5f;			
-			GameObject deseffect = Instantiate(desEff,pos,Quaternion.identity) as GameObject;		
+			Instantiate(desEff,pos,Quaternion.identity);		
 			// The object lingers 0.1 s after the number and explosion are spawned.
 			Destroy(this.gameObject,0.1f);
 		}else{

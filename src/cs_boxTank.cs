@@ -164,7 +164,7 @@ public class cs_boxTank : MonoBehaviour
 	//射出特效驅動
 	private void fireEFF(){		
 		Vector2 pos = StartRay.transform.position;
-		GameObject newEFF = Instantiate(fireEff,pos,Quaternion.identity) as GameObject;
+		Instantiate(fireEff,pos,Quaternion.identity);
 		//音效
 		GetComponent<AudioSource>().clip=S_fireEFF;	
        	GetComponent<AudioSource>().Play();	
@@ -216,7 +216,7 @@ public class cs_boxTank : MonoBehaviour
 			Vector2 pos = this.transform.position;
 			pos.y += 0.5f;
 			pos.x += 0.5f;
-			GameObject deseffect = Instantiate(desEff,pos,Quaternion.identity) as GameObject;		
+			Instantiate(desEff,pos,Quaternion.identity);		
 			Destroy(this.gameObject,0.1f);
 		}else{
 			Vector2 pos = this.transform.position;

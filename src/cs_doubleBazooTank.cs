@@ -169,8 +169,8 @@ public class cs_doubleBazooTank : MonoBehaviour
 	
 	//射出特效驅動
 	private void fireEFF(){		
-		Transform newEFFPre = Instantiate(fireEff,firePoint1.transform.position,Quaternion.identity) as Transform;
-		Transform newEFFAft = Instantiate(fireEff,firePoint2.transform.position,Quaternion.identity) as Transform;		
+		Instantiate(fireEff,firePoint1.transform.position,Quaternion.identity);
+		Instantiate(fireEff,firePoint2.transform.position,Quaternion.identity);		
 		GetComponent<AudioSource>().clip=S_fireEFF;	
        	GetComponent<AudioSource>().Play();	
 	}
@@ -214,7 +214,7 @@ public class cs_doubleBazooTank : MonoBehaviour
 			// The explosion spawns 0.5 to the right, at the unit's own height.
 			Vector2 pos = this.transform.position;
 			pos.x += 0.5f;
-			Transform deseffect = Instantiate(desEff,pos,Quaternion.identity) as Transform;		
+			Instantiate(desEff,pos,Quaternion.identity);		
 			Destroy(this.gameObject,0.1f);
 		}else{
 			Vector2 pos = this.transform.position;
