@@ -126,7 +126,6 @@ public class cs_AntiAirTank : MonoBehaviour {
                 // The air target has left the air ray, so its schedule stops.
                 CancelInvoke("fire");
                 IsFire = false;
-                string name = groundHit2D.transform.name;
                 GameObject enemy = groundHit2D.transform.gameObject;
                 groundEnemy = enemy;
                 groundTarget = enemy.name;

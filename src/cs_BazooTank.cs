@@ -166,7 +166,6 @@ public class cs_BazooTank : MonoBehaviour {
 
     bool LineCast()
     {
-        int player_mask = 0;
         RaycastHit2D hit = Physics2D.Linecast(StartRay.position, EndRay.position, 1 << LayerMask.NameToLayer("Enemy"));
         if (hit)
         {

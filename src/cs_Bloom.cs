@@ -165,7 +165,6 @@ public class cs_Bloom : MonoBehaviour {
             IsTarget = true;
 			Target = hit.transform.name;
             TargetObject = hit.transform.gameObject;
-            float distanceToTarget = Vector2.Distance(transform.position, hit.transform.position);
             return true;
         }
         else

@@ -181,7 +181,6 @@ public class cs_DragonTank : MonoBehaviour {
         {
             IsTarget = true;
             Target = hit.transform.name;
-            float distanceToTarget = Vector2.Distance(transform.position, hit.transform.position);
             return true;
         }
         else

@@ -188,7 +188,6 @@ public class cs_GunTank : MonoBehaviour {
             IsTarget = true;
 			Target = hit.transform.name;
             TargetObject = hit.transform.gameObject;
-            float distanceToTarget = Vector2.Distance(transform.position, hit.transform.position);
             return true;
         }
         else

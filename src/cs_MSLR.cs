@@ -188,7 +188,6 @@ public class cs_MSLR : MonoBehaviour {
 	bool LineCast()
 	{
 		
-		int layerMask = 0;
 		RaycastHit2D hit = Physics2D.Linecast(StartRay.position,EndRay.position, 1 << LayerMask.NameToLayer("Enemy"));
 		if(hit)
 		{

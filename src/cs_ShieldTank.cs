@@ -132,13 +132,11 @@ public class cs_ShieldTank : MonoBehaviour {
 	bool LineCast()
 	{
 		
-		int layerMask = 0;
 		RaycastHit2D hit = Physics2D.Linecast(StartRay.position,EndRay.position, 1 << LayerMask.NameToLayer("Enemy"));
 		if(hit)
 		{
 			IsTarget = true;
 			Target = hit.transform.name;
-			float dist = Vector2.Distance(transform.position,hit.transform.position);
 
 			return true;
 		}

@@ -193,8 +193,6 @@ public class cs_SniperTank : MonoBehaviour {
 	
 	bool LineCast(){
 		
-		int layerNum = 0;
-		
 		RaycastHit2D hitinfo = Physics2D.Linecast(StartRay.position, EndRay.position, (1 << LayerMask.NameToLayer("Enemy")));
 		
 		if(hitinfo){
@@ -202,8 +200,6 @@ public class cs_SniperTank : MonoBehaviour {
 			IsTarget = true;
 			
 			Target = hitinfo.transform.name;
-			
-			float Distance = Vector2.Distance(transform.position, hitinfo.transform.position);
 			
 			return true;
 			

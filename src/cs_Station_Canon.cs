@@ -67,8 +67,6 @@ public class cs_Station_Canon : MonoBehaviour {
 	
 	bool LineCast(){
 
-		int layerNum = 0;
-		
 		RaycastHit2D hitinfo = Physics2D.Linecast(startRay.position, groundRay.position, (1 << LayerMask.NameToLayer("Enemy")));
 		
 		if(hitinfo){

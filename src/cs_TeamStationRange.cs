@@ -28,12 +28,10 @@ public class cs_TeamStationRange : MonoBehaviour {
 	/// Only the Enemy layer is tested, and the first enemy hit along the line supplies the name.
 	/// </summary>
 	bool LineCast(){
-		var distance =0;
 		Debug.DrawLine(startRay.position,endRay.position,Color.green);
 		RaycastHit2D hit = Physics2D.Linecast(startRay.position,endRay.position, 1 << LayerMask.NameToLayer("Enemy"));
 		if (hit) {
 			targetName = hit.transform.name;
-			float distanceEn=Vector2.Distance(transform.position, hit.transform.position);
 
 			return true;
 		}

@@ -194,16 +194,12 @@ public class cs_boxBottle : MonoBehaviour
 	
 	//射出特效驅動
 	private void fireEFF(){		
-		Vector2 pos = StartRay.transform.position;		
-		pos.y += 1.5f;
-		pos.x++;					
 		GetComponent<AudioSource>().clip=S_fireEFF;	
        	GetComponent<AudioSource>().Play();	
 	}	
 				
 	//射線偵測
 	private bool LineCast(){
-		int layer_mask = 0;
 		// Only colliders on the "Enemy" layer are detected. The first one hit becomes Target.
 		RaycastHit2D hit = Physics2D.Linecast(StartRay.position,EndRay.position,1 << LayerMask.NameToLayer("Enemy"));		
 		if( hit ){			

@@ -184,15 +184,11 @@ public class cs_boxTank : MonoBehaviour
 	
 	//射線偵測
 	private bool LineCast(){
-		int layer_mask = 0;
 		RaycastHit2D hit = Physics2D.Linecast(StartRay.position,EndRay.position,1 << LayerMask.NameToLayer("Enemy"));		
 		if( hit ){			
 			IsTarget = true;
 			Target = hit.transform.name;
 			TargetObject = hit.transform.gameObject;
-			// The distance is computed but does not affect firing here. This unit has no
-			// FireForce.
-			float dis = Vector2.Distance(this.transform.position, hit.transform.position);
 			return true;
 		}else{			
 			IsTarget = false;

@@ -182,7 +182,6 @@ public class cs_forkTank : MonoBehaviour {
 			IsTarget = true;
 			Target=hit.transform.name;
 			TargetObject=hit.transform.gameObject;
-			float dis=Vector2.Distance(transform.position,hit.transform.position);
 			return true;
 		} else {
 			IsTarget=false;
