@@ -401,7 +401,7 @@ public class cs_Hero_SportsCar : MonoBehaviour {
         CBullet.SendMessage("setDestroyTime", .2f);
         CBullet.SendMessage("setBulletDirection", facingRight);
 
-        GameObject FireSmgClone = Instantiate(FireSmgEff, fire1POS.transform.position, Quaternion.identity) as GameObject;
+        Instantiate(FireSmgEff, fire1POS.transform.position, Quaternion.identity);
         
         audioSource.clip = s_Fire;
         audioSource.Play();
@@ -414,7 +414,7 @@ public class cs_Hero_SportsCar : MonoBehaviour {
         CBullet.SendMessage("setDestroyTime", .2f);
         CBullet.SendMessage("setBulletDirection", facingRight);
 
-        GameObject FireSmgClone = Instantiate(FireSmgEff, fire2POS.transform.position, Quaternion.identity) as GameObject;
+        Instantiate(FireSmgEff, fire2POS.transform.position, Quaternion.identity);
         
         audioSource.clip = s_Fire;
         audioSource.Play();
@@ -432,9 +432,9 @@ public class cs_Hero_SportsCar : MonoBehaviour {
             MP -= MPCost;
 
             // E.g. 150 MP at cost 30 leaves 120, so the bars scale to 0.8.
-            float a = MP / startMP;
+            float MPBarNum = MP / startMP;
             Vector3 theScale = transform.localScale;
-            theScale.x = a;
+            theScale.x = MPBarNum;
             MPBar.transform.localScale = theScale;
 
             interfaceMPText.text = MP.ToString() + "/" + startMP.ToString();
@@ -642,7 +642,7 @@ public class cs_Hero_SportsCar : MonoBehaviour {
             interfaceHP.transform.localScale = theScale;
         }
         
-        GameObject hitEff1Clon = Instantiate(hitEFF1, transform.position, Quaternion.identity) as GameObject;
+        Instantiate(hitEFF1, transform.position, Quaternion.identity);
 
         // Dead blocks a second Die call from later hits during the 0.5 s destroy delay; stageClear
         // also sets it and stops the death sound.

@@ -369,10 +369,10 @@ public class cs_Hero_Tracktor : MonoBehaviour {
 			GM.SendMessage("setSkillTime");
 			anim.SetTrigger("SPECIAL");
 			MP = MP - MPCost;
-			float xx = MP/startMP;
+			float MPBarNum = MP/startMP;
 
 			Vector3 mpBar = transform.localScale;
-			mpBar.x = xx;
+			mpBar.x = MPBarNum;
 			MPBar.transform.localScale=mpBar;
 			interfaceMPText.text = MP.ToString()+"/"+startMP.ToString();
 			interfaceMP.transform.localScale = mpBar;
@@ -386,9 +386,9 @@ public class cs_Hero_Tracktor : MonoBehaviour {
 		HP = startHP;
 
 		HPBarNum = HP/startHP;
-		Vector3 mpBar = transform.localScale;
-		mpBar.x = HPBarNum;
-		HPBar.transform.localScale=mpBar;
+		Vector3 hpBar = transform.localScale;
+		hpBar.x = HPBarNum;
+		HPBar.transform.localScale=hpBar;
 
 	}
 
@@ -457,12 +457,12 @@ public class cs_Hero_Tracktor : MonoBehaviour {
 			HP++;
 		
 			HPBarNum = HP/startHP;
-			Vector3 mpBar = transform.localScale;
-			mpBar.x = HPBarNum;
-			HPBar.transform.localScale=mpBar;
-			int xx = (int)HP;
-			interfaceHPText.text = xx.ToString()+"/"+startHP.ToString();
-			interfaceHP.transform.localScale = mpBar;
+			Vector3 hpBar = transform.localScale;
+			hpBar.x = HPBarNum;
+			HPBar.transform.localScale=hpBar;
+			int newHP = (int)HP;
+			interfaceHPText.text = newHP.ToString()+"/"+startHP.ToString();
+			interfaceHP.transform.localScale = hpBar;
 
 		}
 
@@ -471,9 +471,9 @@ public class cs_Hero_Tracktor : MonoBehaviour {
 		{
 			MP = MP + 2.0f;
 		
-			float xx = MP/startMP;
+			float MPBarNum = MP/startMP;
 			Vector3 mpBar = transform.localScale;
-			mpBar.x = xx;
+			mpBar.x = MPBarNum;
 			MPBar.transform.localScale=mpBar;
 			interfaceMPText.text = MP.ToString()+"/"+startMP.ToString();
 			interfaceMP.transform.localScale = mpBar;
@@ -493,12 +493,12 @@ public class cs_Hero_Tracktor : MonoBehaviour {
 			{
 				HP++;
 				HPBarNum = HP/startHP;
-				Vector3 mpBar = transform.localScale;
-				mpBar.x = HPBarNum;
-				HPBar.transform.localScale=mpBar;
-				int xx = (int)HP;
-				interfaceHPText.text = xx.ToString()+"/"+startHP.ToString();
-				interfaceHP.transform.localScale = mpBar;
+				Vector3 hpBar = transform.localScale;
+				hpBar.x = HPBarNum;
+				HPBar.transform.localScale=hpBar;
+				int newHP = (int)HP;
+				interfaceHPText.text = newHP.ToString()+"/"+startHP.ToString();
+				interfaceHP.transform.localScale = hpBar;
 				recoverlyHPAmount--;
 
 			}
@@ -528,9 +528,9 @@ public class cs_Hero_Tracktor : MonoBehaviour {
 			if(recoverlyMPAmount>0)
 			{
 				MP++;
-				float xx = MP/startMP;
+				float MPBarNum = MP/startMP;
 				Vector3 mpBar = transform.localScale;
-				mpBar.x = xx;
+				mpBar.x = MPBarNum;
 				MPBar.transform.localScale=mpBar;
 				interfaceMPText.text = MP.ToString()+"/"+startMP.ToString();
 				interfaceMP.transform.localScale = mpBar;
@@ -586,14 +586,14 @@ public class cs_Hero_Tracktor : MonoBehaviour {
 		getText.Commit ();
 
 		HPBarNum = HP/startHP;
-		Vector3 mpBar = transform.localScale;
-		mpBar.x = HPBarNum;
-		HPBar.transform.localScale=mpBar;
-		int xx = (int)HP;
-		interfaceHPText.text = xx.ToString()+"/"+startHP.ToString();
-		interfaceHP.transform.localScale = mpBar;
+		Vector3 hpBar = transform.localScale;
+		hpBar.x = HPBarNum;
+		HPBar.transform.localScale=hpBar;
+		int newHP = (int)HP;
+		interfaceHPText.text = newHP.ToString()+"/"+startHP.ToString();
+		interfaceHP.transform.localScale = hpBar;
 
-		GameObject hitEffNEW = Instantiate(hitEFF1,transform.position,Quaternion.identity) as GameObject;
+		Instantiate(hitEFF1,transform.position,Quaternion.identity);
 		
 		// Dead makes the death sound and Die run once; later hits still lower HP, spawn numbers
 		// and redraw the bars.
@@ -658,7 +658,7 @@ public class cs_Hero_Tracktor : MonoBehaviour {
 		Vector2 EffPos = hitCheck.transform.position;
 		EffPos.x = EffPos.x + 0.5f;
 		EffPos.y = EffPos.y - 0.5f;
-		GameObject FireEffNEW = Instantiate(FireEff,EffPos,Quaternion.identity) as GameObject;
+		Instantiate(FireEff,EffPos,Quaternion.identity);
 	}
 	void soundFireEff()
 	{
