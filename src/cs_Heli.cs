@@ -290,10 +290,10 @@ public class cs_Heli : MonoBehaviour {
             }
 
             // Bar width is the remaining fraction, e.g. 150 of 300 HP gives scale x 0.5.
-            float a = HP / HPAmount;
-            Vector3 b = transform.localScale;
-            b.x = a;
-            HPBar.transform.localScale = b;
+            float HPBarNum = HP / HPAmount;
+            Vector3 scale = transform.localScale;
+            scale.x = HPBarNum;
+            HPBar.transform.localScale = scale;
         }
     }
 

@@ -263,9 +263,9 @@ public class cs_MSLR : MonoBehaviour {
 			// Bar x is HP over the starting HP, for example 150/200 = 0.75, and copies this tank's
 			// y and z scale.
 			float hpp = HP/HPAmount;
-			Vector3 dd = transform.localScale;
-			dd.x = hpp;
-			HPBar.transform.localScale=dd;
+			Vector3 scale = transform.localScale;
+			scale.x = hpp;
+			HPBar.transform.localScale=scale;
 		}
 	}
 

@@ -207,9 +207,9 @@ public class cs_ShieldTank : MonoBehaviour {
 			
 			// Bar x is HP over the 600 starting HP, for example 450/600 = 0.75.
 			float hpp = HP/HPAmount;
-			Vector3 dd = transform.localScale;
-			dd.x = hpp;
-			HPBar.transform.localScale=dd;
+			Vector3 scale = transform.localScale;
+			scale.x = hpp;
+			HPBar.transform.localScale=scale;
 		}
 	}
 

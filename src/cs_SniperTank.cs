@@ -225,11 +225,11 @@ public class cs_SniperTank : MonoBehaviour {
 			// A critical flag of 1 shows the extra text even on the killing blow.
 			if(DamArr[3] == 1){
 				
-				Vector2 pv = transform.position;
+				Vector2 critPos = transform.position;
 				
-				pv.y = transform.position.y + 1f;
+				critPos.y = transform.position.y + 1f;
 				
-				Instantiate(CriticalText, pv, Quaternion.identity);
+				Instantiate(CriticalText, critPos, Quaternion.identity);
 			}
 			
 			Vector2 pos = transform.position;
@@ -266,22 +266,22 @@ public class cs_SniperTank : MonoBehaviour {
 			
 			if(DamArr[3] == 1){
 				
-				Vector2 pv = transform.position;
+				Vector2 critPos = transform.position;
 				
-				pv.y += 1.5f;
-				pv.x += 0.5f;
-				Instantiate(CriticalText, pv, Quaternion.identity);
+				critPos.y += 1.5f;
+				critPos.x += 0.5f;
+				Instantiate(CriticalText, critPos, Quaternion.identity);
 			}
 			
 			// The bar's x scale is the HP fraction, e.g. 90 of 150 gives 0.6; the other axes come
 			// from this unit's scale, not the bar's.
 			float num = HP/HPAmount;
 			
-			Vector3 pos1 = transform.localScale;
+			Vector3 scale = transform.localScale;
 			
-			pos1.x = num;
+			scale.x = num;
 			
-			HPBar.transform.localScale = pos1;
+			HPBar.transform.localScale = scale;
 		}
 	}
 	

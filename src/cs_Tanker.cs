@@ -140,13 +140,13 @@ public class cs_Tanker : MonoBehaviour {
 			
 			if(DamArr[3] == 1){
 				
-				Vector2 pv = transform.position;
+				Vector2 critPos = transform.position;
 				
-				pv.x = pv.x + 1f;
+				critPos.x = critPos.x + 1f;
 				
-				pv.y = pv.y + 2f;
+				critPos.y = critPos.y + 2f;
 				
-				Instantiate(CriticalText, pv, Quaternion.identity);
+				Instantiate(CriticalText, critPos, Quaternion.identity);
 			}
 			
 			Vector2 pos = transform.position;
@@ -179,21 +179,21 @@ public class cs_Tanker : MonoBehaviour {
 			
 			if(DamArr[3] == 1){
 				
-				Vector2 pv = transform.position;
+				Vector2 critPos = transform.position;
 				
-				pv.y += 2f;
-				pv.x += 1f;
-				Instantiate(CriticalText, pv, Quaternion.identity);
+				critPos.y += 2f;
+				critPos.x += 1f;
+				Instantiate(CriticalText, critPos, Quaternion.identity);
 			}
 			
 			// Bar fraction as elsewhere, e.g. 900 of 1200 gives 0.75.
 			float num = HP/HPAmount;
 			
-			Vector3 pos1 = transform.localScale;
+			Vector3 scale = transform.localScale;
 			
-			pos1.x = num;
+			scale.x = num;
 			
-			HPBar.transform.localScale = pos1;
+			HPBar.transform.localScale = scale;
 		}
 	}
 	

@@ -79,9 +79,9 @@ public class cs_TeamStation : MonoBehaviour {
 			
 			levelUPSound();
 			
-			Vector2 PV = HPBar.transform.position;
-			PV.y += 0.5f;
-			HPBar.transform.position = PV;
+			Vector2 barPos = HPBar.transform.position;
+			barPos.y += 0.5f;
+			HPBar.transform.position = barPos;
 		}else if(num == 3){
 			defence = 300;
 			body.SetSprite("60_station3");
@@ -91,9 +91,9 @@ public class cs_TeamStation : MonoBehaviour {
 			
 			levelUPSound();
 			
-			Vector2 PV = HPBar.transform.position;
-			PV.y += 0.5f;
-			HPBar.transform.position = PV;
+			Vector2 barPos = HPBar.transform.position;
+			barPos.y += 0.5f;
+			HPBar.transform.position = barPos;
 		}else{}
 	}
 	
@@ -146,11 +146,11 @@ public class cs_TeamStation : MonoBehaviour {
 			
 			float num1 = HP/HPAmount;
 			
-			Vector3 pos1 = transform.localScale;
+			Vector3 scale = transform.localScale;
 			
-			pos1.x = num1;
+			scale.x = num1;
 			
-			HPBar.transform.localScale = pos1;
+			HPBar.transform.localScale = scale;
 		}
 	}
 	

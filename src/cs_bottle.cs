@@ -230,11 +230,11 @@ public class cs_bottle : MonoBehaviour {
 		
 			if(DamArr[3] == 1){
 				
-				Vector2 pv = transform.position;
+				Vector2 critPos = transform.position;
 				
-				pv.y = pv.y + 1f;
+				critPos.y = critPos.y + 1f;
 				
-				Instantiate(CriticalText, pv, Quaternion.identity);
+				Instantiate(CriticalText, critPos, Quaternion.identity);
 			}
 			
 			Vector2 pos = transform.position;
@@ -267,21 +267,21 @@ public class cs_bottle : MonoBehaviour {
 			
 			if(DamArr[3] == 1){
 				
-				Vector2 pv = transform.position;
+				Vector2 critPos = transform.position;
 				
-				pv.y += 1.5f;
-				pv.x += 0.5f;
-				Instantiate(CriticalText, pv, Quaternion.identity);
+				critPos.y += 1.5f;
+				critPos.x += 0.5f;
+				Instantiate(CriticalText, critPos, Quaternion.identity);
 			}
 			
 			// Bar fraction, e.g. 65 of 130 gives 0.5.
 			float num = HP/HPAmount;
 			
-			Vector3 pos1 = transform.localScale;
+			Vector3 scale = transform.localScale;
 			
-			pos1.x = num;
+			scale.x = num;
 			
-			HPBar.transform.localScale = pos1;
+			HPBar.transform.localScale = scale;
 		}
 	}
 	
