@@ -161,15 +161,15 @@ public class cs_MSLR : MonoBehaviour {
 
 	void fireEFF()
 	{
-		float yy = Random.Range(-0.3f,0.3f);
-		float xx = Random.Range(-10f,10f);
+		float offsetY = Random.Range(-0.3f,0.3f);
+		float forceJitter = Random.Range(-10f,10f);
 		// Launch force varies from 140 to 160 around fireForce 150.
-		float FF = fireForce + xx;
+		float force = fireForce + forceJitter;
 		Vector2 EffPos = StartRay.position;
-		EffPos.y += yy;
+		EffPos.y += offsetY;
 
 		GameObject BULLET = Instantiate(bullet,EffPos,Quaternion.identity) as GameObject;
-		BULLET.GetComponent<Rigidbody2D>().AddForce(fireVector*FF);
+		BULLET.GetComponent<Rigidbody2D>().AddForce(fireVector*force);
 
 		Instantiate(fireEff,EffPos,Quaternion.identity);
 		GetComponent<AudioSource>().clip = S_fireEFF;

@@ -231,7 +231,7 @@ public class cs_ShieldTank : MonoBehaviour {
 	void backForce(float num)
 	{
 		// Knock-back is always 0.1 less than num, so 0.3 moves 0.2 and 0.05 moves -0.05.
-		float aa = num - 0.1f;
-		transform.Translate(new Vector2(aa,0));
+		float push = num - 0.1f;
+		transform.Translate(new Vector2(push,0));
 	}
 }

@@ -42,10 +42,10 @@ public class cs_TankerWapon : MonoBehaviour {
 
 	void OnTriggerEnter2D(Collider2D other){
 		if (other.gameObject.layer==20) {
-			var a = transform.position.x;
+			var x = transform.position.x;
 			// Slot 2 is rewritten on every contact so the receiver gets this object's current x,
 			// not where it was on an earlier hit.
-			DamArr[2] = a;
+			DamArr[2] = x;
 			other.gameObject.SendMessage("hited",DamArr);
 			Debug.Log (other.gameObject.tag);
 		}
@@ -60,8 +60,8 @@ public class cs_TankerWapon : MonoBehaviour {
 	/// </summary>
 	void OnTriggerStay2D(Collider2D other){
 		if (other.gameObject.layer==20) {
-			var a = transform.position.x;
-			DamArr[2] = a;
+			var x = transform.position.x;
+			DamArr[2] = x;
 			other.gameObject.SendMessage("hited",DamArr);
 		}
 

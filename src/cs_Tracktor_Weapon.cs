@@ -55,8 +55,8 @@ public class cs_Tracktor_Weapon : MonoBehaviour {
 			if (CriPro < CriticalProbability) {
 				// The critical bonus is 40% up to just under 50% of Dam. For Dam 30 that is
 				// Range(12, 15), so 12..14, for a total of 42..44.
-				int MinusDam = Random.Range ((int)((Dam / 2) * 0.8), (int)Dam / 2);
-				num = Dam + MinusDam;
+				int bonusDam = Random.Range ((int)((Dam / 2) * 0.8), (int)Dam / 2);
+				num = Dam + bonusDam;
 				DamArr[3]=1;
 			} else {
 				num = Dam;

@@ -242,9 +242,9 @@ public class cs_forkTank : MonoBehaviour {
 		Vector2 pos = transform.position;
 		pos.y += 1;
 		pos.x += 0.5f;
-		tk2dTextMesh a = (tk2dTextMesh)Instantiate (Number, pos, Quaternion.identity);
-		a.text = ShowNum.ToString();
-		a.Commit ();
+		tk2dTextMesh text = (tk2dTextMesh)Instantiate (Number, pos, Quaternion.identity);
+		text.text = ShowNum.ToString();
+		text.Commit ();
 	}
 
 	void destroy(){
