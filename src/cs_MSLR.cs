@@ -116,7 +116,7 @@ public class cs_MSLR : MonoBehaviour {
 	//무브
 	void move()
 	{
-		transform.Translate(new Vector2(0.01f,0));
+		transform.Translate(new Vector2(MoveForce,0));
 		anim.SetTrigger("MOVE");
 		IsMove = true;
 		
