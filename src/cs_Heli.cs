@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Enemy helicopter that patrols between two turn points, fires at whatever its linecast hits on
+/// Team helicopter that patrols between two turn points, fires at whatever its linecast hits on
 /// the "Enemy" layer, and takes damage through the hited message.
 /// </summary>
 public class cs_Heli : MonoBehaviour {

@@ -166,7 +166,7 @@ public class cs_Tanker : MonoBehaviour {
 			GetComponent<AudioSource>().Play();
 			
 			if(DamArr[1] >= Random.Range(0f, 1f)){
-				// Knockback runs opposite to the other units: an attacker at or left of this tank
+				// Knockback runs as in the other units: an attacker at or left of this tank
 				// pushes it right.
 				if(DamArr[2] <= transform.position.x){
 					transform.Translate(new Vector2(0.2f, 0f));
