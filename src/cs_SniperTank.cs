@@ -292,11 +292,11 @@ public class cs_SniperTank : MonoBehaviour {
 		pos.y += 1f;
 		pos.x += 0.5f; 
 		
-		tk2dTextMesh PT = Instantiate(Number, pos	, Quaternion.identity) as tk2dTextMesh;
+		tk2dTextMesh text = Instantiate(Number, pos	, Quaternion.identity) as tk2dTextMesh;
 		
-		PT.text = ShowNum.ToString();
+		text.text = ShowNum.ToString();
 		
-		PT.Commit();
+		text.Commit();
 	}
 	
 	void destroy(){

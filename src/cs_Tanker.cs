@@ -204,11 +204,11 @@ public class cs_Tanker : MonoBehaviour {
 		pos.y += 2f;
 		pos.x += 1f; 
 		
-		tk2dTextMesh PT = Instantiate(Number, pos	, Quaternion.identity) as tk2dTextMesh;
+		tk2dTextMesh text = Instantiate(Number, pos	, Quaternion.identity) as tk2dTextMesh;
 		
-		PT.text = ShowNum.ToString();
+		text.text = ShowNum.ToString();
 		
-		PT.Commit();
+		text.Commit();
 	}
 	
 	void destroy(){

@@ -138,11 +138,11 @@ public class cs_TeamStation : MonoBehaviour {
 			pos.y = hitPoint.position.y + 2f;
 			pos.x = hitPoint.position.x - 0.5f;
 			
-			tk2dTextMesh PT = Instantiate(Number, pos	, Quaternion.identity) as tk2dTextMesh;
+			tk2dTextMesh text = Instantiate(Number, pos	, Quaternion.identity) as tk2dTextMesh;
 			
-			PT.text = ShowNum.ToString();
+			text.text = ShowNum.ToString();
 			
-			PT.Commit();
+			text.Commit();
 			
 			float num1 = HP/HPAmount;
 			
