@@ -159,14 +159,13 @@ public class cs_BazooTank : MonoBehaviour {
 
     void fireEFF()
     {
-        var eff = Instantiate(fireEff, firePoint.transform.position, Quaternion.identity) as GameObject;
+        Instantiate(fireEff, firePoint.transform.position, Quaternion.identity);
         GetComponent<AudioSource>().clip = S_fireEFF;
         GetComponent<AudioSource>().Play();
     }
 
     bool LineCast()
     {
-        int player_mask = 0;
         RaycastHit2D hit = Physics2D.Linecast(StartRay.position, EndRay.position, 1 << LayerMask.NameToLayer("Enemy"));
         if (hit)
         {
@@ -214,7 +213,7 @@ public class cs_BazooTank : MonoBehaviour {
             }
             Vector2 vec = transform.position;
             vec.x += 0.5f ;
-            var eff = Instantiate(desEff, vec, Quaternion.identity) as GameObject;
+            Instantiate(desEff, vec, Quaternion.identity);
             Destroy(gameObject, 0.1f);
         }
         else

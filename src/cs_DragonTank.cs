@@ -181,7 +181,6 @@ public class cs_DragonTank : MonoBehaviour {
         {
             IsTarget = true;
             Target = hit.transform.name;
-            float distanceToTarget = Vector2.Distance(transform.position, hit.transform.position);
             return true;
         }
         else
@@ -210,7 +209,7 @@ public class cs_DragonTank : MonoBehaviour {
             }
             Vector2 vec = transform.position;
             vec.x += 1.0f;
-            var eff = Instantiate(desEff, vec, Quaternion.identity) as GameObject;
+            Instantiate(desEff, vec, Quaternion.identity);
             Destroy(gameObject, 0.1f);
         }
         else

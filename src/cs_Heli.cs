@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Enemy helicopter that patrols between two turn points, fires at whatever its linecast hits on
+/// Team helicopter that patrols between two turn points, fires at whatever its linecast hits on
 /// the "Enemy" layer, and takes damage through the hited message.
 /// </summary>
 public class cs_Heli : MonoBehaviour {
@@ -251,7 +251,7 @@ public class cs_Heli : MonoBehaviour {
             }
             Vector2 pos = transform.position;
             pos.x += 0.5f;
-            GameObject desClone = Instantiate(desEff, pos, Quaternion.identity) as GameObject;
+            Instantiate(desEff, pos, Quaternion.identity);
             // The short delay gives the damage number and explosion a frame to spawn before
             // removal; IsDie turns away hits within that window.
             Destroy(gameObject, 0.1f);
@@ -290,10 +290,10 @@ public class cs_Heli : MonoBehaviour {
             }
 
             // Bar width is the remaining fraction, e.g. 150 of 300 HP gives scale x 0.5.
-            float a = HP / HPAmount;
-            Vector3 b = transform.localScale;
-            b.x = a;
-            HPBar.transform.localScale = b;
+            float HPBarNum = HP / HPAmount;
+            Vector3 scale = transform.localScale;
+            scale.x = HPBarNum;
+            HPBar.transform.localScale = scale;
         }
     }
 

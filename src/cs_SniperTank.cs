@@ -176,9 +176,7 @@ public class cs_SniperTank : MonoBehaviour {
 	
 	void fireEFF(){
 		
-		// A GameObject prefab cast with as Transform gives null, so FIRE is always null here; the
-		// effect is still spawned.
-		Transform FIRE = Instantiate(fireEff, firePoint.transform.position, Quaternion.identity) as Transform;
+		Instantiate(fireEff, firePoint.transform.position, Quaternion.identity);
 		
 		GameObject BULLET = Instantiate(bullet, firePoint.transform.position, Quaternion.identity) as GameObject;
 		
@@ -195,8 +193,6 @@ public class cs_SniperTank : MonoBehaviour {
 	
 	bool LineCast(){
 		
-		int layerNum = 0;
-		
 		RaycastHit2D hitinfo = Physics2D.Linecast(StartRay.position, EndRay.position, (1 << LayerMask.NameToLayer("Enemy")));
 		
 		if(hitinfo){
@@ -204,8 +200,6 @@ public class cs_SniperTank : MonoBehaviour {
 			IsTarget = true;
 			
 			Target = hitinfo.transform.name;
-			
-			float Distance = Vector2.Distance(transform.position, hitinfo.transform.position);
 			
 			return true;
 			
@@ -231,17 +225,17 @@ public class cs_SniperTank : MonoBehaviour {
 			// A critical flag of 1 shows the extra text even on the killing blow.
 			if(DamArr[3] == 1){
 				
-				Vector2 pv = transform.position;
+				Vector2 critPos = transform.position;
 				
-				pv.y = transform.position.y + 1f;
+				critPos.y = transform.position.y + 1f;
 				
-				Instantiate(CriticalText, pv, Quaternion.identity);
+				Instantiate(CriticalText, critPos, Quaternion.identity);
 			}
 			
 			Vector2 pos = transform.position;
 			pos.x += 0.5f;
 		
-			GameObject DES = Instantiate(desEff, pos, Quaternion.identity) as GameObject;
+			Instantiate(desEff, pos, Quaternion.identity);
 			
 			// The short delay lets the damage number and death effect spawn before the object goes
 			// away.
@@ -272,22 +266,22 @@ public class cs_SniperTank : MonoBehaviour {
 			
 			if(DamArr[3] == 1){
 				
-				Vector2 pv = transform.position;
+				Vector2 critPos = transform.position;
 				
-				pv.y += 1.5f;
-				pv.x += 0.5f;
-				Instantiate(CriticalText, pv, Quaternion.identity);
+				critPos.y += 1.5f;
+				critPos.x += 0.5f;
+				Instantiate(CriticalText, critPos, Quaternion.identity);
 			}
 			
 			// The bar's x scale is the HP fraction, e.g. 90 of 150 gives 0.6; the other axes come
 			// from this unit's scale, not the bar's.
 			float num = HP/HPAmount;
 			
-			Vector3 pos1 = transform.localScale;
+			Vector3 scale = transform.localScale;
 			
-			pos1.x = num;
+			scale.x = num;
 			
-			HPBar.transform.localScale = pos1;
+			HPBar.transform.localScale = scale;
 		}
 	}
 	
@@ -298,11 +292,11 @@ public class cs_SniperTank : MonoBehaviour {
 		pos.y += 1f;
 		pos.x += 0.5f; 
 		
-		tk2dTextMesh PT = Instantiate(Number, pos	, Quaternion.identity) as tk2dTextMesh;
+		tk2dTextMesh text = Instantiate(Number, pos	, Quaternion.identity) as tk2dTextMesh;
 		
-		PT.text = ShowNum.ToString();
+		text.text = ShowNum.ToString();
 		
-		PT.Commit();
+		text.Commit();
 	}
 	
 	void destroy(){

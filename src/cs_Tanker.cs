@@ -140,19 +140,19 @@ public class cs_Tanker : MonoBehaviour {
 			
 			if(DamArr[3] == 1){
 				
-				Vector2 pv = transform.position;
+				Vector2 critPos = transform.position;
 				
-				pv.x = pv.x + 1f;
+				critPos.x = critPos.x + 1f;
 				
-				pv.y = pv.y + 2f;
+				critPos.y = critPos.y + 2f;
 				
-				Instantiate(CriticalText, pv, Quaternion.identity);
+				Instantiate(CriticalText, critPos, Quaternion.identity);
 			}
 			
 			Vector2 pos = transform.position;
 			pos.x += 1f;
 		
-			GameObject DES = Instantiate(desEff, pos, Quaternion.identity) as GameObject;
+			Instantiate(desEff, pos, Quaternion.identity);
 			
 			Destroy(gameObject, 0.1f);
 		}else{
@@ -166,7 +166,7 @@ public class cs_Tanker : MonoBehaviour {
 			GetComponent<AudioSource>().Play();
 			
 			if(DamArr[1] >= Random.Range(0f, 1f)){
-				// Knockback runs opposite to the other units: an attacker at or left of this tank
+				// Knockback runs as in the other units: an attacker at or left of this tank
 				// pushes it right.
 				if(DamArr[2] <= transform.position.x){
 					transform.Translate(new Vector2(0.2f, 0f));
@@ -179,21 +179,21 @@ public class cs_Tanker : MonoBehaviour {
 			
 			if(DamArr[3] == 1){
 				
-				Vector2 pv = transform.position;
+				Vector2 critPos = transform.position;
 				
-				pv.y += 2f;
-				pv.x += 1f;
-				Instantiate(CriticalText, pv, Quaternion.identity);
+				critPos.y += 2f;
+				critPos.x += 1f;
+				Instantiate(CriticalText, critPos, Quaternion.identity);
 			}
 			
 			// Bar fraction as elsewhere, e.g. 900 of 1200 gives 0.75.
 			float num = HP/HPAmount;
 			
-			Vector3 pos1 = transform.localScale;
+			Vector3 scale = transform.localScale;
 			
-			pos1.x = num;
+			scale.x = num;
 			
-			HPBar.transform.localScale = pos1;
+			HPBar.transform.localScale = scale;
 		}
 	}
 	
@@ -204,11 +204,11 @@ public class cs_Tanker : MonoBehaviour {
 		pos.y += 2f;
 		pos.x += 1f; 
 		
-		tk2dTextMesh PT = Instantiate(Number, pos	, Quaternion.identity) as tk2dTextMesh;
+		tk2dTextMesh text = Instantiate(Number, pos	, Quaternion.identity) as tk2dTextMesh;
 		
-		PT.text = ShowNum.ToString();
+		text.text = ShowNum.ToString();
 		
-		PT.Commit();
+		text.Commit();
 	}
 	
 	void destroy(){

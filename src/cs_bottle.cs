@@ -176,7 +176,7 @@ public class cs_bottle : MonoBehaviour {
 		Vector2 pos = StartRay.transform.position;
 		pos.y = pos.y + 0.5f;
 		
-		GameObject FIRE = Instantiate(fireEff, pos, Quaternion.identity) as GameObject;
+		Instantiate(fireEff, pos, Quaternion.identity);
 		
 		GetComponent<AudioSource>().clip = S_fireEFF;
 		GetComponent<AudioSource>().Play();
@@ -230,17 +230,17 @@ public class cs_bottle : MonoBehaviour {
 		
 			if(DamArr[3] == 1){
 				
-				Vector2 pv = transform.position;
+				Vector2 critPos = transform.position;
 				
-				pv.y = pv.y + 1f;
+				critPos.y = critPos.y + 1f;
 				
-				Instantiate(CriticalText, pv, Quaternion.identity);
+				Instantiate(CriticalText, critPos, Quaternion.identity);
 			}
 			
 			Vector2 pos = transform.position;
 			pos.y += 0.1f;
 			pos.x += 0.5f;
-			GameObject DES = Instantiate(desEff, pos, Quaternion.identity) as GameObject;
+			Instantiate(desEff, pos, Quaternion.identity);
 			
 			Destroy(gameObject, 0.1f);
 		}else{
@@ -267,21 +267,21 @@ public class cs_bottle : MonoBehaviour {
 			
 			if(DamArr[3] == 1){
 				
-				Vector2 pv = transform.position;
+				Vector2 critPos = transform.position;
 				
-				pv.y += 1.5f;
-				pv.x += 0.5f;
-				Instantiate(CriticalText, pv, Quaternion.identity);
+				critPos.y += 1.5f;
+				critPos.x += 0.5f;
+				Instantiate(CriticalText, critPos, Quaternion.identity);
 			}
 			
 			// Bar fraction, e.g. 65 of 130 gives 0.5.
 			float num = HP/HPAmount;
 			
-			Vector3 pos1 = transform.localScale;
+			Vector3 scale = transform.localScale;
 			
-			pos1.x = num;
+			scale.x = num;
 			
-			HPBar.transform.localScale = pos1;
+			HPBar.transform.localScale = scale;
 		}
 	}
 	
@@ -292,11 +292,11 @@ public class cs_bottle : MonoBehaviour {
 		pos.y += 1f;
 		pos.x += 0.5f; 
 		
-		tk2dTextMesh PT = Instantiate(Number, pos	, Quaternion.identity) as tk2dTextMesh;
+		tk2dTextMesh text = Instantiate(Number, pos	, Quaternion.identity) as tk2dTextMesh;
 		
-		PT.text = ShowNum.ToString();
+		text.text = ShowNum.ToString();
 		
-		PT.Commit();
+		text.Commit();
 	}
 	
 	void destroy(){

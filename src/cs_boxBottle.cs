@@ -194,16 +194,12 @@ public class cs_boxBottle : MonoBehaviour
 	
 	//射出特效驅動
 	private void fireEFF(){		
-		Vector2 pos = StartRay.transform.position;		
-		pos.y += 1.5f;
-		pos.x++;					
 		GetComponent<AudioSource>().clip=S_fireEFF;	
        	GetComponent<AudioSource>().Play();	
 	}	
 				
 	//射線偵測
 	private bool LineCast(){
-		int layer_mask = 0;
 		// Only colliders on the "Enemy" layer are detected. The first one hit becomes Target.
 		RaycastHit2D hit = Physics2D.Linecast(StartRay.position,EndRay.position,1 << LayerMask.NameToLayer("Enemy"));		
 		if( hit ){			
@@ -244,7 +240,7 @@ public class cs_boxBottle : MonoBehaviour
 			Vector2 pos = this.transform.position;
 			pos.y += 0.5f;
 			pos.x += 0.5f;			
-			GameObject deseffect = Instantiate(desEff,pos,Quaternion.identity) as GameObject;		
+			Instantiate(desEff,pos,Quaternion.identity);		
 			// The object lingers 0.1 s after the number and explosion are spawned.
 			Destroy(this.gameObject,0.1f);
 		}else{

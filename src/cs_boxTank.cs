@@ -164,7 +164,7 @@ public class cs_boxTank : MonoBehaviour
 	//射出特效驅動
 	private void fireEFF(){		
 		Vector2 pos = StartRay.transform.position;
-		GameObject newEFF = Instantiate(fireEff,pos,Quaternion.identity) as GameObject;
+		Instantiate(fireEff,pos,Quaternion.identity);
 		//音效
 		GetComponent<AudioSource>().clip=S_fireEFF;	
        	GetComponent<AudioSource>().Play();	
@@ -184,15 +184,11 @@ public class cs_boxTank : MonoBehaviour
 	
 	//射線偵測
 	private bool LineCast(){
-		int layer_mask = 0;
 		RaycastHit2D hit = Physics2D.Linecast(StartRay.position,EndRay.position,1 << LayerMask.NameToLayer("Enemy"));		
 		if( hit ){			
 			IsTarget = true;
 			Target = hit.transform.name;
 			TargetObject = hit.transform.gameObject;
-			// The distance is computed but does not affect firing here. This unit has no
-			// FireForce.
-			float dis = Vector2.Distance(this.transform.position, hit.transform.position);
 			return true;
 		}else{			
 			IsTarget = false;
@@ -216,7 +212,7 @@ public class cs_boxTank : MonoBehaviour
 			Vector2 pos = this.transform.position;
 			pos.y += 0.5f;
 			pos.x += 0.5f;
-			GameObject deseffect = Instantiate(desEff,pos,Quaternion.identity) as GameObject;		
+			Instantiate(desEff,pos,Quaternion.identity);		
 			Destroy(this.gameObject,0.1f);
 		}else{
 			Vector2 pos = this.transform.position;

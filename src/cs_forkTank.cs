@@ -1,5 +1,4 @@
 using UnityEngine;
-using Stores;
 
 /// <summary>
 /// Player unit. It moves until its line cast finds an enemy, then fires on a repeating timer. Other
@@ -183,7 +182,6 @@ public class cs_forkTank : MonoBehaviour {
 			IsTarget = true;
 			Target=hit.transform.name;
 			TargetObject=hit.transform.gameObject;
-			float dis=Vector2.Distance(transform.position,hit.transform.position);
 			return true;
 		} else {
 			IsTarget=false;
@@ -244,9 +242,9 @@ public class cs_forkTank : MonoBehaviour {
 		Vector2 pos = transform.position;
 		pos.y += 1;
 		pos.x += 0.5f;
-		tk2dTextMesh a = (tk2dTextMesh)Instantiate (Number, pos, Quaternion.identity);
-		a.text = ShowNum.ToString();
-		a.Commit ();
+		tk2dTextMesh text = (tk2dTextMesh)Instantiate (Number, pos, Quaternion.identity);
+		text.text = ShowNum.ToString();
+		text.Commit ();
 	}
 
 	void destroy(){

@@ -116,7 +116,7 @@ public class cs_MSLR : MonoBehaviour {
 	//무브
 	void move()
 	{
-		transform.Translate(new Vector2(0.01f,0));
+		transform.Translate(new Vector2(MoveForce,0));
 		anim.SetTrigger("MOVE");
 		IsMove = true;
 		
@@ -161,17 +161,17 @@ public class cs_MSLR : MonoBehaviour {
 
 	void fireEFF()
 	{
-		float yy = Random.Range(-0.3f,0.3f);
-		float xx = Random.Range(-10f,10f);
+		float offsetY = Random.Range(-0.3f,0.3f);
+		float forceJitter = Random.Range(-10f,10f);
 		// Launch force varies from 140 to 160 around fireForce 150.
-		float FF = fireForce + xx;
+		float force = fireForce + forceJitter;
 		Vector2 EffPos = StartRay.position;
-		EffPos.y += yy;
+		EffPos.y += offsetY;
 
 		GameObject BULLET = Instantiate(bullet,EffPos,Quaternion.identity) as GameObject;
-		BULLET.GetComponent<Rigidbody2D>().AddForce(fireVector*FF);
+		BULLET.GetComponent<Rigidbody2D>().AddForce(fireVector*force);
 
-		GameObject FIRE_EFF = Instantiate(fireEff,EffPos,Quaternion.identity) as GameObject;
+		Instantiate(fireEff,EffPos,Quaternion.identity);
 		GetComponent<AudioSource>().clip = S_fireEFF;
 		GetComponent<AudioSource>().Play();
 		
@@ -188,7 +188,6 @@ public class cs_MSLR : MonoBehaviour {
 	bool LineCast()
 	{
 		
-		int layerMask = 0;
 		RaycastHit2D hit = Physics2D.Linecast(StartRay.position,EndRay.position, 1 << LayerMask.NameToLayer("Enemy"));
 		if(hit)
 		{
@@ -235,7 +234,7 @@ public class cs_MSLR : MonoBehaviour {
 
 			Vector2 EffPos = transform.position;
 			EffPos.x = EffPos.x+0.5f;
-			GameObject DESEff = Instantiate(desEff,EffPos,Quaternion.identity) as GameObject;
+			Instantiate(desEff,EffPos,Quaternion.identity);
 			
 			Destroy(gameObject,0.1f);
 		
@@ -264,9 +263,9 @@ public class cs_MSLR : MonoBehaviour {
 			// Bar x is HP over the starting HP, for example 150/200 = 0.75, and copies this tank's
 			// y and z scale.
 			float hpp = HP/HPAmount;
-			Vector3 dd = transform.localScale;
-			dd.x = hpp;
-			HPBar.transform.localScale=dd;
+			Vector3 scale = transform.localScale;
+			scale.x = hpp;
+			HPBar.transform.localScale=scale;
 		}
 	}
 

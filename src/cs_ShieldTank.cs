@@ -132,13 +132,11 @@ public class cs_ShieldTank : MonoBehaviour {
 	bool LineCast()
 	{
 		
-		int layerMask = 0;
 		RaycastHit2D hit = Physics2D.Linecast(StartRay.position,EndRay.position, 1 << LayerMask.NameToLayer("Enemy"));
 		if(hit)
 		{
 			IsTarget = true;
 			Target = hit.transform.name;
-			float dist = Vector2.Distance(transform.position,hit.transform.position);
 
 			return true;
 		}
@@ -172,7 +170,7 @@ public class cs_ShieldTank : MonoBehaviour {
 			}
 			Vector2 EffPos = transform.position;
 			EffPos.x = EffPos.x+0.5f;
-			GameObject DESEff = Instantiate(desEff,EffPos,Quaternion.identity) as GameObject;
+			Instantiate(desEff,EffPos,Quaternion.identity);
 			
 			Destroy(gameObject,0.1f);
 			
@@ -209,9 +207,9 @@ public class cs_ShieldTank : MonoBehaviour {
 			
 			// Bar x is HP over the 600 starting HP, for example 450/600 = 0.75.
 			float hpp = HP/HPAmount;
-			Vector3 dd = transform.localScale;
-			dd.x = hpp;
-			HPBar.transform.localScale=dd;
+			Vector3 scale = transform.localScale;
+			scale.x = hpp;
+			HPBar.transform.localScale=scale;
 		}
 	}
 
@@ -233,7 +231,7 @@ public class cs_ShieldTank : MonoBehaviour {
 	void backForce(float num)
 	{
 		// Knock-back is always 0.1 less than num, so 0.3 moves 0.2 and 0.05 moves -0.05.
-		float aa = num - 0.1f;
-		transform.Translate(new Vector2(aa,0));
+		float push = num - 0.1f;
+		transform.Translate(new Vector2(push,0));
 	}
 }
