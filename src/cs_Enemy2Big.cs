@@ -161,7 +161,7 @@ public class cs_Enemy2Big : MonoBehaviour {
 		bullet.GetComponent<Rigidbody2D> ().AddForce (new Vector2 (-1, 0.8f) * T_Force);
 		bullet.GetComponent<Rigidbody2D> ().gravityScale = 1f;
 		bullet.SendMessage ("setDamage", Damage2);
-		GameObject prefab = Instantiate (fireEFf2, FirePos, Quaternion.identity) as GameObject;
+		Instantiate (fireEFf2, FirePos, Quaternion.identity);
 		GetComponent<AudioSource> ().clip = S_fireEFF2;
 		GetComponent<AudioSource> ().Play ();
 	}

@@ -88,7 +88,7 @@ public class cs_EnemyAntiAir : MonoBehaviour {
 		Vector2 FirePos = StartRay.transform.position;
 		Transform BulletClone = Instantiate (bullet, FirePos, Quaternion.identity) as Transform;
 		BulletClone.GetComponent<Rigidbody2D>().AddForce (new Vector2(-1,1) * Fforce);
-		Transform FireEffClone = Instantiate (fireEff, FirePos, Quaternion.identity) as Transform;
+		Instantiate (fireEff, FirePos, Quaternion.identity);
 		GetComponent<AudioSource>().clip = S_fireEFF;
 		GetComponent<AudioSource>().Play();
 	}

@@ -29,7 +29,7 @@ public class cs_EnemyBigBullet_innerBullet : MonoBehaviour {
 			// IsBreak keeps a second overlap during the 0.1 second delay from spawning another
 			// effect and sound.
 			if(!IsBreak) {
-				GameObject clone = Instantiate(DesEFF,transform.position,Quaternion.identity) as GameObject;
+				Instantiate(DesEFF,transform.position,Quaternion.identity);
 				GetComponent<AudioSource>().clip = S_DesEFF;
 				GetComponent<AudioSource>().Play();
 				IsBreak = true;

@@ -21,7 +21,7 @@ public class cs_EnemyBigBullet_innerBulletBody : MonoBehaviour {
 			Destroy(this.gameObject,0.5f);
 			// Guards against repeat effects while the 0.5 second delayed destroy is pending.
 			if(!IsBreak) {
-				Transform clone = Instantiate(DesEFF,transform.position,Quaternion.identity) as Transform;
+				Instantiate(DesEFF,transform.position,Quaternion.identity);
 				GetComponent<AudioSource>().clip = S_DesEFF;
 				GetComponent<AudioSource>().Play();
 				IsBreak = true;

@@ -83,7 +83,7 @@ public class cs_EnemyBigTank : MonoBehaviour {
 		Vector2 FirePos = firePoint.transform.position;
 		Transform BulletClone = Instantiate (bullet, FirePos, Quaternion.identity) as Transform;
 		BulletClone.GetComponent<Rigidbody2D>().AddForce (new Vector2(-1,0.7f) * SumFF);
-		Transform FireEffClone = Instantiate (fireEff, FirePos, Quaternion.identity) as Transform; 
+		Instantiate (fireEff, FirePos, Quaternion.identity);
 		GetComponent<AudioSource>().clip = S_fireEFF;
 		GetComponent<AudioSource>().Play();
 	}

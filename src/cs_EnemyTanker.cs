@@ -127,19 +127,19 @@ public class cs_EnemyTanker : MonoBehaviour {
 			tmpTile.GetComponent<Rigidbody2D>().AddForce(fireVector * tmpforce);	// 發射力道 * fireTile
 			tmpTile.SendMessage("setDamage",50f);
 			
-			GameObject tmpEff = Instantiate(fireEff,firePos,Quaternion.identity) as GameObject;
+			Instantiate(fireEff,firePos,Quaternion.identity);
 			
 			GameObject tmpTile2 = Instantiate(bullet,firePos,Quaternion.identity) as GameObject;
 			tmpTile2.SendMessage("setDamage",50f);
 			tmpTile2.GetComponent<Rigidbody2D>().AddForce(fireVector * (tmpforce-10));	// 發射力道 * fireTile
 			
-			GameObject tmpEff2 = Instantiate(fireEff,firePos,Quaternion.identity) as GameObject;
+			Instantiate(fireEff,firePos,Quaternion.identity);
 			
 			GameObject tmpTile3 = Instantiate(bullet,firePos,Quaternion.identity) as GameObject;
 			tmpTile3.GetComponent<Rigidbody2D>().AddForce(fireVector * (tmpforce-30));	// 發射力道 * fireTile2
 			tmpTile3.SendMessage("setDamage",50f);
 			
-			GameObject tmpEff3 = Instantiate(fireEff,firePos,Quaternion.identity) as GameObject;
+			Instantiate(fireEff,firePos,Quaternion.identity);
 			
 			GetComponent<AudioSource>().clip = S_fireEFF;
 			GetComponent<AudioSource>().Play();

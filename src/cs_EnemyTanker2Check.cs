@@ -58,7 +58,7 @@ public class cs_EnemyTanker2Check : MonoBehaviour {
 			// The same array is reused on every hit, so receivers see the values as they are at
 			// the time of the call.
 			other.gameObject.SendMessage("hited",DamArr);
-			Transform tmpBull = Instantiate(fireEff1, transform.position, Quaternion.identity) as Transform;
+			Instantiate(fireEff1, transform.position, Quaternion.identity);
 		}else if(other.gameObject.layer == 10){
 		}
 	}

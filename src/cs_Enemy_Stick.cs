@@ -114,7 +114,7 @@ public class cs_Enemy_Stick : MonoBehaviour {
 		Vector3 tmpEffpos = transform.position;
 		tmpEffpos.x += -1.5f;
 		tmpEffpos.y += -0.5f;
-		GameObject tmpEff = Instantiate(fireEff,tmpEffpos,Quaternion.identity)as GameObject;
+		Instantiate(fireEff,tmpEffpos,Quaternion.identity);
 		GetComponent<AudioSource>().clip = s_Fire;
 		GetComponent<AudioSource>().Play();
 	}

@@ -149,7 +149,7 @@ public class cs_UFO1 : MonoBehaviour {
 	{
 		if (!IsDie && !IsPause) {
 			GameObject bu = Instantiate (Bullet, StartRay.position, Quaternion.identity)as GameObject;
-			GameObject effFire = Instantiate (fireEff, StartRay.position, Quaternion.identity)as GameObject;
+			Instantiate (fireEff, StartRay.position, Quaternion.identity);
 			
 			// The bullet gets the object itself, not its name, which other objects may share.
 			bu.SendMessage ("bulletSetTarget", Target.gameObject);

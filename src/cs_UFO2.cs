@@ -185,11 +185,11 @@ public class cs_UFO2 : MonoBehaviour {
             Transform bullet = Instantiate(Bullet, firePoint1.transform.position, Quaternion.identity) as Transform;
             bullet.SendMessage("bulletSetTarget", Target);
             bullet.GetComponent<Rigidbody2D>().AddForce(new Vector2(-0.1f, 1f) * FireForce);
-            Transform effFire1 = Instantiate(fireEff, firePoint1.transform.position, Quaternion.identity) as Transform;
+            Instantiate(fireEff, firePoint1.transform.position, Quaternion.identity);
             Transform bullet2 = Instantiate(Bullet, firePoint1.transform.position, Quaternion.identity) as Transform;
             bullet2.SendMessage("bulletSetTarget", Target);
             bullet2.GetComponent<Rigidbody2D>().AddForce(new Vector2(-0.2f, -1f) * FireForce);
-            Transform effFire2 = Instantiate(fireEff, firePoint1.transform.position, Quaternion.identity) as Transform;
+            Instantiate(fireEff, firePoint1.transform.position, Quaternion.identity);
             GetComponent<AudioSource>().clip = s_Fire;
             GetComponent<AudioSource>().Play();
         }

@@ -24,8 +24,8 @@ public class cs_enemyBulletTypeB_sprite : MonoBehaviour {
     {
         if(other.gameObject.layer == 10)
         {
-            Transform eff = Instantiate(Eff, this.transform.position, Quaternion.identity) as Transform;
-            Transform Eff_damageZone1 = Instantiate(Eff_damageZone, this.transform.position, Quaternion.identity) as Transform; 
+            Instantiate(Eff, this.transform.position, Quaternion.identity);
+            Instantiate(Eff_damageZone, this.transform.position, Quaternion.identity);
             GetComponent<AudioSource>().clip = S_boom;
             GetComponent<AudioSource>().Play();
             // The 0.2 s delay gives the burst sound time to start before the bullet goes.
