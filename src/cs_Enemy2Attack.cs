@@ -140,7 +140,7 @@ public class cs_Enemy2Attack : MonoBehaviour {
 	}
 
 	void fireEFF1(){
-		float r_num = Random.Range (-0.3f, 0.3f);
+		Random.Range (-0.3f, 0.3f); // unused draw, kept for the random sequence
 		float r_num2 = Random.Range (-10f, 10f);
 		// Adds up to plus or minus 10 to the range-based force, e.g. 120 becomes 110 to 130.
 		float T_Force = fireForce + r_num2;
@@ -156,7 +156,7 @@ public class cs_Enemy2Attack : MonoBehaviour {
 		GetComponent<AudioSource> ().Play ();
 	}
 	void fireEFF2(){
-		float r_num = Random.Range (-0.3f, 0.3f);
+		Random.Range (-0.3f, 0.3f); // unused draw, kept for the random sequence
 		float r_num2 = Random.Range (-10f, 10f);
 		float T_Force = fireForce + r_num2;
 		Vector2 FirePos = FirePoint2.transform.position;		

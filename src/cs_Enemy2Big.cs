@@ -150,7 +150,7 @@ public class cs_Enemy2Big : MonoBehaviour {
 	}
 
 	void fireEFF2(){
-		float r_num = Random.Range (-0.3f, 0.3f);
+		Random.Range (-0.3f, 0.3f); // unused draw, kept for the random sequence
 		float r_num2 = Random.Range (-10f, 10f);
 		// Force varies by plus or minus 10 around the fixed 130, e.g. 120 to 140; it is not
 		// range-based here.

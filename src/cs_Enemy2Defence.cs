@@ -115,7 +115,7 @@ public class cs_Enemy2Defence : MonoBehaviour {
 	}
 
 	void fireEFF2(){
-		float r_num = Random.Range (-0.3f, 0.3f);
+		Random.Range (-0.3f, 0.3f); // unused draw, kept for the random sequence
 		float r_num2 = Random.Range (-10f, 10f);
 		float T_Force = fireForce + r_num2;
 		Vector2 FirePos = FirePoint.transform.position;

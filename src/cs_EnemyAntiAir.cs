@@ -80,7 +80,7 @@ public class cs_EnemyAntiAir : MonoBehaviour {
 		}
 	}
 	void fireEFF(){ //실제 애니 방아쇠 
-		float DirectionWeight = Random.Range(-0.3f,0.3f);
+		Random.Range(-0.3f,0.3f); // unused draw, kept for the random sequence
 		float RandomFforce = Random.Range(-10f,10f);
 		// The launch force is 250 plus or minus 10, e.g. 150 + 4 + 100 = 254, applied along (-1,
 		// 1) up and to the left.
