@@ -105,7 +105,6 @@ public class cs_EnemyAntiAir : MonoBehaviour {
 			IsTarget = true;
 			Target = ray.transform.name;
 			TargetOBJ = ray.transform.gameObject;
-			float TargetDistance = Vector2.Distance(this.transform.position,ray.transform.position);
 			return true;
 		}
 		else {

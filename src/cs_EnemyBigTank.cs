@@ -92,7 +92,6 @@ public class cs_EnemyBigTank : MonoBehaviour {
 		if (ray) {
 			IsTarget = true;
 			Target = ray.transform.name;
-			float TargetDistance = Vector2.Distance(this.transform.position,ray.transform.position);
 			return true;
 		}
 		else {

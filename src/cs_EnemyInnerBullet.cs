@@ -31,14 +31,13 @@ public class cs_EnemyInnerBullet : MonoBehaviour {
     }
 
 	/// <summary>
-	/// Trigger handler that reacts only to layer 15; it reads its position but acts on nothing.
+	/// Trigger handler that checks for layer 15 but acts on nothing.
 	/// </summary>
 	void OnTriggerEnter2D(Collider2D other)
 	{
         //해당 레이어에 부딞혔을 경우(적,팀원 공격 레이어)
 		if(other.gameObject.layer == 15)
 		{
-			float posiX = this.transform.position.x;
         }
 
 	}

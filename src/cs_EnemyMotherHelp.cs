@@ -155,7 +155,6 @@ public class cs_EnemyMotherHelp : MonoBehaviour {
 		range.SetActive(true);
 
 		//생성되는 위치에 이펙트 생성
-		Vector2 pos = FirePoint.transform.position;
         fireEff.SetActive(true);
         fireEff2.SetActive(true);
 
@@ -184,7 +183,6 @@ public class cs_EnemyMotherHelp : MonoBehaviour {
 
             //파이어 VFX 타격 포인터 대략적인 위치 임시 적용
             range.transform.position = pHit.transform.position;
-            float dis = Vector2.Distance(transform.position, pHit.transform.position);
 
             return true; // 타격 대상이 있다면 true 반환
 

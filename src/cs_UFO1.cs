@@ -107,7 +107,6 @@ public class cs_UFO1 : MonoBehaviour {
 		if (Team1) {
 			// Stores the hit transform so AirFire can pass its object to the bullet.
 			Target = Team1.transform;
-			float dis = Vector2.Distance(transform.position,Team1.transform.position);
 			return true;
 		} else {			
 			return false;

@@ -148,7 +148,6 @@ public class cs_UFO2 : MonoBehaviour {
 		RaycastHit2D hitEnemy2D = Physics2D.Linecast(StartRay.position,EndRay.position,1<<LayerMask.NameToLayer("Team"));
 		if(hitEnemy2D){
 			Target = hitEnemy2D.transform.name;
-			float Range = Vector2.Distance(this.transform.position,hitEnemy2D.transform.position);
 			return true;
 		}
 		return false;
