@@ -124,7 +124,7 @@ public class cs_Enemy1 : MonoBehaviour {
 		Bullet.SetActive(true);
 		Bullet.GetComponent<Rigidbody2D>().AddForce(new Vector2(-1,0) * FireForce);
 		Bullet.SendMessage("setDamage",(float)12);
-		Bullet.SendMessage("setDestroyTime",(float)0.5f);
+		Bullet.SendMessage("setDestroyTime",0.5f);
 				GetComponent<AudioSource>().clip =s_Fire;
 		GetComponent<AudioSource>().Play();
 

@@ -308,7 +308,7 @@ public class cs_EnemyGold : MonoBehaviour
             }
 
 			//체력바 설정
-			float tempA = (float)HP /(float)HPAmount;
+			float tempA = HP / HPAmount;
 
 			Vector3 tempScale = HPBar.transform.localScale;
 			tempScale.x = tempA;

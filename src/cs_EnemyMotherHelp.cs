@@ -240,7 +240,7 @@ public class cs_EnemyMotherHelp : MonoBehaviour {
 			showDamageNumber();
 
 			//체력바 설정
-			float tempA = (float)HP /(float)HPAmount;
+			float tempA = HP / HPAmount;
 			Vector3 tempScale = HPBar.transform.localScale;
 			tempScale.x = tempA;
 			HPBar.transform.localScale = tempScale;

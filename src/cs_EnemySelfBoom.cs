@@ -207,7 +207,7 @@ public class cs_EnemySelfBoom : MonoBehaviour
 			showDamageNumber();
 
 			//체력바 설정
-			float tempA = (float)HP /(float)HPAmount;
+			float tempA = HP / HPAmount;
 			Vector3 tempScale = HPBar.transform.localScale;
 			tempScale.x = tempA;
 			HPBar.gameObject.transform.localScale = tempScale;
