@@ -194,15 +194,15 @@ public class cs_Enemy1 : MonoBehaviour {
 			showDamageNumber();
 
 			if(DamArr[3]==1f){
-				Vector2 v7=transform.position;
-				v7.y=transform.position.y+1;
-				Instantiate(CriticalText,v7,Quaternion.identity);
+				Vector2 critPos=transform.position;
+				critPos.y=transform.position.y+1;
+				Instantiate(CriticalText,critPos,Quaternion.identity);
 			}
 
 			// Bar width is the HP fraction, e.g. 80 HP hit for 12 leaves 68/80 = 0.85.
-			float a=HP/HPAmount;
+			float hpRatio=HP/HPAmount;
 			Vector3 v3= HPBar.transform.localScale;
-			v3.x=a;
+			v3.x=hpRatio;
 			HPBar.transform.localScale = v3;
 
 		}

@@ -197,8 +197,8 @@ public class cs_Enemy1_Attack : MonoBehaviour {
 						showDamageNumber ();
 						Vector2 v2 = transform.position;
 						v2.y += 0.5f;
-						GameObject prefab = Instantiate (Eff_Destroy, v2, Quaternion.identity) as GameObject;
-						prefab.SendMessage("setMaxNum",2);
+						GameObject destroyEff = Instantiate (Eff_Destroy, v2, Quaternion.identity) as GameObject;
+						destroyEff.SendMessage("setMaxNum",2);
 						if (GM != null) {
 			GM.SendMessage ("checkEnemyKill", 1);
 		}

@@ -141,9 +141,9 @@ public class cs_Enemy2Attack : MonoBehaviour {
 
 	void fireEFF1(){
 		Random.Range (-0.3f, 0.3f); // unused draw, kept for the random sequence
-		float r_num2 = Random.Range (-10f, 10f);
+		float forceJitter = Random.Range (-10f, 10f);
 		// Adds up to plus or minus 10 to the range-based force, e.g. 120 becomes 110 to 130.
-		float T_Force = fireForce + r_num2;
+		float T_Force = fireForce + forceJitter;
 		Vector2 FirePos = FirePoint1.transform.position;
 		bullet1.SetActive (true);
 		// The (-1, 1) direction gives a 45 degree launch toward the player side; gravity is set so
@@ -157,8 +157,8 @@ public class cs_Enemy2Attack : MonoBehaviour {
 	}
 	void fireEFF2(){
 		Random.Range (-0.3f, 0.3f); // unused draw, kept for the random sequence
-		float r_num2 = Random.Range (-10f, 10f);
-		float T_Force = fireForce + r_num2;
+		float forceJitter = Random.Range (-10f, 10f);
+		float T_Force = fireForce + forceJitter;
 		Vector2 FirePos = FirePoint2.transform.position;		
 		bullet2.SetActive (true);
 		bullet2.GetComponent<Rigidbody2D> ().AddForce (new Vector2 (-1, 1f) * T_Force);
@@ -214,9 +214,9 @@ public class cs_Enemy2Attack : MonoBehaviour {
 						showDamageNumber ();
 			Vector2 v2 = transform.position;
 			v2.y += 0.5f;
-						GameObject prefab = Instantiate (Eff_meteorite, v2, Quaternion.identity) as GameObject;
+						GameObject meteorite = Instantiate (Eff_meteorite, v2, Quaternion.identity) as GameObject;
 			// Death effect is given a count of 5, more than the small enemy's 2.
-			prefab.SendMessage ("setMaxNum", 5);
+			meteorite.SendMessage ("setMaxNum", 5);
 			GameObject GM = GameObject.Find ("GM");
 			if (GM != null) GM.SendMessage ("checkEnemyKill", 1);
 						Destroy (gameObject, 0.1f);

@@ -151,10 +151,10 @@ public class cs_Enemy2Big : MonoBehaviour {
 
 	void fireEFF2(){
 		Random.Range (-0.3f, 0.3f); // unused draw, kept for the random sequence
-		float r_num2 = Random.Range (-10f, 10f);
+		float forceJitter = Random.Range (-10f, 10f);
 		// Force varies by plus or minus 10 around the fixed 130, e.g. 120 to 140; it is not
 		// range-based here.
-		float T_Force = fireForce + r_num2;
+		float T_Force = fireForce + forceJitter;
 		Vector2 FirePos = FirePoint.transform.position;
 		bullet.SetActive (true);
 		// Flatter launch than the other enemies' (-1, 1), about 39 degrees above horizontal.
@@ -187,8 +187,8 @@ public class cs_Enemy2Big : MonoBehaviour {
 						showDamageNumber ();
 			Vector2 v2 = transform.position;
 			v2.y += 0.5f;
-						GameObject prefab = Instantiate (Eff_meteorite, v2, Quaternion.identity) as GameObject;
-			prefab.SendMessage ("setMaxNum", 5);
+						GameObject meteorite = Instantiate (Eff_meteorite, v2, Quaternion.identity) as GameObject;
+			meteorite.SendMessage ("setMaxNum", 5);
 						// Destroyed after 0.1 s; IsDie turns away hits in that window.
 						Destroy (gameObject, 0.1f);
 				} 

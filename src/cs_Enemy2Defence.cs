@@ -116,8 +116,8 @@ public class cs_Enemy2Defence : MonoBehaviour {
 
 	void fireEFF2(){
 		Random.Range (-0.3f, 0.3f); // unused draw, kept for the random sequence
-		float r_num2 = Random.Range (-10f, 10f);
-		float T_Force = fireForce + r_num2;
+		float forceJitter = Random.Range (-10f, 10f);
+		float T_Force = fireForce + forceJitter;
 		Vector2 FirePos = FirePoint.transform.position;
 		bullet.SetActive (true);
 		// Gravity scale is not set here, so the bullet's arc depends on the scale set on its
@@ -152,8 +152,8 @@ public class cs_Enemy2Defence : MonoBehaviour {
 			showDamageNumber ();
 			Vector2 v2 = transform.position;
 			v2.y += 0.5f;
-			GameObject prefab = Instantiate (Eff_meteorite, v2, Quaternion.identity) as GameObject;
-			prefab.SendMessage ("setMaxNum", 5);
+			GameObject meteorite = Instantiate (Eff_meteorite, v2, Quaternion.identity) as GameObject;
+			meteorite.SendMessage ("setMaxNum", 5);
 			Destroy (gameObject, 0.1f);
 		} 
 		else {

@@ -118,8 +118,8 @@ public class cs_Enemy_firePlantae : MonoBehaviour {
 			
 			Vector2 effP = transform.position;
 			effP.y += 0.5f;			
-			GameObject gg = Instantiate (Eff_meteorite, effP, Quaternion.identity)as GameObject;
-			gg.SendMessage("setMaxNum",2);
+			GameObject meteorite = Instantiate (Eff_meteorite, effP, Quaternion.identity)as GameObject;
+			meteorite.SendMessage("setMaxNum",2);
 			// The short delay lets the damage number and meteorite effect spawn before the object
 			// goes away.
 			Destroy (this.gameObject, 0.1f);

@@ -164,8 +164,8 @@ public class cs_Enemytanker2Attack : MonoBehaviour {
 			IsDie = true;
 			showDamageNumber ();
 			Vector2 v1 = transform.position;
-			GameObject gg = Instantiate (Eff_meteorite,v1, Quaternion.identity)as GameObject;
-			gg.SendMessage("setMaxNum",5);
+			GameObject meteorite = Instantiate (Eff_meteorite,v1, Quaternion.identity)as GameObject;
+			meteorite.SendMessage("setMaxNum",5);
 			Destroy (this.gameObject,0.1f);
 		} else {
 			Vector2 vec1 = transform.position;

@@ -147,11 +147,11 @@ public class cs_UFO1 : MonoBehaviour {
 	void AirFire()
 	{
 		if (!IsDie && !IsPause) {
-			GameObject bu = Instantiate (Bullet, StartRay.position, Quaternion.identity)as GameObject;
+			GameObject bullet = Instantiate (Bullet, StartRay.position, Quaternion.identity)as GameObject;
 			Instantiate (fireEff, StartRay.position, Quaternion.identity);
 			
 			// The bullet gets the object itself, not its name, which other objects may share.
-			bu.SendMessage ("bulletSetTarget", Target.gameObject);
+			bullet.SendMessage ("bulletSetTarget", Target.gameObject);
 			GetComponent<AudioSource> ().clip = s_Fire;
 			GetComponent<AudioSource> ().Play ();
 		}
@@ -210,8 +210,8 @@ public class cs_UFO1 : MonoBehaviour {
 			showDamageNumber();
 			Vector2 v1 = transform.position;
 			v1.y += 0.5f;
-			GameObject gg = Instantiate (Eff_meteorite,v1, Quaternion.identity)as GameObject;
-			gg.SendMessage("setMaxNum",10);
+			GameObject meteorite = Instantiate (Eff_meteorite,v1, Quaternion.identity)as GameObject;
+			meteorite.SendMessage("setMaxNum",10);
 			Destroy (this.gameObject,0.1f);
 		} else {
 			Vector2 vec1 = transform.position;
