@@ -124,7 +124,7 @@ public class cs_Enemy1 : MonoBehaviour {
 		Bullet.SetActive(true);
 		Bullet.GetComponent<Rigidbody2D>().AddForce(new Vector2(-1,0) * FireForce);
 		Bullet.SendMessage("setDamage",(float)12);
-		Bullet.SendMessage("setDestroyTime",(float)0.5f);
+		Bullet.SendMessage("setDestroyTime",0.5f);
 				GetComponent<AudioSource>().clip =s_Fire;
 		GetComponent<AudioSource>().Play();
 
@@ -194,15 +194,15 @@ public class cs_Enemy1 : MonoBehaviour {
 			showDamageNumber();
 
 			if(DamArr[3]==1f){
-				Vector2 v7=transform.position;
-				v7.y=transform.position.y+1;
-				Instantiate(CriticalText,v7,Quaternion.identity);
+				Vector2 critPos=transform.position;
+				critPos.y=transform.position.y+1;
+				Instantiate(CriticalText,critPos,Quaternion.identity);
 			}
 
 			// Bar width is the HP fraction, e.g. 80 HP hit for 12 leaves 68/80 = 0.85.
-			float a=HP/HPAmount;
+			float hpRatio=HP/HPAmount;
 			Vector3 v3= HPBar.transform.localScale;
-			v3.x=a;
+			v3.x=hpRatio;
 			HPBar.transform.localScale = v3;
 
 		}

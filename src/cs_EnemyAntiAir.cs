@@ -80,7 +80,7 @@ public class cs_EnemyAntiAir : MonoBehaviour {
 		}
 	}
 	void fireEFF(){ //실제 애니 방아쇠 
-		float DirectionWeight = Random.Range(-0.3f,0.3f);
+		Random.Range(-0.3f,0.3f); // unused draw, kept for the random sequence
 		float RandomFforce = Random.Range(-10f,10f);
 		// The launch force is 250 plus or minus 10, e.g. 150 + 4 + 100 = 254, applied along (-1,
 		// 1) up and to the left.
@@ -88,7 +88,7 @@ public class cs_EnemyAntiAir : MonoBehaviour {
 		Vector2 FirePos = StartRay.transform.position;
 		Transform BulletClone = Instantiate (bullet, FirePos, Quaternion.identity) as Transform;
 		BulletClone.GetComponent<Rigidbody2D>().AddForce (new Vector2(-1,1) * Fforce);
-		Transform FireEffClone = Instantiate (fireEff, FirePos, Quaternion.identity) as Transform;
+		Instantiate (fireEff, FirePos, Quaternion.identity);
 		GetComponent<AudioSource>().clip = S_fireEFF;
 		GetComponent<AudioSource>().Play();
 	}
@@ -105,7 +105,6 @@ public class cs_EnemyAntiAir : MonoBehaviour {
 			IsTarget = true;
 			Target = ray.transform.name;
 			TargetOBJ = ray.transform.gameObject;
-			float TargetDistance = Vector2.Distance(this.transform.position,ray.transform.position);
 			return true;
 		}
 		else {
