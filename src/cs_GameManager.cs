@@ -429,11 +429,11 @@ public class cs_GameManager : MonoBehaviour {
         int heroNum = PlayerPrefs.GetInt("player_heroSelectNum");
         if(heroNum == 0) {
             Vector3 POS = new Vector3(5.2f, 3.8f, 0);
-            GameObject Hero_tractor = Instantiate(hero_tractor, POS, Quaternion.identity) as GameObject;
+            Instantiate(hero_tractor, POS, Quaternion.identity);
         }
         else if(heroNum == 1) {
             Vector3 POS = new Vector3(5.2f, 3.5f, 0);
-            GameObject Hero_sportsCar = Instantiate(hero_sportsCar, POS, Quaternion.identity) as GameObject;
+            Instantiate(hero_sportsCar, POS, Quaternion.identity);
         }
     }
 
@@ -2171,12 +2171,12 @@ public class cs_GameManager : MonoBehaviour {
         if (HPRecoverlyCost <= teamCoinAmount) {
             Player.SendMessage("setStartUP");
             Vector2 POS = GameObject.FindWithTag("Player").transform.position;
-            Transform Clone = Instantiate(HPEFF, POS, Quaternion.identity) as Transform;
+            Instantiate(HPEFF, POS, Quaternion.identity);
             teamCoinAmount = teamCoinAmount - HPRecoverlyCost;
             HPRecoverlyCost = HPRecoverlyCost + 5;
             HPRecoverlyCostText.text = HPRecoverlyCost.ToString();
             // The bar width is HP over startHP. For example, 30 of 120 gives 0.25.
-            HPBarNum = (float)(HP / startHP);
+            HPBarNum = HP / startHP;
             Vector3 size = transform.localScale;
             size.x = HPBarNum;
             InterfaceHPBar.transform.localScale = size;
@@ -2666,7 +2666,7 @@ public class cs_GameManager : MonoBehaviour {
 
     void mkUnitEff() {
         Vector2 POS = new Vector2(mkPoint.transform.position.x+0.5f, mkPoint.transform.position.y);
-        GameObject CloneEFF = Instantiate(mkUnitEFF, POS, Quaternion.identity) as GameObject;
+        Instantiate(mkUnitEFF, POS, Quaternion.identity);
     }
 
     //IngameSetLevelStation
@@ -2708,7 +2708,7 @@ public class cs_GameManager : MonoBehaviour {
 
     //MakeCanonGrapicEff
     void makeCanonEFF() {
-        Transform Clone = Instantiate(setCanonEFF, canonPoint.transform.position, Quaternion.identity) as Transform;
+        Instantiate(setCanonEFF, canonPoint.transform.position, Quaternion.identity);
     }
 
     void setEnemyDoubleCoin() {
