@@ -412,17 +412,17 @@ public class cs_GameManager : MonoBehaviour {
         EFF_enemyUnitMakeSlotAir.SetActive(false);
     }
 
-    private void setHeroLevel(int num0, int num1, int num2, int num3) {
-        heroLevel = num0;
-        heroLevel_1_Cost = num1;
-        heroLevel_2_Cost = num2;
-        heroLevel_3_Cost = num3;
+    private void setHeroLevel(int level, int cost1, int cost2, int cost3) {
+        heroLevel = level;
+        heroLevel_1_Cost = cost1;
+        heroLevel_2_Cost = cost2;
+        heroLevel_3_Cost = cost3;
     }
-    private void setStationLevel(int num0, int num1, int num2, int num3) {
-        stationLevel = num0;
-        stationLevel_1_Cost = num1;
-        stationLevel_2_Cost = num2;
-        stationLevel_3_Cost = num3;
+    private void setStationLevel(int level, int cost1, int cost2, int cost3) {
+        stationLevel = level;
+        stationLevel_1_Cost = cost1;
+        stationLevel_2_Cost = cost2;
+        stationLevel_3_Cost = cost3;
     }
 
     private void heroSet() {
@@ -2654,13 +2654,13 @@ public class cs_GameManager : MonoBehaviour {
     void mkUnit(int unitNum) {
         // Team names step by 5, like enemy names: "team5", "team10".
         teamNum = teamNum + 5;
-        string teamName = "team" + teamNum;
+        string unitName = "team" + teamNum;
         mkUnitEff();
         GameObject Clone = Instantiate(teamUnitArray[unitNum], mkPoint.transform.position, Quaternion.identity) as GameObject;
         Clone.SendMessage("setTeamLayerNum", teamNum);
-        Clone.name = teamName;
+        Clone.name = unitName;
         if (teamArrNum >= teamArr.Length) System.Array.Resize(ref teamArr, teamArr.Length + 100);
-        teamArr[teamArrNum] = teamName;
+        teamArr[teamArrNum] = unitName;
         teamArrNum++;
     }
 
