@@ -163,7 +163,7 @@ public class cs_GameManager : MonoBehaviour {
     //UNIT MAKER
     public GameObject MkEnemy1, MkEnemy2, MkEnemy3, MkEnemyAir;
     /// <summary>
-    /// Each entry is an index into teamUnitArray, unitCoinPrice and cootTimeArr, read from
+    /// Each entry is an index into teamUnitArray, unitCoinPrice and coolTimeArr, read from
     /// PlayerPrefs "team0Num".."team5Num" in gameInitialize. It must stay within 0-14 for those
     /// lookups.
     /// </summary>
@@ -208,7 +208,7 @@ public class cs_GameManager : MonoBehaviour {
     /// Seconds of build time per unit number, used as each button's full cooldown. A station
     /// upgrade shrinks the copies in basicButtonNCoolTime, not this table.
     /// </summary>
-    private float[] cootTimeArr = new float[] {5f, 6.5f, 8f, 8f, 9f, 9f, 9f, 9f, 13f, 15f, 13f, 15f, 15f, 15f, 15f, 0f};
+    private float[] coolTimeArr = new float[] {5f, 6.5f, 8f, 8f, 9f, 9f, 9f, 9f, 13f, 15f, 13f, 15f, 15f, 15f, 15f, 0f};
     private float[] enemyUnitcoolTimeArr = new float[] { 5f, 6.5f, 8f, 8f, 9f, 9f, 9f, 9f, 13f, 15f, 13f, 15f, 15f, 15f, 15f, 0f };
     
 
@@ -1872,14 +1872,14 @@ public class cs_GameManager : MonoBehaviour {
         selectTeam[4] = PlayerPrefs.GetInt("team4Num");
         selectTeam[5] = PlayerPrefs.GetInt("team5Num");
 
-        // Each button's full cooldown comes from its unit's entry in cootTimeArr. For example,
+        // Each button's full cooldown comes from its unit's entry in coolTimeArr. For example,
         // unit 8 gives 13 seconds.
-        basicButton1CoolTime = cootTimeArr[selectTeam[0]];
-        basicButton2CoolTime = cootTimeArr[selectTeam[1]];
-        basicButton3CoolTime = cootTimeArr[selectTeam[2]];
-        basicButton4CoolTime = cootTimeArr[selectTeam[3]];
-        basicButton5CoolTime = cootTimeArr[selectTeam[4]];
-        basicButton6CoolTime = cootTimeArr[selectTeam[5]];
+        basicButton1CoolTime = coolTimeArr[selectTeam[0]];
+        basicButton2CoolTime = coolTimeArr[selectTeam[1]];
+        basicButton3CoolTime = coolTimeArr[selectTeam[2]];
+        basicButton4CoolTime = coolTimeArr[selectTeam[3]];
+        basicButton5CoolTime = coolTimeArr[selectTeam[4]];
+        basicButton6CoolTime = coolTimeArr[selectTeam[5]];
 
         //TEAM UNIT CHANGE
         for(int  i = 0; i<6; i++) {
