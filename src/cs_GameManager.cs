@@ -630,19 +630,19 @@ public class cs_GameManager : MonoBehaviour {
             if (currentMKNumber == 0) {
                 // The draw is 1 to 9. In A-type, 1-2 builds a slot, 4 builds a coin tower, 3 and
                 // 5-8 make units, and 9 builds a tower.
-                int ium = Random.Range(1, 10);
+                int goalRoll = Random.Range(1, 10);
 
-                if (ium < 3) {
+                if (goalRoll < 3) {
                     currentMKNumber = 2;
                 }
-                else if (ium == 4) {
+                else if (goalRoll == 4) {
                     currentMKNumber = 1;
                 }
                 else {
-                    if (ium >= 3 && ium < 9) {
+                    if (goalRoll >= 3 && goalRoll < 9) {
                         currentMKNumber = 4;
                     }
-                    else if (ium >= 9) {
+                    else if (goalRoll >= 9) {
                         currentMKNumber = 3;
                     }
                     else {
@@ -678,19 +678,19 @@ public class cs_GameManager : MonoBehaviour {
             if (currentMKNumber == 0) {
                 // In B-type, with a draw of 1 to 9, 1-2 builds a slot, 3-7 builds a coin tower,
                 // and 8-9 make units.
-                int ium = Random.Range(1, 10);
+                int goalRoll = Random.Range(1, 10);
 
-                if (ium <= 2) {
+                if (goalRoll <= 2) {
                     currentMKNumber = 2;
                 }
-                else if (ium >= 3 && ium < 8) {
+                else if (goalRoll >= 3 && goalRoll < 8) {
                     currentMKNumber = 1;
                 }
                 else {
-                    if (ium >= 8 && ium < 10) {
+                    if (goalRoll >= 8 && goalRoll < 10) {
                         currentMKNumber = 4;
                     }
-                    else if (ium == 10) {
+                    else if (goalRoll == 10) {
                         currentMKNumber = 3;
                     }
                     else {
@@ -723,19 +723,19 @@ public class cs_GameManager : MonoBehaviour {
             if (currentMKNumber == 0) {
                 // In C-type, with a draw of 1 to 9, 1-6 builds a slot, 7-8 builds a coin tower,
                 // and 9 makes units.
-                int ium = Random.Range(1, 10);
+                int goalRoll = Random.Range(1, 10);
 
-                if (ium <= 6) {
+                if (goalRoll <= 6) {
                     currentMKNumber = 2;
                 }
-                else if (ium > 6 && ium < 9) {
+                else if (goalRoll > 6 && goalRoll < 9) {
                     currentMKNumber = 1;
                 }
                 else {
-                    if (ium == 9) {
+                    if (goalRoll == 9) {
                         currentMKNumber = 4;
                     }
-                    else if (ium == 10) {
+                    else if (goalRoll == 10) {
                         currentMKNumber = 3;
                     }
                     else {
@@ -2809,8 +2809,8 @@ public class cs_GameManager : MonoBehaviour {
     void itemSetting() {
         // The gold roll pays when itemRandomNum beats a draw of 0-9. A return of 3 pays on draws
         // 0-2, a 30 % chance. Random.Range(1, 2) always yields 1.
-        int randomMaxNum = Random.Range(0, 10);
-        int itemInt = itemRandomNum();
+        int goldDraw = Random.Range(0, 10);
+        int goldOdds = itemRandomNum();
         int bossClearGoldBoxRewad = 0;
         int newLevelOpenItem = 0;
         int goldAmountNum = 0;
@@ -2831,7 +2831,7 @@ public class cs_GameManager : MonoBehaviour {
                 newStageBonusNumText.text = "X" + newLevelOpenItem;
             }
 
-            if (itemInt > randomMaxNum) {
+            if (goldOdds > goldDraw) {
                 goldAmountNum = Random.Range(1, 2);
                 clearGoldNumText.text = "X" + goldAmountNum;
             }
@@ -2855,7 +2855,7 @@ public class cs_GameManager : MonoBehaviour {
                 newStageBonusNumText.text = "X" + newLevelOpenItem;
             }
 
-            if (itemInt > randomMaxNum) {
+            if (goldOdds > goldDraw) {
                 goldAmountNum = Random.Range(2, 3);
                 clearGoldNumText.text = "X" + goldAmountNum;
             }
@@ -2879,7 +2879,7 @@ public class cs_GameManager : MonoBehaviour {
                 newStageBonusNumText.text = "X" + newLevelOpenItem;
             }
 
-            if (itemInt > randomMaxNum) {
+            if (goldOdds > goldDraw) {
                 goldAmountNum = Random.Range(2, 4);
                 clearGoldNumText.text = "X" + goldAmountNum;
             }
@@ -2903,7 +2903,7 @@ public class cs_GameManager : MonoBehaviour {
                 newStageBonusNumText.text = "X" + newLevelOpenItem;
             }
 
-            if (itemInt > randomMaxNum) {
+            if (goldOdds > goldDraw) {
                 goldAmountNum = Random.Range(3, 5);
                 clearGoldNumText.text = "X" + goldAmountNum;
             }
@@ -2927,7 +2927,7 @@ public class cs_GameManager : MonoBehaviour {
                 newStageBonusNumText.text = "X" + newLevelOpenItem;
             }
 
-            if (itemInt > randomMaxNum) {
+            if (goldOdds > goldDraw) {
                 goldAmountNum = Random.Range(3, 6);
                 clearGoldNumText.text = "X" + goldAmountNum;
             }
@@ -2951,7 +2951,7 @@ public class cs_GameManager : MonoBehaviour {
                 newStageBonusNumText.text = "X" + newLevelOpenItem;
             }
 
-            if (itemInt > randomMaxNum) {
+            if (goldOdds > goldDraw) {
                 goldAmountNum = Random.Range(4, 7);
                 clearGoldNumText.text = "X" + goldAmountNum;
             }
@@ -2975,7 +2975,7 @@ public class cs_GameManager : MonoBehaviour {
                 newStageBonusNumText.text = "X" + newLevelOpenItem;
             }
 
-            if (itemInt > randomMaxNum) {
+            if (goldOdds > goldDraw) {
                 goldAmountNum = Random.Range(4, 8);
                 clearGoldNumText.text = "X" + goldAmountNum;
             }
@@ -2999,7 +2999,7 @@ public class cs_GameManager : MonoBehaviour {
                 newStageBonusNumText.text = "X" + newLevelOpenItem;
             }
 
-            if (itemInt > randomMaxNum) {
+            if (goldOdds > goldDraw) {
                 goldAmountNum = Random.Range(5, 8);
                 clearGoldNumText.text = "X" + goldAmountNum;
             }
@@ -3023,7 +3023,7 @@ public class cs_GameManager : MonoBehaviour {
                 newStageBonusNumText.text = "X" + newLevelOpenItem;
             }
 
-            if (itemInt > randomMaxNum) {
+            if (goldOdds > goldDraw) {
                 goldAmountNum = Random.Range(6, 9);
                 clearGoldNumText.text = "X" + goldAmountNum;
             }
