@@ -315,9 +315,6 @@ public class cs_GameManager : MonoBehaviour {
             Vector2 POS = new Vector2(8f,12.5f);
             Instantiate(goldBox, POS, Quaternion.identity);
         }
-        else {
-            
-        }
     }
 
     private void playerCoinMachineSetting() {
@@ -536,9 +533,6 @@ public class cs_GameManager : MonoBehaviour {
             // The gold box created at start is given the number 100.
             GoldBox.SendMessage("setNumber", 100);
         }
-        else {
-            
-        }
     }
 
     //EnemyAI
@@ -556,9 +550,6 @@ public class cs_GameManager : MonoBehaviour {
 
             else if (EnemyAITypeNum == 3) {
             InvokeRepeating("EnemyStationAI_CType", enemyAIstartTime, enemyAIrepeatRate);
-        }
-        else {
-
         }
     }
 
@@ -605,9 +596,6 @@ public class cs_GameManager : MonoBehaviour {
             enemyTowerLevel_MAX = 3;
             enemyCoinTowerLevel_MAX = 3;
         }
-        else {
-
-        }
     }
 
     void EnemyStationAI_AType() {
@@ -620,9 +608,6 @@ public class cs_GameManager : MonoBehaviour {
                 if(goldEnemyKillNum < 3) {
                     makeGreenMonster(goldEnemyKillNum);
                     PlayerPrefs.SetInt("stage" + stageNum + "KillGreenMonster", goldEnemyKillNum + 1);
-                }
-                else {
-                    
                 }
             }
 
@@ -645,16 +630,10 @@ public class cs_GameManager : MonoBehaviour {
                     else if (goalRoll >= 9) {
                         currentMKNumber = 3;
                     }
-                    else {
-
-                    }
                 }
             }
 
             currentEnemyAIBuild();
-        }
-        else {
-            
         }
     }
 
@@ -668,9 +647,6 @@ public class cs_GameManager : MonoBehaviour {
                 if (goldEnemyKillNum < 3) {
                     makeGreenMonster(goldEnemyKillNum);
                     PlayerPrefs.SetInt("stage" + stageNum + "KillGreenMonster", goldEnemyKillNum + 1);
-                }
-                else {
-
                 }
             }
 
@@ -693,9 +669,6 @@ public class cs_GameManager : MonoBehaviour {
                     else if (goalRoll == 10) {
                         currentMKNumber = 3;
                     }
-                    else {
-
-                    }
                 }
             }
 
@@ -713,9 +686,6 @@ public class cs_GameManager : MonoBehaviour {
                 if (goldEnemyKillNum < 3) {
                     makeGreenMonster(goldEnemyKillNum);
                     PlayerPrefs.SetInt("stage" + stageNum + "KillGreenMonster", goldEnemyKillNum + 1);
-                }
-                else {
-
                 }
             }
 
@@ -737,9 +707,6 @@ public class cs_GameManager : MonoBehaviour {
                     }
                     else if (goalRoll == 10) {
                         currentMKNumber = 3;
-                    }
-                    else {
-
                     }
                 }
             }
@@ -776,9 +743,6 @@ public class cs_GameManager : MonoBehaviour {
             MkEnemy1.name = enemyName;
             if (EnemyArrNum >= EnemyArr.Length) System.Array.Resize(ref EnemyArr, EnemyArr.Length + 100);
             EnemyArr[EnemyArrNum] = enemyName;
-        }
-        else {
-
         }
         
     }
@@ -856,9 +820,6 @@ public class cs_GameManager : MonoBehaviour {
             // currentMKNumber is not cleared on this path when an air unit is chosen, so unit
             // making is retried on later ticks.
             startMKEnemy();
-        }
-        else {
-            
         }
     }
     
@@ -1006,9 +967,6 @@ public class cs_GameManager : MonoBehaviour {
                 enemySlot3MKUnitNum = enemyMakeUnitNumber;
                 StartCoroutine("MKEnemySlot3");
             }
-            else {
-
-            }
             currentMKNumber = 0;
         }
     }
@@ -1052,9 +1010,6 @@ public class cs_GameManager : MonoBehaviour {
             }
             else if (enemySlot1MKUnitNum == 10) {
                 MkEnemy1 = Instantiate(enemyGameObjectArray[10], POS, Quaternion.identity) as GameObject;
-            }
-            else {
-
             }
 
             EnemyNum = EnemyNum + 5;
@@ -1114,9 +1069,6 @@ public class cs_GameManager : MonoBehaviour {
             else if (enemySlot2MKUnitNum == 10) {
                 MkEnemy2 = Instantiate(enemyGameObjectArray[10], POS, Quaternion.identity) as GameObject;
             }
-            else {
-
-            }
 
             EnemyNum = EnemyNum + 5;
             EnemyArrNum = EnemyArrNum + 1;
@@ -1175,9 +1127,6 @@ public class cs_GameManager : MonoBehaviour {
             else if (enemySlot3MKUnitNum == 10) {
                 MkEnemy3 = Instantiate(enemyGameObjectArray[10], POS, Quaternion.identity) as GameObject;
             }
-            else {
-
-            }
 
             EnemyNum = EnemyNum + 5;
             EnemyArrNum = EnemyArrNum + 1;
@@ -1212,9 +1161,6 @@ public class cs_GameManager : MonoBehaviour {
             }
             else if (enemySlotAirMKUnitNum == 9) {
                 MkEnemyAir = Instantiate(enemyGameObjectArray[9], POS, Quaternion.identity) as GameObject;
-            }
-            else {
-
             }
 
             EnemyNum = EnemyNum + 5;
@@ -1667,9 +1613,6 @@ public class cs_GameManager : MonoBehaviour {
                 }
             }
         }
-        else {
-            
-        }
 	}
 
     //system
@@ -1749,10 +1692,6 @@ public class cs_GameManager : MonoBehaviour {
         else if (stageNum >= 62 && stageNum < 72) {
             GetComponent<AudioSource>().clip = S_stage2;
         }
-        else
-        {
-
-        }
 
         GetComponent<AudioSource>().Play();
         GetComponent<AudioSource>().loop = true;
@@ -1807,10 +1746,6 @@ public class cs_GameManager : MonoBehaviour {
         else if (stageNum >= 62 && stageNum < 72) {
             EnemyCoinAmount = EnemyCoinAmount + 300;
             enemyCoin.text = EnemyCoinAmount.ToString();
-        }
-        else
-        {
-
         }
     }
 
@@ -2259,9 +2194,6 @@ public class cs_GameManager : MonoBehaviour {
                 }
 
             }
-            else {
-                
-            }
         }
     }
 
@@ -2294,9 +2226,6 @@ public class cs_GameManager : MonoBehaviour {
                     // The cast to object makes SendMessage send 0 as its argument.
                     coinMacinePfab.SendMessage("setCoinSpeedLevel", (object)0);
                 }
-                else {
-
-                }
 
                 teamCoinAmount = teamCoinAmount - coinSpeedCost;
                 teamCoinLimited = 300;
@@ -2320,9 +2249,6 @@ public class cs_GameManager : MonoBehaviour {
                 }
                 else if (teamCoinMachineNumber == 0) {
                     coinMacinePfab.SendMessage("setCoinSpeedLevel", (object)0);
-                }
-                else {
-
                 }
 
                 teamCoinAmount = teamCoinAmount - coinSpeedCost;
@@ -2349,9 +2275,6 @@ public class cs_GameManager : MonoBehaviour {
                 else if (teamCoinMachineNumber == 0) {
                     coinMacinePfab.SendMessage("setCoinSpeedLevel", (object)0);
                 }
-                else {
-
-                }
                 setDoubleCoin();
                 teamCoinAmount = teamCoinAmount - coinSpeedCost;
                 coinSpeedCostText.text = coinSpeedCost.ToString();
@@ -2376,9 +2299,6 @@ public class cs_GameManager : MonoBehaviour {
                 else if (teamCoinMachineNumber == 0) {
                     coinMacinePfab.SendMessage("setCoinSpeedLevel", (object)0);
                 }
-                else {
-
-                }
                 setDoubleCoin();
                 teamCoinAmount = teamCoinAmount - coinSpeedCost;
                 coinSpeedCostText.text = coinSpeedCost.ToString();
@@ -2402,9 +2322,6 @@ public class cs_GameManager : MonoBehaviour {
                 }
                 else if (teamCoinMachineNumber == 0) {
                     coinMacinePfab.SendMessage("setCoinSpeedLevel", (object)0);
-                }
-                else {
-
                 }
                 setDoubleCoin();
                 teamCoinAmount = teamCoinAmount - coinSpeedCost;
@@ -2479,9 +2396,6 @@ public class cs_GameManager : MonoBehaviour {
             coinSpeedLevelText.text = coinSpeedLevel.ToString();
             teamCoinLimited = 200;
             coinLimited.text = teamCoinLimited.ToString();
-        }
-        else {
-            
         }
     }
 
