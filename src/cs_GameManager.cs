@@ -1791,7 +1791,7 @@ public class cs_GameManager : MonoBehaviour {
         PlayerPrefs.SetInt("limitedStageNum", limitedStageNum);
 
         int goldAmount = PlayerPrefs.GetInt("gold");
-        PlayerPrefs.SetInt("gold", goldAmount = goldAmount+20);
+        PlayerPrefs.SetInt("gold", goldAmount + 20);
 
         SceneManager.LoadScene("StageMap");
     }
