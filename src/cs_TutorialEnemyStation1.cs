@@ -30,8 +30,6 @@ public class cs_TutorialEnemyStation1 : MonoBehaviour {
 			GetComponent<AudioSource> ().clip = S_End;
 			GetComponent<AudioSource> ().Play ();
 			GetComponent<AudioSource> ().loop = false;
-			Vector2 vec = this.transform.position;
-			vec.y += 3.0f;
 			finishTutorialInfo.SetActive (true);
 			
 		}

@@ -24,7 +24,6 @@ public class cs_TutorialSignal_mkEnemy : MonoBehaviour {
 	void OnCollisionEnter2D(Collision2D other)
 	{
 		if (other.gameObject.tag == "Player") {
-			int maxNum = tutorialStageNum * 3;
 			float dis;
 			if(tutorialStageNum == 1)
 			{

@@ -18,6 +18,6 @@ public class cs_makeResourcePoint : MonoBehaviour {
 		// The spawner itself moves to a random x between 4 and 26 at height 11, and the meteorite
 		// spawns there.
 		transform.position = POS;
-		Transform MT =Instantiate (meteorite, transform.position, Quaternion.identity) as Transform;
+		Instantiate (meteorite, transform.position, Quaternion.identity);
 	}
 }
