@@ -24,8 +24,8 @@ public class cs_tutorialSignal2 : MonoBehaviour {
         Pos.x += 15;
         Pos.y += 3.1f;
       
-        GameObject ufo2 = Instantiate(enemy1, Pos, Quaternion.identity) as GameObject;
-        ufo2.SendMessage("setEnemyLayerNum", EnemyNum);
+        GameObject enemy = Instantiate(enemy1, Pos, Quaternion.identity) as GameObject;
+        enemy.SendMessage("setEnemyLayerNum", EnemyNum);
         // Sorting order steps by 5 per spawn so overlapping enemies draw in a fixed order.
         EnemyNum += 5;
         // Removal is delayed 0.5 s, so further contacts in that time spawn extra enemies.

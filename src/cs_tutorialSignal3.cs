@@ -26,9 +26,9 @@ public class cs_tutorialSignal3 : MonoBehaviour {
             Pos.x = Pos.x + 15 +( i*3);
             Pos.y = 3.1f;
 
-            GameObject ufo2 = Instantiate(enemy1, Pos, Quaternion.identity) as GameObject;
+            GameObject enemy = Instantiate(enemy1, Pos, Quaternion.identity) as GameObject;
             // Each enemy gets its own sorting order, e.g. EnemyNum 10 gives 10, 15, 20.
-            ufo2.SendMessage("setEnemyLayerNum", EnemyNum);
+            enemy.SendMessage("setEnemyLayerNum", EnemyNum);
             EnemyNum += 5;
         }
 

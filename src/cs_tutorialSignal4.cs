@@ -27,8 +27,8 @@ public class cs_tutorialSignal4: MonoBehaviour {
             Pos.x = Pos.x + 15 + (i * 2);
             Pos.y = 3.1f;
 
-            GameObject ufo2 = Instantiate(enemy1, Pos, Quaternion.identity) as GameObject;
-            ufo2.SendMessage("setEnemyLayerNum", EnemyNum);
+            GameObject enemy = Instantiate(enemy1, Pos, Quaternion.identity) as GameObject;
+            enemy.SendMessage("setEnemyLayerNum", EnemyNum);
             EnemyNum += 5;
         }
 

@@ -57,8 +57,8 @@ public class cs_tutorialSignal5 : MonoBehaviour {
             Pos.x = Pos.x + 28;
             Pos.y = 3.1f;
 
-            GameObject ufo2 = Instantiate(enemy1, Pos, Quaternion.identity) as GameObject;
-            ufo2.SendMessage("setEnemyLayerNum", EnemyNum);
+            GameObject enemy = Instantiate(enemy1, Pos, Quaternion.identity) as GameObject;
+            enemy.SendMessage("setEnemyLayerNum", EnemyNum);
             EnemyNum += 5;
     }
 }
