@@ -42,9 +42,9 @@ public class cs_EFF_meteoriteBig : MonoBehaviour {
 		for (int i=0; i<num; i++) {
 			Vector2 pos=transform.position;
 			pos.y+=0.5f;
-			GameObject Me=(GameObject)Instantiate(meteorite,pos,Quaternion.identity);
+			GameObject piece=(GameObject)Instantiate(meteorite,pos,Quaternion.identity);
 			// With powerForce 300, each piece gets x from -300 to 300 and y from 150 to 300.
-			Me.GetComponent<Rigidbody2D>().AddForce(new Vector2(Random.Range(-1f,1f),Random.Range(0.5f,1f))*powerForce);
+			piece.GetComponent<Rigidbody2D>().AddForce(new Vector2(Random.Range(-1f,1f),Random.Range(0.5f,1f))*powerForce);
 			
 		}
 	}

@@ -13,8 +13,8 @@ public class cs_makeResourcePoint : MonoBehaviour {
 	
 	}
 	void makeMeteorite(){
-		float Pos = Random.Range (4f, 26f);
-		Vector2 POS = new Vector2 (Pos, 11);
+		float x = Random.Range (4f, 26f);
+		Vector2 POS = new Vector2 (x, 11);
 		// The spawner itself moves to a random x between 4 and 26 at height 11, and the meteorite
 		// spawns there.
 		transform.position = POS;

@@ -38,12 +38,12 @@ public class cs_tutorialClearUnit : MonoBehaviour {
 
 	void clearResult(){
 
-		int addA = PlayerPrefs.GetInt ("gold");
+		int gold = PlayerPrefs.GetInt ("gold");
 		PlayerPrefs.SetInt ("activityUnit"+0,1);	//Unit開放
 		PlayerPrefs.SetString ("tutorialClear","yes");
 
-		addA += tutorialBonus;
-		PlayerPrefs.SetInt ("gold", addA);
+		gold += tutorialBonus;
+		PlayerPrefs.SetInt ("gold", gold);
 
 
 		Debug.Log ("clearResult");
