@@ -1188,11 +1188,11 @@ public class cs_GameManager : MonoBehaviour {
             // its last three stages. For example, stages 15-17 give unit 0 at 0-29, unit 1 at
             // 30-59, unit 2 at 60-79, and otherwise unit 3 if more than 75 enemy coins are held,
             // else unit 2.
-            int creatIum = Random.Range(0, 100);
+            int unitRoll = Random.Range(0, 100);
             if(stageNum < 9)
             {
                 if (stageNum > 5) { 
-                    if (creatIum < 30) {
+                    if (unitRoll < 30) {
                         enemyMakeUnitNumber = 1;
                     }
                     else {
@@ -1207,15 +1207,15 @@ public class cs_GameManager : MonoBehaviour {
             else if (stageNum < 18)
             {
                 if (stageNum > 14) { 
-                    if (creatIum < 30)
+                    if (unitRoll < 30)
                     {
                         enemyMakeUnitNumber = 0;
                     }
-                    else if(creatIum >= 30 && creatIum < 60)
+                    else if(unitRoll >= 30 && unitRoll < 60)
                     {
                         enemyMakeUnitNumber = 1;
                     }
-                    else if(creatIum >= 60 && creatIum < 80) {
+                    else if(unitRoll >= 60 && unitRoll < 80) {
                         enemyMakeUnitNumber = 2;
                     }
                     else {
@@ -1230,11 +1230,11 @@ public class cs_GameManager : MonoBehaviour {
                     }
                 }
                 else { 
-                    if (creatIum < 40)
+                    if (unitRoll < 40)
                     {
                         enemyMakeUnitNumber = 0;
                     }
-                    else if (creatIum >= 40 && creatIum < 70)
+                    else if (unitRoll >= 40 && unitRoll < 70)
                     {
                         enemyMakeUnitNumber = 1;
                     }
@@ -1248,23 +1248,23 @@ public class cs_GameManager : MonoBehaviour {
             else if (stageNum < 27)
             {
                 if (stageNum > 23) {
-                    if (creatIum < 10)
+                    if (unitRoll < 10)
                     {
                         enemyMakeUnitNumber = 0;
                     }
-                    else if (creatIum >= 10 && creatIum < 20)
+                    else if (unitRoll >= 10 && unitRoll < 20)
                     {
                         enemyMakeUnitNumber = 1;
                     }
-                    else if (creatIum >= 20 && creatIum < 40)
+                    else if (unitRoll >= 20 && unitRoll < 40)
                     {
                         enemyMakeUnitNumber = 2;
                     }
-                    else if (creatIum >= 40 && creatIum < 60)
+                    else if (unitRoll >= 40 && unitRoll < 60)
                     {
                         enemyMakeUnitNumber = 3;
                     }
-                    else if (creatIum >= 60 && creatIum < 80)
+                    else if (unitRoll >= 60 && unitRoll < 80)
                     {
                         enemyMakeUnitNumber = 4;
                     }
@@ -1274,19 +1274,19 @@ public class cs_GameManager : MonoBehaviour {
                     }
                 }
                 else {
-                    if (creatIum < 10)
+                    if (unitRoll < 10)
                     {
                         enemyMakeUnitNumber = 0;
                     }
-                    else if (creatIum >= 10 && creatIum < 35)
+                    else if (unitRoll >= 10 && unitRoll < 35)
                     {
                         enemyMakeUnitNumber = 1;
                     }
-                    else if (creatIum >= 35 && creatIum < 60)
+                    else if (unitRoll >= 35 && unitRoll < 60)
                     {
                         enemyMakeUnitNumber = 2;
                     }
-                    else if (creatIum >= 60 && creatIum < 80)
+                    else if (unitRoll >= 60 && unitRoll < 80)
                     {
                         enemyMakeUnitNumber = 3;
                     }
@@ -1299,27 +1299,27 @@ public class cs_GameManager : MonoBehaviour {
             else if (stageNum < 36)
             {
                 if (stageNum > 32) {
-                    if (creatIum < 10)
+                    if (unitRoll < 10)
                     {
                         enemyMakeUnitNumber = 0;
                     }
-                    else if (creatIum >= 10 && creatIum < 20)
+                    else if (unitRoll >= 10 && unitRoll < 20)
                     {
                         enemyMakeUnitNumber = 1;
                     }
-                    else if (creatIum >= 20 && creatIum < 40)
+                    else if (unitRoll >= 20 && unitRoll < 40)
                     {
                         enemyMakeUnitNumber = 2;
                     }
-                    else if (creatIum >= 40 && creatIum < 60)
+                    else if (unitRoll >= 40 && unitRoll < 60)
                     {
                         enemyMakeUnitNumber = 3;
                     }
-                    else if (creatIum >= 60 && creatIum < 80)
+                    else if (unitRoll >= 60 && unitRoll < 80)
                     {
                         enemyMakeUnitNumber = 4;
                     }
-                    else if (creatIum >= 80 && creatIum < 90)
+                    else if (unitRoll >= 80 && unitRoll < 90)
                     {
                         enemyMakeUnitNumber = 6;
                     }
@@ -1329,23 +1329,23 @@ public class cs_GameManager : MonoBehaviour {
                     }
                 }
                 else {
-                    if (creatIum < 10)
+                    if (unitRoll < 10)
                     {
                         enemyMakeUnitNumber = 0;
                     }
-                    else if (creatIum >= 10 && creatIum < 20)
+                    else if (unitRoll >= 10 && unitRoll < 20)
                     {
                         enemyMakeUnitNumber = 1;
                     }
-                    else if (creatIum >= 20 && creatIum < 50)
+                    else if (unitRoll >= 20 && unitRoll < 50)
                     {
                         enemyMakeUnitNumber = 2;
                     }
-                    else if (creatIum >= 50 && creatIum < 70)
+                    else if (unitRoll >= 50 && unitRoll < 70)
                     {
                         enemyMakeUnitNumber = 3;
                     }
-                    else if (creatIum >= 70 && creatIum < 90)
+                    else if (unitRoll >= 70 && unitRoll < 90)
                     {
                         enemyMakeUnitNumber = 4;
                     }
@@ -1358,27 +1358,27 @@ public class cs_GameManager : MonoBehaviour {
             else if (stageNum < 45)
             {
                 if (stageNum > 41) {
-                    if (creatIum < 10)
+                    if (unitRoll < 10)
                     {
                         enemyMakeUnitNumber = 1;
                     }
-                    else if (creatIum >= 10 && creatIum < 20)
+                    else if (unitRoll >= 10 && unitRoll < 20)
                     {
                         enemyMakeUnitNumber = 2;
                     }
-                    else if (creatIum >= 20 && creatIum < 40)
+                    else if (unitRoll >= 20 && unitRoll < 40)
                     {
                         enemyMakeUnitNumber = 3;
                     }
-                    else if (creatIum >= 40 && creatIum < 60)
+                    else if (unitRoll >= 40 && unitRoll < 60)
                     {
                         enemyMakeUnitNumber = 4;
                     }
-                    else if (creatIum >= 60 && creatIum < 80)
+                    else if (unitRoll >= 60 && unitRoll < 80)
                     {
                         enemyMakeUnitNumber = 5;
                     }
-                    else if (creatIum >= 80 && creatIum < 90)
+                    else if (unitRoll >= 80 && unitRoll < 90)
                     {
                         enemyMakeUnitNumber = 6;
                     }
@@ -1388,27 +1388,27 @@ public class cs_GameManager : MonoBehaviour {
                     }
                 }
                 else {
-                    if (creatIum < 10)
+                    if (unitRoll < 10)
                     {
                         enemyMakeUnitNumber = 0;
                     }
-                    else if (creatIum >= 10 && creatIum < 20)
+                    else if (unitRoll >= 10 && unitRoll < 20)
                     {
                         enemyMakeUnitNumber = 1;
                     }
-                    else if (creatIum >= 20 && creatIum < 40)
+                    else if (unitRoll >= 20 && unitRoll < 40)
                     {
                         enemyMakeUnitNumber = 2;
                     }
-                    else if (creatIum >= 40 && creatIum < 60)
+                    else if (unitRoll >= 40 && unitRoll < 60)
                     {
                         enemyMakeUnitNumber = 3;
                     }
-                    else if (creatIum >= 60 && creatIum < 80)
+                    else if (unitRoll >= 60 && unitRoll < 80)
                     {
                         enemyMakeUnitNumber = 4;
                     }
-                    else if (creatIum >= 80 && creatIum < 90)
+                    else if (unitRoll >= 80 && unitRoll < 90)
                     {
                         enemyMakeUnitNumber = 6;
                     }
@@ -1421,27 +1421,27 @@ public class cs_GameManager : MonoBehaviour {
             else if (stageNum < 54)
             {
                 if (stageNum > 50) { 
-                    if (creatIum < 10)
+                    if (unitRoll < 10)
                     {
                         enemyMakeUnitNumber = 0;
                     }
-                    else if (creatIum >= 10 && creatIum < 20)
+                    else if (unitRoll >= 10 && unitRoll < 20)
                     {
                         enemyMakeUnitNumber = 3;
                     }
-                    else if (creatIum >= 20 && creatIum < 40)
+                    else if (unitRoll >= 20 && unitRoll < 40)
                     {
                         enemyMakeUnitNumber = 4;
                     }
-                    else if (creatIum >= 40 && creatIum < 60)
+                    else if (unitRoll >= 40 && unitRoll < 60)
                     {
                         enemyMakeUnitNumber = 5;
                     }
-                    else if (creatIum >= 60 && creatIum < 80)
+                    else if (unitRoll >= 60 && unitRoll < 80)
                     {
                         enemyMakeUnitNumber = 6;
                     }
-                    else if (creatIum >= 80 && creatIum < 90)
+                    else if (unitRoll >= 80 && unitRoll < 90)
                     {
                         enemyMakeUnitNumber = 7;
                     }
@@ -1451,27 +1451,27 @@ public class cs_GameManager : MonoBehaviour {
                     }
                 }
                 else {
-                    if (creatIum < 10)
+                    if (unitRoll < 10)
                     {
                         enemyMakeUnitNumber = 1;
                     }
-                    else if (creatIum >= 10 && creatIum < 20)
+                    else if (unitRoll >= 10 && unitRoll < 20)
                     {
                         enemyMakeUnitNumber = 2;
                     }
-                    else if (creatIum >= 20 && creatIum < 40)
+                    else if (unitRoll >= 20 && unitRoll < 40)
                     {
                         enemyMakeUnitNumber = 3;
                     }
-                    else if (creatIum >= 40 && creatIum < 60)
+                    else if (unitRoll >= 40 && unitRoll < 60)
                     {
                         enemyMakeUnitNumber = 4;
                     }
-                    else if (creatIum >= 60 && creatIum < 80)
+                    else if (unitRoll >= 60 && unitRoll < 80)
                     {
                         enemyMakeUnitNumber = 5;
                     }
-                    else if (creatIum >= 80 && creatIum < 90)
+                    else if (unitRoll >= 80 && unitRoll < 90)
                     {
                         enemyMakeUnitNumber = 6;
                     }
@@ -1484,27 +1484,27 @@ public class cs_GameManager : MonoBehaviour {
             else if (stageNum < 63)
             {
                 if (stageNum > 59) { 
-                    if (creatIum < 10)
+                    if (unitRoll < 10)
                     {
                         enemyMakeUnitNumber = 3;
                     }
-                    else if (creatIum >= 10 && creatIum < 20)
+                    else if (unitRoll >= 10 && unitRoll < 20)
                     {
                         enemyMakeUnitNumber = 4;
                     }
-                    else if (creatIum >= 20 && creatIum < 40)
+                    else if (unitRoll >= 20 && unitRoll < 40)
                     {
                         enemyMakeUnitNumber = 5;
                     }
-                    else if (creatIum >= 40 && creatIum < 60)
+                    else if (unitRoll >= 40 && unitRoll < 60)
                     {
                         enemyMakeUnitNumber = 6;
                     }
-                    else if (creatIum >= 60 && creatIum < 80)
+                    else if (unitRoll >= 60 && unitRoll < 80)
                     {
                         enemyMakeUnitNumber = 7;
                     }
-                    else if (creatIum >= 60 && creatIum < 90)
+                    else if (unitRoll >= 60 && unitRoll < 90)
                     {
                         enemyMakeUnitNumber = 8;
                     }
@@ -1514,27 +1514,27 @@ public class cs_GameManager : MonoBehaviour {
                     }
                 }
                 else {
-                    if (creatIum < 10)
+                    if (unitRoll < 10)
                     {
                         enemyMakeUnitNumber = 2;
                     }
-                    else if (creatIum >= 10 && creatIum < 20)
+                    else if (unitRoll >= 10 && unitRoll < 20)
                     {
                         enemyMakeUnitNumber = 3;
                     }
-                    else if (creatIum >= 20 && creatIum < 40)
+                    else if (unitRoll >= 20 && unitRoll < 40)
                     {
                         enemyMakeUnitNumber = 4;
                     }
-                    else if (creatIum >= 40 && creatIum < 60)
+                    else if (unitRoll >= 40 && unitRoll < 60)
                     {
                         enemyMakeUnitNumber = 5;
                     }
-                    else if (creatIum >= 60 && creatIum < 80)
+                    else if (unitRoll >= 60 && unitRoll < 80)
                     {
                         enemyMakeUnitNumber = 6;
                     }
-                    else if (creatIum >= 80 && creatIum < 90)
+                    else if (unitRoll >= 80 && unitRoll < 90)
                     {
                         enemyMakeUnitNumber = 7;
                     }
@@ -1548,31 +1548,31 @@ public class cs_GameManager : MonoBehaviour {
             else if (stageNum < 72)
             {
                 if (stageNum > 68) {
-                    if (creatIum < 10)
+                    if (unitRoll < 10)
                     {
                         enemyMakeUnitNumber = 3;
                     }
-                    else if (creatIum >= 10 && creatIum < 30)
+                    else if (unitRoll >= 10 && unitRoll < 30)
                     {
                         enemyMakeUnitNumber = 4;
                     }
-                    else if (creatIum >= 30 && creatIum < 50)
+                    else if (unitRoll >= 30 && unitRoll < 50)
                     {
                         enemyMakeUnitNumber = 6;
                     }
-                    else if (creatIum >= 50 && creatIum < 60)
+                    else if (unitRoll >= 50 && unitRoll < 60)
                     {
                         enemyMakeUnitNumber = 7;
                     }
-                    else if (creatIum >= 60 && creatIum < 75)
+                    else if (unitRoll >= 60 && unitRoll < 75)
                     {
                         enemyMakeUnitNumber = 8;
                     }
-                    else if (creatIum >= 75 && creatIum < 85)
+                    else if (unitRoll >= 75 && unitRoll < 85)
                     {
                         enemyMakeUnitNumber = 9;
                     }
-                    else if (creatIum >= 85 && creatIum < 95)
+                    else if (unitRoll >= 85 && unitRoll < 95)
                     {
                         enemyMakeUnitNumber = 0;
                     }
@@ -1582,27 +1582,27 @@ public class cs_GameManager : MonoBehaviour {
                     }
                 }
                 else {
-                    if (creatIum < 10)
+                    if (unitRoll < 10)
                     {
                         enemyMakeUnitNumber = 3;
                     }
-                    else if (creatIum >= 10 && creatIum < 20)
+                    else if (unitRoll >= 10 && unitRoll < 20)
                     {
                         enemyMakeUnitNumber = 4;
                     }
-                    else if (creatIum >= 20 && creatIum < 40)
+                    else if (unitRoll >= 20 && unitRoll < 40)
                     {
                         enemyMakeUnitNumber = 6;
                     }
-                    else if (creatIum >= 40 && creatIum < 60)
+                    else if (unitRoll >= 40 && unitRoll < 60)
                     {
                         enemyMakeUnitNumber = 7;
                     }
-                    else if (creatIum >= 60 && creatIum < 80)
+                    else if (unitRoll >= 60 && unitRoll < 80)
                     {
                         enemyMakeUnitNumber = 8;
                     }
-                    else if (creatIum >= 80 && creatIum < 90)
+                    else if (unitRoll >= 80 && unitRoll < 90)
                     {
                         enemyMakeUnitNumber = 9;
                     }
