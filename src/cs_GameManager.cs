@@ -163,7 +163,7 @@ public class cs_GameManager : MonoBehaviour {
     //UNIT MAKER
     public GameObject MkEnemy1, MkEnemy2, MkEnemy3, MkEnemyAir;
     /// <summary>
-    /// Each entry is an index into teamUnitArray, unitCoinPrice and cootTimeArr, read from
+    /// Each entry is an index into teamUnitArray, unitCoinPrice and coolTimeArr, read from
     /// PlayerPrefs "team0Num".."team5Num" in gameInitialize. It must stay within 0-14 for those
     /// lookups.
     /// </summary>
@@ -208,7 +208,7 @@ public class cs_GameManager : MonoBehaviour {
     /// Seconds of build time per unit number, used as each button's full cooldown. A station
     /// upgrade shrinks the copies in basicButtonNCoolTime, not this table.
     /// </summary>
-    private float[] cootTimeArr = new float[] {5f, 6.5f, 8f, 8f, 9f, 9f, 9f, 9f, 13f, 15f, 13f, 15f, 15f, 15f, 15f, 0f};
+    private float[] coolTimeArr = new float[] {5f, 6.5f, 8f, 8f, 9f, 9f, 9f, 9f, 13f, 15f, 13f, 15f, 15f, 15f, 15f, 0f};
     private float[] enemyUnitcoolTimeArr = new float[] { 5f, 6.5f, 8f, 8f, 9f, 9f, 9f, 9f, 13f, 15f, 13f, 15f, 15f, 15f, 15f, 0f };
     
 
@@ -315,9 +315,6 @@ public class cs_GameManager : MonoBehaviour {
             Vector2 POS = new Vector2(8f,12.5f);
             Instantiate(goldBox, POS, Quaternion.identity);
         }
-        else {
-            
-        }
     }
 
     private void playerCoinMachineSetting() {
@@ -412,28 +409,28 @@ public class cs_GameManager : MonoBehaviour {
         EFF_enemyUnitMakeSlotAir.SetActive(false);
     }
 
-    private void setHeroLevel(int num0, int num1, int num2, int num3) {
-        heroLevel = num0;
-        heroLevel_1_Cost = num1;
-        heroLevel_2_Cost = num2;
-        heroLevel_3_Cost = num3;
+    private void setHeroLevel(int level, int cost1, int cost2, int cost3) {
+        heroLevel = level;
+        heroLevel_1_Cost = cost1;
+        heroLevel_2_Cost = cost2;
+        heroLevel_3_Cost = cost3;
     }
-    private void setStationLevel(int num0, int num1, int num2, int num3) {
-        stationLevel = num0;
-        stationLevel_1_Cost = num1;
-        stationLevel_2_Cost = num2;
-        stationLevel_3_Cost = num3;
+    private void setStationLevel(int level, int cost1, int cost2, int cost3) {
+        stationLevel = level;
+        stationLevel_1_Cost = cost1;
+        stationLevel_2_Cost = cost2;
+        stationLevel_3_Cost = cost3;
     }
 
     private void heroSet() {
         int heroNum = PlayerPrefs.GetInt("player_heroSelectNum");
         if(heroNum == 0) {
             Vector3 POS = new Vector3(5.2f, 3.8f, 0);
-            GameObject Hero_tractor = Instantiate(hero_tractor, POS, Quaternion.identity) as GameObject;
+            Instantiate(hero_tractor, POS, Quaternion.identity);
         }
         else if(heroNum == 1) {
             Vector3 POS = new Vector3(5.2f, 3.5f, 0);
-            GameObject Hero_sportsCar = Instantiate(hero_sportsCar, POS, Quaternion.identity) as GameObject;
+            Instantiate(hero_sportsCar, POS, Quaternion.identity);
         }
     }
 
@@ -536,9 +533,6 @@ public class cs_GameManager : MonoBehaviour {
             // The gold box created at start is given the number 100.
             GoldBox.SendMessage("setNumber", 100);
         }
-        else {
-            
-        }
     }
 
     //EnemyAI
@@ -556,9 +550,6 @@ public class cs_GameManager : MonoBehaviour {
 
             else if (EnemyAITypeNum == 3) {
             InvokeRepeating("EnemyStationAI_CType", enemyAIstartTime, enemyAIrepeatRate);
-        }
-        else {
-
         }
     }
 
@@ -605,9 +596,6 @@ public class cs_GameManager : MonoBehaviour {
             enemyTowerLevel_MAX = 3;
             enemyCoinTowerLevel_MAX = 3;
         }
-        else {
-
-        }
     }
 
     void EnemyStationAI_AType() {
@@ -621,40 +609,31 @@ public class cs_GameManager : MonoBehaviour {
                     makeGreenMonster(goldEnemyKillNum);
                     PlayerPrefs.SetInt("stage" + stageNum + "KillGreenMonster", goldEnemyKillNum + 1);
                 }
-                else {
-                    
-                }
             }
 
             //coin=1,slot=2,tower=3,start MKEnemy=4
             if (currentMKNumber == 0) {
                 // The draw is 1 to 9. In A-type, 1-2 builds a slot, 4 builds a coin tower, 3 and
                 // 5-8 make units, and 9 builds a tower.
-                int ium = Random.Range(1, 10);
+                int goalRoll = Random.Range(1, 10);
 
-                if (ium < 3) {
+                if (goalRoll < 3) {
                     currentMKNumber = 2;
                 }
-                else if (ium == 4) {
+                else if (goalRoll == 4) {
                     currentMKNumber = 1;
                 }
                 else {
-                    if (ium >= 3 && ium < 9) {
+                    if (goalRoll >= 3 && goalRoll < 9) {
                         currentMKNumber = 4;
                     }
-                    else if (ium >= 9) {
+                    else if (goalRoll >= 9) {
                         currentMKNumber = 3;
-                    }
-                    else {
-
                     }
                 }
             }
 
             currentEnemyAIBuild();
-        }
-        else {
-            
         }
     }
 
@@ -669,32 +648,26 @@ public class cs_GameManager : MonoBehaviour {
                     makeGreenMonster(goldEnemyKillNum);
                     PlayerPrefs.SetInt("stage" + stageNum + "KillGreenMonster", goldEnemyKillNum + 1);
                 }
-                else {
-
-                }
             }
 
             //coin=1,slot=2,tower=3,start MKEnemy=4
             if (currentMKNumber == 0) {
                 // In B-type, with a draw of 1 to 9, 1-2 builds a slot, 3-7 builds a coin tower,
                 // and 8-9 make units.
-                int ium = Random.Range(1, 10);
+                int goalRoll = Random.Range(1, 10);
 
-                if (ium <= 2) {
+                if (goalRoll <= 2) {
                     currentMKNumber = 2;
                 }
-                else if (ium >= 3 && ium < 8) {
+                else if (goalRoll >= 3 && goalRoll < 8) {
                     currentMKNumber = 1;
                 }
                 else {
-                    if (ium >= 8 && ium < 10) {
+                    if (goalRoll >= 8 && goalRoll < 10) {
                         currentMKNumber = 4;
                     }
-                    else if (ium == 10) {
+                    else if (goalRoll == 10) {
                         currentMKNumber = 3;
-                    }
-                    else {
-
                     }
                 }
             }
@@ -714,32 +687,26 @@ public class cs_GameManager : MonoBehaviour {
                     makeGreenMonster(goldEnemyKillNum);
                     PlayerPrefs.SetInt("stage" + stageNum + "KillGreenMonster", goldEnemyKillNum + 1);
                 }
-                else {
-
-                }
             }
 
             //coin=1,slot=2,tower=3,start MKEnemy=4
             if (currentMKNumber == 0) {
                 // In C-type, with a draw of 1 to 9, 1-6 builds a slot, 7-8 builds a coin tower,
                 // and 9 makes units.
-                int ium = Random.Range(1, 10);
+                int goalRoll = Random.Range(1, 10);
 
-                if (ium <= 6) {
+                if (goalRoll <= 6) {
                     currentMKNumber = 2;
                 }
-                else if (ium > 6 && ium < 9) {
+                else if (goalRoll > 6 && goalRoll < 9) {
                     currentMKNumber = 1;
                 }
                 else {
-                    if (ium == 9) {
+                    if (goalRoll == 9) {
                         currentMKNumber = 4;
                     }
-                    else if (ium == 10) {
+                    else if (goalRoll == 10) {
                         currentMKNumber = 3;
-                    }
-                    else {
-
                     }
                 }
             }
@@ -776,9 +743,6 @@ public class cs_GameManager : MonoBehaviour {
             MkEnemy1.name = enemyName;
             if (EnemyArrNum >= EnemyArr.Length) System.Array.Resize(ref EnemyArr, EnemyArr.Length + 100);
             EnemyArr[EnemyArrNum] = enemyName;
-        }
-        else {
-
         }
         
     }
@@ -856,9 +820,6 @@ public class cs_GameManager : MonoBehaviour {
             // currentMKNumber is not cleared on this path when an air unit is chosen, so unit
             // making is retried on later ticks.
             startMKEnemy();
-        }
-        else {
-            
         }
     }
     
@@ -1006,9 +967,6 @@ public class cs_GameManager : MonoBehaviour {
                 enemySlot3MKUnitNum = enemyMakeUnitNumber;
                 StartCoroutine("MKEnemySlot3");
             }
-            else {
-
-            }
             currentMKNumber = 0;
         }
     }
@@ -1052,9 +1010,6 @@ public class cs_GameManager : MonoBehaviour {
             }
             else if (enemySlot1MKUnitNum == 10) {
                 MkEnemy1 = Instantiate(enemyGameObjectArray[10], POS, Quaternion.identity) as GameObject;
-            }
-            else {
-
             }
 
             EnemyNum = EnemyNum + 5;
@@ -1114,9 +1069,6 @@ public class cs_GameManager : MonoBehaviour {
             else if (enemySlot2MKUnitNum == 10) {
                 MkEnemy2 = Instantiate(enemyGameObjectArray[10], POS, Quaternion.identity) as GameObject;
             }
-            else {
-
-            }
 
             EnemyNum = EnemyNum + 5;
             EnemyArrNum = EnemyArrNum + 1;
@@ -1175,9 +1127,6 @@ public class cs_GameManager : MonoBehaviour {
             else if (enemySlot3MKUnitNum == 10) {
                 MkEnemy3 = Instantiate(enemyGameObjectArray[10], POS, Quaternion.identity) as GameObject;
             }
-            else {
-
-            }
 
             EnemyNum = EnemyNum + 5;
             EnemyArrNum = EnemyArrNum + 1;
@@ -1213,9 +1162,6 @@ public class cs_GameManager : MonoBehaviour {
             else if (enemySlotAirMKUnitNum == 9) {
                 MkEnemyAir = Instantiate(enemyGameObjectArray[9], POS, Quaternion.identity) as GameObject;
             }
-            else {
-
-            }
 
             EnemyNum = EnemyNum + 5;
             EnemyArrNum = EnemyArrNum + 1;
@@ -1242,11 +1188,11 @@ public class cs_GameManager : MonoBehaviour {
             // its last three stages. For example, stages 15-17 give unit 0 at 0-29, unit 1 at
             // 30-59, unit 2 at 60-79, and otherwise unit 3 if more than 75 enemy coins are held,
             // else unit 2.
-            int creatIum = Random.Range(0, 100);
+            int unitRoll = Random.Range(0, 100);
             if(stageNum < 9)
             {
                 if (stageNum > 5) { 
-                    if (creatIum < 30) {
+                    if (unitRoll < 30) {
                         enemyMakeUnitNumber = 1;
                     }
                     else {
@@ -1261,15 +1207,15 @@ public class cs_GameManager : MonoBehaviour {
             else if (stageNum < 18)
             {
                 if (stageNum > 14) { 
-                    if (creatIum < 30)
+                    if (unitRoll < 30)
                     {
                         enemyMakeUnitNumber = 0;
                     }
-                    else if(creatIum >= 30 && creatIum < 60)
+                    else if(unitRoll >= 30 && unitRoll < 60)
                     {
                         enemyMakeUnitNumber = 1;
                     }
-                    else if(creatIum >= 60 && creatIum < 80) {
+                    else if(unitRoll >= 60 && unitRoll < 80) {
                         enemyMakeUnitNumber = 2;
                     }
                     else {
@@ -1284,11 +1230,11 @@ public class cs_GameManager : MonoBehaviour {
                     }
                 }
                 else { 
-                    if (creatIum < 40)
+                    if (unitRoll < 40)
                     {
                         enemyMakeUnitNumber = 0;
                     }
-                    else if (creatIum >= 40 && creatIum < 70)
+                    else if (unitRoll >= 40 && unitRoll < 70)
                     {
                         enemyMakeUnitNumber = 1;
                     }
@@ -1302,23 +1248,23 @@ public class cs_GameManager : MonoBehaviour {
             else if (stageNum < 27)
             {
                 if (stageNum > 23) {
-                    if (creatIum < 10)
+                    if (unitRoll < 10)
                     {
                         enemyMakeUnitNumber = 0;
                     }
-                    else if (creatIum >= 10 && creatIum < 20)
+                    else if (unitRoll >= 10 && unitRoll < 20)
                     {
                         enemyMakeUnitNumber = 1;
                     }
-                    else if (creatIum >= 20 && creatIum < 40)
+                    else if (unitRoll >= 20 && unitRoll < 40)
                     {
                         enemyMakeUnitNumber = 2;
                     }
-                    else if (creatIum >= 40 && creatIum < 60)
+                    else if (unitRoll >= 40 && unitRoll < 60)
                     {
                         enemyMakeUnitNumber = 3;
                     }
-                    else if (creatIum >= 60 && creatIum < 80)
+                    else if (unitRoll >= 60 && unitRoll < 80)
                     {
                         enemyMakeUnitNumber = 4;
                     }
@@ -1328,19 +1274,19 @@ public class cs_GameManager : MonoBehaviour {
                     }
                 }
                 else {
-                    if (creatIum < 10)
+                    if (unitRoll < 10)
                     {
                         enemyMakeUnitNumber = 0;
                     }
-                    else if (creatIum >= 10 && creatIum < 35)
+                    else if (unitRoll >= 10 && unitRoll < 35)
                     {
                         enemyMakeUnitNumber = 1;
                     }
-                    else if (creatIum >= 35 && creatIum < 60)
+                    else if (unitRoll >= 35 && unitRoll < 60)
                     {
                         enemyMakeUnitNumber = 2;
                     }
-                    else if (creatIum >= 60 && creatIum < 80)
+                    else if (unitRoll >= 60 && unitRoll < 80)
                     {
                         enemyMakeUnitNumber = 3;
                     }
@@ -1353,27 +1299,27 @@ public class cs_GameManager : MonoBehaviour {
             else if (stageNum < 36)
             {
                 if (stageNum > 32) {
-                    if (creatIum < 10)
+                    if (unitRoll < 10)
                     {
                         enemyMakeUnitNumber = 0;
                     }
-                    else if (creatIum >= 10 && creatIum < 20)
+                    else if (unitRoll >= 10 && unitRoll < 20)
                     {
                         enemyMakeUnitNumber = 1;
                     }
-                    else if (creatIum >= 20 && creatIum < 40)
+                    else if (unitRoll >= 20 && unitRoll < 40)
                     {
                         enemyMakeUnitNumber = 2;
                     }
-                    else if (creatIum >= 40 && creatIum < 60)
+                    else if (unitRoll >= 40 && unitRoll < 60)
                     {
                         enemyMakeUnitNumber = 3;
                     }
-                    else if (creatIum >= 60 && creatIum < 80)
+                    else if (unitRoll >= 60 && unitRoll < 80)
                     {
                         enemyMakeUnitNumber = 4;
                     }
-                    else if (creatIum >= 80 && creatIum < 90)
+                    else if (unitRoll >= 80 && unitRoll < 90)
                     {
                         enemyMakeUnitNumber = 6;
                     }
@@ -1383,23 +1329,23 @@ public class cs_GameManager : MonoBehaviour {
                     }
                 }
                 else {
-                    if (creatIum < 10)
+                    if (unitRoll < 10)
                     {
                         enemyMakeUnitNumber = 0;
                     }
-                    else if (creatIum >= 10 && creatIum < 20)
+                    else if (unitRoll >= 10 && unitRoll < 20)
                     {
                         enemyMakeUnitNumber = 1;
                     }
-                    else if (creatIum >= 20 && creatIum < 50)
+                    else if (unitRoll >= 20 && unitRoll < 50)
                     {
                         enemyMakeUnitNumber = 2;
                     }
-                    else if (creatIum >= 50 && creatIum < 70)
+                    else if (unitRoll >= 50 && unitRoll < 70)
                     {
                         enemyMakeUnitNumber = 3;
                     }
-                    else if (creatIum >= 70 && creatIum < 90)
+                    else if (unitRoll >= 70 && unitRoll < 90)
                     {
                         enemyMakeUnitNumber = 4;
                     }
@@ -1412,27 +1358,27 @@ public class cs_GameManager : MonoBehaviour {
             else if (stageNum < 45)
             {
                 if (stageNum > 41) {
-                    if (creatIum < 10)
+                    if (unitRoll < 10)
                     {
                         enemyMakeUnitNumber = 1;
                     }
-                    else if (creatIum >= 10 && creatIum < 20)
+                    else if (unitRoll >= 10 && unitRoll < 20)
                     {
                         enemyMakeUnitNumber = 2;
                     }
-                    else if (creatIum >= 20 && creatIum < 40)
+                    else if (unitRoll >= 20 && unitRoll < 40)
                     {
                         enemyMakeUnitNumber = 3;
                     }
-                    else if (creatIum >= 40 && creatIum < 60)
+                    else if (unitRoll >= 40 && unitRoll < 60)
                     {
                         enemyMakeUnitNumber = 4;
                     }
-                    else if (creatIum >= 60 && creatIum < 80)
+                    else if (unitRoll >= 60 && unitRoll < 80)
                     {
                         enemyMakeUnitNumber = 5;
                     }
-                    else if (creatIum >= 80 && creatIum < 90)
+                    else if (unitRoll >= 80 && unitRoll < 90)
                     {
                         enemyMakeUnitNumber = 6;
                     }
@@ -1442,27 +1388,27 @@ public class cs_GameManager : MonoBehaviour {
                     }
                 }
                 else {
-                    if (creatIum < 10)
+                    if (unitRoll < 10)
                     {
                         enemyMakeUnitNumber = 0;
                     }
-                    else if (creatIum >= 10 && creatIum < 20)
+                    else if (unitRoll >= 10 && unitRoll < 20)
                     {
                         enemyMakeUnitNumber = 1;
                     }
-                    else if (creatIum >= 20 && creatIum < 40)
+                    else if (unitRoll >= 20 && unitRoll < 40)
                     {
                         enemyMakeUnitNumber = 2;
                     }
-                    else if (creatIum >= 40 && creatIum < 60)
+                    else if (unitRoll >= 40 && unitRoll < 60)
                     {
                         enemyMakeUnitNumber = 3;
                     }
-                    else if (creatIum >= 60 && creatIum < 80)
+                    else if (unitRoll >= 60 && unitRoll < 80)
                     {
                         enemyMakeUnitNumber = 4;
                     }
-                    else if (creatIum >= 80 && creatIum < 90)
+                    else if (unitRoll >= 80 && unitRoll < 90)
                     {
                         enemyMakeUnitNumber = 6;
                     }
@@ -1475,27 +1421,27 @@ public class cs_GameManager : MonoBehaviour {
             else if (stageNum < 54)
             {
                 if (stageNum > 50) { 
-                    if (creatIum < 10)
+                    if (unitRoll < 10)
                     {
                         enemyMakeUnitNumber = 0;
                     }
-                    else if (creatIum >= 10 && creatIum < 20)
+                    else if (unitRoll >= 10 && unitRoll < 20)
                     {
                         enemyMakeUnitNumber = 3;
                     }
-                    else if (creatIum >= 20 && creatIum < 40)
+                    else if (unitRoll >= 20 && unitRoll < 40)
                     {
                         enemyMakeUnitNumber = 4;
                     }
-                    else if (creatIum >= 40 && creatIum < 60)
+                    else if (unitRoll >= 40 && unitRoll < 60)
                     {
                         enemyMakeUnitNumber = 5;
                     }
-                    else if (creatIum >= 60 && creatIum < 80)
+                    else if (unitRoll >= 60 && unitRoll < 80)
                     {
                         enemyMakeUnitNumber = 6;
                     }
-                    else if (creatIum >= 80 && creatIum < 90)
+                    else if (unitRoll >= 80 && unitRoll < 90)
                     {
                         enemyMakeUnitNumber = 7;
                     }
@@ -1505,27 +1451,27 @@ public class cs_GameManager : MonoBehaviour {
                     }
                 }
                 else {
-                    if (creatIum < 10)
+                    if (unitRoll < 10)
                     {
                         enemyMakeUnitNumber = 1;
                     }
-                    else if (creatIum >= 10 && creatIum < 20)
+                    else if (unitRoll >= 10 && unitRoll < 20)
                     {
                         enemyMakeUnitNumber = 2;
                     }
-                    else if (creatIum >= 20 && creatIum < 40)
+                    else if (unitRoll >= 20 && unitRoll < 40)
                     {
                         enemyMakeUnitNumber = 3;
                     }
-                    else if (creatIum >= 40 && creatIum < 60)
+                    else if (unitRoll >= 40 && unitRoll < 60)
                     {
                         enemyMakeUnitNumber = 4;
                     }
-                    else if (creatIum >= 60 && creatIum < 80)
+                    else if (unitRoll >= 60 && unitRoll < 80)
                     {
                         enemyMakeUnitNumber = 5;
                     }
-                    else if (creatIum >= 80 && creatIum < 90)
+                    else if (unitRoll >= 80 && unitRoll < 90)
                     {
                         enemyMakeUnitNumber = 6;
                     }
@@ -1538,27 +1484,27 @@ public class cs_GameManager : MonoBehaviour {
             else if (stageNum < 63)
             {
                 if (stageNum > 59) { 
-                    if (creatIum < 10)
+                    if (unitRoll < 10)
                     {
                         enemyMakeUnitNumber = 3;
                     }
-                    else if (creatIum >= 10 && creatIum < 20)
+                    else if (unitRoll >= 10 && unitRoll < 20)
                     {
                         enemyMakeUnitNumber = 4;
                     }
-                    else if (creatIum >= 20 && creatIum < 40)
+                    else if (unitRoll >= 20 && unitRoll < 40)
                     {
                         enemyMakeUnitNumber = 5;
                     }
-                    else if (creatIum >= 40 && creatIum < 60)
+                    else if (unitRoll >= 40 && unitRoll < 60)
                     {
                         enemyMakeUnitNumber = 6;
                     }
-                    else if (creatIum >= 60 && creatIum < 80)
+                    else if (unitRoll >= 60 && unitRoll < 80)
                     {
                         enemyMakeUnitNumber = 7;
                     }
-                    else if (creatIum >= 60 && creatIum < 90)
+                    else if (unitRoll >= 60 && unitRoll < 90)
                     {
                         enemyMakeUnitNumber = 8;
                     }
@@ -1568,27 +1514,27 @@ public class cs_GameManager : MonoBehaviour {
                     }
                 }
                 else {
-                    if (creatIum < 10)
+                    if (unitRoll < 10)
                     {
                         enemyMakeUnitNumber = 2;
                     }
-                    else if (creatIum >= 10 && creatIum < 20)
+                    else if (unitRoll >= 10 && unitRoll < 20)
                     {
                         enemyMakeUnitNumber = 3;
                     }
-                    else if (creatIum >= 20 && creatIum < 40)
+                    else if (unitRoll >= 20 && unitRoll < 40)
                     {
                         enemyMakeUnitNumber = 4;
                     }
-                    else if (creatIum >= 40 && creatIum < 60)
+                    else if (unitRoll >= 40 && unitRoll < 60)
                     {
                         enemyMakeUnitNumber = 5;
                     }
-                    else if (creatIum >= 60 && creatIum < 80)
+                    else if (unitRoll >= 60 && unitRoll < 80)
                     {
                         enemyMakeUnitNumber = 6;
                     }
-                    else if (creatIum >= 80 && creatIum < 90)
+                    else if (unitRoll >= 80 && unitRoll < 90)
                     {
                         enemyMakeUnitNumber = 7;
                     }
@@ -1602,31 +1548,31 @@ public class cs_GameManager : MonoBehaviour {
             else if (stageNum < 72)
             {
                 if (stageNum > 68) {
-                    if (creatIum < 10)
+                    if (unitRoll < 10)
                     {
                         enemyMakeUnitNumber = 3;
                     }
-                    else if (creatIum >= 10 && creatIum < 30)
+                    else if (unitRoll >= 10 && unitRoll < 30)
                     {
                         enemyMakeUnitNumber = 4;
                     }
-                    else if (creatIum >= 30 && creatIum < 50)
+                    else if (unitRoll >= 30 && unitRoll < 50)
                     {
                         enemyMakeUnitNumber = 6;
                     }
-                    else if (creatIum >= 50 && creatIum < 60)
+                    else if (unitRoll >= 50 && unitRoll < 60)
                     {
                         enemyMakeUnitNumber = 7;
                     }
-                    else if (creatIum >= 60 && creatIum < 75)
+                    else if (unitRoll >= 60 && unitRoll < 75)
                     {
                         enemyMakeUnitNumber = 8;
                     }
-                    else if (creatIum >= 75 && creatIum < 85)
+                    else if (unitRoll >= 75 && unitRoll < 85)
                     {
                         enemyMakeUnitNumber = 9;
                     }
-                    else if (creatIum >= 85 && creatIum < 95)
+                    else if (unitRoll >= 85 && unitRoll < 95)
                     {
                         enemyMakeUnitNumber = 0;
                     }
@@ -1636,27 +1582,27 @@ public class cs_GameManager : MonoBehaviour {
                     }
                 }
                 else {
-                    if (creatIum < 10)
+                    if (unitRoll < 10)
                     {
                         enemyMakeUnitNumber = 3;
                     }
-                    else if (creatIum >= 10 && creatIum < 20)
+                    else if (unitRoll >= 10 && unitRoll < 20)
                     {
                         enemyMakeUnitNumber = 4;
                     }
-                    else if (creatIum >= 20 && creatIum < 40)
+                    else if (unitRoll >= 20 && unitRoll < 40)
                     {
                         enemyMakeUnitNumber = 6;
                     }
-                    else if (creatIum >= 40 && creatIum < 60)
+                    else if (unitRoll >= 40 && unitRoll < 60)
                     {
                         enemyMakeUnitNumber = 7;
                     }
-                    else if (creatIum >= 60 && creatIum < 80)
+                    else if (unitRoll >= 60 && unitRoll < 80)
                     {
                         enemyMakeUnitNumber = 8;
                     }
-                    else if (creatIum >= 80 && creatIum < 90)
+                    else if (unitRoll >= 80 && unitRoll < 90)
                     {
                         enemyMakeUnitNumber = 9;
                     }
@@ -1666,9 +1612,6 @@ public class cs_GameManager : MonoBehaviour {
                     }
                 }
             }
-        }
-        else {
-            
         }
 	}
 
@@ -1749,10 +1692,6 @@ public class cs_GameManager : MonoBehaviour {
         else if (stageNum >= 62 && stageNum < 72) {
             GetComponent<AudioSource>().clip = S_stage2;
         }
-        else
-        {
-
-        }
 
         GetComponent<AudioSource>().Play();
         GetComponent<AudioSource>().loop = true;
@@ -1808,10 +1747,6 @@ public class cs_GameManager : MonoBehaviour {
             EnemyCoinAmount = EnemyCoinAmount + 300;
             enemyCoin.text = EnemyCoinAmount.ToString();
         }
-        else
-        {
-
-        }
     }
 
     void setBackGroundMusic(AudioClip _music) {
@@ -1856,7 +1791,7 @@ public class cs_GameManager : MonoBehaviour {
         PlayerPrefs.SetInt("limitedStageNum", limitedStageNum);
 
         int goldAmount = PlayerPrefs.GetInt("gold");
-        PlayerPrefs.SetInt("gold", goldAmount = goldAmount+20);
+        PlayerPrefs.SetInt("gold", goldAmount + 20);
 
         SceneManager.LoadScene("StageMap");
     }
@@ -1872,14 +1807,14 @@ public class cs_GameManager : MonoBehaviour {
         selectTeam[4] = PlayerPrefs.GetInt("team4Num");
         selectTeam[5] = PlayerPrefs.GetInt("team5Num");
 
-        // Each button's full cooldown comes from its unit's entry in cootTimeArr. For example,
+        // Each button's full cooldown comes from its unit's entry in coolTimeArr. For example,
         // unit 8 gives 13 seconds.
-        basicButton1CoolTime = cootTimeArr[selectTeam[0]];
-        basicButton2CoolTime = cootTimeArr[selectTeam[1]];
-        basicButton3CoolTime = cootTimeArr[selectTeam[2]];
-        basicButton4CoolTime = cootTimeArr[selectTeam[3]];
-        basicButton5CoolTime = cootTimeArr[selectTeam[4]];
-        basicButton6CoolTime = cootTimeArr[selectTeam[5]];
+        basicButton1CoolTime = coolTimeArr[selectTeam[0]];
+        basicButton2CoolTime = coolTimeArr[selectTeam[1]];
+        basicButton3CoolTime = coolTimeArr[selectTeam[2]];
+        basicButton4CoolTime = coolTimeArr[selectTeam[3]];
+        basicButton5CoolTime = coolTimeArr[selectTeam[4]];
+        basicButton6CoolTime = coolTimeArr[selectTeam[5]];
 
         //TEAM UNIT CHANGE
         for(int  i = 0; i<6; i++) {
@@ -2171,12 +2106,12 @@ public class cs_GameManager : MonoBehaviour {
         if (HPRecoverlyCost <= teamCoinAmount) {
             Player.SendMessage("setStartUP");
             Vector2 POS = GameObject.FindWithTag("Player").transform.position;
-            Transform Clone = Instantiate(HPEFF, POS, Quaternion.identity) as Transform;
+            Instantiate(HPEFF, POS, Quaternion.identity);
             teamCoinAmount = teamCoinAmount - HPRecoverlyCost;
             HPRecoverlyCost = HPRecoverlyCost + 5;
             HPRecoverlyCostText.text = HPRecoverlyCost.ToString();
             // The bar width is HP over startHP. For example, 30 of 120 gives 0.25.
-            HPBarNum = (float)(HP / startHP);
+            HPBarNum = HP / startHP;
             Vector3 size = transform.localScale;
             size.x = HPBarNum;
             InterfaceHPBar.transform.localScale = size;
@@ -2259,9 +2194,6 @@ public class cs_GameManager : MonoBehaviour {
                 }
 
             }
-            else {
-                
-            }
         }
     }
 
@@ -2294,9 +2226,6 @@ public class cs_GameManager : MonoBehaviour {
                     // The cast to object makes SendMessage send 0 as its argument.
                     coinMacinePfab.SendMessage("setCoinSpeedLevel", (object)0);
                 }
-                else {
-
-                }
 
                 teamCoinAmount = teamCoinAmount - coinSpeedCost;
                 teamCoinLimited = 300;
@@ -2320,9 +2249,6 @@ public class cs_GameManager : MonoBehaviour {
                 }
                 else if (teamCoinMachineNumber == 0) {
                     coinMacinePfab.SendMessage("setCoinSpeedLevel", (object)0);
-                }
-                else {
-
                 }
 
                 teamCoinAmount = teamCoinAmount - coinSpeedCost;
@@ -2349,9 +2275,6 @@ public class cs_GameManager : MonoBehaviour {
                 else if (teamCoinMachineNumber == 0) {
                     coinMacinePfab.SendMessage("setCoinSpeedLevel", (object)0);
                 }
-                else {
-
-                }
                 setDoubleCoin();
                 teamCoinAmount = teamCoinAmount - coinSpeedCost;
                 coinSpeedCostText.text = coinSpeedCost.ToString();
@@ -2376,9 +2299,6 @@ public class cs_GameManager : MonoBehaviour {
                 else if (teamCoinMachineNumber == 0) {
                     coinMacinePfab.SendMessage("setCoinSpeedLevel", (object)0);
                 }
-                else {
-
-                }
                 setDoubleCoin();
                 teamCoinAmount = teamCoinAmount - coinSpeedCost;
                 coinSpeedCostText.text = coinSpeedCost.ToString();
@@ -2402,9 +2322,6 @@ public class cs_GameManager : MonoBehaviour {
                 }
                 else if (teamCoinMachineNumber == 0) {
                     coinMacinePfab.SendMessage("setCoinSpeedLevel", (object)0);
-                }
-                else {
-
                 }
                 setDoubleCoin();
                 teamCoinAmount = teamCoinAmount - coinSpeedCost;
@@ -2479,9 +2396,6 @@ public class cs_GameManager : MonoBehaviour {
             coinSpeedLevelText.text = coinSpeedLevel.ToString();
             teamCoinLimited = 200;
             coinLimited.text = teamCoinLimited.ToString();
-        }
-        else {
-            
         }
     }
 
@@ -2654,19 +2568,19 @@ public class cs_GameManager : MonoBehaviour {
     void mkUnit(int unitNum) {
         // Team names step by 5, like enemy names: "team5", "team10".
         teamNum = teamNum + 5;
-        string teamName = "team" + teamNum;
+        string unitName = "team" + teamNum;
         mkUnitEff();
         GameObject Clone = Instantiate(teamUnitArray[unitNum], mkPoint.transform.position, Quaternion.identity) as GameObject;
         Clone.SendMessage("setTeamLayerNum", teamNum);
-        Clone.name = teamName;
+        Clone.name = unitName;
         if (teamArrNum >= teamArr.Length) System.Array.Resize(ref teamArr, teamArr.Length + 100);
-        teamArr[teamArrNum] = teamName;
+        teamArr[teamArrNum] = unitName;
         teamArrNum++;
     }
 
     void mkUnitEff() {
         Vector2 POS = new Vector2(mkPoint.transform.position.x+0.5f, mkPoint.transform.position.y);
-        GameObject CloneEFF = Instantiate(mkUnitEFF, POS, Quaternion.identity) as GameObject;
+        Instantiate(mkUnitEFF, POS, Quaternion.identity);
     }
 
     //IngameSetLevelStation
@@ -2708,7 +2622,7 @@ public class cs_GameManager : MonoBehaviour {
 
     //MakeCanonGrapicEff
     void makeCanonEFF() {
-        Transform Clone = Instantiate(setCanonEFF, canonPoint.transform.position, Quaternion.identity) as Transform;
+        Instantiate(setCanonEFF, canonPoint.transform.position, Quaternion.identity);
     }
 
     void setEnemyDoubleCoin() {
@@ -2809,8 +2723,8 @@ public class cs_GameManager : MonoBehaviour {
     void itemSetting() {
         // The gold roll pays when itemRandomNum beats a draw of 0-9. A return of 3 pays on draws
         // 0-2, a 30 % chance. Random.Range(1, 2) always yields 1.
-        int randomMaxNum = Random.Range(0, 10);
-        int itemInt = itemRandomNum();
+        int goldDraw = Random.Range(0, 10);
+        int goldOdds = itemRandomNum();
         int bossClearGoldBoxRewad = 0;
         int newLevelOpenItem = 0;
         int goldAmountNum = 0;
@@ -2831,7 +2745,7 @@ public class cs_GameManager : MonoBehaviour {
                 newStageBonusNumText.text = "X" + newLevelOpenItem;
             }
 
-            if (itemInt > randomMaxNum) {
+            if (goldOdds > goldDraw) {
                 goldAmountNum = Random.Range(1, 2);
                 clearGoldNumText.text = "X" + goldAmountNum;
             }
@@ -2855,7 +2769,7 @@ public class cs_GameManager : MonoBehaviour {
                 newStageBonusNumText.text = "X" + newLevelOpenItem;
             }
 
-            if (itemInt > randomMaxNum) {
+            if (goldOdds > goldDraw) {
                 goldAmountNum = Random.Range(2, 3);
                 clearGoldNumText.text = "X" + goldAmountNum;
             }
@@ -2879,7 +2793,7 @@ public class cs_GameManager : MonoBehaviour {
                 newStageBonusNumText.text = "X" + newLevelOpenItem;
             }
 
-            if (itemInt > randomMaxNum) {
+            if (goldOdds > goldDraw) {
                 goldAmountNum = Random.Range(2, 4);
                 clearGoldNumText.text = "X" + goldAmountNum;
             }
@@ -2903,7 +2817,7 @@ public class cs_GameManager : MonoBehaviour {
                 newStageBonusNumText.text = "X" + newLevelOpenItem;
             }
 
-            if (itemInt > randomMaxNum) {
+            if (goldOdds > goldDraw) {
                 goldAmountNum = Random.Range(3, 5);
                 clearGoldNumText.text = "X" + goldAmountNum;
             }
@@ -2927,7 +2841,7 @@ public class cs_GameManager : MonoBehaviour {
                 newStageBonusNumText.text = "X" + newLevelOpenItem;
             }
 
-            if (itemInt > randomMaxNum) {
+            if (goldOdds > goldDraw) {
                 goldAmountNum = Random.Range(3, 6);
                 clearGoldNumText.text = "X" + goldAmountNum;
             }
@@ -2951,7 +2865,7 @@ public class cs_GameManager : MonoBehaviour {
                 newStageBonusNumText.text = "X" + newLevelOpenItem;
             }
 
-            if (itemInt > randomMaxNum) {
+            if (goldOdds > goldDraw) {
                 goldAmountNum = Random.Range(4, 7);
                 clearGoldNumText.text = "X" + goldAmountNum;
             }
@@ -2975,7 +2889,7 @@ public class cs_GameManager : MonoBehaviour {
                 newStageBonusNumText.text = "X" + newLevelOpenItem;
             }
 
-            if (itemInt > randomMaxNum) {
+            if (goldOdds > goldDraw) {
                 goldAmountNum = Random.Range(4, 8);
                 clearGoldNumText.text = "X" + goldAmountNum;
             }
@@ -2999,7 +2913,7 @@ public class cs_GameManager : MonoBehaviour {
                 newStageBonusNumText.text = "X" + newLevelOpenItem;
             }
 
-            if (itemInt > randomMaxNum) {
+            if (goldOdds > goldDraw) {
                 goldAmountNum = Random.Range(5, 8);
                 clearGoldNumText.text = "X" + goldAmountNum;
             }
@@ -3023,7 +2937,7 @@ public class cs_GameManager : MonoBehaviour {
                 newStageBonusNumText.text = "X" + newLevelOpenItem;
             }
 
-            if (itemInt > randomMaxNum) {
+            if (goldOdds > goldDraw) {
                 goldAmountNum = Random.Range(6, 9);
                 clearGoldNumText.text = "X" + goldAmountNum;
             }
