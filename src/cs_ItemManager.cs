@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using Stores;
 using UnityEngine.Purchasing;
 
 public class cs_ItemManager : MonoBehaviour {
