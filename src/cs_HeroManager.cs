@@ -47,7 +47,6 @@ public class cs_HeroManager : MonoBehaviour {
 		// After the unlock flags, so Hero01 can restore a saved car; the selection labels win.
 		if(player_heroSelectNum==0)Hero00 ();
 		else if(player_heroSelectNum==1)Hero01 ();
-		else ;
 	}
 	// Update is called once per frame
 	void Update () {
