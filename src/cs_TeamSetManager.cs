@@ -56,8 +56,8 @@ public class cs_TeamSetManager : MonoBehaviour {
 		teamNum = 15;
 		for(int a=0;a<teamActivityArr.Length;a++){
 			//アクティビティ状態を読み込みtrue or false
-			string abbb = "activityUnit"+a.ToString();
-			int tmpA = PlayerPrefs.GetInt(abbb);
+			string key = "activityUnit"+a.ToString();
+			int tmpA = PlayerPrefs.GetInt(key);
 			if(tmpA == 1){
 				teamActivityArr[a] = true;
 			}else{
