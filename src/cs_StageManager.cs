@@ -52,7 +52,7 @@ public class cs_StageManager : MonoBehaviour
 		StageMonsterInit();
 		getStageGreenMonster();
 		// The kill counts must be loaded before this call, because initStage reads both arrays.
-		initStage(1, 72);
+		initStage(1, MaxstageNum);
 		// The map always opens on page 1, which matches pageNum starting at 1.
 		stagePage1.SetActive(true);
 		stagePage2.SetActive(false);
